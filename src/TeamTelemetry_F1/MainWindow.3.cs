@@ -1,0 +1,731 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Management;
+using System.Net.Sockets;
+using System.Runtime.Versioning;
+using System.Security.Cryptography;
+using System.Text;
+using System.Timers;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Effects;
+using ClosedXML.Excel;
+using MahApps.Metro.IconPacks;
+using MaterialDesignThemes.Wpf;
+using MathNet.Numerics.Statistics;
+using MySqlConnector;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using QuestPDF.Fluent;
+using QuestPDF.Helpers;
+using QuestPDF.Infrastructure;
+using SkiaSharp;
+using Microsoft.Win32;
+
+namespace TeamTelemetry_F1
+{
+    public partial class MainWindow : Window
+    {
+        public static bool pW2Interval = false;
+
+        public static bool pW2LastLapTimes = false;
+
+        public static bool pW2Penalty = false;
+
+        public static bool pW2Stops = false;
+
+        public static bool pW2PositionChange = false;
+
+        public static bool pW2PositionOnly = false;
+
+        public static bool pW2lastLap = false;
+
+        public static bool pTabStrategy = false;
+
+        public static bool pTabStatistics = false;
+
+        public static bool pTabRaceTrack = false;
+
+        public static bool pTabQBest = false;
+
+        public static bool pTabRaceLive = false;
+
+        public static bool pTabVehicleStatus = false;
+
+        public static bool pTabRival = false;
+
+        public static bool pTabCareer = false;
+
+        public static bool pTabRacePrep = false;
+
+        public static bool pTabSetup = false;
+
+        public static bool pTabRStrategy = false;
+
+        public static bool pTabRStatistics = false;
+
+        public static bool pTabRRaceTrack = false;
+
+        public static bool pTabRQBest = false;
+
+        public static bool pTabRRaceLive = false;
+
+        public static bool pTabRVehicleStatus = false;
+
+        public static bool pTabRRival = false;
+
+        public static bool pTabRCareer = false;
+
+        public static bool pTabRRacePrep = false;
+
+        public static bool pTabRSetup = false;
+
+        public static FontFamily family = null;
+
+        /// <summary>
+        /// Used as the fixed base height of the race track setup grid; each car adds 50 on top, so
+        /// 20 cars give 1200.
+        /// </summary>
+        private const int _maxRunde = 200;
+
+        public const int _cntRaceDriverSession = 50;
+
+        public static byte m_num_cars_calc = 0;
+
+        public static string[] driverName = new string[_cntRaceDriverSession];
+
+        public static int[] m_Platz = new int[30];
+
+        public static int[] m_teamID = new int[200];
+
+        public static string pathOwnSeasonIDTable = Path.Combine(AppContext.BaseDirectory, "Data", "DirectorySessionId.txt");
+
+        public static RaceTrack windowRaceTrack;
+
+        public static DriverEdit windowDriverEdit;
+
+        public static ulong m_sessionUID = 0uL;
+
+        public static int displayTabCycle = 0;
+
+        public static bool triggerRaceTable = false;
+
+        public static bool triggerTabTable = false;
+
+        public static bool triggerButton2 = false;
+
+        public static int finishNumDrivers = 0;
+
+        /// <summary>
+        /// Sized 31 so that driver slots 1..30 can be indexed directly; slot 0 is not used by the
+        /// loops here, which start at 1.
+        /// </summary>
+        public static int[] finalDriverPos = new int[31];
+
+        public static string[] finalDriverName = new string[31];
+
+        public static string[] finalDriverNameAbrv = new string[31];
+
+        public static byte m_sessionType = 0;
+
+        public static bool m_sessionTypeR = false;
+
+        public static bool m_sessionTypePQ = false;
+
+        public static int[] m_driverIdAbr = new int[_cntRaceDriverSession];
+
+        public static SolidColorBrush[] teamColorsArray = new SolidColorBrush[20];
+
+        public static bool[] infoLapTimeLap0Checked = new bool[31];
+
+        public static Dictionary<string, string> dirSessionId = new Dictionary<string, string>();
+
+        public static int displayCycle = 0;
+
+        private DateTime d = new DateTime(0L);
+
+        public static bool triggerButton = false;
+
+        public static bool triggerQLapTime = false;
+
+        public static SolidColorBrush[] driverColor = new SolidColorBrush[31];
+
+        public static SolidColorBrush[] driverColorText = new SolidColorBrush[31];
+
+        public static int finishSelectDriver = 0;
+
+        public static bool[] infoRaceTrackDriverCheckBox = new bool[_cntRaceDriverSession];
+
+        public static bool[] infoRaceTrackDriverChecked = new bool[_cntRaceDriverSession];
+
+        public static int cnt_infoRaceTrackDriverChecked = 0;
+
+        /// <summary>
+        /// Loads "key;value" lines from the session ID file into dirSessionId. The "0" entry is
+        /// always present, even when the file cannot be read. A key already in the dictionary is
+        /// kept and later duplicates are ignored. A line without ';' makes array[1] throw, which
+        /// ends the loop early and shows the error box.
+        /// </summary>
+        public static void getDirectorySessionId()
+        {
+            if (!dirSessionId.ContainsKey("0"))
+            {
+                dirSessionId.Add("0", "");
+            }
+
+            try
+            {
+                using StreamReader streamReader = new StreamReader(new FileStream(pathOwnSeasonIDTable, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default);
+                while (true)
+                {
+                    string text = streamReader.ReadLine();
+                    if (text == null)
+                    {
+                        break;
+                    }
+
+                    string[] array = text.Split(';');
+                    Log.Info("[Preferences] OwnSession Ids: " + array[0] + " => " + array[1]);
+                    if (!dirSessionId.ContainsKey(array[0]))
+                    {
+                        dirSessionId.Add(array[0], array[1]);
+                    }
+                }
+
+                streamReader.Close();
+            }
+            catch
+            {
+                MessageBox.Show("Can't read file \n" + pathOwnSeasonIDTable);
+            }
+        }
+
+        /// <summary>
+        /// Opens DriverEdit for the label named "Driver&lt;i&gt;" and loads that driver's name and
+        /// colours. A window that is hidden or closed is replaced, not reused. The index i counts
+        /// from 1 up to finishNumDrivers.
+        /// </summary>
+        public static void ModuleMouseRightButtonDown(object sender, RoutedEventArgs e)
+        {
+            if (sender is Label label)
+            {
+                string key = label.Name;
+                for (int i = 1; i <= finishNumDrivers; i++)
+                {
+                    if (!(key == "Driver" + i))
+                    {
+                        continue;
+                    }
+
+                    if (windowDriverEdit == null || windowDriverEdit.IsVisible == false)
+                    {
+                        windowDriverEdit = new DriverEdit();
+                        windowDriverEdit.Show();
+                    }
+                    else
+                    {
+                        windowDriverEdit.Activate();
+                    }
+
+                    // finishSelectDriver records which slot DriverEdit is editing, so colour
+                    // changes made there can be written back to the right index.
+                    finishSelectDriver = i;
+                    windowDriverEdit.lbFinishDriverName.Text = finalDriverName[i];
+                    windowDriverEdit.lbFinishDriverNameAbrv.Text = finalDriverNameAbrv[i];
+                    windowDriverEdit.recLineColor.Fill = driverColor[i];
+                    windowDriverEdit.recTextColor.Fill = driverColorText[i];
+                    windowDriverEdit.cp_LineColor.Color = driverColor[i].Color;
+                    windowDriverEdit.cp_TextColor.Color = driverColorText[i].Color;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Toggles infoLapTimeLap0Checked for the driver whose finishing position matches the
+        /// checkbox name. It matches on finalDriverPos[i], not on i itself. The lap history is
+        /// rebuilt even when no driver matched.
+        /// </summary>
+        public static void ModuleCheckBoxClick(object sender, RoutedEventArgs e)
+        {
+            if (sender is CheckBox checkBox)
+            {
+                string key = checkBox.Name;
+                for (int i = 1; i <= finishNumDrivers; i++)
+                {
+                    if (!(key == "CheckBox" + finalDriverPos[i]))
+                    {
+                        continue;
+                    }
+
+                    if (infoLapTimeLap0Checked[i])
+                    {
+                        infoLapTimeLap0Checked[i] = false;
+                    }
+                    else
+                    {
+                        infoLapTimeLap0Checked[i] = true;
+                    }
+                }
+            }
+
+            prepareFinishLapHistory();
+        }
+
+        /// <summary>
+        /// Rebuilds the driver list on the race track window from scratch. Rows are laid out in
+        /// m_Platz order, 20 px apart, while controls are named by m_Platz value so the click
+        /// handlers can map them back. The checked count is reset here and recounted, so any caller
+        /// that changes a selection must call this again.
+        /// </summary>
+        public static void showDriversSetup()
+        {
+            windowRaceTrack.grRaceTrackSetup.Height = _maxRunde + m_num_cars_calc * 50;
+            windowRaceTrack.gr_driverSetup.Children.Clear();
+            windowRaceTrack.gr_driverSetup.Height = m_num_cars_calc * 25;
+            CheckBox[] array = new CheckBox[50];
+            Label[] array2 = new Label[50];
+            cnt_infoRaceTrackDriverChecked = 0;
+            int num2 = 0;
+            for (int i = 1; i <= m_num_cars_calc; i++)
+            {
+                num2 = m_Platz[i];
+                array[num2] = new CheckBox();
+                array[num2].IsChecked = infoRaceTrackDriverCheckBox[num2];
+                array[num2].Name = "CheckBox" + num2;
+                array[num2].Width = 40.0;
+                array[num2].Height = 40.0;
+                array[num2].HorizontalAlignment = HorizontalAlignment.Left;
+                array[num2].VerticalAlignment = VerticalAlignment.Top;
+                // Row i sits at 20*(i-1) px; the third row is at 40.
+                array[num2].Margin = new Thickness(2.0, 20 * (i - 1), 0.0, 0.0);
+                array[num2].Checked += ModuleRaceTrackCheckBoxClick;
+                array[num2].Unchecked += ModuleRaceTrackCheckBoxClick;
+                windowRaceTrack.gr_driverSetup.Children.Add(array[num2]);
+                double num3 = 0.0;
+                if (infoRaceTrackDriverChecked[num2])
+                {
+                    // Selected drivers have their label indented by a further 20 px, so it starts
+                    // at 40 instead of 20.
+                    num3 = 20.0;
+                    cnt_infoRaceTrackDriverChecked++;
+                }
+
+                array2[num2] = new Label();
+                array2[num2].FontFamily = family;
+                array2[num2].FontSize = 14.0;
+                array2[num2].Height = 30.0;
+                array2[num2].Width = 300.0;
+                array2[num2].HorizontalAlignment = HorizontalAlignment.Left;
+                array2[num2].VerticalAlignment = VerticalAlignment.Top;
+                array2[num2].VerticalContentAlignment = VerticalAlignment.Center;
+                array2[num2].HorizontalContentAlignment = HorizontalAlignment.Left;
+                array2[num2].Content = driverName[m_driverIdAbr[num2]];
+                array2[num2].Name = "Driver" + num2;
+                array2[num2].MouseLeftButtonDown += ModuleMouseLeftButtonDown;
+                array2[num2].Foreground = teamColorsArray[m_teamID[m_driverIdAbr[num2]]];
+                // The label top is 8 px above its checkbox row so the text lines up with the 40 px
+                // box.
+                array2[num2].Margin = new Thickness(20.0 + num3, -8 + 20 * (i - 1), 0.0, 0.0);
+                windowRaceTrack.gr_driverSetup.Children.Add(array2[num2]);
+            }
+        }
+
+        /// <summary>
+        /// Toggles the highlight of one driver label. A new selection is allowed only while the
+        /// count from the last rebuild is at most 1, so at most two drivers end up highlighted.
+        /// Deselecting is always allowed. The list is then redrawn, which also updates the count.
+        /// </summary>
+        public static void ModuleMouseLeftButtonDown(object sender, RoutedEventArgs e)
+        {
+            if (sender is Label label)
+            {
+                string key = label.Name;
+                for (int i = 0; i < m_num_cars_calc; i++)
+                {
+                    if (!(key == "Driver" + i))
+                    {
+                        continue;
+                    }
+
+                    if (!infoRaceTrackDriverChecked[i] && cnt_infoRaceTrackDriverChecked <= 1)
+                    {
+                        infoRaceTrackDriverChecked[i] = true;
+                    }
+                    else
+                    {
+                        infoRaceTrackDriverChecked[i] = false;
+                    }
+                }
+            }
+
+            showDriversSetup();
+        }
+
+        /// <summary>
+        /// Flips the stored checkbox state for the named checkbox. The same handler is attached to
+        /// both Checked and Unchecked, so each change toggles once. No redraw is done here.
+        /// </summary>
+        public static void ModuleRaceTrackCheckBoxClick(object sender, RoutedEventArgs e)
+        {
+            if (sender is CheckBox checkBox)
+            {
+                string a = checkBox.Name;
+                for (int i = 0; i < m_num_cars_calc; i++)
+                {
+                    if (!(a == "CheckBox" + i))
+                    {
+                        continue;
+                    }
+
+                    if (infoRaceTrackDriverCheckBox[i])
+                    {
+                        infoRaceTrackDriverCheckBox[i] = false;
+                    }
+                    else
+                    {
+                        infoRaceTrackDriverCheckBox[i] = true;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Formats a chart axis value. Values up to 22 that parse as an integer are shown as whole
+        /// numbers. Larger values, and values that fail to parse, go through timeFormat, which in
+        /// the failure case receives 0 as its result.
+        /// </summary>
+        public static string yFormatChart(double m_time)
+        {
+            double result = 0.0;
+            // NumberStyles.Integer rejects a decimal separator, so a fractional value such as 3.5
+            // fails to parse and is sent to timeFormat(0).
+            if (!double.TryParse(m_time.ToString("#.###"), NumberStyles.Integer, CultureInfo.CurrentCulture, out result) || m_time > 22.0)
+            {
+                return timeFormat(result);
+            }
+
+            return m_time.ToString("0");
+        }
+
+        private void LabelItem_SessionId_Copy_Click(object sender, RoutedEventArgs e)
+        {
+            Clipboard.SetText(m_sessionUID.ToString());
+        }
+
+        private void btn_Help_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void LbVersion_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            keyEngineer(e);
+        }
+
+        /// <summary>
+        /// F1 steps displayCycle through overlay views 0..7, and F2 steps displayTabCycle through
+        /// tabs 0..9. Views or tabs whose flag is off are skipped. The checks run in ascending
+        /// order, so several skips in a row chain inside a single key press. A value past the end
+        /// wraps to 0 and is not itself checked.
+        /// </summary>
+        public static void keyEngineer(KeyEventArgs e)
+        {
+            if (e.Key == Key.F1)
+            {
+                // In this branch views 1, 2 and 5 are always skipped. View 7 is offered only when
+                // pW2lastLap is set and the session is a race.
+                if (m_sessionTypePQ)
+                {
+                    displayCycle++;
+                    if (displayCycle == 1)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 2)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 3 && !pW2Interval)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 4 && !pW2LastLapTimes)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 5)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 6 && !pW2PositionOnly)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 7 && (!pW2lastLap || !m_sessionTypeR))
+                    {
+                        displayCycle++;
+                    }
+
+                    // If every view is disabled, the cycle lands back on 0.
+                    if (displayCycle > 7)
+                    {
+                        displayCycle = 0;
+                    }
+                }
+                else
+                {
+                    displayCycle++;
+                    if (displayCycle == 1 && !pW2Penalty)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 2 && !pW2Stops)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 3 && !pW2Interval)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 4 && !pW2LastLapTimes)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 5 && !pW2PositionChange)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 6 && !pW2PositionOnly)
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle == 7 && (!pW2lastLap || !m_sessionTypeR))
+                    {
+                        displayCycle++;
+                    }
+
+                    if (displayCycle > 7)
+                    {
+                        displayCycle = 0;
+                    }
+                }
+
+                triggerButton = true;
+            }
+
+            if (e.Key == Key.F2)
+            {
+                // Tab 0 can only be reached by wrapping, which happens after the checks have run.
+                // So the strategy flags at index 0 are tested only if displayTabCycle started at
+                // -1 or below.
+                displayTabCycle++;
+                if (m_sessionTypePQ)
+                {
+                    if (displayTabCycle == 0 && !pTabStrategy)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 1 && !pTabRaceTrack)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    // When m_sessionType is 10 or more, tab 2 is skipped whatever pTabQBest says.
+                    if (displayTabCycle == 2 && m_sessionType >= 10)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 2 && !pTabQBest)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 3 && !pTabRaceLive)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 4 && !pTabVehicleStatus)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 5 && !pTabRival)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 6 && !pTabSetup)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 7 && !pTabCareer)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 8 && !pTabStatistics)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 9 && !pTabRacePrep)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle > 9)
+                    {
+                        displayTabCycle = 0;
+                    }
+                }
+                else
+                {
+                    if (displayTabCycle == 0 && !pTabRStrategy)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 1 && !pTabRRaceTrack)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 2 && !pTabRQBest)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 3 && !pTabRRaceLive)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 4 && !pTabRVehicleStatus)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 5 && !pTabRRival)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 6 && !pTabRSetup)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 7 && !pTabRCareer)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 8 && !pTabRStatistics)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle == 9 && !pTabRRacePrep)
+                    {
+                        displayTabCycle++;
+                    }
+
+                    if (displayTabCycle > 9)
+                    {
+                        displayTabCycle = 0;
+                    }
+                }
+
+                // Tabs 2 and 3 also raise their own refresh triggers; every tab change sets the
+                // general tab triggers.
+                if (displayTabCycle == 2)
+                {
+                    triggerQLapTime = true;
+                }
+
+                if (displayTabCycle == 3)
+                {
+                    triggerRaceTable = true;
+                }
+
+                triggerTabTable = true;
+                triggerButton2 = true;
+            }
+        }
+
+        private void TickerTextBlock_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            LiveTickerStop();
+        }
+
+        // Memory monitoring to detect leaks
+        private static int _lastGen2Count = 0;
+        /// <summary>
+        /// Logs only when a new gen-2 collection has happened since the last call, and reports a
+        /// warning once managed memory is over 1000 MB. GetTotalMemory(false) does not force a
+        /// collection. Any exception is swallowed, so this call never disrupts the caller.
+        /// </summary>
+        public static void LogMemoryStatus(string context = "")
+        {
+            try
+            {
+                int gen2After = GC.CollectionCount(2);
+                // Bytes divided by 1024 twice gives MB; 1,572,864 bytes becomes 1.5 MB.
+                double managedMB = GC.GetTotalMemory(false) / 1024.0 / 1024.0;
+
+                if (gen2After > _lastGen2Count)
+                {
+                    Log.Info($"[GC] Gen2 collection #{gen2After} | Memory: {managedMB:F1} MB | {context}");
+                    _lastGen2Count = gen2After;
+                }
+
+                if (managedMB > 1000)
+                {
+                    SimpleDebugText($"[MEMORY WARNING] {managedMB:F1} MB | Gen0: {GC.CollectionCount(0)} Gen1: {GC.CollectionCount(1)} Gen2: {gen2After} | {context}");
+                }
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// White when val is true, otherwise dark orange.
+        /// </summary>
+        public static void SwitchSetupLbColor(Label tmp, bool val)
+        {
+            if (val)
+            {
+                tmp.Foreground = Brushes.White;
+            }
+            else
+            {
+                tmp.Foreground = Brushes.DarkOrange;
+            }
+        }
+    }
+}
