@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace GarbeRel
+namespace TeamTelemetry_F1
 {
     [System.Runtime.Versioning.SupportedOSPlatform("windows")]
     public partial class MainWindow : Window

@@ -32,7 +32,7 @@ using ClosedXML.Excel;
 using Microsoft.VisualBasic;
 using LiveCharts.Definitions.Series;
 
-namespace TeamTelemetry_F1_2023
+namespace TeamTelemetry_F1
 {
     /// <summary>
     /// Interaction logic for MainWindow.xaml

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 
-namespace TeamTelemetry_F1_2023
+namespace TeamTelemetry_F1
 {
     /// <summary>
     /// Interaction logic for Preferences.xaml

@@ -10,7 +10,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 
-namespace TeamTelemetry_F1_2023
+namespace TeamTelemetry_F1
 {
     public partial class TabWindow : Window
     {

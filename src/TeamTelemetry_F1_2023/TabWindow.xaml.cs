@@ -4,7 +4,7 @@ using System.Windows.Media;
 using LiveCharts;
 using LiveCharts.Wpf;
 
-namespace TeamTelemetry_F1_2023
+namespace TeamTelemetry_F1
 {
     public partial class TabWindow : Window
     {

@@ -1,6 +1,6 @@
 using MySqlConnector;
 
-namespace TeamTelemetry_F1_2023
+namespace TeamTelemetry_F1
 {
     /// <summary>
     /// One summary row; all four values are strings, so callers must parse before doing arithmetic
