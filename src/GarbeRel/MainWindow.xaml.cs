@@ -437,13 +437,13 @@ namespace TeamTelemetry_F1
                             if (m_car_data7[m_playerCarIndex].fuelConsLastLap > 0 && m_car_data7[m_playerCarIndex].fuelConsLastLap < 10)
                             {
                                 myChartFuel[m_playerCarIndex]++;
-                                windowTab.SeriesCollectionFuel[0].Values.Add((double)m_car_data7[m_playerCarIndex].fuelConsLastLap);
+                                windowTab?.SeriesCollectionFuel[0].Values.Add((double)m_car_data7[m_playerCarIndex].fuelConsLastLap);
                                 triggerChart = true;
                             }
                             if (myChart_cnt > 20)
                             {
                                 myChart_cnt--;
-                                if (windowTab.SeriesCollectionFuel[0].Values.Count > 0)
+                                if (windowTab != null && windowTab.SeriesCollectionFuel[0].Values.Count > 0)
                                     windowTab.SeriesCollectionFuel[0].Values.RemoveAt(0);
                             }
                             triggerChart = true;
@@ -456,7 +456,7 @@ namespace TeamTelemetry_F1
                             }
                             if (m_car_data7[m_playerCarIndex].m_enginePowerMax > 0)
                             {
-                                windowTab.SeriesCollectionEnginePower[0].Values.Add(m_car_data7[m_playerCarIndex].m_enginePowerMax / 1000.0);
+                                windowTab?.SeriesCollectionEnginePower[0].Values.Add(m_car_data7[m_playerCarIndex].m_enginePowerMax / 1000.0);
                                 m_car_data7[m_playerCarIndex].m_enginePowerMax = 0;
                             }
                         }
@@ -1228,6 +1228,7 @@ namespace TeamTelemetry_F1
                     }
                 }
 
+                MeasurementSample();
                 // Button status for F1 2020
                 m_buttonStatus = BitConverter.ToUInt32(receiveBytes, 1300);
                 if (m_buttonStatus != m_buttonStatus_old && m_buttonStatus > 0 && m_buttonStatus_old == 0)
@@ -1405,6 +1406,7 @@ namespace TeamTelemetry_F1
                     finalDriverName[m_car_data8[i].m_position] = driverName[m_car_data4[i].m_driverId];
                     finalDriverId[m_car_data8[i].m_position] = m_car_data4[i].m_driverId;
                     finalDriverTeamId[m_car_data8[i].m_position] = m_car_data4[i].m_teamId;
+                    m_Platz_finish[m_car_data8[i].m_position] = i;
                     finalDriverRaceNumber[m_car_data8[i].m_position] = m_car_data4[i].m_raceNumber;
                     finalDriverResult[m_car_data8[i].m_position] = mResultStatus[m_car_data8[i].m_resultStatus];
                     finalDriverLaps[m_car_data8[i].m_position] = m_car_data8[i].m_numLaps;
@@ -1460,6 +1462,14 @@ namespace TeamTelemetry_F1
                 finish_fastest_laptime = temp_FastestLapTime_finish;
                 finish_fastest_laptimeLap = temp_FastestLapTimeLap_finish;
                 finishFastLapDriver = finish_fastest_laptimeDriver;
+                Datenbank_SessionSpeichern();
+                finishMaxLaps = Math.Min(finish_laps, _maxRunde);
+                finishDataS1 = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataS2 = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataS3 = new double[finishNumDrivers + 1, finishMaxLaps + 1];
+                finishDataLapTime = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataStopsTime = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataInvalidLap = new int[finishNumDrivers + 1, finishMaxLaps + 1];
+                finishDataCoasting = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataFullLoad = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataKPIsteer = new double[finishNumDrivers + 1, finishMaxLaps + 1];
+                finishERSDeployed = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishERSStored = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataTopSpeed = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataFuel = new double[finishNumDrivers + 1, finishMaxLaps + 1];
+                prepFinish = true;
+                Dispatcher.BeginInvoke(new Action(() => { windowRaceTimingTable ??= new RaceTimeTable(); WindowFinish = ShowToolWindow(WindowFinish); prepareFinish(); prepareFinishLapHistory(); }));
             }
 
             statusData = true;
@@ -1475,7 +1485,7 @@ namespace TeamTelemetry_F1
             else
                 cntQLapTime = counterUDP;
 
-            if (counterUDP % pStreamLabsCycle == 0)
+            if (pStreamLabsCycle > 0 && counterUDP % pStreamLabsCycle == 0)
             {
                 if (pStreamLabs || pJsonExport)
                 {
@@ -1611,7 +1621,7 @@ namespace TeamTelemetry_F1
                 if (m_car_data2[m_playerCarIndex].m_carPosition > 0 && m_car_data2[m_playerCarIndex].m_carPosition - 1 < m_Platz.Length)
                     m_car_data2[m_playerCarIndex].m_timeDistance = m_car_data2[m_playerCarIndex].m_driverFirstDelta - m_car_data2[m_Platz[m_car_data2[m_playerCarIndex].m_carPosition - 1]].m_driverFirstDelta;
             }
-            if (counterUDP_DisplayMap % pRaceTrackTask == 0 && m_packetId != 3)
+            if (pRaceTrackTask > 0 && counterUDP_DisplayMap % pRaceTrackTask == 0 && m_packetId != 3)
             {
                 triggerMapDisplay = true;
                 if (statusData) UpdateText(m_playerCarIndex);

@@ -389,7 +389,7 @@ namespace TeamTelemetry_F1
                 // in place as the value changes.
                 ushort[] glyphIndices = speedFont.GetGlyphs("0");
                 float[] digitAdvances = new float[1];
-                speedFont.GetGlyphWidths(glyphIndices, digitAdvances);
+                digitAdvances = speedFont.GetGlyphWidths(glyphIndices);
                 float digitAdvance = digitAdvances[0];
 
                 string safeSpeed = Speed ?? string.Empty;
@@ -937,15 +937,10 @@ namespace TeamTelemetry_F1
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // DragMove blocks until the button is released, so the position read after it is the
-            // final dropped position, which is then mirrored into the stored fields and the
-            // preference text boxes.
+            // final dropped position, which is then stored as this window's own position.
             this.DragMove();
-            MainWindow.windowRace4Left = this.Left;
-            MainWindow.windowRace4Top = this.Top;
-            // The "#" format writes whole numbers with invariant culture; a position of 0 formats
-            // as an empty string.
-            MainWindow.windowPreferences.tb_pGameInX4.Text = MainWindow.windowRace4Left.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
-            MainWindow.windowPreferences.tb_pGameInY4.Text = MainWindow.windowRace4Top.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
+            MainWindow.pWidgetDashboardOneX = this.Left;
+            MainWindow.pWidgetDashboardOneY = this.Top;
         }
 
         private void Window_Deactivated(object? sender, EventArgs e)

@@ -28,145 +28,13 @@ using QuestPDF.Helpers;
 using QuestPDF.Infrastructure;
 using SkiaSharp;
 using Microsoft.Win32;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 
 namespace TeamTelemetry_F1
 {
     public partial class MainWindow : Window
     {
-        public static bool pW2Interval = false;
-
-        public static bool pW2LastLapTimes = false;
-
-        public static bool pW2Penalty = false;
-
-        public static bool pW2Stops = false;
-
-        public static bool pW2PositionChange = false;
-
-        public static bool pW2PositionOnly = false;
-
-        public static bool pW2lastLap = false;
-
-        public static bool pTabStrategy = false;
-
-        public static bool pTabStatistics = false;
-
-        public static bool pTabRaceTrack = false;
-
-        public static bool pTabQBest = false;
-
-        public static bool pTabRaceLive = false;
-
-        public static bool pTabVehicleStatus = false;
-
-        public static bool pTabRival = false;
-
-        public static bool pTabCareer = false;
-
-        public static bool pTabRacePrep = false;
-
-        public static bool pTabSetup = false;
-
-        public static bool pTabRStrategy = false;
-
-        public static bool pTabRStatistics = false;
-
-        public static bool pTabRRaceTrack = false;
-
-        public static bool pTabRQBest = false;
-
-        public static bool pTabRRaceLive = false;
-
-        public static bool pTabRVehicleStatus = false;
-
-        public static bool pTabRRival = false;
-
-        public static bool pTabRCareer = false;
-
-        public static bool pTabRRacePrep = false;
-
-        public static bool pTabRSetup = false;
-
-        public static FontFamily family = null;
-
-        /// <summary>
-        /// Used as the fixed base height of the race track setup grid; each car adds 50 on top, so
-        /// 20 cars give 1200.
-        /// </summary>
-        private const int _maxRunde = 200;
-
-        public const int _cntRaceDriverSession = 50;
-
-        public static byte m_num_cars_calc = 0;
-
-        public static string[] driverName = new string[_cntRaceDriverSession];
-
-        public static int[] m_Platz = new int[30];
-
-        public static int[] m_teamID = new int[200];
-
-        public static string pathOwnSeasonIDTable = Path.Combine(AppContext.BaseDirectory, "Data", "DirectorySessionId.txt");
-
-        public static RaceTrack windowRaceTrack;
-
-        public static DriverEdit windowDriverEdit;
-
-        public static ulong m_sessionUID = 0uL;
-
-        public static int displayTabCycle = 0;
-
-        public static bool triggerRaceTable = false;
-
-        public static bool triggerTabTable = false;
-
-        public static bool triggerButton2 = false;
-
-        public static int finishNumDrivers = 0;
-
-        /// <summary>
-        /// Sized 31 so that driver slots 1..30 can be indexed directly; slot 0 is not used by the
-        /// loops here, which start at 1.
-        /// </summary>
-        public static int[] finalDriverPos = new int[31];
-
-        public static string[] finalDriverName = new string[31];
-
-        public static string[] finalDriverNameAbrv = new string[31];
-
-        public static byte m_sessionType = 0;
-
-        public static bool m_sessionTypeR = false;
-
-        public static bool m_sessionTypePQ = false;
-
-        public static int[] m_driverIdAbr = new int[_cntRaceDriverSession];
-
-        public static SolidColorBrush[] teamColorsArray = new SolidColorBrush[20];
-
-        public static bool[] infoLapTimeLap0Checked = new bool[31];
-
-        public static Dictionary<string, string> dirSessionId = new Dictionary<string, string>();
-
-        public static int displayCycle = 0;
-
-        private DateTime d = new DateTime(0L);
-
-        public static bool triggerButton = false;
-
-        public static bool triggerQLapTime = false;
-
-        public static SolidColorBrush[] driverColor = new SolidColorBrush[31];
-
-        public static SolidColorBrush[] driverColorText = new SolidColorBrush[31];
-
-        public static int finishSelectDriver = 0;
-
-        public static bool[] infoRaceTrackDriverCheckBox = new bool[_cntRaceDriverSession];
-
-        public static bool[] infoRaceTrackDriverChecked = new bool[_cntRaceDriverSession];
-
-        public static int cnt_infoRaceTrackDriverChecked = 0;
-
         /// <summary>
         /// Loads "key;value" lines from the session ID file into dirSessionId. The "0" entry is
         /// always present, even when the file cannot be read. A key already in the dictionary is
@@ -685,7 +553,6 @@ namespace TeamTelemetry_F1
         }
 
         // Memory monitoring to detect leaks
-        private static int _lastGen2Count = 0;
         /// <summary>
         /// Logs only when a new gen-2 collection has happened since the last call, and reports a
         /// warning once managed memory is over 1000 MB. GetTotalMemory(false) does not force a

@@ -112,6 +112,8 @@ namespace TeamTelemetry_F1
         /// <summary>
         /// Highest lap index kept per driver. Every per-lap array below is sized _maxRunde + 1,
         /// which is 201, so lap 200 is still a valid index.
+        /// Used as the fixed base height of the race track setup grid; each car adds 50 on top, so
+        /// 20 cars give 1200.
         /// </summary>
         private const int _maxRunde = 200; //pMaxRunde+1
         private const int _maxSamples = 10000;
@@ -415,7 +417,7 @@ namespace TeamTelemetry_F1
         public static bool pRacingHub;
         public static bool pJsonExport;
 
-        public static string connTeamOnlineServicesString = @"Server=192.168.1.11;User ID=sqlUser;Password=<PASSWORD>;Database=TT_Data_Stats;port=3306;SslMode=none;ConnectionTimeout=2;"; // PHP Script
+        public static string connTeamOnlineServicesString = @"Server=127.0.0.1;User ID=sqlUser;Password=<PASSWORD>;Database=TT_Data_Stats;port=3306;SslMode=none;ConnectionTimeout=2;"; // PHP Script
         /// <summary>
         /// Static field initializers run once, in the order they appear. This string is built from
         /// the values TThost, mysqlPasswordOnlineRacing and databaseOnlineRacing have at that
@@ -528,10 +530,9 @@ namespace TeamTelemetry_F1
         public static int global_driverID;
 
         // multiplayer
-        public static string[] driverAbr = new string[50]; // new 2021
+        public static string[] driverAbr = new string[300]; // new 2021
         /// <summary>
-        /// Holds 300 entries, while driverAbr holds only 50. An index that is valid here is not
-        /// always valid for driverAbr.
+        /// Holds 300 entries, as driverAbr does, so every driver id indexes both.
         /// </summary>
         public static string[] driverName = new string[300];                   // up to 50 drivers in multiplayer (official server allow 20) - 28 number[200] -> otherwise enlongate!
         public static int[] driverTelemetry = new int[300];        //  dynamic uint: true/false
@@ -776,7 +777,7 @@ namespace TeamTelemetry_F1
         public static int tempPlayerRaceNumber;
 
         // File Paths
-        public static string pathMeasString, pathOwnSeasonIDTable, pathCareerSeasonIDTable;
+        public static string pathMeasString, pathOwnSeasonIDTable = System.IO.Path.Combine(AppContext.BaseDirectory, "Data", "DirectorySessionId.txt"), pathCareerSeasonIDTable;
         public static string pathResultString, pathSetupString, pathStrategyString, pathTracks, pathDatabase, pathDatabaseFile, pathStreamLabs;
 
         // Measurement Writing Booleans
@@ -1016,8 +1017,12 @@ namespace TeamTelemetry_F1
         public static int finishNumDrivers;
         public static string finishDate;
         // neutral
-        public static int[] finalDriverPos, finalDriverGridPos;
-        public static string[] finalDriverName, finalDriverNameAbrv;
+        /// <summary>
+        /// Sized 31 so that driver slots 1..30 can be indexed directly; slot 0 is not used by the
+        /// loops here, which start at 1.
+        /// </summary>
+        public static int[] finalDriverPos = new int[31], finalDriverGridPos;
+        public static string[] finalDriverName = new string[31], finalDriverNameAbrv = new string[31];
         public static int[] finalDriverNationalty, finalDriverId, finalDriverTeamId;
         public static string[] finalDriverTeamName;
         public static int[] finalDriverRaceNumber; // new 2021
@@ -1247,7 +1252,7 @@ namespace TeamTelemetry_F1
         // set w2 colorsArray
         public static byte Alpha;
 
-        public static SolidColorBrush[] posColorsArray, weatherColorsArray, teamColorsArray, teamColorsArrayText;
+        public static SolidColorBrush[] posColorsArray, weatherColorsArray, teamColorsArray = new SolidColorBrush[20], teamColorsArrayText;
 
         // color array for teams update when new player enters
         public static SolidColorBrush myTeamBrush;
@@ -1288,14 +1293,14 @@ namespace TeamTelemetry_F1
         private System.Globalization.CultureInfo culture;
         private System.DateTime d = System.DateTime.Now;
 
-        public static string database;
-        public static readonly string mysql_password = "";
-        public static readonly string username;
-        public static string TThost, TThostAbout;
-        public static string TThostOnlineRacing;
-        public static string databaseOnlineRacing;
-        public static readonly string usernameOnlineRacing;
-        public static readonly string mysqlPasswordOnlineRacing;
+        public static string database = "TT_Data_Stats";
+        public static string mysql_password = "";
+        public static string username = "sqlUser";
+        public static string TThost = "127.0.0.1", TThostAbout = "127.0.0.1";
+        public static string TThostOnlineRacing = "127.0.0.1";
+        public static string databaseOnlineRacing = "TT_OnlineRacing";
+        public static string usernameOnlineRacing = "sqlUser";
+        public static string mysqlPasswordOnlineRacing = "";
         private double fuelConsAvg;
 
         //updater
@@ -1796,11 +1801,11 @@ namespace TeamTelemetry_F1
         private static int[] fDriverTyres7, fDriverTyresHist7;
         private static int[] fDriverTyres8, fDriverTyresHist8;
         private static int[,] fDriverTyreChangeLaps;
-        public static SolidColorBrush[] driverColor;
-        public static SolidColorBrush[] driverColorText;
+        public static SolidColorBrush[] driverColor = new SolidColorBrush[31];
+        public static SolidColorBrush[] driverColorText = new SolidColorBrush[31];
         public static int finishSelectDriver;
-        public static bool[] infoRaceTrackDriverCheckBox;
-        public static bool[] infoRaceTrackDriverChecked;
+        public static bool[] infoRaceTrackDriverCheckBox = new bool[_cntRaceDriverSession];
+        public static bool[] infoRaceTrackDriverChecked = new bool[_cntRaceDriverSession];
         public static int cnt_infoRaceTrackDriverChecked;
 
         private static long _lastGcLogTicks;

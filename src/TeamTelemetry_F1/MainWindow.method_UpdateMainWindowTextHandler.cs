@@ -21,7 +21,7 @@ using QuestPDF.Infrastructure;
 using SkiaSharp;
 namespace TeamTelemetry_F1
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		/// <summary>
 		/// Event handler that forwards the index it receives to TranslationM, which applies the

@@ -16,7 +16,7 @@ namespace TeamTelemetry_F1
             {
                 // Uses the DPI of the track window rather than of targetCanvas so FormattedText is
                 // measured at that window's scale.
-                var dpiScale = System.Windows.Media.VisualTreeHelper.GetDpi(windowRaceTrack).DpiScaleX;
+                var dpiScale = System.Windows.Media.VisualTreeHelper.GetDpi((System.Windows.Media.Visual)windowRaceTrack ?? targetCanvas).DpiScaleX;
 
                 // --- Static track description ---
                 if (snapshot.ShowTrackDesc && snapshot.NumTrackDescriptions > 0)

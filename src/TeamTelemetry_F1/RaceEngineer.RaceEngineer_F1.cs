@@ -9,11 +9,11 @@ namespace TeamTelemetry_F1
         private void cmb_FormulaTypesSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox cmb = sender as ComboBox;
-            if (cmb != null)
+            if (cmb != null && cmb.SelectedIndex >= 0)
             {
                 // The era is stored before the updates below so that they recalculate with the
                 // newly picked era.
-                MainWindow.m_era = (byte)(cmb.SelectedIndex);
+                tyreHistorySelectedEra = cmb.SelectedIndex;
 
                 UpdateRacePrep();
                 UpdatePitstopStrategyPreparation();

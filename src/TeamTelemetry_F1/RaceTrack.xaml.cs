@@ -62,7 +62,7 @@ namespace TeamTelemetry_F1
             pRaceTrack = false;
             if (!pTabRaceTrack && !pWidget5)
             {
-                raceTrackUpdater.Stop();
+                raceTrackUpdater?.Stop();
             }
         }        
 
@@ -79,6 +79,7 @@ namespace TeamTelemetry_F1
                 var result = trackDict.FirstOrDefault(x => x.Value == newValue);
                 m_trackId = (byte)result.Key;
                 LoadTrack((byte)result.Key);
+                ApplyTrackMapView();
             }
 
             TrackMapLayoutUpdate();
@@ -102,8 +103,8 @@ namespace TeamTelemetry_F1
             RotateTrack(sld_rotate.Value);
             DrawRaceTrackWindow(m_trackId);
             DrawRaceTrackWindowPosition(m_trackId);
-            windowRace5.DrawTrack(m_trackId);
-            windowRace5.DrawRaceTrackPosition(m_trackId);
+            windowRace5?.DrawTrack(m_trackId);
+            windowRace5?.DrawRaceTrackPosition(m_trackId);
 
             switch (trackinfo)
             {
@@ -246,7 +247,7 @@ namespace TeamTelemetry_F1
             RotateTrack(sld_rotate.Value);
             DrawRaceTrackWindow(m_trackId);
             DrawRaceTrackTab(m_trackId);
-            windowRace5.DrawTrack(m_trackId);
+            windowRace5?.DrawTrack(m_trackId);
 
             // Setting these flags makes the next position draw re-place the description labels to
             // match the new rotation.
@@ -293,7 +294,7 @@ namespace TeamTelemetry_F1
             RotateTrack(sld_rotate.Value);
             DrawRaceTrackWindow(m_trackId);
             DrawRaceTrackTab(m_trackId);
-            windowRace5.DrawTrack(m_trackId);
+            windowRace5?.DrawTrack(m_trackId);
 
             trackDesc = true;
             showTrackDescFirstTime = true;
@@ -353,7 +354,7 @@ namespace TeamTelemetry_F1
         }
         private void SaveSettings_Click(object sender, RoutedEventArgs e)
         {
-            var trackName = "Track_Settings_" + m_trackId.ToString() + "_" + mTrack[m_trackId] + ".csv";
+            var trackName = TrackSettingsFileName(m_trackId);
 
             var fileMeasure = Path.Combine(pathTracks, trackName);
 
@@ -442,6 +443,9 @@ namespace TeamTelemetry_F1
                 track_scale[m_trackId] = Convert.ToInt16(sld_size.Value) * 10;
                 track_x[m_trackId] = zx_start;
                 track_y[m_trackId] = zy_start;
+                // the finished drags are part of the saved origin now
+                MouseXS = 0;
+                MouseYS = 0;
             }
             catch
             {
@@ -500,7 +504,7 @@ namespace TeamTelemetry_F1
 
                 DrawRaceTrackWindow(m_trackId);
                 DrawRaceTrackTab(m_trackId);
-                windowRace5.DrawTrack(m_trackId);
+                windowRace5?.DrawTrack(m_trackId);
                 DrawRaceTrackWindowPosition(m_trackId);
             }
         }
@@ -643,14 +647,14 @@ namespace TeamTelemetry_F1
             // Both windows' checkboxes are kept in step. Setting IsChecked to a value it already
             // has raises no new event, so the handlers do not call each other endlessly.
             pPitStopSim = true;
-            windowTab.chk_pitStop.IsChecked = true;
+            if (windowTab != null) windowTab.chk_pitStop.IsChecked = true;
             windowRaceTrack.chk_pitStop.IsChecked = true;
         }
 
         private void chk_pitStop_Unchecked(object sender, RoutedEventArgs e)
         {
             pPitStopSim = false;
-            windowTab.chk_pitStop.IsChecked = false;
+            if (windowTab != null) windowTab.chk_pitStop.IsChecked = false;
             windowRaceTrack.chk_pitStop.IsChecked = false;
         }
 
@@ -669,6 +673,8 @@ namespace TeamTelemetry_F1
         {
             // Reloads the track data, so edits made to the description file become visible.
             MainWindow.LoadTrack(m_trackId);
+            LoadTrackDescriptions(m_trackId);
+            RotateTrack(sld_rotate.Value);
             DrawRaceTrackWindow(m_trackId);
             DrawRaceTrackWindowPosition(m_trackId);
         }
@@ -691,16 +697,22 @@ namespace TeamTelemetry_F1
             // Mirrors the rival pit-stop flag onto every checkbox that shows it.
             pRivalPitstopSimulation = true;
             windowRaceTrack.cmbTrackMapRivalPitStop.IsChecked = true;
-            windowTab.cmbTrackMapRivalPitStop.IsChecked = true;
-            windowTab.cmbRivalPitStop.IsChecked = true;
+            if (windowTab != null)
+            {
+                windowTab.cmbTrackMapRivalPitStop.IsChecked = true;
+                windowTab.cmbRivalPitStop.IsChecked = true;
+            }
         }
 
         private void RivalPitstopSimulation_Unchecked(object sender, RoutedEventArgs e)
         {
             pRivalPitstopSimulation = false;
             windowRaceTrack.cmbTrackMapRivalPitStop.IsChecked = false;
-            windowTab.cmbTrackMapRivalPitStop.IsChecked = false;
-            windowTab.cmbRivalPitStop.IsChecked = false;
+            if (windowTab != null)
+            {
+                windowTab.cmbTrackMapRivalPitStop.IsChecked = false;
+                windowTab.cmbRivalPitStop.IsChecked = false;
+            }
         }
         #endregion
 

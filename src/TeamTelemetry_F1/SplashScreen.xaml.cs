@@ -218,9 +218,9 @@ namespace TeamTelemetry_F1
             }
 
             // TeamOnline Verbindungs-String setzen
-            MainWindow.connTeamOnlineServicesString = "Server=" + MainWindow.TThost + ";Database=" + MainWindow.database + ";port=" + MainWindow.port + ";User Id=" + MainWindow.username + ";password=" + MainWindow.mysql_password + ";SslMode=None;Pooling=true;MinimumPoolSize=1;MaximumPoolSize=5";
+            MainWindow.connTeamOnlineServicesString = "Server=" + MainWindow.TThost + ";Database=" + MainWindow.database + ";port=" + MainWindow.mysqlPort + ";User Id=" + MainWindow.username + ";password=" + MainWindow.mysql_password + ";SslMode=None;Pooling=true;MinimumPoolSize=1;MaximumPoolSize=5";
             // OnlineRacing Verbindungs-String setzen
-            MainWindow.connOnlineRacingString = "Server=" + MainWindow.TThostOnlineRacing + ";Database=" + MainWindow.databaseOnlineRacing + ";port=" + MainWindow.port + ";User Id=" + MainWindow.usernameOnlineRacing + ";password=" + MainWindow.mysqlPasswordOnlineRacing + ";SslMode=None;Pooling=true;MinimumPoolSize=1;MaximumPoolSize=5";
+            MainWindow.connOnlineRacingString = "Server=" + MainWindow.TThostOnlineRacing + ";Database=" + MainWindow.databaseOnlineRacing + ";port=" + MainWindow.mysqlPort + ";User Id=" + MainWindow.usernameOnlineRacing + ";password=" + MainWindow.mysqlPasswordOnlineRacing + ";SslMode=None;Pooling=true;MinimumPoolSize=1;MaximumPoolSize=5";
 
             // Online Racing DB test
             bool connectable = RemoteDatabaseHelper.DatabaseOnlineRacingCheck(MainWindow.connOnlineRacingString);
@@ -287,7 +287,7 @@ namespace TeamTelemetry_F1
                         tb_splashText.Content = "Connection to TeamTelemetry Services.  Timeout. Trying again...";
                         MainWindow.SimpleDebugText(DateTime.Now.ToString() + ": No connection to " + MainWindow.TThost);
                         MainWindow.TThost = MainWindow.TThostAbout;
-                        MainWindow.connTeamOnlineServicesString = "Server=" + MainWindow.TThost + ";Database=" + MainWindow.database + ";port=" + MainWindow.port + ";User Id=" + MainWindow.username + ";password=" + MainWindow.mysql_password + ";SslMode=None";
+                        MainWindow.connTeamOnlineServicesString = "Server=" + MainWindow.TThost + ";Database=" + MainWindow.database + ";port=" + MainWindow.mysqlPort + ";User Id=" + MainWindow.username + ";password=" + MainWindow.mysql_password + ";SslMode=None";
                     }
                     else if (resultUserPwControl == 3)
                     {
@@ -304,7 +304,7 @@ namespace TeamTelemetry_F1
                         tb_splashText.Content = "Connection to TeamTelemetry Services.  No connection. Trying again...";
                         MainWindow.SimpleDebugText(DateTime.Now.ToString() + ": No connection to " + MainWindow.TThost);
                         MainWindow.TThost = MainWindow.TThostAbout;
-                        MainWindow.connTeamOnlineServicesString = "Server=" + MainWindow.TThost + ";Database=" + MainWindow.database + ";port=" + MainWindow.port + ";User Id=" + MainWindow.username + ";password=" + MainWindow.mysql_password + ";SslMode=None";
+                        MainWindow.connTeamOnlineServicesString = "Server=" + MainWindow.TThost + ";Database=" + MainWindow.database + ";port=" + MainWindow.mysqlPort + ";User Id=" + MainWindow.username + ";password=" + MainWindow.mysql_password + ";SslMode=None";
                     }
                 }
             });
@@ -477,6 +477,7 @@ namespace TeamTelemetry_F1
                         MainWindow.TThomepage = (MainWindow.TThomepage == 0) ? 1 : 0;
                 });
             }
+            MainWindow.WriteIniFile(); // keeps the offline-mode and homepage choices made above
         }
 
         private static async Task changeLogTextReadAsync()

@@ -20,6 +20,7 @@ using Svg.Skia;
 using Svg.DataTypes;
 using LiveCharts;
 using MathNet.Numerics;
+using Window = System.Windows.Window;
 using System.Threading.Channels;
 using System.Diagnostics;
 using System.Windows.Shapes;
@@ -442,7 +443,7 @@ namespace TeamTelemetry_F1
 
                     }
 
-                    string info = tabItem.Header.ToString();
+                    string info = tabItem == tab_Statistic ? "Statistics" : tabItem == tb_racePrep ? "RacePrep" : tabItem.Header?.ToString();
 
                     switch (info)
                     {

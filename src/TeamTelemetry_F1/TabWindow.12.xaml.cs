@@ -717,45 +717,5 @@ namespace TeamTelemetry_F1
             this.myTDAActive = false;
             this.DrawCursor(0.0, 0.0);
         }
-
-        private void btnSetUpSetup_Click(object sender, RoutedEventArgs e)
-        {
-            // Only acts when the setup info panel is hidden, so repeated clicks do not restart the
-            // animation.
-            if (this.showGrSetupSetup)
-                return;
-            int width = 420;
-            int hide = 0;
-            DoubleAnimation animation1 = new DoubleAnimation((double)width, new Duration(TimeSpan.FromMilliseconds(100.0)));
-            DoubleAnimation animation2 = new DoubleAnimation((double)hide, new Duration(TimeSpan.FromMilliseconds(100.0)));
-            this.grSetupInfo.BeginAnimation(FrameworkElement.WidthProperty, (System.Windows.Media.Animation.AnimationTimeline)animation1);
-            this.grSetupData.BeginAnimation(FrameworkElement.WidthProperty, (System.Windows.Media.Animation.AnimationTimeline)animation2);
-            FocusManager.SetFocusedElement((DependencyObject)this, (IInputElement)this.grSetupInfo);
-            this.showGrSetupSetup = true;
-        }
-
-        private void btnSetUpData_Click(object sender, RoutedEventArgs e)
-        {
-            if (!this.showGrSetupSetup)
-                return;
-            int hide = 0;
-            int width = 420;
-            DoubleAnimation animation1 = new DoubleAnimation((double)hide, new Duration(TimeSpan.FromMilliseconds(100.0)));
-            DoubleAnimation animation2 = new DoubleAnimation((double)width, new Duration(TimeSpan.FromMilliseconds(100.0)));
-            this.grSetupInfo.BeginAnimation(FrameworkElement.WidthProperty, (System.Windows.Media.Animation.AnimationTimeline)animation1);
-            this.grSetupData.BeginAnimation(FrameworkElement.WidthProperty, (System.Windows.Media.Animation.AnimationTimeline)animation2);
-            FocusManager.SetFocusedElement((DependencyObject)this, (IInputElement)this.grSetupData);
-            this.showGrSetupSetup = false;
-            // Data is prepared only after switching to the data panel.
-            this.prepareSetupData(1);
-        }
-
-        private void myTelemetry1_MouseRightButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            this.zoomWindowX_Start = 0.0;
-            this.updateDiagram1((int)this.cursorXbegin.X, (int)this.cursorXend.X);
-            this.updateDiagram3((int)this.cursorXbegin.X, (int)this.cursorXend.X);
-            zoom = false;
-        }
     }
 }

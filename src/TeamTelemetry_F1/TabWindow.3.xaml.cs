@@ -324,15 +324,15 @@ namespace TeamTelemetry_F1
             topSpeed.topSpeed = "242";
             topSpeed.topSpeedAvg = "213";
             observableCollection2.Add(topSpeed);
-            this.topSpeedInfoTable = observableCollection1;
-            if (this.topSpeedInfoTable.Count > 0)
-                this.topSpeedInfoTable.Clear();
+            topSpeedInfoTable = observableCollection1;
+            if (topSpeedInfoTable.Count > 0)
+                topSpeedInfoTable.Clear();
             // Because the source is an ObservableCollection, rows added later appear in the list
             // without reassigning ItemsSource.
-            this.lst_raceStatsTab.ItemsSource = (IEnumerable)this.topSpeedInfoTable;
+            this.lst_raceStatsTab.ItemsSource = (IEnumerable)topSpeedInfoTable;
             // The same pattern as the top-speed table: one sample entry is created and cleared, so
             // the collection starts empty.
-            this.myTrackDescSetup = new ObservableCollection<RaceTrackDescription>()
+            myTrackDescSetup = new ObservableCollection<RaceTrackDescription>()
             {
           new RaceTrackDescription()
           {
@@ -343,8 +343,8 @@ namespace TeamTelemetry_F1
             descOffsetY = 0.0
           }
             };
-            if (this.myTrackDescSetup.Count > 0)
-                this.myTrackDescSetup.Clear();
+            if (myTrackDescSetup.Count > 0)
+                myTrackDescSetup.Clear();
             // All statistics labels are blanked. Only the time-remaining label keeps its prefix
             // text.
             this.lb_m_sessionTimeLeftStatistics.Content = (object)"Time remaining: ";
@@ -780,7 +780,7 @@ namespace TeamTelemetry_F1
             seriesCollection22.Add(lineSeries34);
             // Telemetry3 is not cleared here. Its four series keep seven placeholder values each
             // until other code replaces them.
-            this.SeriesCollectionTelemetry3 = seriesCollection18;
+            SeriesCollectionTelemetry3 = seriesCollection18;
             this.myTelemetry3.DisableAnimations = true;
             SeriesCollection seriesCollection23 = new SeriesCollection();
             SeriesCollection seriesCollection24 = seriesCollection23;
@@ -1527,7 +1527,7 @@ namespace TeamTelemetry_F1
             chartValues47.Add(27.0);
             lineSeries87.Values = (IChartValues)chartValues47;
             seriesCollection73.Add(lineSeries86);
-            this.SeriesCollectionRace2PrepWeatherInfo1 = seriesCollection71;
+            SeriesCollectionRace2PrepWeatherInfo1 = seriesCollection71;
             // The strategy chart holds, by index: 0 Rain, 1 Soft, 2 Medium, 3 Hard, 4 Inter, 5
             // Wet, 6 Laptime. Thickness 4 with markers of size 8 makes each point visible. None of
             // these series is cleared here.
@@ -1941,18 +1941,18 @@ namespace TeamTelemetry_F1
             // stored in the property.
             this.pitstopScenarioPlot.Series = this.SeriesCollectionPitStopScenario;
             // The sample entry is removed at once, so the collection starts empty.
-            this.tyreWearCollection = new ObservableCollection<SessionHistortyData>()
+            tyreWearCollection = new ObservableCollection<SessionHistortyData>()
             {
           new SessionHistortyData() { TyreType = "Melbourne" }
             };
-            this.tyreWearCollection.Clear();
+            tyreWearCollection.Clear();
             // Same pattern as the tyre wear collection: it is built with one sample entry and
             // emptied immediately.
-            this.fuelConsumptionCollection = new ObservableCollection<SessionHistoryDataFuel>()
+            fuelConsumptionCollection = new ObservableCollection<SessionHistoryDataFuel>()
             {
           new SessionHistoryDataFuel() { FormulaType = "Melbourne" }
             };
-            this.fuelConsumptionCollection.Clear();
+            fuelConsumptionCollection.Clear();
             // The second rain collection has one series at index 0. It is cleared together with
             // the other weather collections just below.
             SeriesCollection seriesCollection101 = new SeriesCollection();
@@ -1979,7 +1979,7 @@ namespace TeamTelemetry_F1
             chartValues61.Add(15.0);
             lineSeries114.Values = (IChartValues)chartValues61;
             seriesCollection102.Add(lineSeries145);
-            this.SeriesCollectionRace2PrepWeatherInfo2 = seriesCollection101;
+            SeriesCollectionRace2PrepWeatherInfo2 = seriesCollection101;
             // Every weather series is cleared here: two temperature series and one rain series for
             // each of the two weather chart sets.
             if (((ICollection)((LineSeries)this.SeriesCollectionRacePrepWeatherInfo1[0]).Values).Count > 0)
@@ -1988,12 +1988,12 @@ namespace TeamTelemetry_F1
                 ((IList)((LineSeries)this.SeriesCollectionRacePrepWeatherInfo1[1]).Values).Clear();
             if (((ICollection)((LineSeries)this.SeriesCollectionRacePrepWeatherInfo2[0]).Values).Count > 0)
                 ((IList)((LineSeries)this.SeriesCollectionRacePrepWeatherInfo2[0]).Values).Clear();
-            if (((ICollection)((LineSeries)this.SeriesCollectionRace2PrepWeatherInfo1[0]).Values).Count > 0)
-                ((IList)((LineSeries)this.SeriesCollectionRace2PrepWeatherInfo1[0]).Values).Clear();
-            if (((ICollection)((LineSeries)this.SeriesCollectionRace2PrepWeatherInfo1[1]).Values).Count > 0)
-                ((IList)((LineSeries)this.SeriesCollectionRace2PrepWeatherInfo1[1]).Values).Clear();
-            if (((ICollection)((LineSeries)this.SeriesCollectionRace2PrepWeatherInfo2[0]).Values).Count > 0)
-                ((IList)((LineSeries)this.SeriesCollectionRace2PrepWeatherInfo2[0]).Values).Clear();
+            if (((ICollection)((LineSeries)SeriesCollectionRace2PrepWeatherInfo1[0]).Values).Count > 0)
+                ((IList)((LineSeries)SeriesCollectionRace2PrepWeatherInfo1[0]).Values).Clear();
+            if (((ICollection)((LineSeries)SeriesCollectionRace2PrepWeatherInfo1[1]).Values).Count > 0)
+                ((IList)((LineSeries)SeriesCollectionRace2PrepWeatherInfo1[1]).Values).Clear();
+            if (((ICollection)((LineSeries)SeriesCollectionRace2PrepWeatherInfo2[0]).Values).Count > 0)
+                ((IList)((LineSeries)SeriesCollectionRace2PrepWeatherInfo2[0]).Values).Clear();
             this.myTelemetry3.DisableAnimations = true;
             // Track and air temperature scale on Y axis 1, while rain percentage scales on axis 0.
             // Temperatures and rain are therefore read against separate scales on the same chart.
@@ -2067,18 +2067,18 @@ namespace TeamTelemetry_F1
             chartValues64.Add(27.0);
             lineSeries120.Values = (IChartValues)chartValues64;
             seriesCollection106.Add(lineSeries120);
-            this.SeriesCollectionRainPredictionInfo = seriesCollection103;
+            SeriesCollectionRainPredictionInfo = seriesCollection103;
             // Indexing AxisY[0] and AxisY[1] requires myRainPreditionInfo1 to declare at least two
             // Y axes in its XAML. With only one, the second index throws
             // ArgumentOutOfRangeException. Both axes round to whole numbers: 27.6 shows as "28".
             this.myRainPreditionInfo1.AxisY[0].LabelFormatter = (Func<double, string>)(value => value.ToString("0"));
             this.myRainPreditionInfo1.AxisY[1].LabelFormatter = (Func<double, string>)(value => value.ToString("0"));
-            if (((ICollection)((LineSeries)this.SeriesCollectionRainPredictionInfo[0]).Values).Count > 0)
-                ((IList)((LineSeries)this.SeriesCollectionRainPredictionInfo[0]).Values).Clear();
-            if (((ICollection)((LineSeries)this.SeriesCollectionRainPredictionInfo[1]).Values).Count > 0)
-                ((IList)((LineSeries)this.SeriesCollectionRainPredictionInfo[1]).Values).Clear();
-            if (((ICollection)((LineSeries)this.SeriesCollectionRainPredictionInfo[2]).Values).Count > 0)
-                ((IList)((LineSeries)this.SeriesCollectionRainPredictionInfo[2]).Values).Clear();
+            if (((ICollection)((LineSeries)SeriesCollectionRainPredictionInfo[0]).Values).Count > 0)
+                ((IList)((LineSeries)SeriesCollectionRainPredictionInfo[0]).Values).Clear();
+            if (((ICollection)((LineSeries)SeriesCollectionRainPredictionInfo[1]).Values).Count > 0)
+                ((IList)((LineSeries)SeriesCollectionRainPredictionInfo[1]).Values).Clear();
+            if (((ICollection)((LineSeries)SeriesCollectionRainPredictionInfo[2]).Values).Count > 0)
+                ((IList)((LineSeries)SeriesCollectionRainPredictionInfo[2]).Values).Clear();
             // Each performance chart pairs a "1" series in CornflowerBlue at index 0 with a "2"
             // series in red at index 1. This matches the mB1_ and mB2_ buffer names.
             SeriesCollection seriesCollection107 = new SeriesCollection();

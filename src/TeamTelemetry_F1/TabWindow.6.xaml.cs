@@ -96,7 +96,7 @@ namespace TeamTelemetry_F1
         {
             // The setup name always ends with the setup number label, e.g. "Monza_3", and is
             // rebuilt on every edit.
-            MainWindow.setupName = tb_setupName.Text.ToString() + "_" + lb_SetupNumber.Content.ToString();
+            MainWindow.setupName = tb_setupName.Text.ToString() + "_" + Convert.ToString(lb_SetupNumber.Content);
             Console.WriteLine(MainWindow.setupName);
         }
 

@@ -454,6 +454,105 @@ namespace TeamTelemetry_F1
                 // The collection must exist before DrawSetupLegend runs. Passing this makes the
                 // element the visual parent of every child added to it.
                 _children = new VisualCollection(this);
+
+                // Drawing happens only here in the constructor, so later changes to the static
+                // cursor or label data need a new instance to show.
+                DrawingVisual drawingVisual = new();
+                _children.Add(drawingVisual);
+
+                using (DrawingContext dc = drawingVisual.RenderOpen())
+                {
+                    double margin = 4;
+                    _ = MainWindow.track_raster[MainWindow.setupTrackId];
+
+                    TabWindow.rotateSetup = MainWindow.track_rotate[MainWindow.setupTrackId];
+                    // Converts the track rotation from degrees to radians, e.g. 90 becomes π/2
+                    // (about 1.5708).
+                    TabWindow.rotateSetup = (TabWindow.rotateSetup / 360) * 2 * Math.PI;
+
+                    // Rotates the cursor sample's world X/Z by the track angle. cursor1X.X is
+                    // truncated to an int and must stay within the 120000-sample buffers.
+                    double y1 = Math.Cos(TabWindow.rotateSetup) * TabWindow.m_world_x[(int)TabWindow.cursor1X.X] - (Math.Sin(TabWindow.rotateSetup) * TabWindow.m_world_z[(int)TabWindow.cursor1X.X]);
+                    double x1 = Math.Sin(TabWindow.rotateSetup) * TabWindow.m_world_x[(int)TabWindow.cursor1X.X] + (Math.Cos(TabWindow.rotateSetup) * TabWindow.m_world_z[(int)TabWindow.cursor1X.X]);
+
+                    double x2;
+                    double y2;
+
+                    if (!MainWindow.track_flip[MainWindow.setupTrackId])
+                    {
+                        // Flipped and unflipped tracks swap which rotated axis drives screen X.
+                        // Pixels are truncated to whole units, e.g. y1 = 500 and fscaleSetup = 2.5
+                        // give x2 = zx_startSetup + 200.
+                        x2 = TabWindow.zx_startSetup - (int)(y1 * -1 / TabWindow.fscaleSetup);
+                        y2 = TabWindow.zy_startSetup - (int)(x1 * -1 / TabWindow.fscaleSetup);
+                    }
+                    else
+                    {
+                        x2 = TabWindow.zx_startSetup + (int)(x1 * -1 / TabWindow.fscaleSetup);
+                        y2 = TabWindow.zy_startSetup - (int)(y1 * -1 / TabWindow.fscaleSetup);
+                    }
+
+                    //Marker Driver 1
+                    dc.DrawEllipse(Brushes.Red, new Pen(Brushes.Red, margin + 2), new Point(x2, y2), 6, 6);
+
+                    if (TabWindow.myTrackDescSetup.Count > 0)
+                    {
+                        double x3 = 0;
+                        double y3 = 0;
+                        double fSize = 8;
+
+                        for (int i = 0; i < MainWindow.m1_gesamt1; i++)
+                        {
+                            // Label points use setuptrackX1d/Z1d as stored, with no rotation
+                            // applied here.
+                            y1 = TabWindow.setuptrackX1d[i];
+                            x1 = TabWindow.setuptrackZ1d[i];
+
+                            if (!MainWindow.track_flip[MainWindow.setupTrackId])
+                            {
+                                x3 = TabWindow.zx_startSetup - (int)(y1 * -1 / TabWindow.fscaleSetup);
+                                y3 = TabWindow.zy_startSetup - (int)(x1 * -1 / TabWindow.fscaleSetup);
+                            }
+                            else
+                            {
+                                x3 = TabWindow.zx_startSetup + (int)(x1 * -1 / TabWindow.fscaleSetup);
+                                y3 = TabWindow.zy_startSetup - (int)(y1 * -1 / TabWindow.fscaleSetup);
+                            }
+
+                            for (int j = 0; j < TabWindow.myTrackDescSetup.Count; j++)
+                            {
+                                // Distance ×100 is rounded to an int to match descPos, e.g. 12.347
+                                // gives 1235. Every sample that rounds to the same value draws the
+                                // label again.
+                                if (Convert.ToInt32(TabWindow.setupdist1[i] * 100) == TabWindow.myTrackDescSetup[j].descPos)
+                                {
+                                    string descText = TabWindow.myTrackDescSetup[j].descText;
+
+                                    FlowDirection flowDirection;
+
+                                    // "R" lets the text run right from the anchor. Any other
+                                    // value, including null, draws it right-to-left from the
+                                    // anchor.
+                                    if (TabWindow.myTrackDescSetup[j].descAllignment == "R")
+                                        flowDirection = FlowDirection.LeftToRight;
+                                    else
+                                        flowDirection = FlowDirection.RightToLeft;
+
+                                    // A fixed culture and the element's DPI keep label size
+                                    // consistent across locales and monitors.
+                                    TabWindow.ftDescription = new FormattedText(descText,
+                                    System.Globalization.CultureInfo.GetCultureInfo("en-us"),
+                                    flowDirection,
+                                    new Typeface("Verdana"),
+                                    fSize, TabWindow.colorTrackDesc, VisualTreeHelper.GetDpi(this).DpiScaleX);
+
+                                    dc.DrawText(TabWindow.ftDescription, new System.Windows.Point(x3 + (TabWindow.myTrackDescSetup[j].descOffsetX / TabWindow.fscaleSetup), y3 + (TabWindow.myTrackDescSetup[j].descOffsetY / MainWindow.f_scale)));
+                                }
+                            }
+                        }
+                    }
+                }
+
                 DrawSetupLegend();
             }
 
@@ -559,6 +658,9 @@ namespace TeamTelemetry_F1
                 return drawingVisual;
             }
 
+            /// <summary>
+            /// Without these overrides WPF would not render the DrawingVisual held in _children.
+            /// </summary>
             protected override int VisualChildrenCount
             {
                 get { return _children.Count; }

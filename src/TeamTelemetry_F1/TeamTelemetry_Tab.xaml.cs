@@ -21,6 +21,7 @@ using MySqlConnector;
 using SkiaSharp;
 using Svg.Skia;
 using MathNet.Numerics;
+using Window = System.Windows.Window;
 
 namespace TeamTelemetry_F1
 {

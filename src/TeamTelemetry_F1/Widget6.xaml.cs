@@ -184,6 +184,58 @@ namespace TeamTelemetry_F1
             return snapshot.Value.HasLeftDriver && snapshot.Value.HasRightDriver;
         }
 
+        /// <summary>
+        /// The panel behind everything: a rounded dark background over the whole 620x120 area and
+        /// the darker header band with the two drivers' names, clipped to the panel's rounded
+        /// corners (as Widget3 draws its panel).
+        /// </summary>
+        private void DrawPanel(SKCanvas canvas)
+        {
+            var rect = new SKRect(0, 0, CanvasWidth, CanvasHeight);
+            _fillPaint.Color = ColorBackground;
+            canvas.DrawRoundRect(rect, 8f, 8f, _fillPaint);
+
+            canvas.Save();
+            _panelClipPath.Reset();
+            _panelClipPath.AddRoundRect(rect, 8f, 8f);
+            canvas.ClipPath(_panelClipPath, SKClipOperation.Intersect, true);
+            _fillPaint.Color = ColorHeader;
+            canvas.DrawRect(new SKRect(0, 0, CanvasWidth, 40f), _fillPaint);
+            canvas.Restore();
+        }
+
+        /// <summary>
+        /// A soft glow around the MGU-K part of the power bar, drawn before the bar itself. It
+        /// takes the bar's colour and is stronger while overtake / boost is active; without
+        /// overtake available there is no glow.
+        /// </summary>
+        private void DrawMgukGlow(SKCanvas canvas, SKRect rect, PowerVisualState power)
+        {
+            bool strong = power.BoostMode || power.OvertakeActive;
+            if (!strong && !power.OvertakeAvailable && !power.DeployMode3)
+                return;
+
+            var color = power.BoostMode
+                ? ColorCyanBoost
+                : power.OvertakeActive
+                    ? ColorBlueActive
+                    : power.DeployMode3
+                        ? ColorCyanBoost
+                        : ColorCyan;
+
+            using var glowPaint = new SKPaint
+            {
+                IsAntialias = true,
+                Style = SKPaintStyle.Fill,
+                Color = color.WithAlpha(strong ? (byte)150 : (byte)80),
+                MaskFilter = SKMaskFilter.CreateBlur(SKBlurStyle.Normal, strong ? 5f : 3f)
+            };
+
+            var glow = rect;
+            glow.Inflate(strong ? 3f : 2f, strong ? 3f : 2f);
+            canvas.DrawRect(glow, glowPaint);
+        }
+
         private void DrawEmptyState(SKCanvas canvas)
         {
             DrawText(canvas, "ERS", 310, 72, _fontBatteryLabel, ColorMuted, SKTextAlign.Center);

@@ -47,9 +47,27 @@ public partial class SkiaSpeedo : Window
         RenderOptions.ProcessRenderMode = System.Windows.Interop.RenderMode.Default;
     }
 
+    /// <summary>Energy a full ERS store holds, and the most a car may deploy in one lap, in joules.</summary>
+    private const double ErsStoreMaxJ = 4000000.0;
+    private const double ErsDeployPerLapJ = 4000000.0;
+
+    // The battery bar's levels, as fractions of a full store: the stored energy, and the part of
+    // it that may still be deployed this lap. Taken with each snapshot, for the same car.
+    private double _ersStoreFraction;
+    private double _ersReachableFraction;
+
     public void UpdateSpeedo(MainWindow.DashboardOneUpdater.SpeedoSnapshot snapshot)
     {
         _snapshot = snapshot;
+        // The updater builds the snapshot for the player's car on this thread just before.
+        int car = MainWindow.m_playerCarIndex;
+        if (MainWindow.m_car_data7 != null && car >= 0 && car < MainWindow.m_car_data7.Length)
+        {
+            double stored = MainWindow.m_car_data7[car].m_ersStoreEnergy;
+            double deployed = MainWindow.m_car_data7[car].m_ersDeployedThisLap;
+            _ersStoreFraction = Math.Clamp(stored / ErsStoreMaxJ, 0d, 1d);
+            _ersReachableFraction = Math.Min(_ersStoreFraction, Math.Clamp((ErsDeployPerLapJ - deployed) / ErsStoreMaxJ, 0d, 1d));
+        }
         SpeedoCanvas?.InvalidateVisual();
     }
 
@@ -60,6 +78,8 @@ public partial class SkiaSpeedo : Window
         // The surface is cleared to transparent, not black, so only the background panel's own
         // alpha decides how see-through the overlay is.
         canvas.Clear(SKColors.Transparent);
+        // Nothing to show until the dashboard updater has sent the first snapshot.
+        if (_snapshot == null) return;
 
         // Every drawing call below works in a fixed 650 x 310 design space; the smaller of the two
         // ratios is used so the whole layout fits without stretching. For example, an 1300 x 400
@@ -259,6 +279,50 @@ public partial class SkiaSpeedo : Window
             DrawRoundRect(canvas, x, y, fillWidth, height, height / 2f, fill);
         }
         DrawRoundRectStroke(canvas, x, y, width, height, height / 2f, new SKColor(255, 255, 255, 55), 1);
+    }
+
+    /// <summary>
+    /// The ERS store as a horizontal battery: a dark body with a light terminal cap on the right,
+    /// filled with the stored energy (as a fraction of a full store) in the store colour with a
+    /// soft glow. The part of the store that can no longer be deployed this lap is tinted red,
+    /// with a light separator line where it begins.
+    /// </summary>
+    private void DrawBatteryBar(SKCanvas canvas, float x, float y, float width, float height)
+    {
+        float capWidth = 5;
+        float bodyWidth = width - capWidth - 1;
+        DrawRoundRect(canvas, x + bodyWidth + 1, y + height * 0.3f, capWidth, height * 0.4f, 1.5f, ColorBatteryCap);
+        DrawRoundRect(canvas, x, y, bodyWidth, height, 4, ColorTrackDark);
+
+        float innerX = x + 3;
+        float innerY = y + 3;
+        float innerWidth = bodyWidth - 6;
+        float innerHeight = height - 6;
+        double store = Math.Clamp(_ersStoreFraction, 0d, 1d);
+        double reachable = Math.Clamp(_ersReachableFraction, 0d, store);
+        float storeWidth = (float)(innerWidth * store);
+        float reachableWidth = (float)(innerWidth * reachable);
+
+        if (storeWidth > 0.5f)
+        {
+            using var glowPaint = new SKPaint
+            {
+                Color = ColorBatteryStore.WithAlpha(70),
+                IsAntialias = true,
+                ImageFilter = SKImageFilter.CreateBlur(3, 3)
+            };
+            canvas.DrawRoundRect(innerX, innerY, storeWidth, innerHeight, 2, 2, glowPaint);
+            DrawRoundRect(canvas, innerX, innerY, storeWidth, innerHeight, 2, ColorBatteryStore);
+
+            if (storeWidth - reachableWidth > 0.5f)
+            {
+                DrawRect(canvas, innerX + reachableWidth, innerY, storeWidth - reachableWidth, innerHeight, ColorBatteryUnavailable);
+                using var separatorPaint = new SKPaint { Color = ColorBatteryCap, IsAntialias = true, Style = SKPaintStyle.Stroke, StrokeWidth = 1.5f };
+                canvas.DrawLine(innerX + reachableWidth, y + 1, innerX + reachableWidth, y + height - 1, separatorPaint);
+            }
+        }
+
+        DrawRoundRectStroke(canvas, x, y, bodyWidth, height, 4, new SKColor(255, 255, 255, 55), 1);
     }
 
     private static void DrawTyreCard(SKCanvas canvas, float x, float y, float width, float height, string corner, string temp, int wear, string wearText, SKColor tempColor)
@@ -620,13 +684,8 @@ public partial class SkiaSpeedo : Window
         // DragMove blocks until the drag ends, so the position read afterwards is the final one.
         DragMove();
 
-        MainWindow.windowRace4Left = Left;
-        MainWindow.windowRace4Top = Top;
-
-        // The "#" format writes the position as a whole number with no decimals, using invariant
-        // culture. Note that a value of exactly 0 becomes an empty string.
-        MainWindow.windowPreferences.tb_pGameInX4.Text = MainWindow.windowRace4Left.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
-        MainWindow.windowPreferences.tb_pGameInY4.Text = MainWindow.windowRace4Top.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
+        MainWindow.pWidgetSkiaSpeedoX = Left;
+        MainWindow.pWidgetSkiaSpeedoY = Top;
     }
     private void Window_Deactivated(object sender, EventArgs e)
     {

@@ -116,6 +116,7 @@ namespace TeamTelemetry_F1
         private void Slider_W2_Opacity_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             MainWindow.pW2Opacity = sld_W2Opacity.Value;
+            if (MainWindow.windowRace2 == null) return;
             // The slider value is stored as a percentage; dividing by 100 maps it to WPF's 0..1
             // Opacity range, and Math.Min caps it at 1. Example: 85 gives 0.85, and 130 gives 1.0.
             double opacity = Math.Min(MainWindow.pW2Opacity, 100) / 100;

@@ -10,6 +10,213 @@ using System.Text.Json;
 
 namespace TeamTelemetry_F1.Helpers
 {
+    /// <summary>
+    /// The online racing database (MainWindow.connOnlineRacingString, database
+    /// MainWindow.databaseOnlineRacing): drivers, their roles, teams and leagues. Tables: Drivers,
+    /// Roles, DriverRoles, Teams, TeamMembers, Leagues, LeagueEntries, LeagueManagers
+    /// (Database/teamtelemetry_mysql.sql). A driver is found by his TeamTelemetry ID (ttId).
+    /// Every call has an overload that takes the connection string and the ttId and touches no
+    /// MainWindow field; the short forms use MainWindow.connOnlineRacingString and MainWindow.ttId.
+    /// </summary>
+    public static class RemoteDatabaseHelper
+    {
+        /// <summary>
+        /// True if the online racing database answers with the connection string given and holds
+        /// the Drivers table; false on any error (then the splash sets pOfflineOnlineRacingDatabase).
+        /// </summary>
+        public static bool DatabaseOnlineRacingCheck(string connString)
+        {
+            try
+            {
+                using (var conn = new MySqlConnection(connString))
+                {
+                    conn.Open();
+                    using (var cmd = new MySqlCommand("SELECT COUNT(*) FROM Drivers;", conn))
+                    {
+                        cmd.ExecuteScalar();
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Online Racing database not reachable: " + ex.Message);
+                return false;
+            }
+        }
+
+        public static bool IsDriverRegistered()
+        {
+            return IsDriverRegistered(MainWindow.connOnlineRacingString, MainWindow.ttId);
+        }
+
+        /// <summary>
+        /// True if a driver with this TeamTelemetry ID is in Drivers. Errors are passed on to the
+        /// caller (OnlineRacingCache.Refresh catches them).
+        /// </summary>
+        public static bool IsDriverRegistered(string connString, ulong ttId)
+        {
+            if (ttId == 0)
+                return false;
+
+            using (var conn = new MySqlConnection(connString))
+            {
+                conn.Open();
+                using (var cmd = new MySqlCommand("SELECT COUNT(*) FROM Drivers WHERE TeamTelemetryId = @ttId;", conn))
+                {
+                    cmd.Parameters.AddWithValue("@ttId", ttId);
+                    return Convert.ToInt64(cmd.ExecuteScalar()) > 0;
+                }
+            }
+        }
+
+        public static DriverSummary GetDriverSummary()
+        {
+            return GetDriverSummary(MainWindow.connOnlineRacingString, MainWindow.ttId);
+        }
+
+        /// <summary>
+        /// Id, name, role names, teams (with level), league entries and the leagues the driver
+        /// owns. An unknown driver gives an empty DriverSummary.
+        /// </summary>
+        public static DriverSummary GetDriverSummary(string connString, ulong ttId)
+        {
+            DriverSummary summary = new DriverSummary();
+            if (ttId == 0)
+                return summary;
+
+            using (var conn = new MySqlConnection(connString))
+            {
+                conn.Open();
+
+                using (var cmd = new MySqlCommand("SELECT DriverId, DriverName FROM Drivers WHERE TeamTelemetryId = @ttId;", conn))
+                {
+                    cmd.Parameters.AddWithValue("@ttId", ttId);
+                    using (MySqlDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (!rdr.Read())
+                            return summary;
+                        summary.DriverId = rdr.GetInt32(0);
+                        summary.DriverName = rdr.IsDBNull(1) ? "" : rdr.GetString(1);
+                    }
+                }
+
+                using (var cmd = new MySqlCommand("SELECT r.RoleName FROM DriverRoles dr JOIN Roles r ON r.RoleId = dr.RoleId " +
+                                                  "WHERE dr.DriverId = @driverId ORDER BY r.RoleName;", conn))
+                {
+                    cmd.Parameters.AddWithValue("@driverId", summary.DriverId);
+                    using (MySqlDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                            summary.Roles.Add(rdr.GetString(0));
+                    }
+                }
+
+                using (var cmd = new MySqlCommand("SELECT t.TeamName, tm.TeamLevel FROM TeamMembers tm JOIN Teams t ON t.TeamId = tm.TeamId " +
+                                                  "WHERE tm.DriverId = @driverId ORDER BY tm.TeamLevel, t.TeamName;", conn))
+                {
+                    cmd.Parameters.AddWithValue("@driverId", summary.DriverId);
+                    using (MySqlDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                            summary.Teams.Add(new TeamEntry { TeamName = rdr.GetString(0), TeamLevel = rdr.GetInt32(1) });
+                    }
+                }
+
+                using (var cmd = new MySqlCommand("SELECT l.LeagueName, l.Season, l.Status, l.RacePoints, l.SprintPoints, l.FastestLapPoint, l.LeagueCode, " +
+                                                  "t.TeamName, e.CarNumber FROM LeagueEntries e JOIN Leagues l ON l.LeagueId = e.LeagueId " +
+                                                  "LEFT JOIN Teams t ON t.TeamId = e.TeamId WHERE e.DriverId = @driverId ORDER BY l.Season DESC, l.LeagueName;", conn))
+                {
+                    cmd.Parameters.AddWithValue("@driverId", summary.DriverId);
+                    using (MySqlDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            LeagueEntry league = ReadLeague(rdr);
+                            league.TeamName = rdr.IsDBNull(7) ? null : rdr.GetString(7);
+                            league.CarNumber = rdr.IsDBNull(8) ? null : rdr.GetInt32(8);
+                            summary.Leagues.Add(league);
+                        }
+                    }
+                }
+
+                using (var cmd = new MySqlCommand("SELECT l.LeagueName, l.Season, l.Status, l.RacePoints, l.SprintPoints, l.FastestLapPoint, l.LeagueCode " +
+                                                  "FROM Leagues l WHERE l.OwnerDriverId = @driverId ORDER BY l.Season DESC, l.LeagueName;", conn))
+                {
+                    cmd.Parameters.AddWithValue("@driverId", summary.DriverId);
+                    using (MySqlDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                            summary.ManagedLeagues.Add(ReadLeague(rdr));
+                    }
+                }
+            }
+            return summary;
+        }
+
+        public static List<LeagueEntry> GetManageableLeagues()
+        {
+            return GetManageableLeagues(MainWindow.connOnlineRacingString, MainWindow.ttId);
+        }
+
+        /// <summary>
+        /// The leagues the driver may manage: those he owns (IsProxy false) and those another
+        /// driver has handed to him in LeagueManagers (IsProxy true, GrantedByName = that driver).
+        /// </summary>
+        public static List<LeagueEntry> GetManageableLeagues(string connString, ulong ttId)
+        {
+            List<LeagueEntry> leagues = new List<LeagueEntry>();
+            if (ttId == 0)
+                return leagues;
+
+            using (var conn = new MySqlConnection(connString))
+            {
+                conn.Open();
+                string query =
+                    "SELECT l.LeagueName, l.Season, l.Status, l.RacePoints, l.SprintPoints, l.FastestLapPoint, l.LeagueCode, 0 AS IsProxy, NULL AS GrantedByName " +
+                    "FROM Leagues l JOIN Drivers d ON d.DriverId = l.OwnerDriverId WHERE d.TeamTelemetryId = @ttId " +
+                    "UNION ALL " +
+                    "SELECT l.LeagueName, l.Season, l.Status, l.RacePoints, l.SprintPoints, l.FastestLapPoint, l.LeagueCode, 1 AS IsProxy, g.DriverName AS GrantedByName " +
+                    "FROM LeagueManagers m JOIN Leagues l ON l.LeagueId = m.LeagueId JOIN Drivers d ON d.DriverId = m.DriverId " +
+                    "LEFT JOIN Drivers g ON g.DriverId = m.GrantedByDriverId WHERE d.TeamTelemetryId = @ttId " +
+                    "ORDER BY Season DESC, LeagueName;";
+                using (var cmd = new MySqlCommand(query, conn))
+                {
+                    cmd.Parameters.AddWithValue("@ttId", ttId);
+                    using (MySqlDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            LeagueEntry league = ReadLeague(rdr);
+                            league.IsProxy = Convert.ToInt32(rdr[7]) != 0;
+                            league.GrantedByName = rdr.IsDBNull(8) ? null : rdr.GetString(8);
+                            leagues.Add(league);
+                        }
+                    }
+                }
+            }
+            return leagues;
+        }
+
+        /// <summary>
+        /// Columns 0..6 of the league queries: LeagueName, Season, Status, RacePoints,
+        /// SprintPoints, FastestLapPoint, LeagueCode.
+        /// </summary>
+        private static LeagueEntry ReadLeague(MySqlDataReader rdr)
+        {
+            return new LeagueEntry
+            {
+                LeagueName = rdr.IsDBNull(0) ? "" : rdr.GetString(0),
+                Season = rdr.IsDBNull(1) ? 0 : rdr.GetInt32(1),
+                Status = rdr.IsDBNull(2) ? "" : rdr.GetString(2),
+                RacePoints = PointsJsonParser.Parse(rdr.IsDBNull(3) ? null : rdr.GetString(3)),
+                SprintPoints = PointsJsonParser.Parse(rdr.IsDBNull(4) ? null : rdr.GetString(4)),
+                FastestLapPoint = rdr.IsDBNull(5) ? 0 : rdr.GetInt32(5),
+                LeagueCode = rdr.IsDBNull(6) ? "" : rdr.GetString(6)
+            };
+        }
+    }
+
     public class DriverRoleInfo
     {
         public string RoleName { get; set; }

@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+
+namespace TeamTelemetry_F1
+{
+    /// <summary>
+    /// Raw telemetry state; MainWindow.DebugWindowUpdate fills every label and the tyre image.
+    /// </summary>
+    public partial class DebugWindow : Window
+    {
+        public DebugWindow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// MainWindow keeps one instance of this window for the whole run, so closing only hides it
+        /// and the next Show() brings the same window back.
+        /// </summary>
+        private void Window_Closing(object sender, CancelEventArgs e)
+        {
+            e.Cancel = true;
+            Hide();
+        }
+    }
+}

@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using Microsoft.Win32;
+
+namespace TeamTelemetry_F1
+{
+    /// <summary>
+    /// Start of the main window: the constructor that builds the UI (InitializeComponent) and joins
+    /// every menu button to the window or action it stands for, plus the news ticker.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Tool windows that have been closed for good. A window in this set is not shown again;
+        /// its menu button creates a new one instead.
+        /// </summary>
+        private static readonly HashSet<Window> s_closedToolWindows = new();
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            // Other windows look the main window up through Application.MainWindow (Widget6); the
+            // splash screen was the first window, so it holds that place until now.
+            if (Application.Current != null)
+            {
+                Application.Current.MainWindow = this;
+            }
+
+            Title = "TeamTelemetry " + versionDeploy;
+            LbVersion.Content = "Version " + versionDeploy + (versionWeb != null && versionWeb != versionDeploy ? "  (available: " + versionWeb + ")" : "");
+
+            BtnRaceTrack.Click += (s, e) => ShowRaceTrackWindow();
+            BtnBestLapTimings.Click += (s, e) => { windowBestLapTimings = ShowToolWindow(windowBestLapTimings); pBestLapTimings = true; ApplyLanguageWhenWindowsReady(); };
+            BtnRaceTimingTable.Click += (s, e) => { windowRaceTimingTable = ShowToolWindow(windowRaceTimingTable); pRaceTableTiming = true; };
+            BtnVehicleStatus.Click += (s, e) => { windowVehicleStatus = ShowToolWindow(windowVehicleStatus); pVehicleStatus = true; ApplyLanguageWhenWindowsReady(); };
+            BtnTabWindow.Click += (s, e) => { windowTab = ShowToolWindow(windowTab); pTab = true; ApplyLanguageWhenWindowsReady(); };
+            BtnStreamWindow.Click += (s, e) => { windowStream = ShowToolWindow(windowStream); pStreamWindow = true; };
+            BtnFinalClassification.Click += (s, e) => WindowFinish = ShowToolWindow(WindowFinish);
+            BtnDatabase.Click += (s, e) => windowDatabase = ShowToolWindow(windowDatabase);
+            BtnHallOfFame.Click += (s, e) => windowHallOfFame = ShowToolWindow(windowHallOfFame);
+            BtnOptions.Click += (s, e) => ShowPreferencesWindow(0);
+            BtnDebug.Click += (s, e) => { windowDebug = ShowToolWindow(windowDebug); pDebugWindow = true; };
+            BtnLoadLayout.Click += BtnLoadLayout_Click;
+            BtnSaveLayout.Click += BtnSaveLayout_Click;
+            BtnReset.Click += (s, e) => ResetUDPData();
+            BtnMeasurementStart.Click += (s, e) => messungStarten();
+            BtnMeasurementStop.Click += (s, e) => messungStoppen();
+            BtnHelp.Click += btn_Help_Click;
+
+            PreviewKeyDown += Window_PreviewKeyDown;
+            TickerTextBlock.MouseDown += TickerTextBlock_MouseDown;
+            LbVersion.MouseDoubleClick += LbVersion_MouseDoubleClick;
+
+            // The session id of the running session can be copied from the version label's menu.
+            var copySessionId = new MenuItem { Header = "Copy Session-ID" };
+            copySessionId.Click += LabelItem_SessionId_Copy_Click;
+            LbVersion.ContextMenu = new ContextMenu();
+            LbVersion.ContextMenu.Items.Add(copySessionId);
+
+            // Every overlay window writes its position into the preferences window when it is
+            // dragged, without checking for null, so the preferences window exists from the start
+            // (hidden until Options is pressed).
+            if (windowPreferences == null)
+            {
+                windowPreferences = new Preferences();
+            }
+            windowPreferences.UpdateMainWindowText += Preferences_UpdateMainWindowText;
+
+            Loaded += MainWindow_Loaded;
+            Closed += MainWindow_Closed;
+        }
+
+        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            TT_AppStarted++;
+            WriteIniFile();
+
+            LiveTickerStart();
+            ApplyLanguageWhenWindowsReady();
+
+            UdpReceiveStart();
+        }
+
+        private void MainWindow_Closed(object sender, EventArgs e)
+        {
+            UdpReceiveStop();
+            LiveTickerStop();
+            WriteIniFile();
+
+            // The tool windows hide themselves instead of closing; without the main window nothing
+            // can show them again, so the program ends here.
+            Application.Current?.Shutdown();
+        }
+
+        /// <summary>
+        /// Shows the window kept in a MainWindow.windowX field. A window that still lives is shown
+        /// again (and brought to the front); a missing or closed one is created anew.
+        /// </summary>
+        private static T ShowToolWindow<T>(T window) where T : Window, new()
+        {
+            if (window == null || s_closedToolWindows.Contains(window))
+            {
+                if (window != null)
+                {
+                    s_closedToolWindows.Remove(window);
+                }
+
+                window = new T();
+                T created = window;
+                created.Closed += (s, e) => s_closedToolWindows.Add(created);
+            }
+
+            window.Show();
+            if (window.WindowState == WindowState.Minimized)
+            {
+                window.WindowState = WindowState.Normal;
+            }
+            window.Activate();
+            return window;
+        }
+
+        private static void ShowRaceTrackWindow()
+        {
+            windowRaceTrack = ShowToolWindow(windowRaceTrack);
+            pRaceTrack = true;
+            (Application.Current?.MainWindow as MainWindow)?.ApplyLanguageWhenWindowsReady();
+        }
+
+        /// <summary>
+        /// Opens the options window on the given page (0 = game overlay, then tab window, details,
+        /// database, UDP, multiplayer, update, about, debug; the race-track window asks for 5).
+        /// </summary>
+        public static void ShowPreferencesWindow(int page)
+        {
+            windowPreferences = ShowToolWindow(windowPreferences);
+
+            TabControl pages = FindChild<TabControl>(windowPreferences);
+            if (pages != null && page >= 0 && page < pages.Items.Count)
+            {
+                pages.SelectedIndex = page;
+            }
+
+            (Application.Current?.MainWindow as MainWindow)?.ApplyLanguageWhenWindowsReady();
+        }
+
+        private static T FindChild<T>(DependencyObject parent) where T : DependencyObject
+        {
+            if (parent == null)
+            {
+                return null;
+            }
+
+            if (parent is T found)
+            {
+                return found;
+            }
+
+            if (parent is ContentControl cc && cc.Content is DependencyObject content)
+            {
+                T inContent = FindChild<T>(content);
+                if (inContent != null)
+                {
+                    return inContent;
+                }
+            }
+
+            int count = parent is Visual ? VisualTreeHelper.GetChildrenCount(parent) : 0;
+            for (int i = 0; i < count; i++)
+            {
+                T child = FindChild<T>(VisualTreeHelper.GetChild(parent, i));
+                if (child != null)
+                {
+                    return child;
+                }
+            }
+
+            foreach (object logical in LogicalTreeHelper.GetChildren(parent))
+            {
+                if (logical is DependencyObject d)
+                {
+                    T child = FindChild<T>(d);
+                    if (child != null)
+                    {
+                        return child;
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// TranslationM writes the captions of the main, options, tab, best-lap, race-track and
+        /// vehicle-status windows without checking them, so it runs once all of them exist.
+        /// </summary>
+        private void ApplyLanguageWhenWindowsReady()
+        {
+            if (windowPreferences == null || windowTab == null || windowBestLapTimings == null
+                || windowRaceTrack == null || windowVehicleStatus == null)
+            {
+                return;
+            }
+
+            UpdateMainWindowTextHandler(this, pLanguage);
+        }
+
+        /// <summary>
+        /// The options window reports a new language; the captions change as soon as the windows
+        /// TranslationM writes to exist. Only the languages the lang tables hold can be chosen.
+        /// </summary>
+        private void Preferences_UpdateMainWindowText(object sender, int idx)
+        {
+            if (idx < 0 || idx >= langMainWindowMenu.GetLength(1))
+            {
+                return;
+            }
+
+            pLanguage = idx;
+            ApplyLanguageWhenWindowsReady();
+        }
+
+        private void BtnLoadLayout_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new OpenFileDialog
+            {
+                Filter = "TeamTelemetry settings (*.ttSettings)|*.ttSettings",
+                InitialDirectory = telemetryDirectory,
+            };
+
+            if (dialog.ShowDialog(this) == true)
+            {
+                LoadSettingsFromFile(dialog.FileName, false);
+            }
+        }
+
+        private void BtnSaveLayout_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new SaveFileDialog
+            {
+                Filter = "TeamTelemetry settings (*.ttSettings)|*.ttSettings",
+                DefaultExt = ".ttSettings",
+                InitialDirectory = telemetryDirectory,
+                FileName = "Layout.ttSettings",
+            };
+
+            if (dialog.ShowDialog(this) == true)
+            {
+                SaveSettingsToFile(dialog.FileName, false);
+            }
+        }
+
+        // News ticker ------------------------------------------------------------------------
+
+        /// <summary>
+        /// Runs the news text downloaded by the splash screen (SplashScreen.newsTxt) from right to
+        /// left through TickerTextBlock. A click on the ticker stops it.
+        /// </summary>
+        private void LiveTickerStart()
+        {
+            string news = StringExtensions.TickerLine(SplashScreen.newsTxt);
+            if (news.Length == 0 || pOffline || !SplashScreen.homepageConnectSuccess)
+            {
+                TickerTextBlock.Visibility = Visibility.Collapsed;
+                return;
+            }
+
+            TickerTextBlock.Text = news;
+            TickerTextBlock.Visibility = Visibility.Visible;
+            TickerTextBlock.TextWrapping = TextWrapping.NoWrap;
+            TickerTextBlock.ToolTip = SplashScreen.newsTxt;
+
+            var move = new TranslateTransform();
+            TickerTextBlock.RenderTransform = move;
+            TickerTextBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            double textWidth = TickerTextBlock.DesiredSize.Width;
+            double from = Math.Max(ActualWidth, 400);
+
+            var animation = new DoubleAnimation(from, -textWidth, TimeSpan.FromSeconds(Math.Max(10, (from + textWidth) / 60.0)))
+            {
+                RepeatBehavior = RepeatBehavior.Forever,
+            };
+            Storyboard.SetTarget(animation, TickerTextBlock);
+            Storyboard.SetTargetProperty(animation, new PropertyPath("RenderTransform.(TranslateTransform.X)"));
+
+            _storyboard = new Storyboard();
+            _storyboard.Children.Add(animation);
+            _storyboard.Begin(TickerTextBlock, true);
+            timeStampNews = Environment.TickCount64;
+        }
+
+        /// <summary>Stops the news ticker and leaves the text at its start.</summary>
+        public static void LiveTickerStop()
+        {
+            MainWindow main = Application.Current?.MainWindow as MainWindow;
+            if (main?._storyboard == null)
+            {
+                return;
+            }
+
+            main._storyboard.Stop(main.TickerTextBlock);
+            main._storyboard = null;
+            main.TickerTextBlock.RenderTransform = Transform.Identity;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+
+namespace TeamTelemetry_F1
+{
+    /// <summary>
+    /// Vehicle status: engine wear, damage, tyre and setup captions (texts set by MainWindow.TranslationM).
+    /// </summary>
+    public partial class VehicleStatus : Window
+    {
+        public VehicleStatus()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// MainWindow keeps one instance of this window for the whole run, so closing only hides it
+        /// and the next Show() brings the same window back.
+        /// </summary>
+        private void Window_Closing(object sender, CancelEventArgs e)
+        {
+            e.Cancel = true;
+            Hide();
+        }
+    }
+}
