@@ -68,6 +68,8 @@ namespace TeamTelemetry_F1
             {
                 window = new T();
                 window.WindowStartupLocation = WindowStartupLocation.Manual;
+                // an overlay appears over the game without taking the focus from it
+                window.ShowActivated = false;
             }
 
             window.Left = left;

@@ -60,7 +60,7 @@ namespace TeamTelemetry_F1
             e.Cancel = true;
             this.Visibility = Visibility.Hidden;
             pRaceTrack = false;
-            if (!pTabRaceTrack && !pWidget5)
+            if (!pTabTrackMap && !pWidget5)
             {
                 raceTrackUpdater?.Stop();
             }
