@@ -84,7 +84,7 @@ namespace TeamTelemetry_F1
             ("WheelsWearFL", "REAL"),         // 40
             ("WheelsWearFR", "REAL"),         // 41
             ("AiDifficulty", "INTEGER"),      // 42
-            ("TimeDelta", "INTEGER"),         // 43 ms behind the personal best of the session
+            ("TimeDelta", "INTEGER"),         // 43 best lap minus this lap in ms (negative = slower)
             ("TrackLength", "INTEGER"),       // 44
             ("PacketFormat", "INTEGER"),      // 45
             ("ErsDeployMode", "INTEGER"),     // 46

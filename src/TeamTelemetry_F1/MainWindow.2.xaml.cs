@@ -53,8 +53,8 @@ namespace TeamTelemetry_F1
         /// Puts the texts of one language on every captioned control of the main window and of the
         /// preferences, tab, lap-timing, race-track and vehicle-status windows. Every lang table is
         /// indexed as [entry, language]: idx picks the language column and the first number picks
-        /// the text. All five child windows are touched without a check, so each must already exist
-        /// when this runs. If idx or an entry number is outside a table, the
+        /// the text. Each child window's captions are set only while that window exists (it runs at
+        /// start and again when one of them is created). If idx or an entry number is outside a table, the
         /// IndexOutOfRangeException stops the method partway. Controls set before that point then
         /// show the new language and the rest keep the old one.
         /// </summary>
@@ -80,6 +80,8 @@ namespace TeamTelemetry_F1
                 BtnHallOfFame.Content = langMainWindowMenu[12, idx];
 
                 // window preferences //
+                if (windowPreferences != null) // TranslationM runs at start and whenever one of its windows is created, so each window it captions may still be missing
+                {
 
                 windowPreferences.BtnOptionsGameOverlay.Header = langOptions[0, idx];
                 windowPreferences.BtnOptionsTabWindow.Header = langOptions[1, idx];
@@ -247,8 +249,11 @@ namespace TeamTelemetry_F1
 
                 windowPreferences.bt_donate.Content = langOptionsAbout[0, idx];
                 windowPreferences.bt_bug.Content = langOptionsUpdate[1, idx];
+                } // windowPreferences
 
                 // tab window structure //
+                if (windowTab != null)
+                {
 
                 windowTab.tb_strategy.Header = langOptionsTabWindowStructure[0, idx];
                 // The ten tab headers follow the order of the ten tab checkboxes in the
@@ -412,7 +417,7 @@ namespace TeamTelemetry_F1
 
 
                 windowTab.lb_trackLength.Content = langOptionsTabWindowMisc[0, idx];
-                windowRaceTrack.lb_trackLength.Content = langOptionsTabWindowMisc[0, idx];
+                if (windowRaceTrack != null) windowRaceTrack.lb_trackLength.Content = langOptionsTabWindowMisc[0, idx];
 
                 // dedicated windows structure //
 
@@ -583,18 +588,24 @@ namespace TeamTelemetry_F1
                 windowTab.lbRaceControlThrottleMax.Content = langOptionsTabWindowRacePrep[18, idx];
                 windowTab.lbRaceControlEngineSpeed.Content = langOptionsTabWindowRacePrep[19, idx];
                 windowTab.lbRaceControlThrottle.Content = langOptionsTabWindowRacePrep[20, idx];
+                } // windowTab
 
 
                 // window bestlaptimings //
+                if (windowBestLapTimings != null)
+                {
 
                 windowBestLapTimings.LbSessionTimeLeft.Content = langOptionsTabWindowMisc[1, pLanguage];
                 // From here to the end the language column comes from the pLanguage field, not
                 // from idx. pLanguage must therefore already hold the chosen language before this
                 // method is called.
                 windowBestLapTimings.LbCarsOnTrack.Content = langOptionsTabWindowMisc[3, pLanguage];
+                } // windowBestLapTimings
 
 
                 // window racetrack //
+                if (windowRaceTrack != null)
+                {
 
                 windowRaceTrack.lb_trackLength.Content = langOptionsTabWindowMisc[0, pLanguage];
                 windowRaceTrack.chk_pitStop.Content = langOptionsRaceTrack[0, pLanguage];
@@ -617,6 +628,7 @@ namespace TeamTelemetry_F1
                 windowRaceTrack.lb_PersonalBestRace.Content = langOptionsRaceTrack[9, pLanguage];
                 windowRaceTrack.lb_FriendBestRace.Content = langOptionsRaceTrack[10, pLanguage];
                 windowRaceTrack.lbSekunden.Content = langOptionsRaceTrack[12, pLanguage];
+                } // windowRaceTrack
 
 
 
@@ -625,6 +637,8 @@ namespace TeamTelemetry_F1
                 // window vehicle status
                 //-------------------------------
 
+                if (windowVehicleStatus != null)
+                {
                 windowVehicleStatus.grGeneral.Header = langOptionsVehicleStatus[0, pLanguage];
                 // The vehicle status window draws from several tables, not only
                 // langOptionsVehicleStatus. Weather and temperatures come from race strategy
@@ -701,6 +715,7 @@ namespace TeamTelemetry_F1
                 windowVehicleStatus.lbSetupComment.Content = langOptionsTabWindowVehicleStatus[95, pLanguage];
                 windowVehicleStatus.TbSetupComment.Text = langOptionsTabWindowVehicleStatus[97, pLanguage];
                 windowVehicleStatus.lbSetupNumber.Content = langOptionsVehicleStatus[17, pLanguage];
+                } // windowVehicleStatus
 
 
 

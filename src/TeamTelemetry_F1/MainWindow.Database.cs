@@ -201,9 +201,10 @@ namespace TeamTelemetry_F1
         /// <summary>Session id of the database rows: the game's link id, else (no link ids in the 2020 format) a number from the session UID, as the lap list computes it.</summary>
         public static long LocalSessionId()
         {
-            if (m_sessionLinkIdentifier != 0)
+            // the 2020 packets carry no link ids; there m_sessionLinkIdentifier only holds what the lap list last loaded
+            if (m_sessionLinkIdentifier != 0 && m_packetFormat > 2020)
                 return m_sessionLinkIdentifier;
-            return m_sessionUID.GetHashCode() & 0x7FFFFFFF;
+            return Math.Abs((long)m_sessionUID.GetHashCode());
         }
 
         private static string TrackInfoName(int trackId)
@@ -263,7 +264,8 @@ namespace TeamTelemetry_F1
             }
 
             double best = m_car_data2[p].m_bestLapTime;
-            int timeDelta = (best > 0 && best < 999) ? (int)Math.Round((lapTime - best) * 1000.0) : 0;
+            // negative = slower than the best lap: the pit stop scenario plots -TimeDelta (ms lost) over the worst wheel wear
+            int timeDelta = (best > 0 && best < 999) ? (int)Math.Round((best - lapTime) * 1000.0) : 0;
             string team = "";
             if (mTeam != null && m_car_data4[p].m_teamId >= 0 && m_car_data4[p].m_teamId < mTeam.GetLength(0))
                 team = mTeam[m_car_data4[p].m_teamId, 0];

@@ -217,6 +217,11 @@ namespace TeamTelemetry_F1
                 {
                     pStreamLabsCycle = 100;
                 }
+                if (pLanguage < 0 || pLanguage >= langMainWindowMenu.GetLength(1))
+                {
+                    pLanguage = 0; // TranslationM reads this language column of the lang tables
+                }
+                UpdateMultiFilter();
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {

@@ -36,10 +36,10 @@ namespace TeamTelemetry_F1
             LbVersion.Content = "Version " + versionDeploy + (versionWeb != null && versionWeb != versionDeploy ? "  (available: " + versionWeb + ")" : "");
 
             BtnRaceTrack.Click += (s, e) => ShowRaceTrackWindow();
-            BtnBestLapTimings.Click += (s, e) => { windowBestLapTimings = ShowToolWindow(windowBestLapTimings); pBestLapTimings = true; ApplyLanguageWhenWindowsReady(); };
+            BtnBestLapTimings.Click += (s, e) => { windowBestLapTimings = ShowToolWindow(windowBestLapTimings); pBestLapTimings = true; };
             BtnRaceTimingTable.Click += (s, e) => { windowRaceTimingTable = ShowToolWindow(windowRaceTimingTable); pRaceTableTiming = true; };
-            BtnVehicleStatus.Click += (s, e) => { windowVehicleStatus = ShowToolWindow(windowVehicleStatus); pVehicleStatus = true; ApplyLanguageWhenWindowsReady(); };
-            BtnTabWindow.Click += (s, e) => { windowTab = ShowToolWindow(windowTab); pTab = true; ApplyLanguageWhenWindowsReady(); };
+            BtnVehicleStatus.Click += (s, e) => { windowVehicleStatus = ShowToolWindow(windowVehicleStatus); pVehicleStatus = true; };
+            BtnTabWindow.Click += (s, e) => { windowTab = ShowToolWindow(windowTab); pTab = true; };
             BtnStreamWindow.Click += (s, e) => { windowStream = ShowToolWindow(windowStream); pStreamWindow = true; };
             BtnFinalClassification.Click += (s, e) => WindowFinish = ShowToolWindow(WindowFinish);
             BtnDatabase.Click += (s, e) => windowDatabase = ShowToolWindow(windowDatabase);
@@ -65,12 +65,12 @@ namespace TeamTelemetry_F1
 
             // Every overlay window writes its position into the preferences window when it is
             // dragged, without checking for null, so the preferences window exists from the start
-            // (hidden until Options is pressed).
+            // (the splash screen creates it; hidden until Options is pressed).
             if (windowPreferences == null)
             {
                 windowPreferences = new Preferences();
             }
-            windowPreferences.UpdateMainWindowText += Preferences_UpdateMainWindowText;
+            windowPreferences.UpdateMainWindowText += UpdateMainWindowTextHandler;
 
             Loaded += MainWindow_Loaded;
             Closed += MainWindow_Closed;
@@ -82,7 +82,7 @@ namespace TeamTelemetry_F1
             WriteIniFile();
 
             LiveTickerStart();
-            ApplyLanguageWhenWindowsReady();
+            UpdateMainWindowTextHandler(this, pLanguage); // captions of the main and options windows
 
             UdpReceiveStart();
         }
@@ -114,6 +114,14 @@ namespace TeamTelemetry_F1
                 window = new T();
                 T created = window;
                 created.Closed += (s, e) => s_closedToolWindows.Add(created);
+
+                // A window TranslationM captions gets its texts once the caller has stored it in
+                // its MainWindow.windowX field.
+                if (created is TabWindow || created is BestLapTimings || created is RaceTrack || created is VehicleStatus)
+                {
+                    created.Dispatcher.BeginInvoke(new Action(() =>
+                        (Application.Current?.MainWindow as MainWindow)?.UpdateMainWindowTextHandler(created, pLanguage)));
+                }
             }
 
             window.Show();
@@ -129,7 +137,6 @@ namespace TeamTelemetry_F1
         {
             windowRaceTrack = ShowToolWindow(windowRaceTrack);
             pRaceTrack = true;
-            (Application.Current?.MainWindow as MainWindow)?.ApplyLanguageWhenWindowsReady();
         }
 
         /// <summary>
@@ -140,89 +147,11 @@ namespace TeamTelemetry_F1
         {
             windowPreferences = ShowToolWindow(windowPreferences);
 
-            TabControl pages = FindChild<TabControl>(windowPreferences);
-            if (pages != null && page >= 0 && page < pages.Items.Count)
+            TabControl pages = windowPreferences.tc_Options;
+            if (page >= 0 && page < pages.Items.Count)
             {
                 pages.SelectedIndex = page;
             }
-
-            (Application.Current?.MainWindow as MainWindow)?.ApplyLanguageWhenWindowsReady();
-        }
-
-        private static T FindChild<T>(DependencyObject parent) where T : DependencyObject
-        {
-            if (parent == null)
-            {
-                return null;
-            }
-
-            if (parent is T found)
-            {
-                return found;
-            }
-
-            if (parent is ContentControl cc && cc.Content is DependencyObject content)
-            {
-                T inContent = FindChild<T>(content);
-                if (inContent != null)
-                {
-                    return inContent;
-                }
-            }
-
-            int count = parent is Visual ? VisualTreeHelper.GetChildrenCount(parent) : 0;
-            for (int i = 0; i < count; i++)
-            {
-                T child = FindChild<T>(VisualTreeHelper.GetChild(parent, i));
-                if (child != null)
-                {
-                    return child;
-                }
-            }
-
-            foreach (object logical in LogicalTreeHelper.GetChildren(parent))
-            {
-                if (logical is DependencyObject d)
-                {
-                    T child = FindChild<T>(d);
-                    if (child != null)
-                    {
-                        return child;
-                    }
-                }
-            }
-
-            return null;
-        }
-
-        /// <summary>
-        /// TranslationM writes the captions of the main, options, tab, best-lap, race-track and
-        /// vehicle-status windows without checking them, so it runs once all of them exist.
-        /// </summary>
-        private void ApplyLanguageWhenWindowsReady()
-        {
-            if (windowPreferences == null || windowTab == null || windowBestLapTimings == null
-                || windowRaceTrack == null || windowVehicleStatus == null)
-            {
-                return;
-            }
-
-            UpdateMainWindowTextHandler(this, pLanguage);
-        }
-
-        /// <summary>
-        /// The options window reports a new language; the captions change as soon as the windows
-        /// TranslationM writes to exist. Only the languages the lang tables hold can be chosen.
-        /// </summary>
-        private void Preferences_UpdateMainWindowText(object sender, int idx)
-        {
-            if (idx < 0 || idx >= langMainWindowMenu.GetLength(1))
-            {
-                return;
-            }
-
-            pLanguage = idx;
-            ApplyLanguageWhenWindowsReady();
         }
 
         private void BtnLoadLayout_Click(object sender, RoutedEventArgs e)

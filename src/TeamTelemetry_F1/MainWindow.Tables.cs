@@ -248,7 +248,7 @@ namespace TeamTelemetry_F1
             Driver(62, "Alexander", "Albon", "ALB"); Driver(63, "Nicholas", "Latifi", "LAT"); Driver(74, "Antonio", "Giovinazzi", "GIO");
             Driver(75, "Robert", "Kubica", "KUB");
 
-            multiFilter = string.IsNullOrEmpty(pMultiFilter) ? Array.Empty<string>() : pMultiFilter.Split(';', StringSplitOptions.RemoveEmptyEntries);
+            UpdateMultiFilter();
 
             // Images (blank placeholders until the art is added) -------------------------------------
             mFlag.Clear();
@@ -275,6 +275,15 @@ namespace TeamTelemetry_F1
             {
                 mPosImg.Add(ResourceImage("Images/Positions/pos_" + i + ".png"));
             }
+        }
+
+        /// <summary>
+        /// multiFilter holds the names of the pMultiFilter setting (separated by ';'); it is taken
+        /// again whenever the setting changes (settings file loaded, Options edited).
+        /// </summary>
+        public static void UpdateMultiFilter()
+        {
+            multiFilter = string.IsNullOrEmpty(pMultiFilter) ? Array.Empty<string>() : pMultiFilter.Split(';', StringSplitOptions.RemoveEmptyEntries);
         }
 
         private static Dictionary<int, string> Numbered(params string[] texts)

@@ -11,7 +11,7 @@ namespace TeamTelemetry_F1
     /// Lap measurement file, format "Measurement Format;V5.2", as the loaders read it
     /// (TabWindow.LoadMeasurement reads the header and setup lines in a fixed order and then one
     /// telemetry row per line with 62 fields; the CSV/XLSX export reads the same file by its
-    /// keywords "Measurement Format", "Setup Name", "LapStart" and "LapEnd"). Values are written
+    /// keywords "Measurement Format", "Setup Name" and "LapStart"). Values are written
     /// with invariant culture. This class touches no MainWindow field.
     /// </summary>
     public static class MeasurementFile
@@ -86,8 +86,8 @@ namespace TeamTelemetry_F1
         }
 
         /// <summary>
-        /// Writes one lap: header, setup block, "LapStart;lap;sessionType", a channel name line,
-        /// the rows (each exactly 62 values) and "LapEnd".
+        /// Writes one lap: header, setup block, "LapStart;lap;sessionType", a channel name line
+        /// and the rows (each exactly 62 values) up to the end of the file.
         /// </summary>
         public static void Write(TextWriter w, Header h, Setup s, IEnumerable<double[]> rows)
         {
@@ -152,7 +152,8 @@ namespace TeamTelemetry_F1
                 }
                 w.WriteLine(sb.ToString());
             }
-            w.WriteLine("LapEnd");
+            // no "LapEnd" line: LoadMeasurement / LoadCompMeasurement read every line up to the end of
+            // the file as a sample (a one-field line still counts), and the exports do without it
         }
 
         /// <summary>Writes the file (UTF-8) and returns its path.</summary>

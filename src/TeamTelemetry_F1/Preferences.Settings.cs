@@ -183,7 +183,7 @@ namespace TeamTelemetry_F1
             // multiplayer
             BindCheck(pChk_Rename, () => MainWindow.pMultiSQL, v => MainWindow.pMultiSQL = v);
             BindCheck(pChk_FetchAutomatic, () => MainWindow.pMultiSQLAuto, v => MainWindow.pMultiSQLAuto = v);
-            BindText(tb_pMultiFilter, () => MainWindow.pMultiFilter, v => MainWindow.pMultiFilter = v);
+            BindText(tb_pMultiFilter, () => MainWindow.pMultiFilter, v => { MainWindow.pMultiFilter = v; MainWindow.UpdateMultiFilter(); });
             BindText(tb_pMultiPlayerCreator, () => MainWindow.pMultiPlayerCreator, v => MainWindow.pMultiPlayerCreator = v);
             BindText(tb_pOnlineSessionName, () => MainWindow.pOnlineSessionName, v => MainWindow.pOnlineSessionName = v);
         }

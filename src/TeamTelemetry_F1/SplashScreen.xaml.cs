@@ -166,6 +166,8 @@ namespace TeamTelemetry_F1
                     });
                 }
             }
+            // The options window exists from here on (hidden): the steps below and every overlay window write into it.
+            MainWindow.windowPreferences ??= new Preferences();
             if (MainWindow.windowPreferences != null)
             {
                 if (MainWindow.ttId > 0)
@@ -453,7 +455,7 @@ namespace TeamTelemetry_F1
             await Task.Delay(100);
 
 
-            if ( changeLogLinesString.Length > 8)
+            if (changeLogLinesString.StartsWith("Version ") && changeLogLinesString.Length >= 16) // Substring(8, 8) needs 16 characters; an error text is no version
             {
                 MainWindow.versionWeb = changeLogLinesString.Substring(8, 8);
                 MainWindow.changeLogText = changeLogLinesString;
@@ -500,6 +502,7 @@ namespace TeamTelemetry_F1
             {
                 using var client = new HttpClient();
                 using HttpResponseMessage response = await client.GetAsync(url);
+                response.EnsureSuccessStatusCode(); // an error page is no changelog / news
                 using HttpContent content = response.Content;
                 string result = await content.ReadAsStringAsync();
                 homepageConnectSuccess = true;

@@ -159,7 +159,7 @@ namespace TeamTelemetry_F1
                 xLabel1Temp.Add("A" + i.ToString());
             }
 
-            xLabelRival = xLabel1Temp.ToArray();
+            chart_RivalComparison.AxisX[0].Labels = xLabelRival = xLabel1Temp.ToArray(); // no PropertyChanged: the binding keeps the old labels
             chart_RivalComparison.Update(); // Refresh grafico
         }
 
@@ -425,6 +425,9 @@ namespace TeamTelemetry_F1
                     if (tabItem == tb_Track)
                     {
                         MainWindow.pTabTrackMap = true;
+                        // The outline is otherwise drawn only from the race track window.
+                        if (MainWindow.trackLoadedId != MainWindow.m_trackId) MainWindow.LoadTrack(MainWindow.m_trackId);
+                        MainWindow.DrawRaceTrackTab(MainWindow.m_trackId);
                         MainWindow.raceTrackUpdater.Start();
 
                     }

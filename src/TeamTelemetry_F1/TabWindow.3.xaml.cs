@@ -311,10 +311,6 @@ namespace TeamTelemetry_F1
             // Everything below uses those elements, so moving any of those lines above this call
             // would dereference null.
             this.InitializeComponent();
-            // With the window as its own DataContext, bindings in the XAML resolve against this
-            // window's properties. That includes the SeriesCollection properties assigned further
-            // down.
-            this.DataContext = (object)this;
             // A sample row is created and then removed, so the list is bound while empty.
             ObservableCollection<TopSpeed> observableCollection1 = new ObservableCollection<TopSpeed>();
             ObservableCollection<TopSpeed> observableCollection2 = observableCollection1;
@@ -330,6 +326,7 @@ namespace TeamTelemetry_F1
             // Because the source is an ObservableCollection, rows added later appear in the list
             // without reassigning ItemsSource.
             this.lst_raceStatsTab.ItemsSource = (IEnumerable)topSpeedInfoTable;
+            this.lstNames_temp.ItemsSource = (IEnumerable)MainWindow.raceData_temp; // race live-timing rows
             // The same pattern as the top-speed table: one sample entry is created and cleared, so
             // the collection starts empty.
             myTrackDescSetup = new ObservableCollection<RaceTrackDescription>()
@@ -2354,6 +2351,10 @@ namespace TeamTelemetry_F1
             this.chart_GPUUsage.DisableAnimations = true;
             this.chart_GPUPower.DisableAnimations = true;
             this.chart_TempFan.DisableAnimations = true;
+            // With the window as its own DataContext, bindings in the XAML resolve against this
+            // window's properties. TabWindow raises no PropertyChanged, so this comes after the
+            // SeriesCollection, label and formatter properties are assigned above.
+            this.DataContext = (object)this;
             // Both series of the usage, power, CPU and FPS charts are cleared, and all four series
             // of the temperature chart, so these charts start empty.
             if (((ICollection)((LineSeries)this.SeriesCollectionGPUUsage[0]).Values).Count > 0)

@@ -52,14 +52,14 @@ namespace TeamTelemetry_F1
                 {
                     MainWindow.pLastLapDelta = false;
 
-                    ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[7].Width = 0;
+                    if (MainWindow.windowRaceTimingTable != null) ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[7].Width = 0;
                     ((GridView)MainWindow.windowTab.lstNames_temp.View).Columns[7].Width = 0;
                 }
                 else
                 {
                     MainWindow.pLastLapDelta = true;
 
-                    ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[7].Width = 100;
+                    if (MainWindow.windowRaceTimingTable != null) ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[7].Width = 100;
                     ((GridView)MainWindow.windowTab.lstNames_temp.View).Columns[7].Width = 100;
                 }
             }
@@ -74,13 +74,13 @@ namespace TeamTelemetry_F1
                 {
                     MainWindow.pLiveTimingDelta = false;
 
-                    ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[8].Header = "Gap";
+                    if (MainWindow.windowRaceTimingTable != null) ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[8].Header = "Gap";
                     ((GridView)MainWindow.windowTab.lstNames_temp.View).Columns[8].Header = "Gap";
                 }
                 else
                 {
                     MainWindow.pLiveTimingDelta = true;
-                    ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[8].Header = "Interval";
+                    if (MainWindow.windowRaceTimingTable != null) ((GridView)MainWindow.windowRaceTimingTable.LstNamesTemp.View).Columns[8].Header = "Interval";
                     ((GridView)MainWindow.windowTab.lstNames_temp.View).Columns[8].Header = "Interval";
                 }
             }

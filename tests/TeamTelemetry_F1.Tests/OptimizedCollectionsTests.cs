@@ -71,7 +71,7 @@ public class OptimizedObservableCollectionTests
 public class StringOptimizationsTests
 {
     [Theory]
-    [InlineData(90.5, "1:30.500")]
+    [InlineData(92.1, "1:32.100")]
     [InlineData(8.25, "8.250")]
     [InlineData(900, "")]
     public void FormatLapTime(double time, string expected) =>

@@ -203,13 +203,13 @@ namespace TeamTelemetry_F1.Helpers
 
             var sb = GetBuilder();
             double originalTime = time;
-            time = Math.Abs(time);
+            time = Math.Round(Math.Abs(time), 3);
 
             // Minutes appear only from 60 s up, and the seconds are then padded to two digits. So
             // -75.5 gives "-1:15.500" and 8.25 gives "+8.250". Zero takes '-'.
             double minutes = Math.Floor(time / 60);
             double seconds = Math.Floor(time - minutes * 60);
-            int milliseconds = (int)((time - minutes * 60 - seconds) * 1000);
+            int milliseconds = (int)Math.Round((time - minutes * 60 - seconds) * 1000);
 
             sb.Append(originalTime > 0 ? '+' : '-');
 
@@ -241,9 +241,10 @@ namespace TeamTelemetry_F1.Helpers
             if (time <= 0.001 || time > 800) return string.Empty;
 
             var sb = GetBuilder();
+            time = Math.Round(time, 3);
             double minutes = Math.Floor(time / 60);
             double seconds = Math.Floor(time - minutes * 60);
-            int milliseconds = (int)((time - minutes * 60 - seconds) * 1000);
+            int milliseconds = (int)Math.Round((time - minutes * 60 - seconds) * 1000);
 
             if (minutes > 0)
             {
