@@ -149,7 +149,7 @@ namespace TeamTelemetry_F1
                 weatherArraySession5 = 0;
                 for (int i2 = 0; i2 < m_numWeatherForecastSamples && i2 < m_weatherForecastSample.Length && 155 + z2 < receiveBytes.Length; i2++)
                 {
-                    m_weatherForecastSample[i2].m_sessionType = receiveBytes[151 + z2];
+                    m_weatherForecastSample[i2].m_sessionType = (byte)ConvertSessionType2020ToModern(receiveBytes[151 + z2]);
                     m_weatherForecastSample[i2].m_timeOffset = receiveBytes[152 + z2];
                     m_weatherForecastSample[i2].m_weather = receiveBytes[153 + z2];
                     m_weatherForecastSample[i2].m_trackTemperature = receiveBytes[154 + z2];
@@ -262,7 +262,7 @@ namespace TeamTelemetry_F1
                         m_car_data2[i].m_AnzahlPit++;
                         triggerRaceTable = true;
                         triggerQLapTime = true;
-                        m_car_data7[i].m_tyresWear1_old = m_car_data7[i].m_tyresWear1;
+                        m_car_data7[i].m_tyresWear1_old = m_car_data10[i].m_tyresWear1;
                     }
                     if (m_car_data2[i].m_pitStatus > 1 && m_car_data2[i].m_pitStatus_old == 1)
                         m_car_data2[i].m_TS_pitArea = m_sessionTime;
@@ -274,7 +274,7 @@ namespace TeamTelemetry_F1
                         m_pitDriverIndex = i;
                         triggerW1 = 31;
                         m_penalty_Text = $"{driverName[m_car_data4[m_pitDriverIndex].m_driverId]} is leaving Pit on {mTyreLong[m_car_data7[m_pitDriverIndex].m_tyreVisualCompound]} ({m_car_data2[m_pitDriverIndex].m_time_inPit:0.##} / {m_car_data2[m_pitDriverIndex].m_time_inPitArea:0.##})  ";
-                        if (Math.Abs(m_car_data7[i].m_tyresWear1_old - m_car_data7[i].m_tyresWear1) < 3 && m_car_data2[i].m_AnzahlPit > 0 && m_sessionTypePQ)
+                        if (Math.Abs(m_car_data7[i].m_tyresWear1_old - m_car_data10[i].m_tyresWear1) < 3 && m_car_data2[i].m_AnzahlPit > 0 && m_sessionTypePQ)
                         {
                             m_car_data2[i].m_AnzahlPit--;
                             string pitTime = $"{DateTime.Now.Hour:00}:{DateTime.Now.Minute:00}";
@@ -320,6 +320,7 @@ namespace TeamTelemetry_F1
                     m_s_brk[i, m_zaehler[i]] = m_car_data6[i].m_brake;
                     m_s_steer[i, m_zaehler[i]] = m_car_data6[i].m_steer;
                     m_s_lapTime[i, m_zaehler[i]] = m_car_data2[i].m_currentLapTime;
+                    m_s_LapDistance[i, m_zaehler[i]] = m_car_data2[i].m_lapDistance; // the distance axis of the best-lap trace (m_s_BestLapDistance)
                     if (m_zaehler[i] > 1)
                     {
                         double aktSteer = m_s_steer[i, m_zaehler[i]];
@@ -1340,7 +1341,7 @@ namespace TeamTelemetry_F1
                     }
                     offset += 60;
 
-                    m_car_data7[i].m_tyreWearWorst = Math.Max(Math.Max(Math.Max(m_car_data7[i].m_tyresWear1, m_car_data7[i].m_tyresWear2), m_car_data7[i].m_tyresWear3), m_car_data7[i].m_tyresWear4);
+                    m_car_data7[i].m_tyreWearWorst = Math.Max(Math.Max(Math.Max(m_car_data10[i].m_tyresWear1, m_car_data10[i].m_tyresWear2), m_car_data10[i].m_tyresWear3), m_car_data10[i].m_tyresWear4);
                     data_tyreWearWorstLife[m_DriverId[i]] = m_car_data7[i].m_tyreWearWorst;
                     if (m_car_data7[i].m_vehicleFiaFlags < 0 || m_car_data7[i].m_vehicleFiaFlags > 4)
                         m_car_data7[i].m_vehicleFiaFlags = 0;
@@ -1491,6 +1492,7 @@ namespace TeamTelemetry_F1
                 {
                     if (pStreamLabs)
                     {
+                        Directory.CreateDirectory(pathStreamLabs); // the splash makes it only when pStreamLabs was on before the settings were read
                         StreamWriter swP1Name = new StreamWriter(Path.Combine(pathStreamLabs, "p1-name.txt"), false, Encoding.Default);
                         string pN = driverName[m_Platz_ID[1]];
                         swP1Name.WriteLine(pN);

@@ -85,6 +85,7 @@ namespace TeamTelemetry_F1
             UpdateMainWindowTextHandler(this, pLanguage); // captions of the main and options windows
 
             UdpReceiveStart();
+            ShowOverlayWindows(); // the overlay windows switched on in the settings (after the packet arrays exist)
         }
 
         private void MainWindow_Closed(object sender, EventArgs e)
@@ -165,6 +166,7 @@ namespace TeamTelemetry_F1
             if (dialog.ShowDialog(this) == true)
             {
                 LoadSettingsFromFile(dialog.FileName, false);
+                ShowOverlayWindows(); // the overlay windows of the layout, at its positions
             }
         }
 
@@ -204,18 +206,19 @@ namespace TeamTelemetry_F1
             TickerTextBlock.TextWrapping = TextWrapping.NoWrap;
             TickerTextBlock.ToolTip = SplashScreen.newsTxt;
 
-            var move = new TranslateTransform();
-            TickerTextBlock.RenderTransform = move;
             TickerTextBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
             double textWidth = TickerTextBlock.DesiredSize.Width;
             double from = Math.Max(ActualWidth, 400);
 
-            var animation = new DoubleAnimation(from, -textWidth, TimeSpan.FromSeconds(Math.Max(10, (from + textWidth) / 60.0)))
+            // The left margin moves the text: the panel clips it to its own slot, so it enters on
+            // the right (a render transform would move that clip along with the text).
+            var animation = new ThicknessAnimation(new Thickness(from, 0, 0, 0), new Thickness(-textWidth, 0, 0, 0),
+                TimeSpan.FromSeconds(Math.Max(10, (from + textWidth) / 60.0)))
             {
                 RepeatBehavior = RepeatBehavior.Forever,
             };
             Storyboard.SetTarget(animation, TickerTextBlock);
-            Storyboard.SetTargetProperty(animation, new PropertyPath("RenderTransform.(TranslateTransform.X)"));
+            Storyboard.SetTargetProperty(animation, new PropertyPath(FrameworkElement.MarginProperty));
 
             _storyboard = new Storyboard();
             _storyboard.Children.Add(animation);
@@ -234,7 +237,6 @@ namespace TeamTelemetry_F1
 
             main._storyboard.Stop(main.TickerTextBlock);
             main._storyboard = null;
-            main.TickerTextBlock.RenderTransform = Transform.Identity;
         }
     }
 }

@@ -142,6 +142,20 @@ namespace TeamTelemetry_F1
             mTeam[_maxTracks, 0] = "My Team"; mTeam[_maxTracks, 1] = "My Team"; // team id 255 is stored as _maxTracks by the parser
             mTeam[255, 0] = "My Team"; mTeam[255, 1] = "My Team";
 
+            // Team colours (line / background) and the text colour on them, per team id; frozen,
+            // since the refresh threads read them too.
+            teamColorsArray = new SolidColorBrush[256];
+            teamColorsArrayText = new SolidColorBrush[256];
+            string[] teamColors = { "#00D2BE", "#DC0000", "#0600EF", "#0082FA", "#F596C8", "#FFF500", "#2B4562", "#787878", "#FF8700", "#960000" };
+            for (int id = 0; id < teamColorsArray.Length; id++)
+            {
+                Color c = id < teamColors.Length ? (Color)ColorConverter.ConvertFromString(teamColors[id]) : Colors.DimGray;
+                bool light = c.R * 0.299 + c.G * 0.587 + c.B * 0.114 > 150;
+                teamColorsArray[id] = new SolidColorBrush(c);
+                teamColorsArray[id].Freeze();
+                teamColorsArrayText[id] = light ? Brushes.Black : Brushes.White;
+            }
+
             // Sessions (modern session type numbers) --------------------------------------------
             mSession = new[] { "Unknown", "Practice 1", "Practice 2", "Practice 3", "Short Practice", "Qualifying 1", "Qualifying 2",
                 "Qualifying 3", "Short Qualifying", "One-Shot Qualifying", "Sprint Shootout 1", "Sprint Shootout 2", "Sprint Shootout 3",

@@ -239,7 +239,7 @@ namespace TeamTelemetry_F1
             m_frameIdentifier = (int)header.FrameIdentifier;
             m_overallFrameIdentifier = header.FrameIdentifier;
             m_playerCarIndex_old = m_playerCarIndex;
-            if (header.PlayerCarIndex < m_car_data2.Length)
+            if (header.PlayerCarIndex < 22) // the 22 car slots of the 2020 packets (255: no player car)
             {
                 m_playerCarIndex = header.PlayerCarIndex;
                 m_playerCarIndexReal = header.PlayerCarIndex;
@@ -305,9 +305,9 @@ namespace TeamTelemetry_F1
                 client ??= new UdpClient(AddressFamily.InterNetwork);
                 client.Send(data, data.Length, endpoint);
             }
-            catch (SocketException)
+            catch (Exception ex) when (ex is SocketException || ex is ArgumentException)
             {
-                // a copy that cannot be sent must not stop the receive loop
+                // a copy that cannot be sent (or a copy address that is no host name) must not stop the receive loop
             }
         }
     }

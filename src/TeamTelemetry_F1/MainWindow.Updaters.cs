@@ -46,6 +46,8 @@ namespace TeamTelemetry_F1
             if (triggerButton || triggerRaceTable)
                 timingTowerUpdater.RefreshNow();
             triggerButton = false;
+            triggerRaceTable = false;
+            SelectTabCycle(); // the wheel's tab button (Udp2020 sets triggerButton2) switches the tab window's tab
 
             long now = _updateTextWatch.ElapsedMilliseconds;
             bool due = now - _updateTextLastTabMs >= UpdateTextIntervalMs || triggerTabTable || triggerNewLapAllpTab;
@@ -56,15 +58,31 @@ namespace TeamTelemetry_F1
             int lapNum = m_car_data2[playerIndex].m_currentLapNum;
             if (IsOpen(windowTab))
             {
-                if (pTabStrategy || pTabRStrategy)
+                if (displayTabCycle == TABWINDOWSTRATEGY || pTabStrategy || pTabRStrategy) // the tab shown (tab clicks and F2 set displayTabCycle)
                     TabWindowStatus(playerIndex, out string _, out int _);
-                if (pTabVehicleStatus || pTabRVehicleStatus)
+                if (displayTabCycle == TABWINDOWSTATUS || pTabVehicleStatus || pTabRVehicleStatus)
                 {
                     TyreForecast(playerIndex, out double tyreToGo, out double tyreWearToGo);
                     TabWindowStatus(playerIndex, lapNum, tyreToGo, tyreWearToGo, lapNum, m_playerCarIndex);
                 }
+                if (triggerQLapTime) // a lap was completed some packets ago: best laps, top speeds, statistics
+                {
+                    windowTab.UpdateTab();
+                    triggerQLapTime = false;
+                    triggerQLapTimeStage1 = false;
+                }
+                if (triggerNewLapTimeRival) // the rival completed a lap, or another rival was picked
+                {
+                    windowTab.UpdateTabRival(playerIndex);
+                    triggerNewLapTimeRival = false;
+                }
                 triggerTabTable = false;
                 triggerNewLapAllpTab = false;
+            }
+            if (triggerNewLap && IsOpen(windowStats) && windowTab != null) // the driver the stats window shows completed a lap
+            {
+                triggerNewLap = false;
+                windowTab.UpdateStats(statsDriverIdx);
             }
             if (IsOpen(windowDebug))
                 DebugWindowUpdate(playerIndex, m_driverFront, m_driverBehind, m_car_data2[playerIndex].m_sector);
@@ -731,21 +749,25 @@ namespace TeamTelemetry_F1
                 public double PitStopScreenX, PitStopScreenY, RivalPitStopScreenX, RivalPitStopScreenY;
             }
 
-            /// <summary>Screen position of a world position on the track map of the loaded track.</summary>
+            /// <summary>
+            /// Screen position of a world position on the track map of the loaded track: turned by
+            /// the map's rotation (trackRotate, as RaceTrack.RotateTrack turns the outline) and
+            /// projected like the outline (TrackMapGeometry.ToScreen with the map's flip, origin and
+            /// scale).
+            /// </summary>
             private static void ToScreen(double x, double z, out double sx, out double sy)
             {
-                int t = m_trackId < track_scale.Length ? m_trackId : 0;
-                double scale = f_scale > 0 ? f_scale : Math.Max(track_scale[t] / 100.0 * 3.0, 0.1);
-                if (t < track_flip.Length && track_flip[t])
+                double xr = Math.Cos(trackRotate) * x - Math.Sin(trackRotate) * z;
+                double zr = Math.Sin(trackRotate) * x + Math.Cos(trackRotate) * z;
+                double scale = TrackMapScale();
+                if (scale <= 0) // no track outline loaded: the saved zoom of the track, else a metre per pixel
                 {
-                    sx = zx_start + z / scale;
-                    sy = zy_start + x / scale;
+                    int t = m_trackId < track_scale.Length ? m_trackId : 0;
+                    scale = track_scale[t] > 0 ? track_scale[t] / 100.0 : 1;
                 }
-                else
-                {
-                    sx = zx_start + x / scale;
-                    sy = zy_start + z / scale;
-                }
+                TrackMapGeometry.ToScreen(xr, zr, TrackFlipped(m_trackId), zx_start, zy_start, scale, out int px, out int py);
+                sx = px;
+                sy = py;
             }
 
             private static RaceTrackSnapshot BuildSnapshot()
@@ -758,8 +780,8 @@ namespace TeamTelemetry_F1
                     NumCars = n,
                     Drivers = new DriverDot[n],
                     TrackDescriptions = Array.Empty<TrackDescriptionItem>(),
-                    ShowTyre = true,
-                    ShowCircle = m_sessionTypeR,
+                    ShowTyre = pTrackShowTyre,
+                    ShowCircle = pTrackShowCircle,
                     IsRaceSession = m_sessionTypeR,
                     TrackInfo = trackinfo,
                     RivalPlayerIndex = rivalPlayerIndex,
@@ -790,13 +812,14 @@ namespace TeamTelemetry_F1
                     ToScreen(m_car_x[i], m_car_z[i], out d.ScreenX, out d.ScreenY);
                     snap.Drivers[i] = d;
                 }
+                FillTrackDescriptions(snap);
                 return snap;
             }
 
             private void Refresh()
             {
-                if (counterUDP == _lastCounterUDP || windowRaceTrack == null || teamColorsArray == null)
-                    return; // nothing new, or the map's window (whose DPI the renderer uses) is not made yet
+                if (counterUDP == _lastCounterUDP || teamColorsArray == null)
+                    return; // nothing new
                 _lastCounterUDP = counterUDP;
                 RaceTrackSnapshot snap = null;
                 if (pRaceTrack && IsOpen(windowRaceTrack))

@@ -59,6 +59,12 @@ namespace TeamTelemetry_F1
             BindCheck(pChk_Widget5, () => MainWindow.pWidget5, v => MainWindow.pWidget5 = v);
             BindCheck(pChk_Widget6, () => MainWindow.pWidget6, v => MainWindow.pWidget6 = v);
             BindCheck(pChk_WidgetDashboardOne, () => MainWindow.pWidgetDashboardOne, v => MainWindow.pWidgetDashboardOne = v);
+            // the overlay windows are shown or hidden as soon as their check box changes
+            foreach (CheckBox box in new[] { pChk_GIW, pChk_Widget0, pChk_Widget1, pChk_Widget2, pChk_Widget3, pChk_Widget4, pChk_Widget5, pChk_Widget6, pChk_WidgetDashboardOne })
+            {
+                box.Checked += (s, e) => { if (!loading) MainWindow.ShowOverlayWindows(); };
+                box.Unchecked += (s, e) => { if (!loading) MainWindow.ShowOverlayWindows(); };
+            }
             BindDouble(tb_pGameInX0, () => MainWindow.pWidget0X, v => MainWindow.pWidget0X = v);
             BindDouble(tb_pGameInY0, () => MainWindow.pWidget0Y, v => MainWindow.pWidget0Y = v);
             BindDouble(tb_pGameInX, () => MainWindow.pWidget1X, v => MainWindow.pWidget1X = v);
@@ -344,6 +350,7 @@ namespace TeamTelemetry_F1
             if (File.Exists(MainWindow.pathSettings))
             {
                 MainWindow.LoadSettingsFromFile(MainWindow.pathSettings, true);
+                MainWindow.ShowOverlayWindows();
             }
             Hide();
         }
@@ -363,6 +370,7 @@ namespace TeamTelemetry_F1
             {
                 MainWindow.LoadSettingsFromFile(dialog.FileName, false);
                 LoadSettingsToControls();
+                MainWindow.ShowOverlayWindows();
             }
         }
 

@@ -215,7 +215,8 @@ namespace TeamTelemetry_F1
             if (sender is ComboBox cmb)
             {
                 cmb.ItemsSource = values;
-                cmb.SelectedIndex = 0;
+                // the track of the running session (m_trackId), else the first one
+                cmb.SelectedIndex = Math.Max(0, values.IndexOf(trackDict.TryGetValue(m_trackId, out string current) ? current : null));
             }
         }
 

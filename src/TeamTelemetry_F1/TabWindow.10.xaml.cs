@@ -711,6 +711,7 @@ namespace TeamTelemetry_F1
         private void cmd_RivalSelection_Loaded_1(object sender, RoutedEventArgs e)
         {
             cmd_RivalSelection.ItemsSource = MainWindow.RivalNameItems;
+            RefreshRivalNameItems(); // nothing else fills MainWindow.RivalNameItems
             cmd_RivalSelection.DisplayMemberPath = "Name";
             cmd_RivalSelection.SelectedValuePath = "ID";
         }

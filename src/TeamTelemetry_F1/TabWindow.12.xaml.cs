@@ -548,8 +548,6 @@ namespace TeamTelemetry_F1
         private void Window_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             MainWindow.keyEngineer(e);
-            // keyEngineer only moves displayTabCycle (0..9, the tab order of tab_info); show that tab.
-            if (e.Key == System.Windows.Input.Key.F2) tab_info.SelectedIndex = MainWindow.displayTabCycle;
         }
 
         private void btnSetUpCompare_Click(object sender, RoutedEventArgs e)

@@ -252,11 +252,11 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
     //- - - - - - - - - - - - - - - - - - - - - -
     private void ListViewItem_PreviewMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
     {
-        if (this.lst_BestLapTimings.SelectedItem == null)
+        // The clicked row (sender is its ListViewItem): the Preview event runs before the
+        // selection moves, and every refresh of the list clears the selection.
+        BestLapTimingsClass selectedItem = (sender as System.Windows.Controls.ListViewItem)?.Content as BestLapTimingsClass ?? this.lst_BestLapTimings.SelectedItem as BestLapTimingsClass;
+        if (selectedItem == null)
             return;
-        // The selected item is taken to be a BestLapTimingsClass; any other type gives null and
-        // the next line throws.
-        BestLapTimingsClass selectedItem = this.lst_BestLapTimings.SelectedItem as BestLapTimingsClass;
         // DriverPos is a position, and m_Platz maps it to the car index that UpdateStats expects.
         MainWindow.drvIndex = MainWindow.m_Platz[selectedItem.DriverPos];
         MainWindow.UpdateStats(MainWindow.drvIndex, 1);
@@ -264,9 +264,9 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
     //- - - - - - - - - - - - - - - - - - - - - -
     private void ListViewItemTiming_PreviewMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
     {
-        if (this.lstNames_temp.SelectedItem == null)
+        RaceData selectedItem = (sender as System.Windows.Controls.ListViewItem)?.Content as RaceData ?? this.lstNames_temp.SelectedItem as RaceData;
+        if (selectedItem == null)
             return;
-        RaceData selectedItem = this.lstNames_temp.SelectedItem as RaceData;
         // Same position-to-index mapping for the timing list.
         MainWindow.drvIndex = MainWindow.m_Platz[selectedItem.DriverPos];
         MainWindow.UpdateStats(MainWindow.drvIndex, 1);

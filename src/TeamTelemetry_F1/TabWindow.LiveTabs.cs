@@ -55,7 +55,7 @@ namespace TeamTelemetry_F1
                     DriverPos = MainWindow.m_position[car],
                     DriverName = DriverNameOfCar(car),
                     ColorDriverName = Brushes.White,
-                    ColorTeam = MainWindow.teamColorsArray != null && MainWindow.m_teamID[car] >= 0 && MainWindow.m_teamID[car] < MainWindow.teamColorsArray.Length ? MainWindow.teamColorsArray[MainWindow.m_teamID[car]] : Brushes.Gray,
+                    ColorTeam = MainWindow.teamColorsArray != null && MainWindow.m_teamID[driverId] >= 0 && MainWindow.m_teamID[driverId] < MainWindow.teamColorsArray.Length ? MainWindow.teamColorsArray[MainWindow.m_teamID[driverId]] : Brushes.Gray, // m_teamID and m_car_status are kept per driver id
                     DriverS1 = MainWindow.timeFormatS(MainWindow.temp_bestS1R[driverId]),
                     ColorS1 = SessionBestBrush(MainWindow.temp_bestS1R[driverId], MainWindow.temp_verybestS1R),
                     DriverS2 = MainWindow.timeFormatS(MainWindow.temp_bestS2R[driverId]),
@@ -67,7 +67,7 @@ namespace TeamTelemetry_F1
                     DriverDiff = bestLap > 0 && MainWindow.temp_FastestLapTime > 0 ? MainWindow.timeFormatDeltaW1(bestLap - MainWindow.temp_FastestLapTime) : "",
                     DriverLaps = MainWindow.data_lap[driverId].ToString(),
                     DriverTyres = tyre >= 0 && tyre < MainWindow.mTyreImg.Count ? MainWindow.mTyreImg[tyre] : null,
-                    DriverStatus = MainWindow.mDriverStatus != null && MainWindow.m_car_status[car] < MainWindow.mDriverStatus.Length ? MainWindow.mDriverStatus[MainWindow.m_car_status[car]] : ""
+                    DriverStatus = MainWindow.mDriverStatus != null && MainWindow.m_car_status[driverId] < MainWindow.mDriverStatus.Length ? MainWindow.mDriverStatus[MainWindow.m_car_status[driverId]] : ""
                 }, bestLap));
             }
 
@@ -138,6 +138,30 @@ namespace TeamTelemetry_F1
             lb_S2_YourVeryBestDiff.Content = MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS2R[driverId] - MainWindow.temp_verybestS2R);
             lb_S3_YourVeryBest.Content = MainWindow.timeFormatS(MainWindow.temp_bestS3R[driverId]);
             lb_S3_YourVeryBestDiff.Content = MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS3R[driverId] - MainWindow.temp_verybestS3R);
+        }
+
+        /// <summary>
+        /// Fills the rival selection (MainWindow.RivalNameItems, the items of cmd_RivalSelection)
+        /// with the other cars of the session in race order: ID is the driver id, Idx the car
+        /// index. The rival picked before stays selected when that driver is still in the list.
+        /// </summary>
+        private void RefreshRivalNameItems()
+        {
+            int keep = MainWindow.rivalPlayerKey;
+            MainWindow.RivalNameItems.Clear();
+            foreach (int car in CarsInRaceOrder())
+            {
+                if (car == MainWindow.m_playerCarIndex)
+                    continue;
+                string name = DriverNameOfCar(car);
+                if (string.IsNullOrEmpty(name) && car < MainWindow.m_car_data4.Length)
+                    name = MainWindow.m_car_data4[car].m_name ?? "";
+                MainWindow.RivalNameItems.Add(new Driver { ID = MainWindow.m_DriverId[car], Idx = car, Name = name });
+            }
+
+            Driver again = MainWindow.RivalNameItems.FirstOrDefault(d => d.ID == keep);
+            if (again != null)
+                cmd_RivalSelection.SelectedItem = again;
         }
 
         private static string DriverAbbreviation(int driverId)

@@ -65,6 +65,8 @@ CREATE TABLE IF NOT EXISTS Laptimes (
 
 -- Names of the human drivers of a multiplayer session (the parser publishes its own driver,
 -- MainWindow.GetMultiplayerNames reads the others back by session).
+-- driverAbrv / driverName take NULL: the parser sends the name options as they are (unset until the
+-- user enters them).
 CREATE TABLE IF NOT EXISTS Multiplayer_V2 (
     id           INT UNSIGNED      NOT NULL AUTO_INCREMENT,
     session      VARCHAR(24)       NOT NULL,
@@ -72,8 +74,8 @@ CREATE TABLE IF NOT EXISTS Multiplayer_V2 (
     racenumber   TINYINT UNSIGNED  NOT NULL,
     nation       TINYINT UNSIGNED  NOT NULL,
     driverID     SMALLINT UNSIGNED NOT NULL,
-    driverAbrv   VARCHAR(16)       NOT NULL DEFAULT '',
-    driverName   VARCHAR(64)       NOT NULL DEFAULT '',
+    driverAbrv   VARCHAR(16)       NULL DEFAULT '',
+    driverName   VARCHAR(64)       NULL DEFAULT '',
     PRIMARY KEY (id),
     KEY ix_multiplayer_session (session)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_unicode_ci;
