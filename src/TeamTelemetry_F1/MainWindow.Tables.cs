@@ -166,7 +166,7 @@ namespace TeamTelemetry_F1
             mSession4 = new[] { "-", "Practice 1", "Practice 2", "Practice 3", "Short Practice", "Qualifying 1", "Qualifying 2",
                 "Qualifying 3", "Short Qualifying", "One-Shot Qualifying", "Sprint Shootout 1", "Sprint Shootout 2", "Sprint Shootout 3",
                 "Short Sprint Shootout", "One-Shot Sprint Shootout", "Race", "Race 2", "Race 3", "Time Trial" };
-            mSessionLength = new[] { "None", "Very Short", "Short", "Medium", "Medium Long", "Long", "Full" };
+            mSessionLength = new[] { "None", "-", "Very Short", "Short", "Medium", "Medium Long", "Long", "Full" };
             mFormula = new[] { "F1 Modern", "F1 Classic", "F2", "F1 Generic" };
             mSessionEra = mFormula;
 

@@ -54,6 +54,8 @@ namespace TeamTelemetry_F1
             if (!due)
                 return;
             _updateTextLastTabMs = now;
+            if (IsOpen(windowTab) || IsOpen(windowRaceTimingTable))
+                UpdateRaceTimingTable(); // race live-timing rows of the tab window and the race timing table
 
             int lapNum = m_car_data2[playerIndex].m_currentLapNum;
             if (IsOpen(windowTab))

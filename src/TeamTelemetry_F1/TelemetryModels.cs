@@ -8,6 +8,16 @@ namespace TeamTelemetry_F1
     public class RaceData
     {
         public int DriverPos { get; set; }
+        public string DriverName { get; set; }
+        public string DriverTeam { get; set; }
+        public string DriverLap { get; set; }
+        public string DriverS1 { get; set; }
+        public string DriverS2 { get; set; }
+        public string DriverLastLap { get; set; }
+        public string DriverDelta { get; set; }
+        public string DriverGap { get; set; }
+        public string DriverTyre { get; set; }
+        public string DriverStops { get; set; }
     }
 
     /// <summary>One lap of a driver in the statistics window (MainWindow.raceStats).</summary>
