@@ -1486,7 +1486,7 @@ namespace TeamTelemetry_F1
             else
                 cntQLapTime = counterUDP;
 
-            if (pStreamLabsCycle > 0 && counterUDP % pStreamLabsCycle == 0)
+            if (counterUDP % pStreamLabsCycle == 0)
             {
                 if (pStreamLabs || pJsonExport)
                 {

@@ -26,17 +26,5 @@ namespace TeamTelemetry_F1
             e.Cancel = true;
             Hide();
         }
-
-        /// <summary>
-        /// The lap history is rebuilt whenever the window is shown, so it matches the last
-        /// classification and any driver edits.
-        /// </summary>
-        private void Window_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
-        {
-            if (IsVisible)
-            {
-                MainWindow.prepareFinishLapHistory();
-            }
-        }
     }
 }

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
-using System.Text;
 using System.Windows;
 
 namespace TeamTelemetry_F1
@@ -54,10 +51,7 @@ namespace TeamTelemetry_F1
 
             try
             {
-                string path = MainWindow.pathCareerSeasonIDTable;
-                string[] lines = File.Exists(path) ? File.ReadAllLines(path, Encoding.Default) : Array.Empty<string>();
-                File.WriteAllLines(path, OptionValues.SetSeasonIdLine(lines, seasonId, name), Encoding.Default);
-                MainWindow.CareerSessionIdTable[seasonId] = name.Replace(';', ',');
+                MainWindow.CareerSessionIdTable[seasonId] = MainWindow.WriteIdTableEntry(MainWindow.pathCareerSeasonIDTable, seasonId, name);
                 Hide();
             }
             catch (Exception ex)

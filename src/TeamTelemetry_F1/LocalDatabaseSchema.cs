@@ -26,10 +26,6 @@ namespace TeamTelemetry_F1
         /// <summary>Patch level of a database created or patched by this version (the splash
         /// screen treats anything below 701 as a database of the previous version).</summary>
         public const int DatabasePatchLevel = 701;
-        public const int CareerPatchLevel = 701;
-        public const int TyredataPatchLevel = 701;
-        public const int SetupsPatchLevel = 701;
-        public const int CareerWeekendRaceWeatherPatchLevel = 701;
 
         public const string LapTable = "database";
         public const string CareerTable = "Career";

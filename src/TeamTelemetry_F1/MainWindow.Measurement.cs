@@ -19,8 +19,6 @@ namespace TeamTelemetry_F1
         private static readonly double[] measLapStartWear = new double[4];
         private static bool measLapStartValid;
 
-        private static DateTime messungStartTime = DateTime.Now;
-
         /// <summary>
         /// Called on every car-telemetry packet (after the parser filled m_car_data6): copies the
         /// player's channels that the lap data packet does not record into the sample arrays.
@@ -100,7 +98,6 @@ namespace TeamTelemetry_F1
         {
             if (m_zaehler != null && m_playerCarIndex < m_zaehler.Length)
                 m_zaehler[m_playerCarIndex] = 0;
-            messungStartTime = DateTime.Now;
             messungManuell = true;
             MeasurementLapStartCapture();
             SimpleDebugText(DateTime.Now.ToString() + ": Measurement started.");

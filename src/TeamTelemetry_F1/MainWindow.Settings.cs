@@ -272,5 +272,21 @@ namespace TeamTelemetry_F1
                 MessageBox.Show("Settings saved to\n" + path, "TeamTelemetry");
             }
         }
+
+        /// <summary>
+        /// Sets the entry "id;name" in an id table file (the own session ids, the career season
+        /// ids), creating its folder when needed; returns the name as the table holds it.
+        /// </summary>
+        public static string WriteIdTableEntry(string path, string id, string name)
+        {
+            string dir = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
+            {
+                Directory.CreateDirectory(dir);
+            }
+            string[] lines = File.Exists(path) ? File.ReadAllLines(path, System.Text.Encoding.Default) : Array.Empty<string>();
+            File.WriteAllLines(path, OptionValues.SetSeasonIdLine(lines, id, name), System.Text.Encoding.Default);
+            return name.Replace(';', ',');
+        }
     }
 }

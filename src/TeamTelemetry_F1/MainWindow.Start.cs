@@ -33,7 +33,7 @@ namespace TeamTelemetry_F1
             }
 
             Title = "TeamTelemetry " + versionDeploy;
-            LbVersion.Content = "Version " + versionDeploy + (versionWeb != null && versionWeb != versionDeploy ? "  (available: " + versionWeb + ")" : "");
+            LbVersion.Content = "Version " + versionDeploy;
 
             BtnRaceTrack.Click += (s, e) => ShowRaceTrackWindow();
             BtnBestLapTimings.Click += (s, e) => { windowBestLapTimings = ShowToolWindow(windowBestLapTimings); pBestLapTimings = true; };
@@ -204,7 +204,6 @@ namespace TeamTelemetry_F1
             TickerTextBlock.Text = news;
             TickerTextBlock.Visibility = Visibility.Visible;
             TickerTextBlock.TextWrapping = TextWrapping.NoWrap;
-            TickerTextBlock.ToolTip = SplashScreen.newsTxt;
 
             TickerTextBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
             double textWidth = TickerTextBlock.DesiredSize.Width;

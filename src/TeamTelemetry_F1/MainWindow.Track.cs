@@ -59,6 +59,23 @@ namespace TeamTelemetry_F1
             }
         }
 
+        /// <summary>
+        /// The track's settings file in the Tracks folder (Track_Settings_&lt;id&gt;.csv, or the older
+        /// name with the track name); null when there is none.
+        /// </summary>
+        public static string FindTrackSettingsFile(int trackId)
+        {
+            if (string.IsNullOrEmpty(pathTracks))
+                return null;
+            string file = Path.Combine(pathTracks, TrackSettingsFileName(trackId));
+            if (!File.Exists(file) && mTrack != null && mTrack.TryGetValue(trackId, out string name))
+            {
+                // name written before the file name was unified
+                file = Path.Combine(pathTracks, "Track_Settings_" + trackId.ToString(CultureInfo.InvariantCulture) + "_" + name + ".csv");
+            }
+            return File.Exists(file) ? file : null;
+        }
+
         private static void AllocateTrackArrays()
         {
             if (dist1 == null) dist1 = new double[maxSample];
@@ -82,15 +99,8 @@ namespace TeamTelemetry_F1
         /// </summary>
         private static void LoadTrackSettings(int trackId)
         {
-            if (string.IsNullOrEmpty(pathTracks))
-                return;
-            string file = Path.Combine(pathTracks, TrackSettingsFileName(trackId));
-            if (!File.Exists(file) && mTrack != null && mTrack.TryGetValue(trackId, out string name))
-            {
-                // name written before the file name was unified
-                file = Path.Combine(pathTracks, "Track_Settings_" + trackId.ToString(CultureInfo.InvariantCulture) + "_" + name + ".csv");
-            }
-            if (!File.Exists(file))
+            string file = FindTrackSettingsFile(trackId);
+            if (file == null)
                 return;
 
             using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default))

@@ -17,10 +17,6 @@ namespace TeamTelemetry_F1
         private Thread _udpReceiveThread;
         private volatile bool _udpReceiveRunning;
 
-        /// <summary>Datagrams whose packet format has no parser here (only 2020 is parsed).</summary>
-        public static long counterUDP_unknownFormat;
-        /// <summary>Datagrams shorter than their packet (or than a header); they are not parsed.</summary>
-        public static long counterUDP_tooShort;
         /// <summary>Packets the parser stopped on with an exception.</summary>
         public static long counterUDP_parseErrors;
 
@@ -197,21 +193,12 @@ namespace TeamTelemetry_F1
                 ForwardUdpPacket(data);
 
                 if (!UdpPacketHeader.TryRead(data, data.Length, out UdpPacketHeader header))
-                {
-                    Interlocked.Increment(ref counterUDP_tooShort);
                     continue;
-                }
                 if (header.PacketFormat != UdpPacketHeader.Format2020)
-                {
-                    Interlocked.Increment(ref counterUDP_unknownFormat);
-                    continue;
-                }
+                    continue; // only 2020 is parsed
                 int needed = UdpPacketHeader.PacketLength2020(header.PacketId);
                 if (needed == 0 || data.Length < needed)
-                {
-                    Interlocked.Increment(ref counterUDP_tooShort);
                     continue;
-                }
 
                 try
                 {

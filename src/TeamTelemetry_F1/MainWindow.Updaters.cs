@@ -463,13 +463,11 @@ namespace TeamTelemetry_F1
         /// </summary>
         public sealed class DashboardOneUpdater
         {
-            private readonly MainWindow _owner;
             private readonly DispatcherTimer _timer;
             private long _lastCounterUDP = -1;
 
             public DashboardOneUpdater(MainWindow owner)
             {
-                _owner = owner;
                 _timer = new DispatcherTimer(DispatcherPriority.Background, owner.Dispatcher) { Interval = TimeSpan.FromMilliseconds(50) };
                 _timer.Tick += (s, e) => Refresh();
             }
@@ -696,13 +694,11 @@ namespace TeamTelemetry_F1
         /// </summary>
         public sealed class RaceTrackUpdater
         {
-            private readonly MainWindow _owner;
             private readonly DispatcherTimer _timer;
             private long _lastCounterUDP = -1;
 
             public RaceTrackUpdater(MainWindow owner)
             {
-                _owner = owner;
                 _timer = new DispatcherTimer(DispatcherPriority.Background, owner.Dispatcher) { Interval = TimeSpan.FromMilliseconds(100) };
                 _timer.Tick += (s, e) => Refresh();
             }
@@ -851,19 +847,9 @@ namespace TeamTelemetry_F1
         }
     }
 
-    /// <summary>Holds the drawing of the rival's car on a track map canvas.</summary>
+    /// <summary>Type of MainWindow.hostVisualRival; nothing creates one.</summary>
     public class MyVisualHostRival : FrameworkElement
     {
-        private readonly VisualCollection _children;
-
-        public MyVisualHostRival()
-        {
-            _children = new VisualCollection(this);
-        }
-
-        protected override int VisualChildrenCount => _children.Count;
-
-        protected override Visual GetVisualChild(int index) => _children[index];
     }
 
     /// <summary>Puts one finished DrawingVisual (a rendered track map frame) on a canvas.</summary>

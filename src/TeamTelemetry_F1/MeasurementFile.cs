@@ -183,19 +183,6 @@ namespace TeamTelemetry_F1
             return gz;
         }
 
-        /// <summary>Writes "x.csv" for a compressed "x.csv.gz" (the loader then reads the plain file).</summary>
-        public static string Decompress(string gzPath)
-        {
-            string plain = gzPath.EndsWith(".gz", StringComparison.OrdinalIgnoreCase) ? gzPath.Substring(0, gzPath.Length - 3) : gzPath + ".csv";
-            using (FileStream input = File.OpenRead(gzPath))
-            using (var zip = new GZipStream(input, CompressionMode.Decompress))
-            using (FileStream output = File.Create(plain))
-            {
-                zip.CopyTo(output);
-            }
-            return plain;
-        }
-
         /// <summary>
         /// File name "yyyyMMdd_HHmmss_Lap<lap>_<session>_<track>.csv". The track name comes last,
         /// right before the extension, since the loader takes the track from there.

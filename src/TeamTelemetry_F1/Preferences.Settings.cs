@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
@@ -486,15 +485,7 @@ namespace TeamTelemetry_F1
             }
             try
             {
-                string path = MainWindow.pathOwnSeasonIDTable;
-                string dir = Path.GetDirectoryName(path);
-                if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
-                {
-                    Directory.CreateDirectory(dir);
-                }
-                string[] lines = File.Exists(path) ? File.ReadAllLines(path, Encoding.Default) : Array.Empty<string>();
-                File.WriteAllLines(path, OptionValues.SetSeasonIdLine(lines, id, name), Encoding.Default);
-                MainWindow.dirSessionId[id] = name.Replace(';', ',');
+                MainWindow.dirSessionId[id] = MainWindow.WriteIdTableEntry(MainWindow.pathOwnSeasonIDTable, id, name);
             }
             catch (Exception ex)
             {

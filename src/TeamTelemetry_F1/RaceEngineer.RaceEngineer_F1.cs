@@ -13,7 +13,7 @@ namespace TeamTelemetry_F1
             {
                 // The era is stored before the updates below so that they recalculate with the
                 // newly picked era.
-                tyreHistorySelectedEra = cmb.SelectedIndex;
+                MainWindow.m_era = (byte)(cmb.SelectedIndex);
 
                 UpdateRacePrep();
                 UpdatePitstopStrategyPreparation();

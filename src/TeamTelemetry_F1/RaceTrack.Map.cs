@@ -28,17 +28,8 @@ namespace TeamTelemetry_F1
         public static void LoadTrackDescriptions(int trackId)
         {
             myTrackDesc.Clear();
-            if (string.IsNullOrEmpty(pathTracks))
-            {
-                return;
-            }
-
-            string file = Path.Combine(pathTracks, TrackSettingsFileName(trackId));
-            if (!File.Exists(file) && mTrack != null && mTrack.TryGetValue(trackId, out string name))
-            {
-                file = Path.Combine(pathTracks, "Track_Settings_" + trackId.ToString(CultureInfo.InvariantCulture) + "_" + name + ".csv");
-            }
-            if (!File.Exists(file))
+            string file = FindTrackSettingsFile(trackId);
+            if (file == null)
             {
                 return;
             }

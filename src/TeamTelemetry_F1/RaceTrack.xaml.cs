@@ -62,7 +62,7 @@ namespace TeamTelemetry_F1
             pRaceTrack = false;
             if (!pTabTrackMap && !pWidget5)
             {
-                raceTrackUpdater?.Stop();
+                raceTrackUpdater.Stop();
             }
         }        
 

@@ -479,7 +479,6 @@ namespace TeamTelemetry_F1
                         MainWindow.TThomepage = (MainWindow.TThomepage == 0) ? 1 : 0;
                 });
             }
-            MainWindow.WriteIniFile(); // keeps the offline-mode and homepage choices made above
         }
 
         private static async Task changeLogTextReadAsync()

@@ -56,8 +56,6 @@ namespace TeamTelemetry_F1
 
             // The counters give how many samples each best lap holds. They are clamped to 1 so the
             // arrays below are never empty and index count - 1 stays valid.
-            // 255 = no rival picked yet: there is no best lap to compare with.
-            if (MainWindow.rivalPlayerIndex >= MainWindow.m_s_zaehlerBestLapTime.Length) return;
             distanceRival = MainWindow.m_s_zaehlerBestLapTime[MainWindow.rivalPlayerIndex];
             distancePersonal = MainWindow.m_s_zaehlerBestLapTime[MainWindow.m_playerCarIndex];
             distanceRival = Math.Max(distanceRival, 1);
@@ -448,7 +446,7 @@ namespace TeamTelemetry_F1
 
                     }
 
-                    string info = tabItem == tab_Statistic ? "Statistics" : tabItem == tb_racePrep ? "RacePrep" : tabItem.Header?.ToString();
+                    string info = tabItem.Header.ToString();
 
                     switch (info)
                     {

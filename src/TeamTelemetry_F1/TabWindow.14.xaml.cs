@@ -99,7 +99,7 @@ namespace TeamTelemetry_F1
                 // Column 6 of the track table holds the track name that the history rows are
                 // matched on.
                 string pitHistoryTrack = Convert.ToString(MainWindow.trackInformation[racePrepTrackId, 6]);
-                string pitHistoryFormulaType = tyreHistorySelectedEra.ToString();
+                string pitHistoryFormulaType = MainWindow.m_era.ToString();
 
                 int countWeatherVariantA = 0;
                 int countWeatherVariantB = 0;
@@ -296,7 +296,7 @@ namespace TeamTelemetry_F1
                             // Lap times join the overall average only for valid rows of the
                             // current era. The weekend lap average is counted in num_weekend_SS,
                             // which despite its name covers every compound.
-                            if (laptime > 0 & sel && era == tyreHistorySelectedEra)
+                            if (laptime > 0 & sel && era == MainWindow.m_era)
                             {
                                 sumLapTime = sumLapTime + laptime;
 
@@ -313,7 +313,7 @@ namespace TeamTelemetry_F1
 
                             // Rows with zero wear are skipped, so they neither fill an array slot
                             // nor advance the index.
-                            if (tyreWear > 0 && sel && era == tyreHistorySelectedEra)
+                            if (tyreWear > 0 && sel && era == MainWindow.m_era)
                             {
 
                                 // Each compound is matched by two codes (16 or 20 for Soft, 17 or
@@ -549,7 +549,7 @@ namespace TeamTelemetry_F1
 
                     tyreWearCollection.Add(new SessionHistortyData()
                     {
-                        FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                        FormulaType = MainWindow.mFormula[MainWindow.m_era],
                         TyreType = "Soft",
                         TyreWearRaceAvg = avgTyreWearSoftRace.ToString("0.##", CultureInfo.InvariantCulture),
                         TyreWearWeekendAvg = avgTyreWearSoftWeekend.ToString("0.##", CultureInfo.InvariantCulture),  
@@ -561,7 +561,7 @@ namespace TeamTelemetry_F1
 
                     tyreWearCollection.Add(new SessionHistortyData()
                     {
-                        FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                        FormulaType = MainWindow.mFormula[MainWindow.m_era],
                         TyreType = "Medium",
                         TyreWearRaceAvg = avgTyreWearMediumRace.ToString("0.##", CultureInfo.InvariantCulture),
                         TyreWearWeekendAvg = avgTyreWearMediumWeekend.ToString("0.##", CultureInfo.InvariantCulture),
@@ -573,7 +573,7 @@ namespace TeamTelemetry_F1
 
                     tyreWearCollection.Add(new SessionHistortyData()
                     {
-                        FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                        FormulaType = MainWindow.mFormula[MainWindow.m_era],
                         TyreType = "Hard",
                         TyreWearRaceAvg = avgTyreWearHardRace.ToString("0.##", CultureInfo.InvariantCulture),
                         TyreWearWeekendAvg = avgTyreWearHardWeekend.ToString("0.##", CultureInfo.InvariantCulture),
@@ -584,7 +584,7 @@ namespace TeamTelemetry_F1
 
                     tyreWearCollection.Add(new SessionHistortyData()
                     {
-                        FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                        FormulaType = MainWindow.mFormula[MainWindow.m_era],
                         TyreType = "Inter",
                         TyreWearRaceAvg = avgTyreWearInterRace.ToString("0.##", CultureInfo.InvariantCulture),
                         TyreWearWeekendAvg = avgTyreWearInterWeekend.ToString("0.##", CultureInfo.InvariantCulture),
@@ -596,7 +596,7 @@ namespace TeamTelemetry_F1
 
                     tyreWearCollection.Add(new SessionHistortyData()
                     {
-                        FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                        FormulaType = MainWindow.mFormula[MainWindow.m_era],
                         TyreType = "Wet",
                         TyreWearRaceAvg = avgTyreWearWetRace.ToString("0.##", CultureInfo.InvariantCulture),
                         TyreWearWeekendAvg = avgTyreWearWetWeekend.ToString("0.##", CultureInfo.InvariantCulture),
@@ -606,11 +606,11 @@ namespace TeamTelemetry_F1
                     });
 
                     // A SuperSoft row appears only for era 2.
-                    if (tyreHistorySelectedEra == 2)
+                    if (MainWindow.m_era == 2)
                     {
                         tyreWearCollection.Add(new SessionHistortyData()
                         {
-                            FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                            FormulaType = MainWindow.mFormula[MainWindow.m_era],
                             TyreType = "SuperSoft",
                             TyreWearRaceAvg = avgTyreWearSSRace.ToString("0.##", CultureInfo.InvariantCulture),
                             TyreWearWeekendAvg = avgTyreWearSSWeekend.ToString("0.##", CultureInfo.InvariantCulture),
@@ -625,7 +625,7 @@ namespace TeamTelemetry_F1
 
                     fuelConsumptionCollection.Add(new SessionHistoryDataFuel()
                     {
-                        FormulaType = MainWindow.mFormula[tyreHistorySelectedEra],
+                        FormulaType = MainWindow.mFormula[MainWindow.m_era],
                         FuelRaceAvg = avgTyreWearSoftRaceLocal.ToString("0.##", CultureInfo.InvariantCulture),
                         FuelWeekendAvg = avgTyreWearSoftWeekendLocal.ToString("0.##", CultureInfo.InvariantCulture),
                         DataCount = num_rain.ToString() + " / " + num_rain_weekend.ToString()
@@ -801,7 +801,6 @@ namespace TeamTelemetry_F1
         private void cmb_TyreHistorySelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var selectedItem = (sender as ComboBox).SelectedItem;
-            if (cmb_TyreHistory.SelectedIndex < 0) return;
             tyreHistorySelectedEra = cmb_TyreHistory.SelectedIndex;
 
             UpdateRacePrep();
@@ -816,7 +815,6 @@ namespace TeamTelemetry_F1
             filteredFormulaTypes.RemoveAt(filteredFormulaTypes.Count - 1);
 
             (sender as ComboBox).ItemsSource = filteredFormulaTypes;
-            (sender as ComboBox).SelectedIndex = Math.Min(MainWindow.m_era, filteredFormulaTypes.Count - 1);
         }
 
         private void cmb_SessionLength_Loaded(object sender, RoutedEventArgs e)

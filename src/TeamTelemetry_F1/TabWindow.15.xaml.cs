@@ -92,7 +92,7 @@ namespace TeamTelemetry_F1
                     // The track name from column 6 of trackInformation is put straight into the
                     // SQL text. Single quotes are doubled so a name with an apostrophe still forms
                     // a valid string literal.
-                    query = "SELECT * FROM database WHERE Track='"+ Convert.ToString(MainWindow.trackInformation[racePrepTrackId,6])?.Replace("'", "''") + "' AND FormulaType = '"+tyreHistorySelectedEra.ToString() + "'; ";
+                    query = "SELECT * FROM database WHERE Track='"+ Convert.ToString(MainWindow.trackInformation[racePrepTrackId,6])?.Replace("'", "''") + "' AND FormulaType = '"+MainWindow.m_era.ToString() + "'; ";
 
                     // PitstopStrategyGetData fills the tyreWearData arrays read below, so it must
                     // run before any of them are used.
@@ -214,7 +214,7 @@ namespace TeamTelemetry_F1
 
                     // The sixth series, at index 5, is filled only when m_era is 2. In any other
                     // era it stays empty after the clear above.
-                    if (tyreHistorySelectedEra == 2 && tyreWearDataSS.Length > 1)
+                    if (MainWindow.m_era == 2 && tyreWearDataSS.Length > 1)
                     {
                         for (int i = 0; i < tyreWearDataSS.Length; i++)
                         {
@@ -322,7 +322,7 @@ namespace TeamTelemetry_F1
                     // This query has no track filter. It uses every stored session with
                     // sessionType 15, 16 or 17 in the current era, so the trend pools data across
                     // tracks.
-                    query = "SELECT * FROM database WHERE sessionType >= 15 AND sessionType < 18 AND FormulaType = '" + tyreHistorySelectedEra.ToString() + "';";
+                    query = "SELECT * FROM database WHERE sessionType >= 15 AND sessionType < 18 AND FormulaType = '" + MainWindow.m_era.ToString() + "';";
 
                     PitstopStrategyGetData(query);
                     double tyreWearMin = 100;

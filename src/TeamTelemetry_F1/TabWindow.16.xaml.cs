@@ -116,9 +116,9 @@ namespace TeamTelemetry_F1
                         }
 
                         // A row counts only if it shows some wear, has the flag in column 11 equal
-                        // to "0", and its packet format matches tyreHistorySelectedEra. A row with zero
+                        // to "0", and its packet format matches MainWindow.m_era. A row with zero
                         // wear is skipped and does not use up an index.
-                        if (actualWear > 0 && tyreCalcAllowed == true && packetFormat == tyreHistorySelectedEra)
+                        if (actualWear > 0 && tyreCalcAllowed == true && packetFormat == MainWindow.m_era)
                         {
                             if (actualCompound == 16 || actualCompound == 20) // Soft
                             {

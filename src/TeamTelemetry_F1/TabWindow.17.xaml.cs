@@ -160,8 +160,7 @@ namespace TeamTelemetry_F1
                 //---------------------------------------
 
                 // Read the measurements lines from each CSV file
-                if (TabWindow.setupDataCount < 2) prepareSetupData(typeOfSession);
-                string[] csvFiles = new string[Math.Max(0, TabWindow.setupDataCount - 2)];
+                string[] csvFiles = new string[TabWindow.setupDataCount - 2];
                 // Only entries 1 through setupDataCount - 2 are exported; the first and last
                 // entries are skipped. For example, setupDataCount 5 gives i = 1, 2, 3, which is
                 // three files. setupDataCount must be at least 2, or the array size above is
@@ -249,7 +248,6 @@ namespace TeamTelemetry_F1
                     Log.Info("[Export AI] Path to my excel-file: " + pathCsvFile);
 
                     // Read the measurements lines from each CSV file
-                    if (TabWindow.setupDataCount < 2) prepareSetupData(typeOfSession);
                     string[] csvFiles = new string[TabWindow.setupDataCount - 2];
                     // Same index range as the backup export: entries 1 through setupDataCount - 2.
                     for (int i = 1; i < (TabWindow.setupDataCount - 1); i++)

@@ -95,7 +95,7 @@ namespace TeamTelemetry_F1
             if (raceLapLength < 1)
                 raceLapLength = 1;
 
-            (stint1end, stint2end, stint3end) = TabWindowCalc.CheckStintEnds(numStints, raceLapLength, stint1end, stint2end, stint3end);
+            (stint1end, stint2end, stint3end) = TabWindowCalc.CheckStintEnds(numStints, raceLapLength, stint1end, stint2end);
             stint2begin = stint1end;
             stint3begin = stint2end;
 

@@ -356,7 +356,7 @@ namespace TeamTelemetry_F1
 
 
             //weather info
-            lbSessionLength.Content = MainWindow.trackInformation[racePrepTrackId, 1] + " in " + MainWindow.trackInformation[racePrepTrackId, 2] + " - " + MainWindow.langOptionsTabWindowRacePrep[5, MainWindow.pLanguage] + ": " + MainWindow.mSessionLength[MainWindow.m_sessionLength] + " " + MainWindow.mFormula[tyreHistorySelectedEra];
+            lbSessionLength.Content = MainWindow.trackInformation[racePrepTrackId, 1] + " in " + MainWindow.trackInformation[racePrepTrackId, 2] + " - " + MainWindow.langOptionsTabWindowRacePrep[5, MainWindow.pLanguage] + ": " + MainWindow.mSessionLength[MainWindow.m_sessionLength] + " " + MainWindow.mFormula[MainWindow.m_era];
 
 
 
@@ -387,7 +387,7 @@ namespace TeamTelemetry_F1
                     // Track and formula go in as parameters, not as concatenated text. The formula
                     // is bound as a string.
                     MainWindow.sqlite_cmd.Parameters.AddWithValue("@track", MainWindow.mTrack[racePrepTrackId]);
-                    MainWindow.sqlite_cmd.Parameters.AddWithValue("@formulaType", tyreHistorySelectedEra.ToString());
+                    MainWindow.sqlite_cmd.Parameters.AddWithValue("@formulaType", MainWindow.m_era.ToString());
                     MainWindow.sqlite_cmd.ExecuteNonQuery();
                     //Career Daten
                     MainWindow.sqlite_datareader = MainWindow.sqlite_cmd.ExecuteReader();

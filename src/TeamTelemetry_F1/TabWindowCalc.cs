@@ -143,9 +143,9 @@ namespace TeamTelemetry_F1
         /// race is long enough, the last used stint ends on the last lap, and the ends of unused
         /// stints are set to the race length. Stint 2 starts where stint 1 ends and stint 3 where
         /// stint 2 ends, so the ends alone describe the plan. Example: 2 stints, 20 laps, ends
-        /// (25, 32, 32) give (19, 20, 20).
+        /// (25, 32) give (19, 20, 20).
         /// </summary>
-        public static (int end1, int end2, int end3) CheckStintEnds(int numStints, int raceLaps, int end1, int end2, int end3)
+        public static (int end1, int end2, int end3) CheckStintEnds(int numStints, int raceLaps, int end1, int end2)
         {
             numStints = Math.Clamp(numStints, 1, 3);
             raceLaps = Math.Max(raceLaps, 1);

@@ -175,7 +175,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         stint3Tyre--;
 
         // Code 19 is in the cycle only when m_era is 2; it maps to type 6 and the SS averages.
-        if (tyreHistorySelectedEra == 2)
+        if (MainWindow.m_era == 2)
         {
             if (stint3Tyre < 7)
             {
@@ -210,7 +210,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         // to 7. Example: 8 plus one gives 9, which becomes 16.
         stint3Tyre++;
 
-        if (tyreHistorySelectedEra == 2)
+        if (MainWindow.m_era == 2)
         {
             if (stint3Tyre > 19)
             {
@@ -248,7 +248,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         // Same cycle as the stint 3 tyre minus button.
         stint2Tyre--;
 
-        if (tyreHistorySelectedEra == 2)
+        if (MainWindow.m_era == 2)
         {
             if (stint2Tyre < 7)
             {
@@ -282,7 +282,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         // Same cycle as the stint 3 tyre plus button.
         stint2Tyre++;
 
-        if (tyreHistorySelectedEra == 2)
+        if (MainWindow.m_era == 2)
         {
             if (stint2Tyre > 19)
             {
@@ -320,7 +320,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         // Same cycle as the stint 3 tyre minus button.
         stint1Tyre--;
 
-        if (tyreHistorySelectedEra == 2)
+        if (MainWindow.m_era == 2)
         {
             if (stint1Tyre < 7)
             {
@@ -354,7 +354,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         // Same cycle as the stint 3 tyre plus button.
         stint1Tyre++;
 
-        if (tyreHistorySelectedEra == 2)
+        if (MainWindow.m_era == 2)
         {
             if (stint1Tyre > 19)
             {

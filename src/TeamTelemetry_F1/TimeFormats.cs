@@ -64,7 +64,7 @@ namespace TeamTelemetry_F1
 
         private static string Sign(double value) => value < 0 ? "-" : "+";
 
-        private static string Clock(double seconds, bool alwaysHours)
+        internal static string Clock(double seconds, bool alwaysHours)
         {
             long ms = (long)Math.Round(seconds * 1000.0, MidpointRounding.AwayFromZero);
             long h = ms / 3600000;

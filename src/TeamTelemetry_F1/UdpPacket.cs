@@ -122,14 +122,7 @@ namespace TeamTelemetry_F1
         {
             if (double.IsNaN(seconds) || double.IsInfinity(seconds) || seconds <= 0)
                 return string.Empty;
-            long ms = (long)Math.Round(seconds * 1000.0);
-            long h = ms / 3600000;
-            long m = ms / 60000 % 60;
-            long s = ms / 1000 % 60;
-            long f = ms % 1000;
-            return h > 0
-                ? string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}:{1:00}:{2:00}.{3:000}", h, m, s, f)
-                : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}:{1:00}.{2:000}", m, s, f);
+            return TimeFormats.Clock(seconds, false);
         }
     }
 }

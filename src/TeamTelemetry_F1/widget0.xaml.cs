@@ -50,11 +50,11 @@ namespace TeamTelemetry_F1
 
             // Read after DragMove, which blocks until release, so the stored values are the final
             // position.
-            MainWindow.pWidget0X = Left;
-            MainWindow.pWidget0Y = Top;
+            MainWindow.windowRace0Left = Left;
+            MainWindow.windowRace0Top = Top;
             // Rounded to whole pixels with "#", e.g. 87.4 gives "87"; zero gives empty text.
-            MainWindow.windowPreferences.tb_pGameInX0.Text = MainWindow.pWidget0X.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
-            MainWindow.windowPreferences.tb_pGameInY0.Text = MainWindow.pWidget0Y.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInX0.Text = MainWindow.windowRace0Left.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInY0.Text = MainWindow.windowRace0Top.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
         }
         private void Window_Deactivated(object sender, EventArgs e)
         {

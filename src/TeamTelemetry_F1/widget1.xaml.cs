@@ -50,11 +50,11 @@ namespace TeamTelemetry_F1
             if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
                 DragMove();
 
-            MainWindow.pWidget1X = Left;
-            MainWindow.pWidget1Y = Top;
+            MainWindow.windowRace1Left = Left;
+            MainWindow.windowRace1Top = Top;
             // Formatted with the current culture and "#", so 120.6 becomes "121".
-            MainWindow.windowPreferences.tb_pGameInX.Text = MainWindow.pWidget1X.ToString("#");
-            MainWindow.windowPreferences.tb_pGameInY.Text = MainWindow.pWidget1Y.ToString("#");
+            MainWindow.windowPreferences.tb_pGameInX.Text = MainWindow.windowRace1Left.ToString("#");
+            MainWindow.windowPreferences.tb_pGameInY.Text = MainWindow.windowRace1Top.ToString("#");
         }
 
         private void Window_Deactivated(object sender, EventArgs e)

@@ -1538,13 +1538,13 @@ namespace TeamTelemetry_F1
             // the final dropped position.
             DragMove();
 
-            MainWindow.pWidget2X = Left;
-            MainWindow.pWidget2Y = Top;
+            MainWindow.windowRace2Left = Left;
+            MainWindow.windowRace2Top = Top;
 
             // The "#" format prints nothing for a coordinate of 0, so the preferences box shows
             // empty at 0.
-            MainWindow.windowPreferences.tb_pGameInX2.Text = MainWindow.pWidget2X.ToString("#");
-            MainWindow.windowPreferences.tb_pGameInY2.Text = MainWindow.pWidget2Y.ToString("#");
+            MainWindow.windowPreferences.tb_pGameInX2.Text = MainWindow.windowRace2Left.ToString("#");
+            MainWindow.windowPreferences.tb_pGameInY2.Text = MainWindow.windowRace2Top.ToString("#");
         }
     }
 }

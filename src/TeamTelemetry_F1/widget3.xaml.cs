@@ -611,12 +611,14 @@ namespace TeamTelemetry_F1
             // DragMove blocks until the mouse button is released, so the position read afterwards
             // is the final one.
             this.DragMove();
+            MainWindow.windowRace3Left = this.Left;
+            MainWindow.windowRace3Top = this.Top;
             MainWindow.pWidget3X = this.Left;
             MainWindow.pWidget3Y = this.Top;
             // The "#" format rounds to a whole number. A zero coordinate formats as an empty
             // string.
-            MainWindow.windowPreferences.tb_pGameInX3.Text = MainWindow.pWidget3X.ToString("#", CultureInfo.InvariantCulture);
-            MainWindow.windowPreferences.tb_pGameInY3.Text = MainWindow.pWidget3Y.ToString("#", CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInX3.Text = MainWindow.windowRace3Left.ToString("#", CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInY3.Text = MainWindow.windowRace3Top.ToString("#", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -46,11 +46,11 @@ namespace TeamTelemetry_F1
             // DragMove returns only after the mouse is released, so Left and Top below hold the
             // dropped position.
             DragMove();
-            MainWindow.pWidget4X = Left;
-            MainWindow.pWidget4Y = Top;
+            MainWindow.windowRace4Left = Left;
+            MainWindow.windowRace4Top = Top;
             // "#" rounds to a whole number, e.g. 123.6 becomes "124".
-            MainWindow.windowPreferences.tb_pGameInX4.Text = MainWindow.pWidget4X.ToString("#", CultureInfo.InvariantCulture);
-            MainWindow.windowPreferences.tb_pGameInY4.Text = MainWindow.pWidget4Y.ToString("#", CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInX4.Text = MainWindow.windowRace4Left.ToString("#", CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInY4.Text = MainWindow.windowRace4Top.ToString("#", CultureInfo.InvariantCulture);
         }
 
         private void Window_Deactivated(object sender, EventArgs e)

@@ -60,10 +60,10 @@ namespace TeamTelemetry_F1
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             DragMove();
-            MainWindow.pWidget5X = Left;
-            MainWindow.pWidget5Y = Top;
-            MainWindow.windowPreferences.tb_pGameInX5.Text = MainWindow.pWidget5X.ToString("#", CultureInfo.InvariantCulture);
-            MainWindow.windowPreferences.tb_pGameInY5.Text = MainWindow.pWidget5Y.ToString("#", CultureInfo.InvariantCulture);
+            MainWindow.windowRace5Left = Left;
+            MainWindow.windowRace5Top = Top;
+            MainWindow.windowPreferences.tb_pGameInX5.Text = MainWindow.windowRace5Left.ToString("#", CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInY5.Text = MainWindow.windowRace5Top.ToString("#", CultureInfo.InvariantCulture);
         }
 
         private void Window_Deactivated(object sender, EventArgs e)
@@ -127,7 +127,7 @@ namespace TeamTelemetry_F1
                     MainWindow.posy_old = MainWindow.zy_start - (int)(x1t * -1 / MainWindow.f_scale);
                 }
                 // Every f_raster-th sample is used, e.g. 1000 samples with a step of 4 give 250
-                // points. The step must be at least 1 or the loop never advances.
+                // points. A step below 1 counts as 1.
                 for (int j = 0; j < MainWindow.m1_gesamt1; j += Math.Max(1, MainWindow.f_raster))
                 {
                     x1t = MainWindow.trackX1d[j];

@@ -10,19 +10,19 @@ public class TabWindowCalcTests
     [Fact]
     public void A_stint_plan_is_brought_into_the_race()
     {
-        Assert.Equal((19, 20, 20), TabWindowCalc.CheckStintEnds(2, 20, 25, 32, 32));
+        Assert.Equal((19, 20, 20), TabWindowCalc.CheckStintEnds(2, 20, 25, 32));
     }
 
     [Theory]
-    [InlineData(3, 20, 25, 32, 32, 18, 19, 20)]  // every stint keeps a lap
-    [InlineData(3, 20, 8, 5, 0, 8, 9, 20)]       // stint 2 cannot end before stint 1
-    [InlineData(3, 20, 0, 12, 0, 1, 12, 20)]     // stint 1 lasts at least one lap
-    [InlineData(1, 20, 5, 6, 7, 20, 20, 20)]     // one stint runs the whole race
-    [InlineData(3, 2, 5, 5, 5, 1, 2, 2)]         // a race too short for three stints
-    [InlineData(0, 0, -3, -3, -3, 1, 1, 1)]      // nonsense input is clamped, never thrown
-    public void Stint_ends_follow_the_rules(int stints, int laps, int e1, int e2, int e3, int x1, int x2, int x3)
+    [InlineData(3, 20, 25, 32, 18, 19, 20)]  // every stint keeps a lap
+    [InlineData(3, 20, 8, 5, 8, 9, 20)]       // stint 2 cannot end before stint 1
+    [InlineData(3, 20, 0, 12, 1, 12, 20)]     // stint 1 lasts at least one lap
+    [InlineData(1, 20, 5, 6, 20, 20, 20)]     // one stint runs the whole race
+    [InlineData(3, 2, 5, 5, 1, 2, 2)]         // a race too short for three stints
+    [InlineData(0, 0, -3, -3, 1, 1, 1)]      // nonsense input is clamped, never thrown
+    public void Stint_ends_follow_the_rules(int stints, int laps, int e1, int e2, int x1, int x2, int x3)
     {
-        Assert.Equal((x1, x2, x3), TabWindowCalc.CheckStintEnds(stints, laps, e1, e2, e3));
+        Assert.Equal((x1, x2, x3), TabWindowCalc.CheckStintEnds(stints, laps, e1, e2));
     }
 
     [Fact]
