@@ -5,7 +5,9 @@ using System.Windows;
 namespace TeamTelemetry_F1
 {
     /// <summary>
-    /// Database window, held by MainWindow.windowDatabase; nothing fills it.
+    /// Local database (SQLite) management: shows the database file and opens
+    /// (MainWindow.Datenbank_Laden) or checks (MainWindow.Datenbank_Test) it; every step and error
+    /// goes to the list.
     /// </summary>
     public partial class Database : Window
     {
@@ -22,6 +24,40 @@ namespace TeamTelemetry_F1
         {
             e.Cancel = true;
             Hide();
+        }
+
+        private void Window_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (IsVisible)
+            {
+                lb_DatabaseFile.Content = MainWindow.pathDatabaseFile + (MainWindow.pDatabase ? "" : "   (database off)");
+            }
+        }
+
+        private void Click_Load(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                MainWindow.Datenbank_Laden();
+                lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " Loaded: " + MainWindow.pathDatabaseFile);
+            }
+            catch (Exception ex)
+            {
+                lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " Failed: " + ex.Message);
+            }
+        }
+
+        private void Click_Test(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                MainWindow.Datenbank_Test();
+                lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " Test finished: " + MainWindow.pathDatabaseFile);
+            }
+            catch (Exception ex)
+            {
+                lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " Failed: " + ex.Message);
+            }
         }
     }
 }

@@ -99,11 +99,11 @@ namespace TeamTelemetry_F1
             stint2begin = stint1end;
             stint3begin = stint2end;
 
-            if (!TabWindowCalc.IsStintTyre(stint1Tyre, tyreHistorySelectedEra))
+            if (!TabWindowCalc.IsStintTyre(stint1Tyre, MainWindow.m_era))
                 stint1Tyre = 16;
-            if (!TabWindowCalc.IsStintTyre(stint2Tyre, tyreHistorySelectedEra))
+            if (!TabWindowCalc.IsStintTyre(stint2Tyre, MainWindow.m_era))
                 stint2Tyre = 17;
-            if (!TabWindowCalc.IsStintTyre(stint3Tyre, tyreHistorySelectedEra))
+            if (!TabWindowCalc.IsStintTyre(stint3Tyre, MainWindow.m_era))
                 stint3Tyre = 18;
         }
 
