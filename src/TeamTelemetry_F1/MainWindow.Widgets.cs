@@ -18,10 +18,6 @@ namespace TeamTelemetry_F1
         public static double pWidgetDashboardOneY;     // Dashboard One Y
         public static double pWidgetSkiaSpeedoX;       // Dashboard One Skia speedo X
         public static double pWidgetSkiaSpeedoY;       // Dashboard One Skia speedo Y
-        public static double pWidgetSpeedo_V1X;        // Speedo V1 X
-        public static double pWidgetSpeedo_V1Y;        // Speedo V1 Y
-        public static double pWidgetSkiaDemoX;         // Skia demo overlay X
-        public static double pWidgetSkiaDemoY;         // Skia demo overlay Y
 
         /// <summary>
         /// Shows every overlay window whose setting is on and hides the others: widget N with

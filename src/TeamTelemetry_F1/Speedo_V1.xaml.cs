@@ -53,8 +53,11 @@ namespace TeamTelemetry_F1
 
             // DragMove returns when the button is released, so these are the dropped position; any
             // button press saves it.
-            MainWindow.pWidgetSpeedo_V1X = Left;
-            MainWindow.pWidgetSpeedo_V1Y = Top;
+            MainWindow.windowRace4Left = Left;
+            MainWindow.windowRace4Top = Top;
+            // "#" rounds to whole pixels: 412.6 gives "413", 0 gives empty text.
+            MainWindow.windowPreferences.tb_pGameInX4.Text = MainWindow.windowRace4Left.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
+            MainWindow.windowPreferences.tb_pGameInY4.Text = MainWindow.windowRace4Top.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
         }
         private void Window_Deactivated(object sender, EventArgs e)
         {

@@ -4,7 +4,7 @@ namespace TeamTelemetry_F1
     {
         /// <summary>
         /// Reads the first benchmark log into the mB1_ arrays (GPU load and power, CPU load, FPS,
-        /// GPU and hotspot temperature); Click_LoadBench1 then draws them. Same columns as
+        /// GPU and hotspot temperature); Click_LoadBench1 then draws them. The same parsing as
         /// LoadBenchmark2 for the second log.
         /// </summary>
         private void LoadBenchmark1(string filename)

@@ -235,59 +235,105 @@ namespace TeamTelemetry_F1
         }
 
         /// <summary>
-        /// Reads a GPU/CPU benchmark log (comma separated, first line the column names in English
-        /// or German, as LoadBenchmark2 reads it) into the given arrays, one row per index, and
-        /// returns the number of rows read (at most the arrays' length). A column that is missing
-        /// leaves its array untouched; an "N/A" FPS value keeps the slot's previous value.
+        /// Reads a GPU/CPU benchmark log (comma separated, first line the column names) into the
+        /// given arrays, one row per index, and returns the number of rows read. The tab window
+        /// reads both of its logs here: LoadBenchmark1 into the mB1_ arrays, LoadBenchmark2 into
+        /// the mB2_ arrays.
         /// </summary>
-        public static int ReadBenchmarkLog(TextReader reader, double[] gpu, double[] gpuPower, double[] cpuUsage, double[] fps, double[] gpuTemp, double[] gpuTempHotspot)
+        public static long ReadBenchmarkLog(TextReader stream, double[] mB2_GPU, double[] mB2_GPUPower, double[] mB2_CPUUsage, double[] mB2_FPS, double[] mB2_GPUTemp, double[] mB2_GPUTempH)
         {
-            string header = reader.ReadLine();
-            if (header == null)
-                return 0;
+            int GPUID = -1;
+            int GPUPowerID = -1;
+            int CPUUsageID = -1;
+            int FPSID = -1;
+            int GPUTempID = -1;
+            int GPUTempHID = -1;
 
-            string[] names = header.Split(',');
-            int gpuId = FindColumn(names, "GPU UTIL", "GPU-AUSLASTUNG");
-            int gpuPowerId = FindColumn(names, "GPU PWR", "GPU-LEISTUNG");
-            int cpuUsageId = FindColumn(names, "CPU UTIL", "CPU-AUSLASTUNG");
-            int fpsId = FindColumn(names, "FPS", "FPS");
-            int gpuTempId = FindColumn(names, "GPU TEMP", "GPU-TEMP.");
-            int gpuTempHotspotId = FindColumn(names, "GPU HOTSPOT TEMP", "GPU-HOTSPOT-TEMP");
-
-            int limit = new[] { gpu.Length, gpuPower.Length, cpuUsage.Length, fps.Length, gpuTemp.Length, gpuTempHotspot.Length }.Min();
-            int rows = 0;
-            string line;
-            while (rows < limit && (line = reader.ReadLine()) != null)
             {
-                string[] data = line.Split(',');
-                ReadColumn(data, gpuId, gpu, rows);
-                ReadColumn(data, gpuPowerId, gpuPower, rows);
-                ReadColumn(data, cpuUsageId, cpuUsage, rows);
-                if (fpsId >= 0 && fpsId < data.Length && data[fpsId] != "N/A")
-                    ReadColumn(data, fpsId, fps, rows);
-                ReadColumn(data, gpuTempId, gpuTemp, rows);
-                ReadColumn(data, gpuTempHotspotId, gpuTempHotspot, rows);
-                rows++;
-            }
-            return rows;
-        }
+                // An empty file gives a null header, and Split then throws before any row is read.
+                var header = stream.ReadLine();
+                string[] data = header.Split(',');
+                // Column labels are matched exactly, in English or German. An absent column keeps
+                // its index at -1 and its array is never written. If a label appears twice, the
+                // later index wins.
+                for (int i = 0; i < data.Count(); i++)
+                {
+                    if ((data[i] == "GPU UTIL") || (data[i] == "GPU-AUSLASTUNG"))
+                    {
+                        GPUID = i;
+                    }
+                    if ((data[i] == "GPU PWR") || (data[i] == "GPU-LEISTUNG"))
+                    {
+                        GPUPowerID = i;
+                    }
+                    if ((data[i] == "CPU UTIL") || (data[i] == "CPU-AUSLASTUNG"))
+                    {
+                        CPUUsageID = i;
+                    }
+                    if (data[i] == "FPS")
+                    {
+                        FPSID = i;
+                    }
+                    if ((data[i] == "GPU TEMP") || (data[i] == "GPU-TEMP."))
+                    {
+                        GPUTempID = i;
+                    }
+                    if ((data[i] == "GPU HOTSPOT TEMP") || (data[i] == "GPU-HOTSPOT-TEMP"))
+                    {
+                        GPUTempHID = i;
+                    }
+                }
 
-        private static int FindColumn(string[] names, string english, string german)
-        {
-            // As in LoadBenchmark2, a name found twice takes the later column.
-            int found = -1;
-            for (int i = 0; i < names.Length; i++)
-            {
-                if (names[i] == english || names[i] == german)
-                    found = i;
-            }
-            return found;
-        }
+                // Values from a longer earlier file stay in the arrays past the new count, but
+                // they are never read, since every consumer loops below the returned count.
+                long benchmarkCounter2 = 0;
 
-        private static void ReadColumn(string[] data, int column, double[] target, int row)
-        {
-            if (column >= 0 && column < data.Length)
-                target[row] = double.Parse(data[column], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                // Reads one data row per pass until end of file or 120000 rows, so each mB2_ array
+                // must hold at least 120000 entries. benchmarkCounter2 ends as the number of rows
+                // stored.
+                do
+                {
+                    header = stream.ReadLine();
+                    System.Console.WriteLine(header);
+                    if (header == null)
+                        return benchmarkCounter2;
+                    // Fields are split on every comma with no quote handling. Each parse uses the
+                    // invariant culture, so decimals must use a point, and an empty or non-numeric
+                    // field throws FormatException.
+                    data = header.Split(',');
+                    if (GPUID >= 0)
+                    {
+                        mB2_GPU[benchmarkCounter2] = Double.Parse(data[GPUID], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    }
+                    if (GPUPowerID >= 0)
+                    {
+                        mB2_GPUPower[benchmarkCounter2] = Double.Parse(data[GPUPowerID], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    }
+                    if (CPUUsageID >= 0)
+                    {
+                        mB2_CPUUsage[benchmarkCounter2] = Double.Parse(data[CPUUsageID], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    }
+                    if (FPSID >= 0)
+                    {
+                        // An "N/A" field is skipped, so that slot of mB2_FPS keeps whatever an
+                        // earlier load left there and still counts toward the FPS statistics.
+                        if (data[FPSID] != "N/A")
+                        {
+                            mB2_FPS[benchmarkCounter2] = Double.Parse(data[FPSID], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                        }
+                    }
+                    if (GPUTempID >= 0)
+                    {
+                        mB2_GPUTemp[benchmarkCounter2] = Double.Parse(data[GPUTempID], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    }
+                    if (GPUTempHID >= 0)
+                    {
+                        mB2_GPUTempH[benchmarkCounter2] = Double.Parse(data[GPUTempHID], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                    }
+                    benchmarkCounter2++;
+                } while (benchmarkCounter2 != 120000);
+                return benchmarkCounter2;
+            }
         }
 
         /// <summary>

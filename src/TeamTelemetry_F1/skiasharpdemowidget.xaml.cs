@@ -58,7 +58,11 @@ public partial class SkiaSharpDemoWidget : Window
         // one.
         this.DragMove();
 
-        MainWindow.pWidgetSkiaDemoX = this.Left;
-        MainWindow.pWidgetSkiaDemoY = this.Top;
+        MainWindow.windowRace4Left = this.Left;
+        MainWindow.windowRace4Top = this.Top;
+
+        // The "#" format rounds to a whole number and prints nothing for zero.
+        MainWindow.windowPreferences.tb_pGameInX4.Text = MainWindow.windowRace4Left.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
+        MainWindow.windowPreferences.tb_pGameInY4.Text = MainWindow.windowRace4Top.ToString("#", System.Globalization.CultureInfo.InvariantCulture);
     }
 }

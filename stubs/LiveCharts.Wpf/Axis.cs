@@ -99,8 +99,6 @@ namespace LiveCharts.Wpf
         public double Value { get; set; }
 
         public double SectionWidth { get; set; }
-
-        public Brush Fill { get; set; }
     }
 
     public class SectionsCollection : ObservableCollection<AxisSection>

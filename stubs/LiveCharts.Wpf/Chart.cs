@@ -17,16 +17,11 @@ namespace LiveCharts
     public enum LegendLocation
     {
         None,
-        Top,
-        Right,
-        Bottom,
-        Left
+        Bottom
     }
 
     public enum SeriesOrientation
     {
-        Horizontal,
-        Vertical
     }
 }
 
@@ -282,7 +277,7 @@ namespace LiveCharts.Wpf.Charts.Base
                 {
                     double x1 = toX(section.Value);
                     double x2 = toX(section.Value + section.SectionWidth);
-                    drawingContext.DrawRectangle(section.Fill ?? SectionBrush, null, new Rect(new Point(x1, 0), new Point(x2, height)));
+                    drawingContext.DrawRectangle(SectionBrush, null, new Rect(new Point(x1, 0), new Point(x2, height)));
                 }
             }
             for (int i = 0; AxisY != null && i < AxisY.Count; i++)
@@ -292,7 +287,7 @@ namespace LiveCharts.Wpf.Charts.Base
                 {
                     double y1 = height - (section.Value - yMin) / (yMax - yMin) * height;
                     double y2 = height - (section.Value + section.SectionWidth - yMin) / (yMax - yMin) * height;
-                    drawingContext.DrawRectangle(section.Fill ?? SectionBrush, null, new Rect(new Point(0, y1), new Point(width, y2)));
+                    drawingContext.DrawRectangle(SectionBrush, null, new Rect(new Point(0, y1), new Point(width, y2)));
                 }
             }
 

@@ -27,17 +27,12 @@ namespace MaterialDesignThemes.Wpf
         ArrowUpBold,
         ArrowDownBold,
         ArrowRightBold,
-        Circle,
         Close,
         Alert,
         Information,
-        Timer,
-        Database,
         Refresh,
         ContentSave,
         FolderOpen,
-        Delete,
-        Fuel,
         Cog
     }
 

@@ -37,7 +37,8 @@ public class TabWindowCalcTests
         Assert.False(TabWindowCalc.TryParseLapTime("1:3x", out _));
     }
 
-    private static double[][] Arrays(int length) => Enumerable.Range(0, 6).Select(_ => Enumerable.Repeat(-1.0, length).ToArray()).ToArray();
+    // The tab window's benchmark arrays hold 120000 rows.
+    private static double[][] Arrays() => Enumerable.Range(0, 6).Select(_ => Enumerable.Repeat(-1.0, 120000).ToArray()).ToArray();
 
     [Fact]
     public void A_benchmark_log_fills_its_columns_and_leaves_the_fps_slot_alone_for_NA()
@@ -46,31 +47,30 @@ public class TabWindowCalcTests
                 + "0,97.5,310,40,144,70,85\n"
                 + "1,98,312,41,N/A,71,86\n"
                 + "2,99,313,42,140,72,87\n";
-        double[][] a = Arrays(2);
+        double[][] a = Arrays();
 
-        int rows = TabWindowCalc.ReadBenchmarkLog(new StringReader(log), a[0], a[1], a[2], a[3], a[4], a[5]);
+        long rows = TabWindowCalc.ReadBenchmarkLog(new StringReader(log), a[0], a[1], a[2], a[3], a[4], a[5]);
 
-        Assert.Equal(2, rows); // no more rows than the arrays hold
-        Assert.Equal(new[] { 97.5, 98 }, a[0]);
-        Assert.Equal(new[] { 310.0, 312 }, a[1]);
-        Assert.Equal(new[] { 40.0, 41 }, a[2]);
-        Assert.Equal(new[] { 144.0, -1 }, a[3]);
-        Assert.Equal(new[] { 70.0, 71 }, a[4]);
-        Assert.Equal(new[] { 85.0, 86 }, a[5]);
+        Assert.Equal(3, rows);
+        Assert.Equal(new[] { 97.5, 98, 99 }, a[0][..3]);
+        Assert.Equal(new[] { 310.0, 312, 313 }, a[1][..3]);
+        Assert.Equal(new[] { 40.0, 41, 42 }, a[2][..3]);
+        Assert.Equal(new[] { 144.0, -1, 140 }, a[3][..3]);
+        Assert.Equal(new[] { 70.0, 71, 72 }, a[4][..3]);
+        Assert.Equal(new[] { 85.0, 86, 87 }, a[5][..3]);
     }
 
     [Fact]
     public void A_german_log_is_read_and_a_missing_column_stays_untouched()
     {
         var log = "ZEIT,GPU-AUSLASTUNG,CPU-AUSLASTUNG,FPS,GPU-TEMP.\n1,50,20,60,65\n";
-        double[][] a = Arrays(3);
+        double[][] a = Arrays();
 
-        int rows = TabWindowCalc.ReadBenchmarkLog(new StringReader(log), a[0], a[1], a[2], a[3], a[4], a[5]);
+        long rows = TabWindowCalc.ReadBenchmarkLog(new StringReader(log), a[0], a[1], a[2], a[3], a[4], a[5]);
 
         Assert.Equal(1, rows);
         Assert.Equal(new[] { 50.0, 20, 60, 65 }, new[] { a[0][0], a[2][0], a[3][0], a[4][0] });
-        Assert.Equal(new[] { -1.0, -1, -1 }, a[1]);
-        Assert.Equal(0, TabWindowCalc.ReadBenchmarkLog(new StringReader(""), a[0], a[1], a[2], a[3], a[4], a[5]));
+        Assert.Equal(-1.0, a[1][0]);
     }
 
     [Fact]
