@@ -1470,7 +1470,7 @@ namespace TeamTelemetry_F1
                 finishDataCoasting = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataFullLoad = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataKPIsteer = new double[finishNumDrivers + 1, finishMaxLaps + 1];
                 finishERSDeployed = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishERSStored = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataTopSpeed = new double[finishNumDrivers + 1, finishMaxLaps + 1]; finishDataFuel = new double[finishNumDrivers + 1, finishMaxLaps + 1];
                 prepFinish = true;
-                Dispatcher.BeginInvoke(new Action(() => { windowRaceTimingTable ??= new RaceTimeTable(); WindowFinish = ShowToolWindow(WindowFinish); prepareFinish(); prepareFinishLapHistory(); }));
+                Dispatcher.BeginInvoke(new Action(() => { windowRaceTimingTable ??= new RaceTimeTable(); ShowToolWindow(ref WindowFinish); prepareFinish(); prepareFinishLapHistory(); }));
             }
 
             statusData = true;

@@ -168,6 +168,7 @@ namespace TeamTelemetry_F1
             if (pW2Opacity <= 0) pW2Opacity = 100;
             if (pW4Opacity <= 0) pW4Opacity = 100;
             if (pW6Opacity <= 0) pW6Opacity = 100;
+            if (pStatFontSize <= 0) pStatFontSize = 12; // the stats window's list (WPF refuses a font size of 0)
         }
 
         /// <summary>

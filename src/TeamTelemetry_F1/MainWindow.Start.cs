@@ -36,16 +36,16 @@ namespace TeamTelemetry_F1
             LbVersion.Content = "Version " + versionDeploy;
 
             BtnRaceTrack.Click += (s, e) => ShowRaceTrackWindow();
-            BtnBestLapTimings.Click += (s, e) => { windowBestLapTimings = ShowToolWindow(windowBestLapTimings); pBestLapTimings = true; };
-            BtnRaceTimingTable.Click += (s, e) => { windowRaceTimingTable = ShowToolWindow(windowRaceTimingTable); pRaceTableTiming = true; };
-            BtnVehicleStatus.Click += (s, e) => { windowVehicleStatus = ShowToolWindow(windowVehicleStatus); pVehicleStatus = true; };
-            BtnTabWindow.Click += (s, e) => { windowTab = ShowToolWindow(windowTab); pTab = true; };
-            BtnStreamWindow.Click += (s, e) => { windowStream = ShowToolWindow(windowStream); pStreamWindow = true; };
-            BtnFinalClassification.Click += (s, e) => WindowFinish = ShowToolWindow(WindowFinish);
-            BtnDatabase.Click += (s, e) => windowDatabase = ShowToolWindow(windowDatabase);
-            BtnHallOfFame.Click += (s, e) => windowHallOfFame = ShowToolWindow(windowHallOfFame);
+            BtnBestLapTimings.Click += (s, e) => { ShowToolWindow(ref windowBestLapTimings); pBestLapTimings = true; };
+            BtnRaceTimingTable.Click += (s, e) => { ShowToolWindow(ref windowRaceTimingTable); pRaceTableTiming = true; };
+            BtnVehicleStatus.Click += (s, e) => { ShowToolWindow(ref windowVehicleStatus); pVehicleStatus = true; };
+            BtnTabWindow.Click += (s, e) => { ShowToolWindow(ref windowTab); pTab = true; };
+            BtnStreamWindow.Click += (s, e) => { ShowToolWindow(ref windowStream); pStreamWindow = true; };
+            BtnFinalClassification.Click += (s, e) => ShowToolWindow(ref WindowFinish);
+            BtnDatabase.Click += (s, e) => ShowToolWindow(ref windowDatabase);
+            BtnHallOfFame.Click += (s, e) => ShowToolWindow(ref windowHallOfFame);
             BtnOptions.Click += (s, e) => ShowPreferencesWindow(0);
-            BtnDebug.Click += (s, e) => { windowDebug = ShowToolWindow(windowDebug); pDebugWindow = true; };
+            BtnDebug.Click += (s, e) => { ShowToolWindow(ref windowDebug); pDebugWindow = true; };
             BtnLoadLayout.Click += BtnLoadLayout_Click;
             BtnSaveLayout.Click += BtnSaveLayout_Click;
             BtnReset.Click += (s, e) => ResetUDPData();
@@ -71,6 +71,10 @@ namespace TeamTelemetry_F1
                 windowPreferences = new Preferences();
             }
             windowPreferences.UpdateMainWindowText += UpdateMainWindowTextHandler;
+            // The race track and tab windows mirror their pit-stop boxes into each other, so both
+            // exist from the start as well (hidden until their menu button is pressed).
+            windowRaceTrack ??= new RaceTrack();
+            windowTab ??= new TabWindow();
 
             Loaded += MainWindow_Loaded;
             Closed += MainWindow_Closed;
@@ -101,9 +105,10 @@ namespace TeamTelemetry_F1
 
         /// <summary>
         /// Shows the window kept in a MainWindow.windowX field. A window that still lives is shown
-        /// again (and brought to the front); a missing or closed one is created anew.
+        /// again (and brought to the front); a missing or closed one is created anew and stored in
+        /// the field before Show(), which raises its Loaded handlers (they read the field).
         /// </summary>
-        private static T ShowToolWindow<T>(T window) where T : Window, new()
+        private static void ShowToolWindow<T>(ref T window) where T : Window, new()
         {
             if (window == null || s_closedToolWindows.Contains(window))
             {
@@ -116,8 +121,7 @@ namespace TeamTelemetry_F1
                 T created = window;
                 created.Closed += (s, e) => s_closedToolWindows.Add(created);
 
-                // A window TranslationM captions gets its texts once the caller has stored it in
-                // its MainWindow.windowX field.
+                // A window TranslationM captions gets its texts once it is shown.
                 if (created is TabWindow || created is BestLapTimings || created is RaceTrack || created is VehicleStatus)
                 {
                     created.Dispatcher.BeginInvoke(new Action(() =>
@@ -131,12 +135,11 @@ namespace TeamTelemetry_F1
                 window.WindowState = WindowState.Normal;
             }
             window.Activate();
-            return window;
         }
 
         private static void ShowRaceTrackWindow()
         {
-            windowRaceTrack = ShowToolWindow(windowRaceTrack);
+            ShowToolWindow(ref windowRaceTrack);
             pRaceTrack = true;
         }
 
@@ -146,7 +149,7 @@ namespace TeamTelemetry_F1
         /// </summary>
         public static void ShowPreferencesWindow(int page)
         {
-            windowPreferences = ShowToolWindow(windowPreferences);
+            ShowToolWindow(ref windowPreferences);
 
             TabControl pages = windowPreferences.tc_Options;
             if (page >= 0 && page < pages.Items.Count)

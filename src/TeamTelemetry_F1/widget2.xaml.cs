@@ -189,8 +189,10 @@ namespace TeamTelemetry_F1
 
             // Formula1 Font Initialization
             LoadFormula1Font();
-            // When the Formula1 regular font loads, it drives the name and header fonts. The bold
-            // weights fall back to the regular face if the bold file is missing.
+            // The Formula1 regular font drives the name and header fonts; without it (not shipped)
+            // they use the system font, as widget 3 does. The bold weights fall back to the regular
+            // face if the bold file is missing.
+            _tfFormula1Font ??= tfConsolasBold ?? SKTypeface.Default;
             if (_tfFormula1Font != null)
             {
                 _fontFormula1Font = new SKFont(_tfFormula1Font, 20f, 1f, 0f);
@@ -204,8 +206,7 @@ namespace TeamTelemetry_F1
 
         private void LoadFormula1Font()
         {
-            // Failures are swallowed and leave the typeface fields null. The header and name fonts
-            // are then only set if the regular face loaded.
+            // Failures are swallowed and leave the typeface fields null.
             try
             {
                 var resource = System.Windows.Application.GetContentStream(new Uri("/Fonts/Formula1-Regular_web_0.ttf", UriKind.Relative));
