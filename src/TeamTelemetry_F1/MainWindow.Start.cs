@@ -90,6 +90,7 @@ namespace TeamTelemetry_F1
 
             UdpReceiveStart();
             ShowOverlayWindows(); // the overlay windows switched on in the settings (after the packet arrays exist)
+            ApplyLayout();
         }
 
         private void MainWindow_Closed(object sender, EventArgs e)
@@ -97,6 +98,8 @@ namespace TeamTelemetry_F1
             UdpReceiveStop();
             LiveTickerStop();
             WriteIniFile();
+            StoreLayout(); // the layout of this run opens at the next start
+            SaveSettingsToFile(pathSettings, true);
 
             // The tool windows hide themselves instead of closing; without the main window nothing
             // can show them again, so the program ends here.
@@ -170,6 +173,8 @@ namespace TeamTelemetry_F1
             {
                 LoadSettingsFromFile(dialog.FileName, false);
                 ShowOverlayWindows(); // the overlay windows of the layout, at its positions
+                ApplyLayout();
+                windowPreferences.LoadSettingsToControls(); // an open Options window shows the loaded values
             }
         }
 
@@ -185,8 +190,82 @@ namespace TeamTelemetry_F1
 
             if (dialog.ShowDialog(this) == true)
             {
+                StoreLayout();
                 SaveSettingsToFile(dialog.FileName, false);
             }
+        }
+
+        /// <summary>
+        /// Fills the layout from the windows (Save Layout, program end): the main window's place
+        /// (mainWindow*) and each tool window's open flag, place and size (pWin*). A window that is
+        /// not open, or not in its normal state, keeps the place it had.
+        /// </summary>
+        private void StoreLayout()
+        {
+            if (WindowState == WindowState.Normal)
+            {
+                mainWindowX = Left;
+                mainWindowY = Top;
+                mainWindowWidth = ActualWidth;
+                mainWindowHeight = ActualHeight;
+            }
+            StoreToolWindow(windowRaceTrack, ref pWinRace, ref pWinRaceX, ref pWinRaceY, ref pWinRaceWidth, ref pWinRaceHeight);
+            StoreToolWindow(windowBestLapTimings, ref pWinQTime, ref pWinQTimeX, ref pWinQTimeY, ref pWinQTimeWidth, ref pWinQTimeHeight);
+            StoreToolWindow(windowRaceTimingTable, ref pWinRaceTime, ref pWinRaceTimeX, ref pWinRaceTimeY, ref pWinRaceTimeWidth, ref pWinRaceTimeHeight);
+            StoreToolWindow(windowVehicleStatus, ref pWinVehicle, ref pWinVehicleX, ref pWinVehicleY, ref pWinVehicleSizeX, ref pWinVehicleSizeY);
+            StoreToolWindow(windowTab, ref pWinTab, ref pWinTabX, ref pWinTabY, ref pWinTabSizeX, ref pWinTabSizeY);
+            StoreToolWindow(windowStream, ref pWinStream, ref pWinStreamX, ref pWinStreamY, ref pWinStreamSizeX, ref pWinStreamSizeY);
+            StoreToolWindow(WindowFinish, ref pWinFinish, ref pWinFinishX, ref pWinFinishY, ref pWinFinishSizeX, ref pWinFinishSizeY);
+        }
+
+        private static void StoreToolWindow(Window window, ref bool open, ref double x, ref double y, ref double width, ref double height)
+        {
+            open = window != null && window.IsVisible;
+            if (open && window.WindowState == WindowState.Normal)
+            {
+                x = window.Left;
+                y = window.Top;
+                width = window.ActualWidth;
+                height = window.ActualHeight;
+            }
+        }
+
+        /// <summary>
+        /// Applies the layout after the settings are loaded (start, Load Layout): places the main
+        /// window and opens the flagged tool windows at their places, as their menu buttons do.
+        /// </summary>
+        private void ApplyLayout()
+        {
+            if (mainWindowWidth > 0 && mainWindowHeight > 0)
+            {
+                Left = mainWindowX;
+                Top = mainWindowY;
+                Width = mainWindowWidth;
+                Height = mainWindowHeight;
+            }
+            pRaceTrack |= OpenToolWindow(pWinRace, ref windowRaceTrack, pWinRaceX, pWinRaceY, pWinRaceWidth, pWinRaceHeight);
+            pBestLapTimings |= OpenToolWindow(pWinQTime, ref windowBestLapTimings, pWinQTimeX, pWinQTimeY, pWinQTimeWidth, pWinQTimeHeight);
+            pRaceTableTiming |= OpenToolWindow(pWinRaceTime, ref windowRaceTimingTable, pWinRaceTimeX, pWinRaceTimeY, pWinRaceTimeWidth, pWinRaceTimeHeight);
+            pVehicleStatus |= OpenToolWindow(pWinVehicle, ref windowVehicleStatus, pWinVehicleX, pWinVehicleY, pWinVehicleSizeX, pWinVehicleSizeY);
+            pTab |= OpenToolWindow(pWinTab, ref windowTab, pWinTabX, pWinTabY, pWinTabSizeX, pWinTabSizeY);
+            pStreamWindow |= OpenToolWindow(pWinStream, ref windowStream, pWinStreamX, pWinStreamY, pWinStreamSizeX, pWinStreamSizeY);
+            OpenToolWindow(pWinFinish, ref WindowFinish, pWinFinishX, pWinFinishY, pWinFinishSizeX, pWinFinishSizeY);
+        }
+
+        private static bool OpenToolWindow<T>(bool open, ref T window, double x, double y, double width, double height) where T : Window, new()
+        {
+            if (open)
+            {
+                ShowToolWindow(ref window);
+                window.Left = x;
+                window.Top = y;
+                if (width > 0 && height > 0)
+                {
+                    window.Width = width;
+                    window.Height = height;
+                }
+            }
+            return open;
         }
 
         // News ticker ------------------------------------------------------------------------

@@ -110,8 +110,7 @@ namespace TeamTelemetry_F1
                 // The value is stored globally before it is mirrored, and the track window reads
                 // the same field.
                 MainWindow.pitStopDur = Convert.ToInt32(value);
-                // The race track window may not exist yet, so its text box is updated only when
-                // present.
+                // The race track window (created at start with this one) shows the same value.
                 if (MainWindow.windowRaceTrack != null && MainWindow.windowRaceTrack.tb_pitStopDur != null)
                 {
                     // windowRaceTrack is the RaceTrackWindow wicht is running in parallel
