@@ -36,16 +36,16 @@ namespace TeamTelemetry_F1
             LbVersion.Content = "Version " + versionDeploy;
 
             BtnRaceTrack.Click += (s, e) => ShowRaceTrackWindow();
-            BtnBestLapTimings.Click += (s, e) => { windowBestLapTimings = ShowToolWindow(windowBestLapTimings); pBestLapTimings = true; };
-            BtnRaceTimingTable.Click += (s, e) => { windowRaceTimingTable = ShowToolWindow(windowRaceTimingTable); pRaceTableTiming = true; };
-            BtnVehicleStatus.Click += (s, e) => { windowVehicleStatus = ShowToolWindow(windowVehicleStatus); pVehicleStatus = true; };
-            BtnTabWindow.Click += (s, e) => { windowTab = ShowToolWindow(windowTab); pTab = true; };
-            BtnStreamWindow.Click += (s, e) => { windowStream = ShowToolWindow(windowStream); pStreamWindow = true; };
-            BtnFinalClassification.Click += (s, e) => WindowFinish = ShowToolWindow(WindowFinish);
-            BtnDatabase.Click += (s, e) => windowDatabase = ShowToolWindow(windowDatabase);
-            BtnHallOfFame.Click += (s, e) => windowHallOfFame = ShowToolWindow(windowHallOfFame);
+            BtnBestLapTimings.Click += (s, e) => { ShowToolWindow(ref windowBestLapTimings); pBestLapTimings = true; };
+            BtnRaceTimingTable.Click += (s, e) => { ShowToolWindow(ref windowRaceTimingTable); pRaceTableTiming = true; };
+            BtnVehicleStatus.Click += (s, e) => { ShowToolWindow(ref windowVehicleStatus); pVehicleStatus = true; };
+            BtnTabWindow.Click += (s, e) => { ShowToolWindow(ref windowTab); pTab = true; };
+            BtnStreamWindow.Click += (s, e) => { ShowToolWindow(ref windowStream); pStreamWindow = true; };
+            BtnFinalClassification.Click += (s, e) => ShowToolWindow(ref WindowFinish);
+            BtnDatabase.Click += (s, e) => ShowToolWindow(ref windowDatabase);
+            BtnHallOfFame.Click += (s, e) => ShowToolWindow(ref windowHallOfFame);
             BtnOptions.Click += (s, e) => ShowPreferencesWindow(0);
-            BtnDebug.Click += (s, e) => { windowDebug = ShowToolWindow(windowDebug); pDebugWindow = true; };
+            BtnDebug.Click += (s, e) => { ShowToolWindow(ref windowDebug); pDebugWindow = true; };
             BtnLoadLayout.Click += BtnLoadLayout_Click;
             BtnSaveLayout.Click += BtnSaveLayout_Click;
             BtnReset.Click += (s, e) => ResetUDPData();
@@ -71,6 +71,10 @@ namespace TeamTelemetry_F1
                 windowPreferences = new Preferences();
             }
             windowPreferences.UpdateMainWindowText += UpdateMainWindowTextHandler;
+            // The race track and tab windows mirror their pit-stop boxes into each other, so both
+            // exist from the start as well (hidden until their menu button is pressed).
+            windowRaceTrack ??= new RaceTrack();
+            windowTab ??= new TabWindow();
 
             Loaded += MainWindow_Loaded;
             Closed += MainWindow_Closed;
@@ -86,6 +90,7 @@ namespace TeamTelemetry_F1
 
             UdpReceiveStart();
             ShowOverlayWindows(); // the overlay windows switched on in the settings (after the packet arrays exist)
+            ApplyLayout();
         }
 
         private void MainWindow_Closed(object sender, EventArgs e)
@@ -93,6 +98,8 @@ namespace TeamTelemetry_F1
             UdpReceiveStop();
             LiveTickerStop();
             WriteIniFile();
+            StoreLayout(); // the layout of this run opens at the next start
+            SaveSettingsToFile(pathSettings, true);
 
             // The tool windows hide themselves instead of closing; without the main window nothing
             // can show them again, so the program ends here.
@@ -101,9 +108,10 @@ namespace TeamTelemetry_F1
 
         /// <summary>
         /// Shows the window kept in a MainWindow.windowX field. A window that still lives is shown
-        /// again (and brought to the front); a missing or closed one is created anew.
+        /// again (and brought to the front); a missing or closed one is created anew and stored in
+        /// the field before Show(), which raises its Loaded handlers (they read the field).
         /// </summary>
-        private static T ShowToolWindow<T>(T window) where T : Window, new()
+        private static void ShowToolWindow<T>(ref T window) where T : Window, new()
         {
             if (window == null || s_closedToolWindows.Contains(window))
             {
@@ -116,8 +124,7 @@ namespace TeamTelemetry_F1
                 T created = window;
                 created.Closed += (s, e) => s_closedToolWindows.Add(created);
 
-                // A window TranslationM captions gets its texts once the caller has stored it in
-                // its MainWindow.windowX field.
+                // A window TranslationM captions gets its texts once it is shown.
                 if (created is TabWindow || created is BestLapTimings || created is RaceTrack || created is VehicleStatus)
                 {
                     created.Dispatcher.BeginInvoke(new Action(() =>
@@ -131,12 +138,11 @@ namespace TeamTelemetry_F1
                 window.WindowState = WindowState.Normal;
             }
             window.Activate();
-            return window;
         }
 
         private static void ShowRaceTrackWindow()
         {
-            windowRaceTrack = ShowToolWindow(windowRaceTrack);
+            ShowToolWindow(ref windowRaceTrack);
             pRaceTrack = true;
         }
 
@@ -146,7 +152,7 @@ namespace TeamTelemetry_F1
         /// </summary>
         public static void ShowPreferencesWindow(int page)
         {
-            windowPreferences = ShowToolWindow(windowPreferences);
+            ShowToolWindow(ref windowPreferences);
 
             TabControl pages = windowPreferences.tc_Options;
             if (page >= 0 && page < pages.Items.Count)
@@ -167,6 +173,8 @@ namespace TeamTelemetry_F1
             {
                 LoadSettingsFromFile(dialog.FileName, false);
                 ShowOverlayWindows(); // the overlay windows of the layout, at its positions
+                ApplyLayout();
+                windowPreferences.LoadSettingsToControls(); // an open Options window shows the loaded values
             }
         }
 
@@ -182,8 +190,82 @@ namespace TeamTelemetry_F1
 
             if (dialog.ShowDialog(this) == true)
             {
+                StoreLayout();
                 SaveSettingsToFile(dialog.FileName, false);
             }
+        }
+
+        /// <summary>
+        /// Fills the layout from the windows (Save Layout, program end): the main window's place
+        /// (mainWindow*) and each tool window's open flag, place and size (pWin*). A window that is
+        /// not open, or not in its normal state, keeps the place it had.
+        /// </summary>
+        private void StoreLayout()
+        {
+            if (WindowState == WindowState.Normal)
+            {
+                mainWindowX = Left;
+                mainWindowY = Top;
+                mainWindowWidth = ActualWidth;
+                mainWindowHeight = ActualHeight;
+            }
+            StoreToolWindow(windowRaceTrack, ref pWinRace, ref pWinRaceX, ref pWinRaceY, ref pWinRaceWidth, ref pWinRaceHeight);
+            StoreToolWindow(windowBestLapTimings, ref pWinQTime, ref pWinQTimeX, ref pWinQTimeY, ref pWinQTimeWidth, ref pWinQTimeHeight);
+            StoreToolWindow(windowRaceTimingTable, ref pWinRaceTime, ref pWinRaceTimeX, ref pWinRaceTimeY, ref pWinRaceTimeWidth, ref pWinRaceTimeHeight);
+            StoreToolWindow(windowVehicleStatus, ref pWinVehicle, ref pWinVehicleX, ref pWinVehicleY, ref pWinVehicleSizeX, ref pWinVehicleSizeY);
+            StoreToolWindow(windowTab, ref pWinTab, ref pWinTabX, ref pWinTabY, ref pWinTabSizeX, ref pWinTabSizeY);
+            StoreToolWindow(windowStream, ref pWinStream, ref pWinStreamX, ref pWinStreamY, ref pWinStreamSizeX, ref pWinStreamSizeY);
+            StoreToolWindow(WindowFinish, ref pWinFinish, ref pWinFinishX, ref pWinFinishY, ref pWinFinishSizeX, ref pWinFinishSizeY);
+        }
+
+        private static void StoreToolWindow(Window window, ref bool open, ref double x, ref double y, ref double width, ref double height)
+        {
+            open = window != null && window.IsVisible;
+            if (open && window.WindowState == WindowState.Normal)
+            {
+                x = window.Left;
+                y = window.Top;
+                width = window.ActualWidth;
+                height = window.ActualHeight;
+            }
+        }
+
+        /// <summary>
+        /// Applies the layout after the settings are loaded (start, Load Layout): places the main
+        /// window and opens the flagged tool windows at their places, as their menu buttons do.
+        /// </summary>
+        private void ApplyLayout()
+        {
+            if (mainWindowWidth > 0 && mainWindowHeight > 0)
+            {
+                Left = mainWindowX;
+                Top = mainWindowY;
+                Width = mainWindowWidth;
+                Height = mainWindowHeight;
+            }
+            pRaceTrack |= OpenToolWindow(pWinRace, ref windowRaceTrack, pWinRaceX, pWinRaceY, pWinRaceWidth, pWinRaceHeight);
+            pBestLapTimings |= OpenToolWindow(pWinQTime, ref windowBestLapTimings, pWinQTimeX, pWinQTimeY, pWinQTimeWidth, pWinQTimeHeight);
+            pRaceTableTiming |= OpenToolWindow(pWinRaceTime, ref windowRaceTimingTable, pWinRaceTimeX, pWinRaceTimeY, pWinRaceTimeWidth, pWinRaceTimeHeight);
+            pVehicleStatus |= OpenToolWindow(pWinVehicle, ref windowVehicleStatus, pWinVehicleX, pWinVehicleY, pWinVehicleSizeX, pWinVehicleSizeY);
+            pTab |= OpenToolWindow(pWinTab, ref windowTab, pWinTabX, pWinTabY, pWinTabSizeX, pWinTabSizeY);
+            pStreamWindow |= OpenToolWindow(pWinStream, ref windowStream, pWinStreamX, pWinStreamY, pWinStreamSizeX, pWinStreamSizeY);
+            OpenToolWindow(pWinFinish, ref WindowFinish, pWinFinishX, pWinFinishY, pWinFinishSizeX, pWinFinishSizeY);
+        }
+
+        private static bool OpenToolWindow<T>(bool open, ref T window, double x, double y, double width, double height) where T : Window, new()
+        {
+            if (open)
+            {
+                ShowToolWindow(ref window);
+                window.Left = x;
+                window.Top = y;
+                if (width > 0 && height > 0)
+                {
+                    window.Width = width;
+                    window.Height = height;
+                }
+            }
+            return open;
         }
 
         // News ticker ------------------------------------------------------------------------
