@@ -118,6 +118,16 @@ namespace TeamTelemetry_F1
             BindCheck(pChk_tabW_Career, () => MainWindow.pTabCareer, v => MainWindow.pTabCareer = v);
             BindCheck(pChk_tabW_statistics, () => MainWindow.pTabStatistics, v => MainWindow.pTabStatistics = v);
             BindCheck(pChk_tabW_RacePrep, () => MainWindow.pTabRacePrep, v => MainWindow.pTabRacePrep = v);
+            BindCheck(pChk_tabWR_Strategy, () => MainWindow.pTabRStrategy, v => MainWindow.pTabRStrategy = v);
+            BindCheck(pChk_tabWR_TrackMap, () => MainWindow.pTabRRaceTrack, v => MainWindow.pTabRRaceTrack = v);
+            BindCheck(pChk_tabWR_Q, () => MainWindow.pTabRQBest, v => MainWindow.pTabRQBest = v);
+            BindCheck(pChk_tabWR_RaceLiveTiming, () => MainWindow.pTabRRaceLive, v => MainWindow.pTabRRaceLive = v);
+            BindCheck(pChk_tabWR_Vehicle, () => MainWindow.pTabRVehicleStatus, v => MainWindow.pTabRVehicleStatus = v);
+            BindCheck(pChk_tabWR_Rival, () => MainWindow.pTabRRival, v => MainWindow.pTabRRival = v);
+            BindCheck(pChk_tabWR_Setup, () => MainWindow.pTabRSetup, v => MainWindow.pTabRSetup = v);
+            BindCheck(pChk_tabWR_Career, () => MainWindow.pTabRCareer, v => MainWindow.pTabRCareer = v);
+            BindCheck(pChk_tabWR_statistics, () => MainWindow.pTabRStatistics, v => MainWindow.pTabRStatistics = v);
+            BindCheck(pChk_tabWR_RacePrep, () => MainWindow.pTabRRacePrep, v => MainWindow.pTabRRacePrep = v);
             BindInt(tb_pButtonRival, () => MainWindow.pButtonRival, v => MainWindow.pButtonRival = v);
             BindInt(tb_pButtonRivalNext, () => MainWindow.pButtonRivalNext, v => MainWindow.pButtonRivalNext = v);
             BindInt(tb_pButtonRivalPrev, () => MainWindow.pButtonRivalPrev, v => MainWindow.pButtonRivalPrev = v);
@@ -131,11 +141,6 @@ namespace TeamTelemetry_F1
             BindText(tb_pTeamColorHEX, () => MainWindow.pTeamColorHEX.ToString("X8"), v =>
             {
                 if (OptionValues.TryParseArgbHex(v, out int argb)) MainWindow.pTeamColorHEX = argb;
-            });
-            BindText(tb_pTeamLogoUri, () => MainWindow.pTeamLogoUri?.OriginalString ?? "", v =>
-            {
-                if (v.Trim() == "") MainWindow.pTeamLogoUri = null;
-                else if (Uri.TryCreate(v.Trim(), UriKind.RelativeOrAbsolute, out Uri uri)) MainWindow.pTeamLogoUri = uri;
             });
             BindText(tb_pTeamCarName, () => MainWindow.pTeamCarName, v => MainWindow.pTeamCarName = v);
             BindText(tb_pTeamName, () => MainWindow.pTeamName, v => MainWindow.pTeamName = v);
@@ -418,10 +423,10 @@ namespace TeamTelemetry_F1
             }
         }
 
-        /// <summary>Only a user without an ID gets one (the key is issued by the team admin).</summary>
+        /// <summary>Online: makes and uploads a new ID (the key is issued by the team admin).</summary>
         private void Click_CreateId(object sender, RoutedEventArgs e)
         {
-            if (MainWindow.ttId != 0 || MainWindow.pOffline)
+            if (MainWindow.pOffline)
             {
                 return;
             }

@@ -43,13 +43,14 @@ CREATE TABLE IF NOT EXISTS Friends (
     KEY ix_friends_second (userSecondId)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 COLLATE=utf8mb4_unicode_ci;
 
--- Best laps of the users (halloffame.xaml.cs reads by position: 1 date, 4 track, 5 Session,
+-- Best laps of the users (halloffame.xaml.cs reads by position: 1 date as text yyyyMMddHHmmss
+-- (convertDatum takes its first eight characters), 4 track, 5 Session,
 -- 6 car, 7 lap time in s, 8/9/10 sector times in s; filters on userId, track, Session, gameYear).
 -- track = MainWindow.mTrack name, Session = session text ('Time Trial', 'Q1', 'Race', ...),
 -- gameYear = two-digit game year as in the packet header (24, 25).
 CREATE TABLE IF NOT EXISTS Laptimes (
     id        INT UNSIGNED     NOT NULL AUTO_INCREMENT,
-    date      DATETIME         NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    date      VARCHAR(14)      NOT NULL DEFAULT (DATE_FORMAT(NOW(), '%Y%m%d%H%i%s')),
     userId    BIGINT UNSIGNED  NOT NULL,
     gameYear  SMALLINT         NOT NULL,
     track     VARCHAR(64)      NOT NULL,
