@@ -115,9 +115,9 @@ namespace TeamTelemetry_F1
         /// <summary>
         /// Checks the open database: creates missing tables, appends missing columns and sets the
         /// patch level. Each change is listed in the preferences' database list and sets
-        /// <see cref="patched"/>.
+        /// <see cref="patched"/>; the findings are returned.
         /// </summary>
-        public static void Datenbank_Test()
+        public static List<string> Datenbank_Test()
         {
             lock (sqlite_conn_lock)
             {
@@ -162,6 +162,7 @@ namespace TeamTelemetry_F1
                             windowPreferences.lb_database.Items.Add(DateTime.Now.ToString() + " " + m);
                     }
                 }
+                return messages;
             }
         }
 
@@ -221,7 +222,7 @@ namespace TeamTelemetry_F1
         private void Datenbank_RundeSpeichern(string file, int lap, double lapTime, bool lapValid, double s1, double s2, double s3)
         {
             int p = m_playerCarIndex;
-            // a lap is written once (Measurement Stop without a running measurement reaches here too)
+            // a lap is written once
             if (dbLastLapSessionUID == m_sessionUID && dbLastLap == lap)
                 return;
             dbLastLapSessionUID = m_sessionUID;
@@ -251,7 +252,7 @@ namespace TeamTelemetry_F1
             if (lapValid)
             {
                 int group = CareerTyreGroup(visual);
-                if (group >= 0 && wearLap > 0 && wearLap < 10)
+                if (group >= 0 && measLapStartValid && Enumerable.Range(0, 4).All(w => wear[w] >= measLapStartWear[w]) && wearLap < 10)
                 {
                     careerWearSum[group] += wearLap;
                     careerWearCnt[group]++;

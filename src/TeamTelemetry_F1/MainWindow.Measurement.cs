@@ -29,7 +29,7 @@ namespace TeamTelemetry_F1
                 return;
             if (m_zaehler == null || m_playerCarIndex >= m_zaehler.Length || m_playerCarIndex >= m_car_data6.Length)
                 return;
-            long k = m_zaehler[m_playerCarIndex];
+            long k = m_zaehler[m_playerCarIndex] - 1; // the slot the lap data packet filled last
             if (k < 0 || k >= maxSample)
                 return;
             int p = m_playerCarIndex;
@@ -128,11 +128,12 @@ namespace TeamTelemetry_F1
                 double s3 = m_car_data2[p].m_sector3Time;
 
                 string file = "";
-                if ((pMeasurement || manual) && count > 1)
+                bool storeLap = pDatabase && !manual && lapTime > 0 && lapTime < 999;
+                if ((pMeasurement || manual || storeLap) && count > 1)
                 {
                     file = MeasurementWriteFile((int)count, lap, lapTime, lapValid, s1, s2, s3);
                 }
-                if (pDatabase && !manual && lapTime > 0 && lapTime < 999)
+                if (storeLap)
                 {
                     Datenbank_RundeSpeichern(file, lap, lapTime, lapValid, s1, s2, s3);
                 }

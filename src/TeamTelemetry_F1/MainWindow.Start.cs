@@ -48,9 +48,9 @@ namespace TeamTelemetry_F1
             BtnDebug.Click += (s, e) => { windowDebug = ShowToolWindow(windowDebug); pDebugWindow = true; };
             BtnLoadLayout.Click += BtnLoadLayout_Click;
             BtnSaveLayout.Click += BtnSaveLayout_Click;
-            BtnReset.Click += (s, e) => ResetUDPData();
+            BtnReset.Click += (s, e) => { m_sessionUID_old = 0; ResetUDPData(); };
             BtnMeasurementStart.Click += (s, e) => messungStarten();
-            BtnMeasurementStop.Click += (s, e) => messungStoppen();
+            BtnMeasurementStop.Click += (s, e) => { if (messungManuell) messungStoppen(); };
             BtnHelp.Click += btn_Help_Click;
 
             PreviewKeyDown += Window_PreviewKeyDown;

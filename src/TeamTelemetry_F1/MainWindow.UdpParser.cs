@@ -30,10 +30,11 @@ namespace TeamTelemetry_F1
 
         /// <summary>
         /// Starts the UDP state over. When the game has begun another session (its session UID
-        /// differs from the one the participants were read for) the per-car packet data, the
-        /// session bests and the radio messages are cleared and the participants are read again
-        /// with the next packet 4. Either way the reset is stamped and resetStatus is set, so the
-        /// periodic check of Udp2020 waits until the receive loop sees the next session UID.
+        /// differs from the one the participants were read for; the Reset button forgets that one)
+        /// the per-car packet data and sample counters, the session bests, the finish window's
+        /// colours and abbreviations and the radio messages are cleared and the participants are
+        /// read again with the next packet 4. Either way the reset is stamped and resetStatus is
+        /// set, so the periodic check of Udp2020 waits until the receive loop sees the next session UID.
         /// </summary>
         private void ResetUDPData()
         {
@@ -50,6 +51,10 @@ namespace TeamTelemetry_F1
                 Array.Clear(m_car_data8);
                 Array.Clear(m_car_data10);
                 Array.Clear(myChartFuel);
+                Array.Clear(m_zaehler);
+                Array.Clear(driverColor);
+                Array.Clear(driverColorText);
+                Array.Clear(finalDriverNameAbrv);
                 RadioMessages.Clear();
                 data_maxRunde = 0;
                 counterUDP_atLastReset = counterUDP;
