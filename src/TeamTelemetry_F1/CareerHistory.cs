@@ -75,7 +75,8 @@ namespace TeamTelemetry_F1
         public double AvgQualPos, AvgRacePos, LeadershipDistanceKm;
 
         /// <summary>
-        /// Result status as the game sends it: 4 did not finish, 5 disqualified, 7 retired.
+        /// Result status as the program names it (MainWindow.mResultStatus): 4 disqualified,
+        /// 5 not classified (did not finish), 6 and 7 retired.
         /// Pole = qualifying won; Q3 = session type 7 reached.
         /// </summary>
         public static CareerStatistics From(IEnumerable<CareerHistory> rows)
@@ -100,9 +101,9 @@ namespace TeamTelemetry_F1
                 if (r.IsRace)
                 {
                     st.Starts++;
-                    if (r.ResultStatus == 4) st.DnF++;
-                    if (r.ResultStatus == 5) st.Disqualifications++;
-                    if (r.ResultStatus == 7) st.Retirements++;
+                    if (r.ResultStatus == 5) st.DnF++;
+                    if (r.ResultStatus == 4) st.Disqualifications++;
+                    if (r.ResultStatus == 6 || r.ResultStatus == 7) st.Retirements++;
                     if (r.FastestLap) st.FastestLaps++;
                     if (r.Position > 0)
                     {

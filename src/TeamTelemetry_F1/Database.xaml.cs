@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Windows;
 
 namespace TeamTelemetry_F1
@@ -39,7 +40,7 @@ namespace TeamTelemetry_F1
             try
             {
                 MainWindow.Datenbank_Laden();
-                lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " Loaded: " + MainWindow.pathDatabaseFile);
+                lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + (File.Exists(MainWindow.pathDatabaseFile) ? " Loaded: " : " Not found (database off): ") + MainWindow.pathDatabaseFile);
             }
             catch (Exception ex)
             {
@@ -51,7 +52,8 @@ namespace TeamTelemetry_F1
         {
             try
             {
-                MainWindow.Datenbank_Test();
+                foreach (string m in MainWindow.Datenbank_Test())
+                    lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " " + m);
                 lb_DatabaseLog.Items.Add(DateTime.Now.ToString() + " Test finished: " + MainWindow.pathDatabaseFile);
             }
             catch (Exception ex)

@@ -392,6 +392,9 @@ namespace TeamTelemetry_F1
         {
             try
             {
+                // a database of the previous version can't be used: the new one goes into the Database folder
+                if (MainWindow.databasePatchLevel < LocalDatabaseSchema.DatabasePatchLevel && File.Exists(MainWindow.LocalDatabaseFile()))
+                    MainWindow.pathDatabaseFile = Path.Combine(MainWindow.pathDatabase, "TeamTelemetry_2025.db");
                 bool open = MainWindow.EnsureLocalDatabaseOpen(allowCreate: true);
                 lb_database.Items.Add(DateTime.Now.ToString() + (open ? " Database ready: " : " Failed: ") + MainWindow.pathDatabaseFile);
             }

@@ -678,8 +678,8 @@ namespace TeamTelemetry_F1
                                 descPos = Convert.ToInt32(values[0]),
                                 descText = values[1],
                                 descAllignment = Convert.ToString(values[2]),
-                                descOffsetX = Convert.ToDouble(values[3]),
-                                descOffsetY = Convert.ToDouble(values[4])
+                                descOffsetX = Convert.ToDouble(values[3], System.Globalization.CultureInfo.InvariantCulture),
+                                descOffsetY = Convert.ToDouble(values[4], System.Globalization.CultureInfo.InvariantCulture)
                             };
 
                             myTrackDescSetup.Add(myDescTemp);
@@ -689,7 +689,7 @@ namespace TeamTelemetry_F1
                         {
                             if (values[0] == "Rotate")
                             {
-                                rotateSetup = Convert.ToDouble(values[1]);
+                                rotateSetup = Convert.ToDouble(values[1], System.Globalization.CultureInfo.InvariantCulture);
                             }
 
 
@@ -697,7 +697,7 @@ namespace TeamTelemetry_F1
                             {
                                 // The scale is stored times ten as a short. Example: 1.5 becomes
                                 // 15.
-                                MainWindow.track_scale[trackId] = Convert.ToInt16(Convert.ToDouble(values[1]) * 10);
+                                MainWindow.track_scale[trackId] = Convert.ToInt16(Convert.ToDouble(values[1], System.Globalization.CultureInfo.InvariantCulture) * 10);
                             }
 
                             if (values[0] == "X_delta")

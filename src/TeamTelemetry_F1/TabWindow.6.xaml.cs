@@ -126,7 +126,6 @@ namespace TeamTelemetry_F1
             try
             {
                 int iRead = 0;
-                int iDataSetLaengeRead = 0;
                 string[] s1Read = new string[MAX_LAP_MEAS];
                 string[] s2Read = new string[MAX_LAP_MEAS];
                 string[] s3Read = new string[MAX_LAP_MEAS];
@@ -213,7 +212,7 @@ namespace TeamTelemetry_F1
                             // file has one row fewer, so the last line read was really the comment
                             // row: it is moved to s26Read and the fuel row is filled with "0" for
                             // the older setups.
-                            if (int.TryParse(s25Read[1], out iDataSetLaengeRead))
+                            if (double.TryParse(s25Read[1], out _))
                             {
                                 s26Read = sr.ReadLine().Split(';');
                             }

@@ -22,8 +22,10 @@ public class CareerHistoryTests
             Row(15, 1, fastest: true),
             Row(16, 3),
             Row(17, 5),
-            Row(15, 0, status: 4),                      // did not finish
-            Row(15, 0, status: 5),                      // disqualified
+            Row(15, 0, status: 4),                      // disqualified
+            Row(15, 0, status: 5),                      // not classified: did not finish
+            Row(15, 0, status: 5),
+            Row(15, 0, status: 6),                      // retired
             Row(15, 0, status: 7),                      // retired
             Row(18, 1),                                 // not a race (time trial)
             new CareerHistory { SessionType = 15, Position = 2, LeadershipLaps = 4, TrackLength = 5793, Overtakes = 6, PenaltiesTime = 5 },
@@ -33,10 +35,10 @@ public class CareerHistoryTests
 
         Assert.Equal((1, 1), (st.Poles, st.Q3Achieved));
         Assert.Equal(2.5, st.AvgQualPos);
-        Assert.Equal((7, 1, 3, 1, 1), (st.Starts, st.Wins, st.Podiums, st.BestResult, st.FastestLaps));
+        Assert.Equal((9, 1, 3, 1, 1), (st.Starts, st.Wins, st.Podiums, st.BestResult, st.FastestLaps));
         Assert.Equal(11.0 / 4, st.AvgRacePos);
-        Assert.Equal((1, 1, 1), (st.DnF, st.Disqualifications, st.Retirements));
-        Assert.Equal((11, 110, 6, 5, 4), (st.Points, st.LapsDriven, st.Overtakes, st.PenaltySum, st.LeadershipLaps));
+        Assert.Equal((2, 1, 2), (st.DnF, st.Disqualifications, st.Retirements));
+        Assert.Equal((13, 130, 6, 5, 4), (st.Points, st.LapsDriven, st.Overtakes, st.PenaltySum, st.LeadershipLaps));
         Assert.Equal(23.172, st.LeadershipDistanceKm, 9);
     }
 
