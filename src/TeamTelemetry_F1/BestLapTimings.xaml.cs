@@ -5,7 +5,8 @@ using System.Windows;
 namespace TeamTelemetry_F1
 {
     /// <summary>
-    /// Best lap timings of the session: session time left and cars on track (texts set by MainWindow).
+    /// Best lap timings of the session: the tab window's qualifying-best rows (TabWindow.UpdateTab,
+    /// lst_BestLapTimings), the session time left and the cars on track (set by MainWindow.UpdateText).
     /// </summary>
     public partial class BestLapTimings : Window
     {
@@ -22,6 +23,7 @@ namespace TeamTelemetry_F1
         {
             e.Cancel = true;
             Hide();
+            MainWindow.pBestLapTimings = false; // no refresh while hidden
         }
     }
 }

@@ -58,14 +58,20 @@ namespace TeamTelemetry_F1
                 UpdateRaceTimingTable(); // race live-timing rows of the tab window and the race timing table
 
             int lapNum = m_car_data2[playerIndex].m_currentLapNum;
-            if (IsOpen(windowTab))
+            bool tabShown = IsOpen(windowTab);
+            if (windowTab != null && (tabShown || pBestLapTimings || pVehicleStatus)) // those two windows show what the tab computes, also while it is hidden
             {
-                if (displayTabCycle == TABWINDOWSTRATEGY || pTabStrategy || pTabRStrategy) // the tab shown (tab clicks and F2 set displayTabCycle)
+                if (tabShown && (displayTabCycle == TABWINDOWSTRATEGY || pTabStrategy || pTabRStrategy)) // the tab shown (tab clicks and F2 set displayTabCycle)
                     TabWindowStatus(playerIndex, out string _, out int _);
-                if (displayTabCycle == TABWINDOWSTATUS || pTabVehicleStatus || pTabRVehicleStatus)
+                if ((tabShown && (displayTabCycle == TABWINDOWSTATUS || pTabVehicleStatus || pTabRVehicleStatus)) || pVehicleStatus)
                 {
                     TyreForecast(playerIndex, out double tyreToGo, out double tyreWearToGo);
                     TabWindowStatus(playerIndex, lapNum, tyreToGo, tyreWearToGo, lapNum, m_playerCarIndex);
+                    if (pVehicleStatus)
+                    {
+                        UpdateWindowTabSetup(m_playerCarIndex); // the setup tab's values, as its tab click shows them
+                        windowVehicleStatus.ShowValues(windowTab);
+                    }
                 }
                 if (triggerQLapTime) // a lap was completed some packets ago: best laps, top speeds, statistics
                 {
@@ -85,6 +91,12 @@ namespace TeamTelemetry_F1
             {
                 triggerNewLap = false;
                 windowTab.UpdateStats(statsDriverIdx);
+            }
+            if (pBestLapTimings) // the tab's best-lap rows (UpdateTab), the session time left and the cars not in pit or garage (inPit, counted by Udp2020)
+            {
+                windowBestLapTimings.LstBestLapTimings.ItemsSource = windowTab?.lst_BestLapTimings.ItemsSource;
+                windowBestLapTimings.LbSessionTimeLeft.Content = langOptionsTabWindowMisc[1, pLanguage] + ": " + TimeSpan.FromSeconds(Math.Max((int)m_sessionTimeLeft, 0)).ToString(@"h\:mm\:ss");
+                windowBestLapTimings.LbCarsOnTrack.Content = langOptionsTabWindowMisc[3, pLanguage] + ": " + (m_num_cars_calc - inPit);
             }
             if (IsOpen(windowDebug))
                 DebugWindowUpdate(playerIndex, m_driverFront, m_driverBehind, m_car_data2[playerIndex].m_sector);
