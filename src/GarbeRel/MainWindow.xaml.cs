@@ -369,9 +369,10 @@ namespace TeamTelemetry_F1
                                 triggerW1SectorDisplay = true;
                             }
                         }
-                        if (m_car_data2[i].m_lastLapTime <= temp_bestLap[i] && m_car_data2[i].m_lastLapTime > 0 && m_car_data2[i].m_lastLapTime < 999 && m_car_data2[i].m_sector1TimeShow > 0 && m_car_data2[i].m_sector2TimeShow > 0 && m_car_data2[i].m_currentLapInvalid_old == 0)
+                        if ((temp_bestLap[m_DriverId[i]] == 0 || m_car_data2[i].m_lastLapTime <= temp_bestLap[m_DriverId[i]]) && m_car_data2[i].m_lastLapTime > 0 && m_car_data2[i].m_lastLapTime < 999 && m_car_data2[i].m_sector1TimeShow > 0 && m_car_data2[i].m_sector2TimeShow > 0 && m_car_data2[i].m_currentLapInvalid_old == 0)
                         {
                             m_car_data2[i].m_bestLapTime = Math.Round(m_car_data2[i].m_lastLapTime, 3);
+                            temp_bestLap[m_DriverId[i]] = m_car_data2[i].m_bestLapTime;
                             if (m_car_data2[i].m_bestLapTime == 0)
                             { var nowTime = DateTime.Now; SimpleDebugText(nowTime.ToString() + ": Hier stimmt was nicht."); }
                             m_s_BestLapNum[i] = m_car_data2[i].m_car_data_lap_old;

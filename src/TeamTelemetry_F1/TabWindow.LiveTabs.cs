@@ -90,19 +90,20 @@ namespace TeamTelemetry_F1
             foreach (int car in CarsInRaceOrder())
             {
                 int driverId = MainWindow.m_DriverId[car];
-                // pTopSpeedSource: true = the game's speed trap (data_topSpeedC), false =
-                // TeamTelemetry's own maximum per lap (data_topSpeed).
-                float[,] source = pTopSpeedSource ? MainWindow.data_topSpeedC : MainWindow.data_topSpeed;
-                float best = 0;
-                int laps = Math.Min(MainWindow.data_lap[driverId], source.GetLength(1) - 1);
+                // pTopSpeedSource: true = the game's speed trap (m_car_topSpeedF1, event SPTP), false =
+                // TeamTelemetry's own maximum per lap (data_topSpeed); the average is over data_topSpeed.
+                float best = 0, sum = 0;
+                int laps = Math.Min(MainWindow.data_lap[driverId], MainWindow.data_topSpeed.GetLength(1) - 1), counted = 0;
                 for (int lap = 1; lap <= laps; lap++)
-                    best = Math.Max(best, source[driverId, lap]);
+                    if (MainWindow.data_topSpeed[driverId, lap] > 0) { best = Math.Max(best, MainWindow.data_topSpeed[driverId, lap]); sum += MainWindow.data_topSpeed[driverId, lap]; counted++; }
+                if (pTopSpeedSource)
+                    best = MainWindow.m_car_topSpeedF1[car];
 
                 rows.Add(new TopSpeed
                 {
                     DriverName = DriverNameOfCar(car),
                     topSpeed = best.ToString("0"),
-                    topSpeedAvg = MainWindow.data_topSpeedAvg[driverId].ToString("0"),
+                    topSpeedAvg = (counted > 0 ? sum / counted : 0).ToString("0"),
                     topSpeedSort = best
                 });
             }
