@@ -678,28 +678,7 @@ namespace TeamTelemetry_F1
             MainWindow.rivalPlayerKey = selectedDriver.ID;
             MainWindow.triggerNewLapTimeRival = true;
 
-            // The best-time arrays are indexed by driver id, so car indices are first converted
-            // through m_DriverId.
-            Int32 playerDriverId = MainWindow.m_DriverId[MainWindow.m_playerCarIndex];
-            Int32 rivalDriverId = MainWindow.m_DriverId[MainWindow.rivalPlayerIndex];
-
-            // PLAYER
-            lbPersonalBestTime.Content = MainWindow.timeFormat(MainWindow.temp_bestLap[playerDriverId]);
-            lbPersonalBestTimeS1.Content = MainWindow.timeFormat(MainWindow.temp_bestS1R[playerDriverId]);
-            lbPersonalBestTimeS2.Content = MainWindow.timeFormat(MainWindow.temp_bestS2R[playerDriverId]);
-            lbPersonalBestTimeS3.Content = MainWindow.timeFormat(MainWindow.temp_bestS3R[playerDriverId]);
-
-            // RIVAL
-            lbRivalBestTime.Content = MainWindow.timeFormat(MainWindow.temp_bestLap[rivalDriverId]);
-            lbRivalBestTimeS1.Content = MainWindow.timeFormat(MainWindow.temp_bestS1R[rivalDriverId]);
-            lbRivalBestTimeS2.Content = MainWindow.timeFormat(MainWindow.temp_bestS2R[rivalDriverId]);
-            lbRivalBestTimeS3.Content = MainWindow.timeFormat(MainWindow.temp_bestS3R[rivalDriverId]);
-
-            // DIFF
-            MainWindow.timeFormatDeltaComplex2(lb_PersonalBestTimeDiff, MainWindow.temp_bestLap[playerDriverId], MainWindow.temp_bestLap[rivalDriverId]);
-            MainWindow.timeFormatDeltaComplex2(lb_PersonalBestS1Diff, MainWindow.temp_bestS1R[playerDriverId], MainWindow.temp_bestS1R[rivalDriverId]);
-            MainWindow.timeFormatDeltaComplex2(lb_PersonalBestS2Diff, MainWindow.temp_bestS2R[playerDriverId], MainWindow.temp_bestS2R[rivalDriverId]);
-            MainWindow.timeFormatDeltaComplex2(lb_PersonalBestS3Diff, MainWindow.temp_bestS3R[playerDriverId], MainWindow.temp_bestS3R[rivalDriverId]);
+            UpdateTabRival(MainWindow.m_playerCarIndex); // player and rival labels, best times and their differences
         }
 
         private void Cmd_RivalLapSelection_Loaded(object sender, RoutedEventArgs e)

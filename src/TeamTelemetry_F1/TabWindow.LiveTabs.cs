@@ -188,7 +188,7 @@ namespace TeamTelemetry_F1
 
             int rival = MainWindow.rivalPlayerIndex;
             // 255 means no rival picked yet.
-            if (rival < 0 || rival >= MainWindow.m_car_status.Length || rival == playerIndex)
+            if (rival < 0 || rival >= MainWindow.m_car_topSpeed.Length || rival == playerIndex) // m_car_topSpeed is the shortest array read here
                 return;
 
             int rivalDriverId = MainWindow.m_DriverId[rival];
@@ -196,7 +196,7 @@ namespace TeamTelemetry_F1
             lbRivalPosition.Content = "P" + MainWindow.m_position[rival].ToString();
             lbRivalCurrentLapVal.Content = MainWindow.data_lap[rivalDriverId].ToString();
             lbRivalLapsDrivenVal.Content = Math.Max(0, MainWindow.data_lap[rivalDriverId] - 1).ToString();
-            lbRivalLastLap.Content = MainWindow.timeFormat(MainWindow.temp_lastLap[rivalDriverId]);
+            lbRivalLastLap.Content = MainWindow.timeFormat(MainWindow.m_car_data2[rival].m_lastLapTime);
             lbRivalTopSpeedVal.Content = MainWindow.m_car_topSpeed[rival].ToString("0");
             lbRivalVehicleSpeedVal.Content = MainWindow.m_car_speed[rival].ToString("0");
             lbRivalBestTime.Content = MainWindow.timeFormat(MainWindow.temp_bestLap[rivalDriverId]);
