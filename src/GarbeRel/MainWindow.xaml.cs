@@ -289,6 +289,7 @@ namespace TeamTelemetry_F1
                         triggerRaceTable = true;
                         triggerQLapTime = true;
                     }
+                    m_car_data2[i].m_numPitStops = (byte)m_car_data2[i].m_AnzahlPit; // format 2020 sends no stop count: the parser counts them
 
                     if (m_car_data2[i].m_penalties != m_car_data2[i].m_penalties_old)
                         m_penalty_DriverIndex = i;
@@ -1561,7 +1562,7 @@ namespace TeamTelemetry_F1
                                 RacePosition = m_car_data2[d].m_carPosition,
                                 Penalties = m_car_data2[d].m_penalties + " s",
                                 Points = 0,
-                                RaceStatus = mResultStatus[m_car_data2[d].m_driverStatus],
+                                RaceStatus = mResultStatus[m_car_data2[d].m_resultStatus],
                                 FastestLap = timeFormat(m_car_data2[d].m_bestLapTime),
                                 RaceID = m_car_data4[d].m_raceNumber,
                                 RaceStops = m_car_data2[d].m_numPitStops,

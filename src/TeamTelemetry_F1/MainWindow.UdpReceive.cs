@@ -236,6 +236,7 @@ namespace TeamTelemetry_F1
             {
                 m_sessionUID = header.SessionUID;
                 m_sessionUID_private = header.SessionUID;
+                multiPublish = true; // publish this driver's name once for the new session (Udp2020, packet 4)
                 // another session: let Udp2020's periodic check start the UDP state over
                 if (m_sessionUID != m_sessionUID_old)
                     resetStatus = false;
