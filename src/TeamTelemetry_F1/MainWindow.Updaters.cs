@@ -690,15 +690,18 @@ namespace TeamTelemetry_F1
 
         /// <summary>
         /// Redraws the car positions on the open track maps (race track window, the tab window's
-        /// map tab, widget 5) every 100 ms after new packets, while started.
+        /// map tab, widget 5) every 100 ms after new packets, while started; with the race track's
+        /// Task slider (pRaceTrackTask) above 0 only while Udp2020's triggerMapDisplay is set.
         /// </summary>
         public sealed class RaceTrackUpdater
         {
             private readonly DispatcherTimer _timer;
+            private readonly MainWindow _owner;
             private long _lastCounterUDP = -1;
 
             public RaceTrackUpdater(MainWindow owner)
             {
+                _owner = owner;
                 _timer = new DispatcherTimer(DispatcherPriority.Background, owner.Dispatcher) { Interval = TimeSpan.FromMilliseconds(100) };
                 _timer.Tick += (s, e) => Refresh();
             }
@@ -785,7 +788,10 @@ namespace TeamTelemetry_F1
                     RivalPlayerIndex = rivalPlayerIndex,
                     ShowPitStopSim = pPitStopSim,
                     ShowRivalPitStopSim = pRivalPitstopSimulation,
+                    TeamColorOverwrite = pTeamColorOverwrite,
                 };
+                if (pTeamColorOverwrite) // pTeamColorHEX is ARGB
+                    myTeamBrush = new SolidColorBrush(Color.FromArgb((byte)(pTeamColorHEX >> 24), (byte)(pTeamColorHEX >> 16), (byte)(pTeamColorHEX >> 8), (byte)pTeamColorHEX));
                 ToScreen(m_car_x[PitStopSimulationPlayerIndex], m_car_z[PitStopSimulationPlayerIndex], out snap.PitStopScreenX, out snap.PitStopScreenY);
                 ToScreen(m_car_x[PitStopSimulationRivalIndex], m_car_z[PitStopSimulationRivalIndex], out snap.RivalPitStopScreenX, out snap.RivalPitStopScreenY);
                 for (int i = 0; i < n; i++)
@@ -793,7 +799,7 @@ namespace TeamTelemetry_F1
                     var d = new DriverDot
                     {
                         CarIndex = i,
-                        IsVisible = m_car_data2[i].m_carPosition > 0 && m_car_data2[i].m_resultStatus != 0,
+                        IsVisible = m_car_data2[i].m_carPosition > 0 && m_car_data2[i].m_resultStatus != 0 && infoRaceTrackDriverCheckBox[i], // the race track's driver check boxes
                         IsPlayer = i == player,
                         IsCheckedDetail = i < infoRaceTrackDriverChecked.Length && infoRaceTrackDriverChecked[i],
                         TeamColorIndex = Math.Clamp(m_car_data4[i].m_teamId, 0, teamColorsArray.Length - 1),
@@ -816,8 +822,8 @@ namespace TeamTelemetry_F1
 
             private void Refresh()
             {
-                if (counterUDP == _lastCounterUDP || teamColorsArray == null)
-                    return; // nothing new
+                if (counterUDP == _lastCounterUDP || teamColorsArray == null || (pRaceTrackTask > 0 && !_owner.triggerMapDisplay))
+                    return; // nothing new, or not the packet the Task slider asks for
                 _lastCounterUDP = counterUDP;
                 RaceTrackSnapshot snap = null;
                 if (pRaceTrack && IsOpen(windowRaceTrack))

@@ -1804,7 +1804,7 @@ namespace TeamTelemetry_F1
         public static SolidColorBrush[] driverColor = new SolidColorBrush[31];
         public static SolidColorBrush[] driverColorText = new SolidColorBrush[31];
         public static int finishSelectDriver;
-        public static bool[] infoRaceTrackDriverCheckBox = new bool[_cntRaceDriverSession];
+        public static bool[] infoRaceTrackDriverCheckBox = Enumerable.Repeat(true, _cntRaceDriverSession).ToArray(); // all drivers shown until the race track's selection says otherwise
         public static bool[] infoRaceTrackDriverChecked = new bool[_cntRaceDriverSession];
         public static int cnt_infoRaceTrackDriverChecked;
 
