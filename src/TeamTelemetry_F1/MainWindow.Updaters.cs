@@ -78,9 +78,9 @@ namespace TeamTelemetry_F1
                     windowTab.UpdateTabRival(playerIndex);
                     triggerNewLapTimeRival = false;
                 }
-                triggerTabTable = false;
-                triggerNewLapAllpTab = false;
             }
+            triggerTabTable = false; // cleared whatever window is open, else every packet is due
+            triggerNewLapAllpTab = false;
             if (triggerNewLap && IsOpen(windowStats) && windowTab != null) // the driver the stats window shows completed a lap
             {
                 triggerNewLap = false;
@@ -522,7 +522,7 @@ namespace TeamTelemetry_F1
 
             private static string FuelMixName(byte mix) => mix switch { 0 => "LEAN", 1 => "STANDARD", 2 => "RICH", 3 => "MAX", _ => mix.ToString() };
             private static string ErsModeName(byte mode) => mode switch { 0 => "NONE", 1 => "MEDIUM", 2 => "HOTLAP", 3 => "OVERTAKE", _ => mode.ToString() };
-            private static string SpeedText(short kph) => pSpeed == 1 ? (kph * mph_factor).ToString("0") : kph.ToString();
+            private static string SpeedText(short kph) => pSpeed == 1 ? kph.ToString() : (kph * mph_factor).ToString("0"); // pSpeed 1: km/h
 
             /// <summary>What the speedo draws.</summary>
             public sealed class SpeedoSnapshot
@@ -558,7 +558,7 @@ namespace TeamTelemetry_F1
                 {
                     SpeedRawKph = tel.m_speed,
                     SpeedText = SpeedText(tel.m_speed),
-                    SpeedUnit = pSpeed == 1 ? "MPH" : "KPH",
+                    SpeedUnit = pSpeed == 1 ? "KPH" : "MPH",
                     Rpm = tel.m_engineRPM,
                     RpmText = tel.m_engineRPM.ToString(),
                     RevLightsPercent = tel.m_revLightsPercent,
