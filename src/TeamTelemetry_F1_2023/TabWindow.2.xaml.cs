@@ -93,7 +93,7 @@ namespace TeamTelemetry_F1
                 }
                 if (MainWindow.dataSessionId == 0)
                 {
-                    MainWindow.dataSessionId = MainWindow.m_sessionLinkIdentifier;
+                    MainWindow.dataSessionId = MainWindow.LocalSessionId(); // the SessionId the lap rows are stored with (the link id, or from the session UID in 2020)
                 }
                 if (MainWindow.dataWeekendTrack == "")
                 {
