@@ -314,7 +314,83 @@ namespace LiveCharts.Wpf.Charts.Base
                         DrawColumns(drawingContext, column, points, toY(Math.Max(yMin, Math.Min(0.0, yMax))), toX(0.4) - toX(0.0));
                 }
             }
+            DrawAxes(drawingContext, width, height, xMin, xMax);
             drawingContext.Pop();
+        }
+
+        // The axis scales, plainly inside the plot: at each step a faint separator line and a label,
+        // those of X along the bottom, of the first Y axis on the left and of the others on the
+        // right; each axis title at the end of its labels.
+        private void DrawAxes(DrawingContext drawingContext, double width, double height, double xMin, double xMax)
+        {
+            double pixelsPerDip = VisualTreeHelper.GetDpi(this).PixelsPerDip;
+            Brush textBrush = Foreground ?? Brushes.Gray;
+            Brush lineBrush = textBrush.CloneCurrentValue();
+            lineBrush.Opacity = 0.25;
+            lineBrush.Freeze();
+            Typeface typeface = new Typeface(FontFamily, FontStyle, FontWeight, FontStretch);
+            FormattedText Text(string text) => new FormattedText(text ?? "", System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, textBrush, pixelsPerDip);
+
+            if (AxisX != null && AxisX.Count > 0)
+            {
+                Axis axis = AxisX[0];
+                foreach (double v in Steps(axis, xMin, xMax))
+                {
+                    double x = (v - xMin) / (xMax - xMin) * width;
+                    if (axis.Separator.IsEnabled)
+                        drawingContext.DrawLine(new Pen(lineBrush, axis.Separator.StrokeThickness), new Point(x, 0), new Point(x, height));
+                    FormattedText label = Text(LabelOf(axis, v));
+                    drawingContext.DrawText(label, new Point(x - label.Width / 2, height - label.Height));
+                }
+                if (!string.IsNullOrEmpty(axis.Title))
+                {
+                    FormattedText title = Text(axis.Title);
+                    drawingContext.DrawText(title, new Point(width - title.Width - 2, height - 2 * title.Height));
+                }
+            }
+            for (int i = 0; AxisY != null && i < AxisY.Count; i++)
+            {
+                Axis axis = AxisY[i];
+                GetRange(false, i, out double yMin, out double yMax);
+                foreach (double v in Steps(axis, yMin, yMax))
+                {
+                    double y = height - (v - yMin) / (yMax - yMin) * height;
+                    if (axis.Separator.IsEnabled)
+                        drawingContext.DrawLine(new Pen(lineBrush, axis.Separator.StrokeThickness), new Point(0, y), new Point(width, y));
+                    FormattedText label = Text(LabelOf(axis, v));
+                    drawingContext.DrawText(label, new Point(i == 0 ? 2 : width - label.Width - 2, y - label.Height / 2));
+                }
+                if (!string.IsNullOrEmpty(axis.Title))
+                {
+                    FormattedText title = Text(axis.Title);
+                    drawingContext.DrawText(title, new Point(i == 0 ? 2 : width - title.Width - 2, 0));
+                }
+            }
+        }
+
+        // Label of value v: the entry of Labels at index v where the axis has Labels, else
+        // LabelFormatter(v), else the number.
+        private static string LabelOf(Axis axis, double v)
+        {
+            if (axis.Labels != null)
+            {
+                int index = (int)Math.Round(v);
+                return index >= 0 && index < axis.Labels.Count ? axis.Labels[index] : "";
+            }
+            return axis.LabelFormatter != null ? axis.LabelFormatter(v) : v.ToString("0.##");
+        }
+
+        // The values from min to max at Separator.Step; without a step (NaN), or with one that gives
+        // more than 50 lines, five steps across the range (whole steps on an axis with Labels).
+        private static IEnumerable<double> Steps(Axis axis, double min, double max)
+        {
+            double step = axis.Separator.Step;
+            if (double.IsNaN(step) || step <= 0 || (max - min) / step > 50)
+                step = (max - min) / 5;
+            if (axis.Labels != null)
+                step = Math.Max(1.0, Math.Round(step));
+            for (double v = Math.Ceiling(min / step) * step; v <= max; v += step)
+                yield return v;
         }
 
         private static void DrawLine(DrawingContext drawingContext, LineSeries line, List<Point> points, double bottom)
