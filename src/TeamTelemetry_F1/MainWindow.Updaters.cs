@@ -642,12 +642,18 @@ namespace TeamTelemetry_F1
             /// <summary>Most ERS energy a car may deploy in one lap, in joules.</summary>
             private const double ErsDeployPerLapJ = 4000000.0;
 
+            /// <summary>The ERS store of car <paramref name="i"/> as a fraction of a full store, and the part of it that may still be deployed this lap (widget 6, speedo).</summary>
+            internal static void ErsFractions(int i, out double store, out double reachable)
+            {
+                store = Math.Clamp(m_car_data7[i].m_ersStoreEnergy / ErsStoreMaxJ, 0, 1);
+                reachable = Math.Min(store, Math.Clamp((ErsDeployPerLapJ - m_car_data7[i].m_ersDeployedThisLap) / ErsStoreMaxJ, 0, 1));
+            }
+
             private static Widget6DriverSnapshot DriverSnapshot(int i)
             {
                 ref CarStatusData st = ref m_car_data7[i];
                 bool pub = i == m_playerCarIndex || m_car_data4[i].m_yourTelemetry == 1;
-                double store = Math.Clamp(st.m_ersStoreEnergy / ErsStoreMaxJ, 0, 1);
-                double reachable = Math.Min(store, Math.Clamp((ErsDeployPerLapJ - st.m_ersDeployedThisLap) / ErsStoreMaxJ, 0, 1));
+                ErsFractions(i, out double store, out double reachable);
                 var d = new Widget6DriverSnapshot
                 {
                     CarIndex = i,

@@ -47,10 +47,6 @@ public partial class SkiaSpeedo : Window
         RenderOptions.ProcessRenderMode = System.Windows.Interop.RenderMode.Default;
     }
 
-    /// <summary>Energy a full ERS store holds, and the most a car may deploy in one lap, in joules.</summary>
-    private const double ErsStoreMaxJ = 4000000.0;
-    private const double ErsDeployPerLapJ = 4000000.0;
-
     // The battery bar's levels, as fractions of a full store: the stored energy, and the part of
     // it that may still be deployed this lap. Taken with each snapshot, for the same car.
     private double _ersStoreFraction;
@@ -62,12 +58,7 @@ public partial class SkiaSpeedo : Window
         // The updater builds the snapshot for the player's car on this thread just before.
         int car = MainWindow.m_playerCarIndex;
         if (MainWindow.m_car_data7 != null && car >= 0 && car < MainWindow.m_car_data7.Length)
-        {
-            double stored = MainWindow.m_car_data7[car].m_ersStoreEnergy;
-            double deployed = MainWindow.m_car_data7[car].m_ersDeployedThisLap;
-            _ersStoreFraction = Math.Clamp(stored / ErsStoreMaxJ, 0d, 1d);
-            _ersReachableFraction = Math.Min(_ersStoreFraction, Math.Clamp((ErsDeployPerLapJ - deployed) / ErsStoreMaxJ, 0d, 1d));
-        }
+            MainWindow.DashboardOneUpdater.ErsFractions(car, out _ersStoreFraction, out _ersReachableFraction);
         SpeedoCanvas?.InvalidateVisual();
     }
 
