@@ -3,7 +3,7 @@
 // a 24-byte header, then the packet body. Usage:
 //   dotnet run --project stubs/GameSender -- [port=20777] [laps=3] [frameMs=50]
 // It sends to 127.0.0.1 only. Packets: 1 session, 2 lap data, 4 participants, 5 car setups,
-// 6 car telemetry, 7 car status, 0 motion, 3 events (SSTA, FTLP, CHQF, SEND), 8 final classification.
+// 6 car telemetry, 7 car status, 0 motion, 3 events (SSTA, FTLP, SPTP, CHQF, SEND), 8 final classification.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -33,7 +33,7 @@ while (!race.Finished)
     Send(race.CarTelemetry());
     Send(race.CarStatus());
     if (race.NewFastestLapCar >= 0) Send(race.Event("FTLP", (byte)race.NewFastestLapCar));
-    if (frame % 20 == 0) { Send(race.Session()); Send(race.Participants()); Send(race.CarSetups()); }
+    if (frame % 20 == 0) { Send(race.Session()); Send(race.Participants()); Send(race.CarSetups()); Send(race.Event("SPTP", (byte)(frame / 20 % Race.Cars))); }
     frame++;
     if (frameMs > 0) Thread.Sleep(frameMs);
 }
@@ -207,7 +207,7 @@ sealed class Race
         var ms = new MemoryStream(); var w = Header(ms, 3);
         w.Write(Encoding.ASCII.GetBytes(code));
         w.Write(vehicle);
-        w.Write(code == "FTLP" && vehicle < Cars ? _bestLap[vehicle] : 0f);
+        w.Write(vehicle >= Cars ? 0f : code == "FTLP" ? _bestLap[vehicle] : code == "SPTP" ? _speed[vehicle] * 3.6f : 0f); // lap time s, speed trap km/h
         w.Write(new byte[2]);
         return Done(ms, 35);
     }
