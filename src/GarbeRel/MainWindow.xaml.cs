@@ -289,6 +289,7 @@ namespace TeamTelemetry_F1
                         triggerRaceTable = true;
                         triggerQLapTime = true;
                     }
+                    m_car_data2[i].m_numPitStops = (byte)m_car_data2[i].m_AnzahlPit; // format 2020 sends no stop count: the parser counts them
 
                     if (m_car_data2[i].m_penalties != m_car_data2[i].m_penalties_old)
                         m_penalty_DriverIndex = i;
@@ -369,9 +370,10 @@ namespace TeamTelemetry_F1
                                 triggerW1SectorDisplay = true;
                             }
                         }
-                        if (m_car_data2[i].m_lastLapTime <= temp_bestLap[i] && m_car_data2[i].m_lastLapTime > 0 && m_car_data2[i].m_lastLapTime < 999 && m_car_data2[i].m_sector1TimeShow > 0 && m_car_data2[i].m_sector2TimeShow > 0 && m_car_data2[i].m_currentLapInvalid_old == 0)
+                        if ((temp_bestLap[m_DriverId[i]] == 0 || m_car_data2[i].m_lastLapTime <= temp_bestLap[m_DriverId[i]]) && m_car_data2[i].m_lastLapTime > 0 && m_car_data2[i].m_lastLapTime < 999 && m_car_data2[i].m_sector1TimeShow > 0 && m_car_data2[i].m_sector2TimeShow > 0 && m_car_data2[i].m_currentLapInvalid_old == 0)
                         {
                             m_car_data2[i].m_bestLapTime = Math.Round(m_car_data2[i].m_lastLapTime, 3);
+                            temp_bestLap[m_DriverId[i]] = m_car_data2[i].m_bestLapTime;
                             if (m_car_data2[i].m_bestLapTime == 0)
                             { var nowTime = DateTime.Now; SimpleDebugText(nowTime.ToString() + ": Hier stimmt was nicht."); }
                             m_s_BestLapNum[i] = m_car_data2[i].m_car_data_lap_old;
@@ -1560,7 +1562,7 @@ namespace TeamTelemetry_F1
                                 RacePosition = m_car_data2[d].m_carPosition,
                                 Penalties = m_car_data2[d].m_penalties + " s",
                                 Points = 0,
-                                RaceStatus = mResultStatus[m_car_data2[d].m_driverStatus],
+                                RaceStatus = mResultStatus[m_car_data2[d].m_resultStatus],
                                 FastestLap = timeFormat(m_car_data2[d].m_bestLapTime),
                                 RaceID = m_car_data4[d].m_raceNumber,
                                 RaceStops = m_car_data2[d].m_numPitStops,

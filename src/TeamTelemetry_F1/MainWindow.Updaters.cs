@@ -84,9 +84,9 @@ namespace TeamTelemetry_F1
                     windowTab.UpdateTabRival(playerIndex);
                     triggerNewLapTimeRival = false;
                 }
-                triggerTabTable = false;
-                triggerNewLapAllpTab = false;
             }
+            triggerTabTable = false; // cleared whatever window is open, else every packet is due
+            triggerNewLapAllpTab = false;
             if (triggerNewLap && IsOpen(windowStats) && windowTab != null) // the driver the stats window shows completed a lap
             {
                 triggerNewLap = false;
@@ -534,7 +534,7 @@ namespace TeamTelemetry_F1
 
             private static string FuelMixName(byte mix) => mix switch { 0 => "LEAN", 1 => "STANDARD", 2 => "RICH", 3 => "MAX", _ => mix.ToString() };
             private static string ErsModeName(byte mode) => mode switch { 0 => "NONE", 1 => "MEDIUM", 2 => "HOTLAP", 3 => "OVERTAKE", _ => mode.ToString() };
-            private static string SpeedText(short kph) => pSpeed == 1 ? (kph * mph_factor).ToString("0") : kph.ToString();
+            private static string SpeedText(short kph) => pSpeed == 1 ? kph.ToString() : (kph * mph_factor).ToString("0"); // pSpeed 1: km/h
 
             /// <summary>What the speedo draws.</summary>
             public sealed class SpeedoSnapshot
@@ -570,7 +570,7 @@ namespace TeamTelemetry_F1
                 {
                     SpeedRawKph = tel.m_speed,
                     SpeedText = SpeedText(tel.m_speed),
-                    SpeedUnit = pSpeed == 1 ? "MPH" : "KPH",
+                    SpeedUnit = pSpeed == 1 ? "KPH" : "MPH",
                     Rpm = tel.m_engineRPM,
                     RpmText = tel.m_engineRPM.ToString(),
                     RevLightsPercent = tel.m_revLightsPercent,
@@ -654,12 +654,18 @@ namespace TeamTelemetry_F1
             /// <summary>Most ERS energy a car may deploy in one lap, in joules.</summary>
             private const double ErsDeployPerLapJ = 4000000.0;
 
+            /// <summary>The ERS store of car <paramref name="i"/> as a fraction of a full store, and the part of it that may still be deployed this lap (widget 6, speedo).</summary>
+            internal static void ErsFractions(int i, out double store, out double reachable)
+            {
+                store = Math.Clamp(m_car_data7[i].m_ersStoreEnergy / ErsStoreMaxJ, 0, 1);
+                reachable = Math.Min(store, Math.Clamp((ErsDeployPerLapJ - m_car_data7[i].m_ersDeployedThisLap) / ErsStoreMaxJ, 0, 1));
+            }
+
             private static Widget6DriverSnapshot DriverSnapshot(int i)
             {
                 ref CarStatusData st = ref m_car_data7[i];
                 bool pub = i == m_playerCarIndex || m_car_data4[i].m_yourTelemetry == 1;
-                double store = Math.Clamp(st.m_ersStoreEnergy / ErsStoreMaxJ, 0, 1);
-                double reachable = Math.Min(store, Math.Clamp((ErsDeployPerLapJ - st.m_ersDeployedThisLap) / ErsStoreMaxJ, 0, 1));
+                ErsFractions(i, out double store, out double reachable);
                 var d = new Widget6DriverSnapshot
                 {
                     CarIndex = i,
@@ -702,15 +708,18 @@ namespace TeamTelemetry_F1
 
         /// <summary>
         /// Redraws the car positions on the open track maps (race track window, the tab window's
-        /// map tab, widget 5) every 100 ms after new packets, while started.
+        /// map tab, widget 5) every 100 ms after new packets, while started; with the race track's
+        /// Task slider (pRaceTrackTask) above 0 only while Udp2020's triggerMapDisplay is set.
         /// </summary>
         public sealed class RaceTrackUpdater
         {
             private readonly DispatcherTimer _timer;
+            private readonly MainWindow _owner;
             private long _lastCounterUDP = -1;
 
             public RaceTrackUpdater(MainWindow owner)
             {
+                _owner = owner;
                 _timer = new DispatcherTimer(DispatcherPriority.Background, owner.Dispatcher) { Interval = TimeSpan.FromMilliseconds(100) };
                 _timer.Tick += (s, e) => Refresh();
             }
@@ -797,7 +806,10 @@ namespace TeamTelemetry_F1
                     RivalPlayerIndex = rivalPlayerIndex,
                     ShowPitStopSim = pPitStopSim,
                     ShowRivalPitStopSim = pRivalPitstopSimulation,
+                    TeamColorOverwrite = pTeamColorOverwrite,
                 };
+                if (pTeamColorOverwrite) // pTeamColorHEX is ARGB
+                    myTeamBrush = new SolidColorBrush(Color.FromArgb((byte)(pTeamColorHEX >> 24), (byte)(pTeamColorHEX >> 16), (byte)(pTeamColorHEX >> 8), (byte)pTeamColorHEX));
                 ToScreen(m_car_x[PitStopSimulationPlayerIndex], m_car_z[PitStopSimulationPlayerIndex], out snap.PitStopScreenX, out snap.PitStopScreenY);
                 ToScreen(m_car_x[PitStopSimulationRivalIndex], m_car_z[PitStopSimulationRivalIndex], out snap.RivalPitStopScreenX, out snap.RivalPitStopScreenY);
                 for (int i = 0; i < n; i++)
@@ -805,7 +817,7 @@ namespace TeamTelemetry_F1
                     var d = new DriverDot
                     {
                         CarIndex = i,
-                        IsVisible = m_car_data2[i].m_carPosition > 0 && m_car_data2[i].m_resultStatus != 0,
+                        IsVisible = m_car_data2[i].m_carPosition > 0 && m_car_data2[i].m_resultStatus != 0 && infoRaceTrackDriverCheckBox[i], // the race track's driver check boxes
                         IsPlayer = i == player,
                         IsCheckedDetail = i < infoRaceTrackDriverChecked.Length && infoRaceTrackDriverChecked[i],
                         TeamColorIndex = Math.Clamp(m_car_data4[i].m_teamId, 0, teamColorsArray.Length - 1),
@@ -828,8 +840,8 @@ namespace TeamTelemetry_F1
 
             private void Refresh()
             {
-                if (counterUDP == _lastCounterUDP || teamColorsArray == null)
-                    return; // nothing new
+                if (counterUDP == _lastCounterUDP || teamColorsArray == null || (pRaceTrackTask > 0 && !_owner.triggerMapDisplay))
+                    return; // nothing new, or not the packet the Task slider asks for
                 _lastCounterUDP = counterUDP;
                 RaceTrackSnapshot snap = null;
                 if (pRaceTrack && IsOpen(windowRaceTrack))

@@ -90,19 +90,20 @@ namespace TeamTelemetry_F1
             foreach (int car in CarsInRaceOrder())
             {
                 int driverId = MainWindow.m_DriverId[car];
-                // pTopSpeedSource: true = the game's speed trap (data_topSpeedC), false =
-                // TeamTelemetry's own maximum per lap (data_topSpeed).
-                float[,] source = pTopSpeedSource ? MainWindow.data_topSpeedC : MainWindow.data_topSpeed;
-                float best = 0;
-                int laps = Math.Min(MainWindow.data_lap[driverId], source.GetLength(1) - 1);
+                // pTopSpeedSource: true = the game's speed trap (m_car_topSpeedF1, event SPTP), false =
+                // TeamTelemetry's own maximum per lap (data_topSpeed); the average is over data_topSpeed.
+                float best = 0, sum = 0;
+                int laps = Math.Min(MainWindow.data_lap[driverId], MainWindow.data_topSpeed.GetLength(1) - 1), counted = 0;
                 for (int lap = 1; lap <= laps; lap++)
-                    best = Math.Max(best, source[driverId, lap]);
+                    if (MainWindow.data_topSpeed[driverId, lap] > 0) { best = Math.Max(best, MainWindow.data_topSpeed[driverId, lap]); sum += MainWindow.data_topSpeed[driverId, lap]; counted++; }
+                if (pTopSpeedSource)
+                    best = MainWindow.m_car_topSpeedF1[car];
 
                 rows.Add(new TopSpeed
                 {
                     DriverName = DriverNameOfCar(car),
                     topSpeed = best.ToString("0"),
-                    topSpeedAvg = MainWindow.data_topSpeedAvg[driverId].ToString("0"),
+                    topSpeedAvg = (counted > 0 ? sum / counted : 0).ToString("0"),
                     topSpeedSort = best
                 });
             }
@@ -187,7 +188,7 @@ namespace TeamTelemetry_F1
 
             int rival = MainWindow.rivalPlayerIndex;
             // 255 means no rival picked yet.
-            if (rival < 0 || rival >= MainWindow.m_car_status.Length || rival == playerIndex)
+            if (rival < 0 || rival >= MainWindow.m_car_topSpeed.Length || rival == playerIndex) // m_car_topSpeed is the shortest array read here
                 return;
 
             int rivalDriverId = MainWindow.m_DriverId[rival];
@@ -195,7 +196,7 @@ namespace TeamTelemetry_F1
             lbRivalPosition.Content = "P" + MainWindow.m_position[rival].ToString();
             lbRivalCurrentLapVal.Content = MainWindow.data_lap[rivalDriverId].ToString();
             lbRivalLapsDrivenVal.Content = Math.Max(0, MainWindow.data_lap[rivalDriverId] - 1).ToString();
-            lbRivalLastLap.Content = MainWindow.timeFormat(MainWindow.temp_lastLap[rivalDriverId]);
+            lbRivalLastLap.Content = MainWindow.timeFormat(MainWindow.m_car_data2[rival].m_lastLapTime);
             lbRivalTopSpeedVal.Content = MainWindow.m_car_topSpeed[rival].ToString("0");
             lbRivalVehicleSpeedVal.Content = MainWindow.m_car_speed[rival].ToString("0");
             lbRivalBestTime.Content = MainWindow.timeFormat(MainWindow.temp_bestLap[rivalDriverId]);
