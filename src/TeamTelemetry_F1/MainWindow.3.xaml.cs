@@ -383,7 +383,7 @@ namespace TeamTelemetry_F1
             windowTab.rec_lb_ERSUse.Fill = System.Windows.Media.Brushes.Green;
             windowTab.rec_lb_ERSUse.Margin = new Thickness(((tempErsNotUsed / 4000) * 260) + 10, 153, 0, 0);
             windowTab.rec_lb_ERSUse.Width = tempErsUse / 4000 * 260;
-            if (pVehicleStatus) // the Vehicle Status window shows deployed and stored energy as numbers
+            if (pVehicleStatus && windowVehicleStatus != null) // the Vehicle Status window shows deployed and stored energy as numbers
             {
                 windowVehicleStatus.LbErsd.Content = langOptionsTabWindowVehicleStatus[0, pLanguage] + " " + langOptionsTabWindowVehicleStatus[32, pLanguage] + ": " + tempErsUsed.ToString("0") + " kJ";
                 windowVehicleStatus.LbErss.Content = langOptionsTabWindowVehicleStatus[0, pLanguage] + " " + langOptionsTabWindowVehicleStatus[33, pLanguage] + ": " + tempErsEnergy.ToString("0") + " kJ";

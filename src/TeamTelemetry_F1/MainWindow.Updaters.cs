@@ -59,15 +59,16 @@ namespace TeamTelemetry_F1
 
             int lapNum = m_car_data2[playerIndex].m_currentLapNum;
             bool tabShown = IsOpen(windowTab);
-            if (windowTab != null && (tabShown || pBestLapTimings || pVehicleStatus)) // those two windows show what the tab computes, also while it is hidden
+            bool bestLapShown = pBestLapTimings && IsOpen(windowBestLapTimings), statusShown = pVehicleStatus && IsOpen(windowVehicleStatus); // the flags are saved settings: the window may not exist
+            if (windowTab != null && (tabShown || bestLapShown || statusShown)) // those two windows show what the tab computes, also while it is hidden
             {
                 if (tabShown && (displayTabCycle == TABWINDOWSTRATEGY || pTabStrategy || pTabRStrategy)) // the tab shown (tab clicks and F2 set displayTabCycle)
                     TabWindowStatus(playerIndex, out string _, out int _);
-                if ((tabShown && (displayTabCycle == TABWINDOWSTATUS || pTabVehicleStatus || pTabRVehicleStatus)) || pVehicleStatus)
+                if ((tabShown && (displayTabCycle == TABWINDOWSTATUS || pTabVehicleStatus || pTabRVehicleStatus)) || statusShown)
                 {
                     TyreForecast(playerIndex, out double tyreToGo, out double tyreWearToGo);
                     TabWindowStatus(playerIndex, lapNum, tyreToGo, tyreWearToGo, lapNum, m_playerCarIndex);
-                    if (pVehicleStatus)
+                    if (statusShown)
                     {
                         UpdateWindowTabSetup(m_playerCarIndex); // the setup tab's values, as its tab click shows them
                         windowVehicleStatus.ShowValues(windowTab);
@@ -92,7 +93,7 @@ namespace TeamTelemetry_F1
                 triggerNewLap = false;
                 windowTab.UpdateStats(statsDriverIdx);
             }
-            if (pBestLapTimings) // the tab's best-lap rows (UpdateTab), the session time left and the cars not in pit or garage (inPit, counted by Udp2020)
+            if (bestLapShown) // the tab's best-lap rows (UpdateTab), the session time left and the cars not in pit or garage (inPit, counted by Udp2020)
             {
                 windowBestLapTimings.LstBestLapTimings.ItemsSource = windowTab?.lst_BestLapTimings.ItemsSource;
                 windowBestLapTimings.LbSessionTimeLeft.Content = langOptionsTabWindowMisc[1, pLanguage] + ": " + TimeSpan.FromSeconds(Math.Max((int)m_sessionTimeLeft, 0)).ToString(@"h\:mm\:ss");
