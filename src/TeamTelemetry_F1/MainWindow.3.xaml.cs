@@ -383,10 +383,12 @@ namespace TeamTelemetry_F1
             windowTab.rec_lb_ERSUse.Fill = System.Windows.Media.Brushes.Green;
             windowTab.rec_lb_ERSUse.Margin = new Thickness(((tempErsNotUsed / 4000) * 260) + 10, 153, 0, 0);
             windowTab.rec_lb_ERSUse.Width = tempErsUse / 4000 * 260;
-            if (pVehicleStatus && windowVehicleStatus != null) // the Vehicle Status window shows deployed and stored energy as numbers
+            if (pVehicleStatus && windowVehicleStatus != null) // the Vehicle Status window shows deployed, stored and harvested energy as numbers
             {
                 windowVehicleStatus.LbErsd.Content = langOptionsTabWindowVehicleStatus[0, pLanguage] + " " + langOptionsTabWindowVehicleStatus[32, pLanguage] + ": " + tempErsUsed.ToString("0") + " kJ";
                 windowVehicleStatus.LbErss.Content = langOptionsTabWindowVehicleStatus[0, pLanguage] + " " + langOptionsTabWindowVehicleStatus[33, pLanguage] + ": " + tempErsEnergy.ToString("0") + " kJ";
+                windowVehicleStatus.LbErsmguk.Content = langOptionsTabWindowVehicleStatus[24, pLanguage] + ": " + (m_car_data7[tempPlayerIndex].m_ersHarvestedThisLapMGUK / 1000).ToString("0") + " kJ";
+                windowVehicleStatus.LbErsmguh.Content = langOptionsTabWindowVehicleStatus[25, pLanguage] + ": " + (m_car_data7[tempPlayerIndex].m_ersHarvestedThisLapMGUH / 1000).ToString("0") + " kJ";
             }
 
             var legacyErsRates = GetLegacyErsRates(tempPlayerIndex);

@@ -55,6 +55,8 @@ namespace TeamTelemetry_F1
                 Array.Clear(driverColor);
                 Array.Clear(driverColorText);
                 Array.Clear(finalDriverNameAbrv);
+                Array.Clear(temp_bestLap);
+                Array.Clear(temp_bestLap_old);
                 RadioMessages.Clear();
                 data_maxRunde = 0;
                 counterUDP_atLastReset = counterUDP;

@@ -28,8 +28,8 @@ namespace TeamTelemetry_F1
         /// Shows what tab window <paramref name="t"/> shows: the labels MainWindow.TabWindowStatus
         /// fills on the vehicle-status tab (a label that carries its caption is copied, a bare value
         /// follows this window's caption) and the setup values of MainWindow.UpdateWindowTabSetup
-        /// (lb_setup_X into LbSetupX, captions 73 to 92). ERS deployed and stored are set by
-        /// TabWindowStatus itself; MGU-K / MGU-H harvest, ballast and setup number have no value on the tab.
+        /// (lb_setup_X into LbSetupX, captions 73 to 92) and the player's ballast. ERS deployed, stored and
+        /// harvested are set by TabWindowStatus itself; the setup number has no source.
         /// </summary>
         public void ShowValues(TabWindow t)
         {
@@ -64,6 +64,7 @@ namespace TeamTelemetry_F1
             LbTyreLapsToGo.Content = t.lb_TyreLapsToGo.Content;
             for (int i = 0; i < SetupNames.Length; i++)
                 ((Label)FindName("LbSetup" + SetupNames[i])).Content = c[73 + i, l] + ": " + ((Label)t.FindName("lb_setup_" + SetupNames[i])).Content;
+            LbSetupBallast.Content = MainWindow.langOptionsVehicleStatus[16, l] + ": " + MainWindow.m_car_data5[MainWindow.m_playerCarIndex].m_ballast;
         }
 
         /// <summary>
