@@ -282,13 +282,13 @@ public partial class MainWindow : Window
   }
 
   /// <summary>
-  /// Values up to 22 that parse as integers print as whole numbers. Anything else goes to
-  /// timeFormat, which gets 0 when parsing fails, for example 3.5 under NumberStyles.Integer.
+  /// Values up to 22 that parse print as whole numbers. Anything else goes to timeFormat with the
+  /// value rounded to three decimals, which gets 0 when parsing fails.
   /// </summary>
   public static string yFormatChart(double m_time)
   {
     double result = 0.0;
-    return !double.TryParse(m_time.ToString("#.###"), NumberStyles.Integer, (IFormatProvider) CultureInfo.CurrentCulture, out result) || m_time > 22.0 ? MainWindow.timeFormat(result) : m_time.ToString("0");
+    return !double.TryParse(m_time.ToString("#.###"), NumberStyles.Float, (IFormatProvider) CultureInfo.CurrentCulture, out result) || m_time > 22.0 ? MainWindow.timeFormat(result) : m_time.ToString("0");
   }
 
   private void LabelItem_SessionId_Copy_Click(object sender, RoutedEventArgs e)
