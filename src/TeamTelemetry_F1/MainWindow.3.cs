@@ -265,16 +265,16 @@ namespace TeamTelemetry_F1
         }
 
         /// <summary>
-        /// Formats a chart axis value. Values up to 22 that parse as an integer are shown as whole
+        /// Formats a chart axis value. Values up to 22 that parse as a number are shown as whole
         /// numbers. Larger values, and values that fail to parse, go through timeFormat, which in
         /// the failure case receives 0 as its result.
         /// </summary>
         public static string yFormatChart(double m_time)
         {
             double result = 0.0;
-            // NumberStyles.Integer rejects a decimal separator, so a fractional value such as 3.5
-            // fails to parse and is sent to timeFormat(0).
-            if (!double.TryParse(m_time.ToString("#.###"), NumberStyles.Integer, CultureInfo.CurrentCulture, out result) || m_time > 22.0)
+            // NumberStyles.Float accepts a decimal separator, so a fractional value such as 3.5
+            // parses with its fractional part kept.
+            if (!double.TryParse(m_time.ToString("#.###"), NumberStyles.Float, CultureInfo.CurrentCulture, out result) || m_time > 22.0)
             {
                 return timeFormat(result);
             }
