@@ -37,6 +37,13 @@ public class ModernArc : Shape
             if (radius <= 0 || innerRadius < 0 || end <= start) return Geometry.Empty;
 
             Point center = new Point(Width / 2.0, Height / 2.0);
+            if (end - start >= 360.0)
+            {
+                GeometryGroup ring = new GeometryGroup { FillRule = FillRule.EvenOdd };
+                ring.Children.Add(new EllipseGeometry(center, radius, radius));
+                ring.Children.Add(new EllipseGeometry(center, innerRadius, innerRadius));
+                return ring;
+            }
             Point startPoint = GetPointOnCircle(center, radius, start);
             Point endPoint = GetPointOnCircle(center, radius, end);
             Point startInner = GetPointOnCircle(center, innerRadius, start);
