@@ -87,8 +87,6 @@ namespace TeamTelemetry_F1
 
         private void TrackMapLayoutUpdate()
         {
-            tb_pitStopDur.Text = pitStopDur.ToString();
-
             // A new track starts with no drag offset. Without this reset, the previous track's
             // panning would carry over into zx_start and zy_start.
             _deltaMouseX = 0;
@@ -168,6 +166,7 @@ namespace TeamTelemetry_F1
                 pitStopDur = 0;
                 tb_pitStopDur.ToolTip = pitStopDur.ToString("0");
             }
+            tb_pitStopDur.Text = pitStopDur.ToString();
 
             // Converts metres to miles with 1609.34 metres per mile, so 5000 m shows as 3.1 miles.
             // Column 0 gives the laps and column 3 gives the corners.
