@@ -249,9 +249,8 @@ namespace TeamTelemetry_F1
                 for (int i = 0; i < laengeMessung1; i++)
                 {
                     // Values are written as hundredths with no decimals, which matches the
-                    // division by 100 in LoadTrackSetup. The "#####" format writes an empty field
-                    // for zero.
-                    zeile = (mR_lapDistance[i] * 100).ToString("#####") + ";" + (100 * m_world_x[i]).ToString("#####") + ";" + (100 * m_world_z[i]).ToString("#####") + ";" + ((int)mR_sector[i]).ToString();
+                    // division by 100 in LoadTrackSetup. The "0" format writes a digit for zero.
+                    zeile = (mR_lapDistance[i] * 100).ToString("0") + ";" + (100 * m_world_x[i]).ToString("0") + ";" + (100 * m_world_z[i]).ToString("0") + ";" + ((int)mR_sector[i]).ToString();
                     // Rows with a world X of exactly zero are skipped as samples without a
                     // position.
                     if (m_world_x[i] != 0)
