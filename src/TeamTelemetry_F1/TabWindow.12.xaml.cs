@@ -499,9 +499,9 @@ namespace TeamTelemetry_F1
                 }
                 myPoint = new System.Windows.Point(startIndexTrackX, endIndexTrackX);
                 myPointCollection3.Add(myPoint);
-                // Sector 3 uses half the step. If rasterStep is 1 this is 0 and the loop never
+                // Sector 3 uses half the step, but never less than 1 so the loop always
                 // advances.
-                index += rasterStep / 2;
+                index += Math.Max(1, rasterStep / 2);
             }
 
             index = 0;
