@@ -253,6 +253,7 @@ namespace TeamTelemetry_F1
                         counterPitStopStrategy = 0;
 
                         laptime = 0.0;
+                        sumLapTime = 0.0;
 
                         while (MainWindow.sqlite_datareader.Read())
                         {
@@ -833,8 +834,10 @@ namespace TeamTelemetry_F1
             sessionLengthIdx = cmb_SessionLength.SelectedIndex;
 
             // Index 0 and any unlisted index keep the lap count typed into the box. A non-numeric
-            // box throws here, before any change is made.
-            int tmp_sessionLength = Int32.Parse(tb_PrepRaceLength.Text);
+            // box falls back to the current race lap count.
+            int tmp_sessionLength;
+            if (!Int32.TryParse(tb_PrepRaceLength.Text, out tmp_sessionLength))
+                tmp_sessionLength = raceLapLength;
 
 
             switch (sessionLengthIdx)
@@ -884,11 +887,11 @@ namespace TeamTelemetry_F1
                 stint1end = tmp_sessionLength;
 
             // These steps make the stint ends non-increasing from stint 3 back to stint 1; stint 2
-            // is raised before stint 1 so stint 1 also covers stint 3.
-            if (stint2end < stint3end)
+            // is lowered before stint 1 so stint 1 also stays within stint 3.
+            if (numStints == 3 && stint2end > stint3end)
                 stint2end = stint3end;
 
-            if (stint1end < stint2end)
+            if (numStints >= 2 && stint1end > stint2end)
                 stint1end = stint2end;
 
             //Validate numer of laps per stint
