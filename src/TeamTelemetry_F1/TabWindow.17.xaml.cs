@@ -326,6 +326,7 @@ namespace TeamTelemetry_F1
                 Dictionary<string, List<string>> metadata = new Dictionary<string, List<string>>();
                 Dictionary<string, List<string>> setup = new Dictionary<string, List<string>>();
                 List<string> laps = new List<string>();
+                List<string> processedFiles = new List<string>();
 
                 int metaColumn = -1;
                 int setupColumn = -1;
@@ -491,7 +492,7 @@ namespace TeamTelemetry_F1
                             {
                                 // The exception is rewrapped with the file name and line number.
                                 // The outer catch shows it, and the workbook is then not saved.
-                                // Files handled before the failing one have already been deleted.
+                                // Files handled before the failing one are kept.
                                 throw new InvalidOperationException(
                                     $"Malformed CSV structure in file '{Path.GetFileName(file)}' (line {mlx.LineNumber}).\n" +
                                     $"Details: {mlx.Message}",
@@ -509,9 +510,9 @@ namespace TeamTelemetry_F1
                                 // Delete the temporary file
                                 if (File.Exists(tempFile)) { File.Delete(tempFile); }
                                 // The temporary copy is always removed. The original is removed
-                                // only after a successful read, so a second export no longer finds
-                                // files that were already processed.
-                                if (deleteOriginal && File.Exists(file)) { File.Delete(file); }
+                                // only after a successful read and a saved workbook, so a second
+                                // export no longer finds files that were already processed.
+                                if (deleteOriginal) { processedFiles.Add(file); }
                             }
                         }
                     }
@@ -593,6 +594,10 @@ namespace TeamTelemetry_F1
 
                     // saving Excel
                     wb.SaveAs(outputFile);
+                    foreach (string processedFile in processedFiles)
+                    {
+                        if (File.Exists(processedFile)) { File.Delete(processedFile); }
+                    }
 
                     //------------------------------
                     Application.Current.Dispatcher.Invoke(() => progressWindow.ShowCompleted());
