@@ -521,7 +521,7 @@ namespace TeamTelemetry_F1
                     if (lapCompChecked == true)
                     {
                         backgroundHeight1 = 60;
-                        legend7 = "Mode: " + mR_ersDeployMode[(int)cursor1X.X].ToString("0");
+                        legend7 = "Mode: " + mC_ersDeployMode[(int)cursor1X.X].ToString("0");
                     }
                 }
 
