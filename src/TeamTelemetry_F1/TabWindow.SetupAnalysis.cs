@@ -305,7 +305,7 @@ namespace TeamTelemetry_F1
                             mC_yaw[samples] = mC_yaw[samples] * 180 / Math.PI;
                             mC_pitch[samples] = mC_pitch[samples] * 180 / Math.PI;
                             mC_roll[samples] = mC_roll[samples] * 180 / Math.PI;
-                            mC_rakeAngle[samples] = mC_pitch[samples] * 180 / Math.PI;
+                            mC_rakeAngle[samples] = mC_pitch[samples];
                             if (arr.Length >= 51)
                             {
                                 mC_wheelSlipRL[samples] = Math.Max(-500, Math.Min(500, mC_wheelSlipRL[samples]));

@@ -449,7 +449,7 @@ namespace TeamTelemetry_F1
                             mR_yaw[i] = Double.Parse(arr[21], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_pitch[i] = Double.Parse(arr[22], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_roll[i] = Double.Parse(arr[23], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
-                            mR_rakeAngle[i] = mR_pitch[i] * 180 / Math.PI;
+                            mR_rakeAngle[i] = mR_pitch[i];
                             mR_tempSurfaceRL[i] = Double.Parse(arr[24], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceRR[i] = Double.Parse(arr[25], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceFL[i] = Double.Parse(arr[26], System.Globalization.CultureInfo.InvariantCulture);
@@ -506,7 +506,7 @@ namespace TeamTelemetry_F1
                             mR_yaw[i] = Double.Parse(arr[21], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_pitch[i] = Double.Parse(arr[22], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_roll[i] = Double.Parse(arr[23], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
-                            mR_rakeAngle[i] = mR_pitch[i] * 180 / Math.PI;
+                            mR_rakeAngle[i] = mR_pitch[i];
                             mR_tempSurfaceRL[i] = Double.Parse(arr[24], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceRR[i] = Double.Parse(arr[25], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceFL[i] = Double.Parse(arr[26], System.Globalization.CultureInfo.InvariantCulture);
@@ -571,7 +571,7 @@ namespace TeamTelemetry_F1
                             mR_yaw[i] = Double.Parse(arr[21], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_pitch[i] = Double.Parse(arr[22], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_roll[i] = Double.Parse(arr[23], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
-                            mR_rakeAngle[i] = mR_pitch[i] * 180 / Math.PI;
+                            mR_rakeAngle[i] = mR_pitch[i];
                             mR_tempSurfaceRL[i] = Double.Parse(arr[24], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceRR[i] = Double.Parse(arr[25], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceFL[i] = Double.Parse(arr[26], System.Globalization.CultureInfo.InvariantCulture);
@@ -638,7 +638,7 @@ namespace TeamTelemetry_F1
                             mR_yaw[i] = Double.Parse(arr[21], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_pitch[i] = Double.Parse(arr[22], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_roll[i] = Double.Parse(arr[23], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
-                            mR_rakeAngle[i] = mR_pitch[i] * 180 / Math.PI;
+                            mR_rakeAngle[i] = mR_pitch[i];
                             mR_tempSurfaceRL[i] = Double.Parse(arr[24], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceRR[i] = Double.Parse(arr[25], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceFL[i] = Double.Parse(arr[26], System.Globalization.CultureInfo.InvariantCulture);
@@ -705,7 +705,7 @@ namespace TeamTelemetry_F1
                             mR_yaw[i] = Double.Parse(arr[21], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_pitch[i] = Double.Parse(arr[22], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
                             mR_roll[i] = Double.Parse(arr[23], System.Globalization.CultureInfo.InvariantCulture) * 180 / Math.PI;
-                            mR_rakeAngle[i] = mR_pitch[i] * 180 / Math.PI;
+                            mR_rakeAngle[i] = mR_pitch[i];
                             mR_tempSurfaceRL[i] = Double.Parse(arr[24], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceRR[i] = Double.Parse(arr[25], System.Globalization.CultureInfo.InvariantCulture);
                             mR_tempSurfaceFL[i] = Double.Parse(arr[26], System.Globalization.CultureInfo.InvariantCulture);
