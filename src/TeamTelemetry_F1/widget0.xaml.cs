@@ -59,8 +59,8 @@ namespace TeamTelemetry_F1
         private void Window_Deactivated(object sender, EventArgs e)
         {
             // Reasserted on every focus loss so the widget stays above the game.
+            Topmost = false;
             Topmost = true;
-            Activate();
         }
     }
 }
