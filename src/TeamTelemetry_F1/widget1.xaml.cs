@@ -60,8 +60,8 @@ namespace TeamTelemetry_F1
         private void Window_Deactivated(object sender, EventArgs e)
         {
             // Keeps the widget above the game after it loses focus.
+            Topmost = false;
             Topmost = true;
-            Activate();
         }
     }
 }
