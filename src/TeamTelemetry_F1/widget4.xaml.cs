@@ -45,6 +45,7 @@ namespace TeamTelemetry_F1
         {
             // DragMove returns only after the mouse is released, so Left and Top below hold the
             // dropped position.
+            if (e.ChangedButton != System.Windows.Input.MouseButton.Left) return;
             DragMove();
             MainWindow.windowRace4Left = Left;
             MainWindow.windowRace4Top = Top;
