@@ -59,6 +59,8 @@ namespace TeamTelemetry_F1
 
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (e.ChangedButton != System.Windows.Input.MouseButton.Left)
+                return;
             DragMove();
             MainWindow.windowRace5Left = Left;
             MainWindow.windowRace5Top = Top;
