@@ -114,7 +114,7 @@ namespace TeamTelemetry_F1
                     {
                      mTimeD = timeFormatDelta(finalBestLapTime[i] - finalBestLapTime[1]); 
                     }
-                    else if (finalDriverLaps[i] < finalDriverLaps[1] - 1)
+                    else if (finalDriverLaps[i] < finalDriverLaps[1])
                     {
                         mTimeD = "+ " + (finalDriverLaps[1] - finalDriverLaps[i]).ToString() + " Laps";
                     }
