@@ -27,6 +27,7 @@ namespace TeamTelemetry_F1_2023
             worker.WorkerReportsProgress = true;
             worker.DoWork += worker_DoWork;
             worker.ProgressChanged += worker_ProgressChanged;
+            worker.RunWorkerCompleted += worker_RunWorkerCompleted;
 
             worker.RunWorkerAsync();
         }
@@ -389,6 +390,18 @@ namespace TeamTelemetry_F1_2023
             }
         }
 
+        private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error == null) return;
+            MessageBox.Show("TeamTelemetry start failed:\n" + e.Error.Message, "TeamTelemetry", MessageBoxButton.OK, MessageBoxImage.Error);
+            if (spl_progressBar.Value < 100)
+            {
+                MainWindow wnd = new MainWindow();
+                this.Close();
+                wnd.Show();
+            }
+        }
+
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             spl_progressBar.Value = e.ProgressPercentage;
@@ -408,11 +421,11 @@ namespace TeamTelemetry_F1_2023
         public static bool homepageConnectSuccess = false;
         public static string homepageConnectErrorMsg = "";
 
-        private static async void changeLogTextRead()
+        private static void changeLogTextRead()
         {
             {
-                changeLogLinesString = await DownloadPage(MainWindow.homepageSelection[MainWindow.TThomepage] + "/Team_2025/changelog.txt");
-                newsTxt = await DownloadPage(MainWindow.homepageSelection[MainWindow.TThomepage] + "/Team_2025/news.txt");
+                changeLogLinesString = Task.Run(() => DownloadPage(MainWindow.homepageSelection[MainWindow.TThomepage] + "/Team_2025/changelog.txt")).GetAwaiter().GetResult();
+                newsTxt = Task.Run(() => DownloadPage(MainWindow.homepageSelection[MainWindow.TThomepage] + "/Team_2025/news.txt")).GetAwaiter().GetResult();
             }
         }
 
