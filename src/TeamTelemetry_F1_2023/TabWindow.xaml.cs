@@ -46,8 +46,8 @@ namespace TeamTelemetry_F1
             double proc1Bump = 0;
 
             // One velocity per step between neighbouring samples, so the front-left loop runs up
-            // to distance.
-            for (int i = 0; i < distance; i++)
+            // to laengeMessung1.
+            for (int i = 0; i < laengeMessung1; i++)
             {
                 // Reads one sample past i, so the travel array needs at least loop bound + 1
                 // entries.
