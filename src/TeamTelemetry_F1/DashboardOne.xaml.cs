@@ -945,10 +945,10 @@ namespace TeamTelemetry_F1
 
         private void Window_Deactivated(object? sender, EventArgs e)
         {
-            // Re-asserting Topmost and activating on every deactivation keeps the overlay above
+            // Re-asserting Topmost on every deactivation keeps the overlay above
             // the game window.
+            this.Topmost = false;
             this.Topmost = true;
-            this.Activate();
         }
     }
 }

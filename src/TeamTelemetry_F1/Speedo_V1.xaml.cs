@@ -61,8 +61,8 @@ namespace TeamTelemetry_F1
         }
         private void Window_Deactivated(object sender, EventArgs e)
         {
+            Topmost = false;
             Topmost = true;
-            Activate();
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

@@ -876,8 +876,8 @@ namespace TeamTelemetry_F1
 
         private void Window_Deactivated(object sender, EventArgs e)
         {
+            this.Topmost = false;
             this.Topmost = true;
-            this.Activate();
         }
     }
 }

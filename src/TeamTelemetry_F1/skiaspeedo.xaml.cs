@@ -680,10 +680,10 @@ public partial class SkiaSpeedo : Window
     }
     private void Window_Deactivated(object sender, EventArgs e)
     {
-        // Regaining Topmost and focus whenever the window loses activation keeps the overlay above
+        // Regaining Topmost whenever the window loses activation keeps the overlay above
         // the game window.
+        Topmost = false;
         Topmost = true;
-        Activate();
     }
     #endregion
 }

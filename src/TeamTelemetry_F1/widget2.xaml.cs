@@ -1523,9 +1523,9 @@ namespace TeamTelemetry_F1
 
         private void Window_Deactivated(object sender, EventArgs e)
         {
-            // Whenever focus moves away, the window re-asserts topmost and takes activation back.
+            // Whenever focus moves away, the window re-asserts topmost without taking focus back.
+            this.Topmost = false;
             this.Topmost = true;
-            this.Activate();
         }
 
         private void Window_Closed(object sender, EventArgs e)

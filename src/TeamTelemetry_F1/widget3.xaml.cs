@@ -622,12 +622,12 @@ namespace TeamTelemetry_F1
         }
 
         /// <summary>
-        /// Forces the window back on top and active whenever it loses focus.
+        /// Forces the window back on top whenever it loses focus.
         /// </summary>
         private void Window_Deactivated(object sender, EventArgs e)
         {
+            this.Topmost = false;
             this.Topmost = true;
-            this.Activate();
         }
     }
 }

@@ -56,8 +56,8 @@ namespace TeamTelemetry_F1
 
         private void Window_Deactivated(object sender, EventArgs e)
         {
+            Topmost = false;
             Topmost = true;
-            this.Activate();
         }
     }
 }
