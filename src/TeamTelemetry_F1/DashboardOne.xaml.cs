@@ -936,6 +936,7 @@ namespace TeamTelemetry_F1
 
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (e.ChangedButton != System.Windows.Input.MouseButton.Left) return;
             // DragMove blocks until the button is released, so the position read after it is the
             // final dropped position, which is then stored as this window's own position.
             this.DragMove();

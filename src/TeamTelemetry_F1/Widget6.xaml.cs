@@ -867,6 +867,7 @@ namespace TeamTelemetry_F1
 
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (e.ChangedButton != System.Windows.Input.MouseButton.Left) return;
             this.DragMove();
             MainWindow.pWidget6X = this.Left;
             MainWindow.pWidget6Y = this.Top;

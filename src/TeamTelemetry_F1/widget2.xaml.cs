@@ -1535,6 +1535,7 @@ namespace TeamTelemetry_F1
 
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (e.ChangedButton != System.Windows.Input.MouseButton.Left) return;
             // DragMove returns when the mouse button is released, so Left and Top read here are
             // the final dropped position.
             DragMove();
