@@ -30,7 +30,7 @@ namespace TeamTelemetry_F1
             InitializeComponent();
         }
 
-        private void Window_ContentRendered(object sender, EventArgs e)
+        private async void Window_ContentRendered(object sender, EventArgs e)
         {
             var stopWatch = new System.Diagnostics.Stopwatch();
             stopWatch.Start();
@@ -39,7 +39,16 @@ namespace TeamTelemetry_F1
             {
                 string str = MainWindow.telemetryDirectory;
             });
-            InitializeAsync();
+            try
+            {
+                await InitializeAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("TeamTelemetry start failed:\n" + ex.Message, "TeamTelemetry", MessageBoxButton.OK, MessageBoxImage.Error);
+                if (spl_progressBar.Value < 100)
+                    UpdateProgress(100);
+            }
         }
 
         private async Task InitializeAsync()
