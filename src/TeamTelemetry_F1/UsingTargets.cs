@@ -1,7 +1,7 @@
 // The namespaces and static classes that `using` directives of the TabWindow pieces and widgets
 // name. Nothing in those files uses a member of them, so each one stays empty.
 
-// TabWindow.15.xaml.cs: using static CSVFile; / using static HardwareInfoHelper;
+// TabWindow.PitstopScenario.cs: using static CSVFile; / using static HardwareInfoHelper;
 public static class CSVFile
 {
 }
@@ -10,12 +10,12 @@ public static class HardwareInfoHelper
 {
 }
 
-// TabWindow.8.xaml.cs: using TeamTelemetry_F1_Util;
+// TabWindow.ScatterDiagram.cs: using TeamTelemetry_F1_Util;
 namespace TeamTelemetry_F1_Util
 {
 }
 
-// TabWindow.15.xaml.cs: using UC = TeamTelemetry_F1.UserControls; / using UD = TeamTelemetry_F1.UserData;
+// TabWindow.PitstopScenario.cs: using UC = TeamTelemetry_F1.UserControls; / using UD = TeamTelemetry_F1.UserData;
 namespace TeamTelemetry_F1.UserControls
 {
 }
@@ -29,12 +29,12 @@ namespace TeamTelemetry_F1.Resources
 {
 }
 
-// TabWindow.10.xaml.cs: using TeamTelemetry.Dialogs.Results;
+// TabWindow.CareerMenu.cs: using TeamTelemetry.Dialogs.Results;
 namespace TeamTelemetry.Dialogs.Results
 {
 }
 
-// TabWindow.16.xaml.cs: using static TeamTelemetry_F1.Data_Management_Methods.Pitstops.Update_Tyre_Wear_Values;
+// TabWindow.StrategyInputs.cs: using static TeamTelemetry_F1.Data_Management_Methods.Pitstops.Update_Tyre_Wear_Values;
 namespace TeamTelemetry_F1.Data_Management_Methods.Pitstops
 {
     public static class Update_Tyre_Wear_Values
@@ -42,7 +42,7 @@ namespace TeamTelemetry_F1.Data_Management_Methods.Pitstops
     }
 }
 
-// TabWindow.11.xaml.cs: using static TeamTelemetry_F1.HomeWindow;
+// TabWindow.SetupTrackMap.cs: using static TeamTelemetry_F1.HomeWindow;
 namespace TeamTelemetry_F1
 {
     public static class HomeWindow
