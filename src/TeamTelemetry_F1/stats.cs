@@ -189,41 +189,41 @@ namespace TeamTelemetry_F1
         /// </summary>
         private void button_forward_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            int tmp = 0;
+            int position = 0;
 
             if (modeCall == 3)
             {
-                tmp = MainWindow.finalDriverPos[MainWindow.drvIndex];
-                if (tmp < MainWindow.finishNumDrivers)
-                { tmp++; }
+                position = MainWindow.finalDriverPos[MainWindow.drvIndex];
+                if (position < MainWindow.finishNumDrivers)
+                { position++; }
                 else
-                { tmp = 1; }
+                { position = 1; }
 
-                MainWindow.drvIndex = tmp;
+                MainWindow.drvIndex = position;
                 MainWindow.UpdateStats(MainWindow.drvIndex, 3);
             }
             else
             {
                 if (modeCall == 2)
                 {
-                    tmp = MainWindow.m_position[MainWindow.drvIndex];
-                    if (tmp < MainWindow.m_num_cars_calc)
-                    { tmp++; }
+                    position = MainWindow.m_position[MainWindow.drvIndex];
+                    if (position < MainWindow.m_num_cars_calc)
+                    { position++; }
                     else
-                    { tmp = 1; }
+                    { position = 1; }
 
-                    MainWindow.drvIndex = MainWindow.m_Platz[tmp];
+                    MainWindow.drvIndex = MainWindow.m_Platz[position];
                     MainWindow.UpdateStats(MainWindow.drvIndex, 2);
                 }
                 else
                 {
-                    tmp = MainWindow.m_position[MainWindow.drvIndex];
-                    if (tmp < MainWindow.m_num_cars_calc)
-                    { tmp++; }
+                    position = MainWindow.m_position[MainWindow.drvIndex];
+                    if (position < MainWindow.m_num_cars_calc)
+                    { position++; }
                     else
-                    { tmp = 1; }
+                    { position = 1; }
 
-                    MainWindow.drvIndex = MainWindow.m_Platz[tmp];
+                    MainWindow.drvIndex = MainWindow.m_Platz[position];
                     MainWindow.UpdateStats(MainWindow.drvIndex, 1);
                 }
             }
@@ -235,17 +235,17 @@ namespace TeamTelemetry_F1
         /// </summary>
         private void button_back_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            int tmp = 0;
+            int position = 0;
 
             if (modeCall == 3)
             {
-                tmp = MainWindow.finalDriverPos[MainWindow.drvIndex];
-                if (tmp == 1)
-                { tmp = MainWindow.finishNumDrivers; }
+                position = MainWindow.finalDriverPos[MainWindow.drvIndex];
+                if (position == 1)
+                { position = MainWindow.finishNumDrivers; }
                 else
-                { tmp--; }
+                { position--; }
 
-                MainWindow.drvIndex = tmp;
+                MainWindow.drvIndex = position;
                 MainWindow.UpdateStats(MainWindow.drvIndex, 3);
 
             }
@@ -253,25 +253,25 @@ namespace TeamTelemetry_F1
             {
                 if (modeCall == 2)
                 {
-                    tmp = MainWindow.m_position[MainWindow.drvIndex];
-                    if (tmp == 1)
-                    { tmp = MainWindow.m_num_cars_calc; }
+                    position = MainWindow.m_position[MainWindow.drvIndex];
+                    if (position == 1)
+                    { position = MainWindow.m_num_cars_calc; }
                     else
-                    { tmp--; }
+                    { position--; }
 
-                    MainWindow.drvIndex = MainWindow.m_Platz[tmp];
+                    MainWindow.drvIndex = MainWindow.m_Platz[position];
                     MainWindow.UpdateStats(MainWindow.drvIndex, 2);
                 }
                 else
                 {
 
-                    tmp = MainWindow.m_position[MainWindow.drvIndex];
-                    if (tmp == 1)
-                    { tmp = MainWindow.m_num_cars_calc; }
+                    position = MainWindow.m_position[MainWindow.drvIndex];
+                    if (position == 1)
+                    { position = MainWindow.m_num_cars_calc; }
                     else
-                    { tmp--; }
+                    { position--; }
 
-                    MainWindow.drvIndex = MainWindow.m_Platz[tmp];
+                    MainWindow.drvIndex = MainWindow.m_Platz[position];
                     MainWindow.UpdateStats(MainWindow.drvIndex, 1);
                 }
             }
@@ -290,9 +290,9 @@ namespace TeamTelemetry_F1
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Empty or unparsable text leaves the previous font size in place.
-            if (Int32.TryParse(tbStatFontSize.Text, out int val))
+            if (Int32.TryParse(tbStatFontSize.Text, out int fontSize))
             {
-                MainWindow.pStatFontSize = Convert.ToInt32(val);
+                MainWindow.pStatFontSize = fontSize;
             }
         }
         #endregion
