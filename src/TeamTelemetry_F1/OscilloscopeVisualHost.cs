@@ -128,7 +128,7 @@ namespace TeamTelemetry_F1
             {
                 // 250 samples span 249 gaps, so 250 / 249 px per gap puts the newest sample
                 // exactly at x = 250.
-                var pixelPerPoint = (double)_width / (_maxPoints - 1);
+                var pixelPerPoint = _width / (_maxPoints - 1);
                 var x = 0.0;
                 // Values are read as 0..100 percent and flipped so 100 sits at the top; values
                 // outside that range are drawn beyond the 100 px area without clamping.
@@ -161,7 +161,7 @@ namespace TeamTelemetry_F1
             var geometry = new StreamGeometry();
             using (var context = geometry.Open())
             {
-                var pixelPerPoint = (double)_width / (_maxPoints - 1);
+                var pixelPerPoint = _width / (_maxPoints - 1);
                 var x = 0.0;
                 var y = ErsRateToY(values[0], centerY);
 
