@@ -370,15 +370,15 @@ namespace TeamTelemetry_F1
                             {
                                 
                                 string convertDate = MainWindow.convertDatum(rdr[1].ToString());
-                                double S3seconds = Convert.ToDouble(rdr[7]);
-                                string lapTime = MainWindow.timeFormat(S3seconds);
+                                double lapSeconds = Convert.ToDouble(rdr[7]);
+                                string lapTime = MainWindow.timeFormat(lapSeconds);
 
-                                double S10 = Convert.ToDouble(rdr[8]);
-                                string S1Time = MainWindow.timeFormatS2(S10); // Sektor1 Time
-                                double S20 = Convert.ToDouble(rdr[9]);
-                                string S2Time = MainWindow.timeFormatS2(S20); // Sektor2 time
-                                double S30 = Convert.ToDouble(rdr[10]);
-                                string S3Time = MainWindow.timeFormatS2(S30); // Sektor3 time
+                                double s1Seconds = Convert.ToDouble(rdr[8]);
+                                string S1Time = MainWindow.timeFormatS2(s1Seconds); // Sektor1 Time
+                                double s2Seconds = Convert.ToDouble(rdr[9]);
+                                string S2Time = MainWindow.timeFormatS2(s2Seconds); // Sektor2 time
+                                double s3Seconds = Convert.ToDouble(rdr[10]);
+                                string S3Time = MainWindow.timeFormatS2(s3Seconds); // Sektor3 time
 
 
                                 string sSession = rdr[5].ToString();
@@ -440,15 +440,15 @@ namespace TeamTelemetry_F1
                                     while (rdr.Read())
                                     {
                                         string convertDate = MainWindow.convertDatum(rdr[1].ToString());
-                                        double S3seconds = Convert.ToDouble(rdr[7]);
-                                        string lapTime = MainWindow.timeFormat(S3seconds);
+                                        double lapSeconds = Convert.ToDouble(rdr[7]);
+                                        string lapTime = MainWindow.timeFormat(lapSeconds);
 
-                                        double S10 = Convert.ToDouble(rdr[8]);
-                                        string S1Time = MainWindow.timeFormatS2(S10); // Sektor1 Time
-                                        double S20 = Convert.ToDouble(rdr[9]);
-                                        string S2Time = MainWindow.timeFormatS2(S20); // Sektor2 time
-                                        double S30 = Convert.ToDouble(rdr[10]);
-                                        string S3Time = MainWindow.timeFormatS2(S30); // Sektor3 time
+                                        double s1Seconds = Convert.ToDouble(rdr[8]);
+                                        string S1Time = MainWindow.timeFormatS2(s1Seconds); // Sektor1 Time
+                                        double s2Seconds = Convert.ToDouble(rdr[9]);
+                                        string S2Time = MainWindow.timeFormatS2(s2Seconds); // Sektor2 time
+                                        double s3Seconds = Convert.ToDouble(rdr[10]);
+                                        string S3Time = MainWindow.timeFormatS2(s3Seconds); // Sektor3 time
 
 
 
@@ -508,19 +508,19 @@ namespace TeamTelemetry_F1
                                     while (rdr.Read())
                                     {
                                         string convertDate = MainWindow.convertDatum(rdr[1].ToString());
-                                        double S3seconds = Convert.ToDouble(rdr[7]);
-                                        string lapTime = MainWindow.timeFormat(S3seconds);
+                                        double lapSeconds = Convert.ToDouble(rdr[7]);
+                                        string lapTime = MainWindow.timeFormat(lapSeconds);
 
-                                        double S10 = Convert.ToDouble(rdr[8]);
+                                        double s1Seconds = Convert.ToDouble(rdr[8]);
                                         // Race sectors use timeFormatS while the other two
                                         // sessions use timeFormatS2; ParseTimeToSeconds must be
                                         // able to read both forms for the best-sector marks to
                                         // work.
-                                        string S1Time = MainWindow.timeFormatS(S10); // Sektor1 Time
-                                        double S20 = Convert.ToDouble(rdr[9]);
-                                        string S2Time = MainWindow.timeFormatS(S20); // Sektor2 time
-                                        double S30 = Convert.ToDouble(rdr[10]);
-                                        string S3Time = MainWindow.timeFormatS(S30); // Sektor3 time
+                                        string S1Time = MainWindow.timeFormatS(s1Seconds); // Sektor1 Time
+                                        double s2Seconds = Convert.ToDouble(rdr[9]);
+                                        string S2Time = MainWindow.timeFormatS(s2Seconds); // Sektor2 time
+                                        double s3Seconds = Convert.ToDouble(rdr[10]);
+                                        string S3Time = MainWindow.timeFormatS(s3Seconds); // Sektor3 time
 
                                         string sSession = rdr[5].ToString();
                                         string sCar = rdr[6].ToString();
@@ -922,9 +922,9 @@ namespace TeamTelemetry_F1
                                     // This date value is overwritten straight away by the
                                     // formatted lap time.
                                     convertDate = MainWindow.convertDatum(rdr[1].ToString());
-                                    double S3seconds = Convert.ToDouble(rdr[7]);
+                                    double lapSeconds = Convert.ToDouble(rdr[7]);
 
-                                    convertDate = MainWindow.timeFormat(S3seconds);
+                                    convertDate = MainWindow.timeFormat(lapSeconds);
                                     strTrackName = Convert.ToString(rdr[4]);
                                     // A track name missing from mTrack maps to key 0, and later
                                     // rows for the same track overwrite earlier ones.
@@ -983,16 +983,16 @@ namespace TeamTelemetry_F1
                                 while (rdr.Read())
                                 {
                                     convertDate = MainWindow.convertDatum(rdr[1].ToString());
-                                    double S3seconds = Convert.ToDouble(rdr[7]);
+                                    double lapSeconds = Convert.ToDouble(rdr[7]);
 
-                                    convertDate = MainWindow.timeFormat(S3seconds);
+                                    convertDate = MainWindow.timeFormat(lapSeconds);
 
-                                    double S10 = Convert.ToDouble(rdr[8]);
-                                    string S1Time = MainWindow.timeFormatS2(S10); // Sektor1 Time
-                                    double S20 = Convert.ToDouble(rdr[9]);
-                                    string S2Time = MainWindow.timeFormatS2(S20); // Sektor2 time
-                                    double S30 = Convert.ToDouble(rdr[10]);
-                                    string S3Time = MainWindow.timeFormatS2(S30); // Sektor3 time
+                                    double s1Seconds = Convert.ToDouble(rdr[8]);
+                                    string S1Time = MainWindow.timeFormatS2(s1Seconds); // Sektor1 Time
+                                    double s2Seconds = Convert.ToDouble(rdr[9]);
+                                    string S2Time = MainWindow.timeFormatS2(s2Seconds); // Sektor2 time
+                                    double s3Seconds = Convert.ToDouble(rdr[10]);
+                                    string S3Time = MainWindow.timeFormatS2(s3Seconds); // Sektor3 time
 
 
 
