@@ -28,7 +28,7 @@ namespace TeamTelemetry_F1
                 new("TopSpeed", Convert.ToString(LbFinishTopSpeed.Content)),
             };
             IEnumerable<FinalClass> rows = (FinishList.ItemsSource as IEnumerable<FinalClass>)
-                ?? (IEnumerable<FinalClass>)MainWindow.finishListCollection
+                ?? MainWindow.finishListCollection
                 ?? Enumerable.Empty<FinalClass>();
             FinishResultsCsv.WriteFile(path, header, rows.ToList());
         }
