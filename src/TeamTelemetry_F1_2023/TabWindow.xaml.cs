@@ -51,29 +51,29 @@ namespace TeamTelemetry_F1
             {
                 // Reads one sample past i, so the travel array needs at least loop bound + 1
                 // entries.
-                double test4 = mR_susFL[i + 1];
-                double test5 = mR_susFL[i];
+                double travelNext = mR_susFL[i + 1];
+                double travel = mR_susFL[i];
                 // The sample indices stand in for position, so the divisor is the index gap
                 // between the two samples.
-                double test6 = (double)(i + 1);
-                double test7 = (double)(i);
-                double test8 = 0;
+                double positionNext = i + 1;
+                double position = i;
+                double velocity = 0;
                 // The division only runs when the later index is greater, which keeps it away from
                 // a zero divisor. Otherwise the velocity is set to 0.
-                if (test6 > test7)
+                if (positionNext > position)
                 {
                     // The step-to-step change in travel is scaled by 100. With travel 0.12 then
                     // 0.10, the result is (0.10 - 0.12) / 1 * 100 = -2, which falls in the -25..0
                     // bin.
-                    test8 = (test4 - test5) / (test6 - test7) * 100;
+                    velocity = (travelNext - travel) / (positionNext - position) * 100;
                 }
                 else
                 {
-                    test8 = 0;
+                    velocity = 0;
                 }
                 // The velocity array keeps the per-step values after the method returns and needs
                 // at least as many entries as the loop runs.
-                mR_susVelFL[i] = test8;// DIe Änderung im Durckschnitt und einzelnen Schritten (geteilt aktuelle Distanz)
+                mR_susVelFL[i] = velocity;// DIe Änderung im Durckschnitt und einzelnen Schritten (geteilt aktuelle Distanz)
                 // Bins are tested from the most negative upward, so each value lands in the first
                 // bin whose upper bound it stays below. Each upper bound is exclusive: exactly -25
                 // counts in the -25..0 bin, exactly 0 in the 0..25 bin, and 100 or more goes to
@@ -134,20 +134,20 @@ namespace TeamTelemetry_F1
             // This loop, like the ones for the rear wheels, runs up to laengeMessung1.
             for (int i = 0; i < laengeMessung1; i++)
             {
-                double test4 = mR_susFR[i + 1];
-                double test5 = mR_susFR[i];
-                double test6 = (double)(i + 1);
-                double test7 = (double)(i);
-                double test8 = 0;
-                if (test6 > test7)
+                double travelNext = mR_susFR[i + 1];
+                double travel = mR_susFR[i];
+                double positionNext = i + 1;
+                double position = i;
+                double velocity = 0;
+                if (positionNext > position)
                 {
-                    test8 = (test4 - test5) / (test6 - test7) * 100;
+                    velocity = (travelNext - travel) / (positionNext - position) * 100;
                 }
                 else
                 {
-                    test8 = 0;
+                    velocity = 0;
                 }
-                mR_susVelFR[i] = test8;
+                mR_susVelFR[i] = velocity;
                 if (mR_susVelFR[i] < -100) histo100FR_1 = histo100FR_1 + 1;
                 else if (mR_susVelFR[i] < -75) histo75FR_1 = histo75FR_1 + 1;
                 else if (mR_susVelFR[i] < -50) histo50FR_1 = histo50FR_1 + 1;
@@ -196,20 +196,20 @@ namespace TeamTelemetry_F1
 
             for (int i = 0; i < laengeMessung1; i++)
             {
-                double test4 = mR_susRL[i + 1];
-                double test5 = mR_susRL[i];
-                double test6 = (double)(i + 1);
-                double test7 = (double)(i);
-                double test8 = 0;
-                if (test6 > test7)
+                double travelNext = mR_susRL[i + 1];
+                double travel = mR_susRL[i];
+                double positionNext = i + 1;
+                double position = i;
+                double velocity = 0;
+                if (positionNext > position)
                 {
-                    test8 = (test4 - test5) / (test6 - test7) * 100;
+                    velocity = (travelNext - travel) / (positionNext - position) * 100;
                 }
                 else
                 {
-                    test8 = 0;
+                    velocity = 0;
                 }
-                mR_susVelRL[i] = test8;
+                mR_susVelRL[i] = velocity;
                 if (mR_susVelRL[i] < -100) histo100RL_1 = histo100RL_1 + 1;
                 else if (mR_susVelRL[i] < -75) histo75RL_1 = histo75RL_1 + 1;
                 else if (mR_susVelRL[i] < -50) histo50RL_1 = histo50RL_1 + 1;
@@ -257,20 +257,20 @@ namespace TeamTelemetry_F1
 
             for (int i = 0; i < laengeMessung1; i++)
             {
-                double test4 = mR_susRR[i + 1];
-                double test5 = mR_susRR[i];
-                double test6 = (double)(i + 1);
-                double test7 = (double)(i);
-                double test8 = 0;
-                if (test6 > test7)
+                double travelNext = mR_susRR[i + 1];
+                double travel = mR_susRR[i];
+                double positionNext = i + 1;
+                double position = i;
+                double velocity = 0;
+                if (positionNext > position)
                 {
-                    test8 = (test4 - test5) / (test6 - test7) * 100;
+                    velocity = (travelNext - travel) / (positionNext - position) * 100;
                 }
                 else
                 {
-                    test8 = 0;
+                    velocity = 0;
                 }
-                mR_susVelRR[i] = test8;
+                mR_susVelRR[i] = velocity;
                 if (mR_susVelRR[i] < -100) histo100RR_1 = histo100RR_1 + 1;
                 else if (mR_susVelRR[i] < -75) histo75RR_1 = histo75RR_1 + 1;
                 else if (mR_susVelRR[i] < -50) histo50RR_1 = histo50RR_1 + 1;
