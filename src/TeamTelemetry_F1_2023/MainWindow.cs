@@ -215,8 +215,8 @@ namespace TeamTelemetry_F1
             // produce the same name.
             string dd = DateTime.Now.ToString("yyyyMMdd");
             string hh = DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00");
-            String fileName3 = dd + "_" + hh + "__" + "TempResult" + ".csv";
-            string str3 = System.IO.Path.Combine(autoSavePath, fileName3);
+            String tempFileName = dd + "_" + hh + "__" + "TempResult" + ".csv";
+            string tempResultPath = System.IO.Path.Combine(autoSavePath, tempFileName);
 
             if (!Directory.Exists(autoSavePath))
             {
@@ -224,7 +224,7 @@ namespace TeamTelemetry_F1
             }
 
             //Save result in Autosave
-            WindowFinish.exportResults(str3);
+            WindowFinish.exportResults(tempResultPath);
 
 
             //Save result when auto save is enabled
@@ -245,12 +245,12 @@ namespace TeamTelemetry_F1
                     hh = DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00");
                     string fileName = dd + "_" + hh + "__" + "Result" + "_" + finish_laps
 
-                        + "_" + mSession4[(byte)m_sessionType] + "_" + mTrack[(byte)m_trackId] + ".csv";
+                        + "_" + mSession4[m_sessionType] + "_" + mTrack[m_trackId] + ".csv";
                     // This path is combined with autoSavePath, not pathResultString, so the named
                     // file ends up in the AutoSave subfolder.
-                    string str = System.IO.Path.Combine(autoSavePath, fileName);
+                    string resultPath = System.IO.Path.Combine(autoSavePath, fileName);
 
-                    WindowFinish.exportResults(str);
+                    WindowFinish.exportResults(resultPath);
 
                     WindowFinish.lastResultFileName = fileName;
                 }
@@ -263,9 +263,9 @@ namespace TeamTelemetry_F1
 
             // The results are reloaded from the temporary CSV. The file is deleted only
             // afterwards, and only if it still exists.
-            importFinish(str3);
+            importFinish(tempResultPath);
 
-            if (File.Exists(str3)) { File.Delete(str3); }
+            if (File.Exists(tempResultPath)) { File.Delete(tempResultPath); }
         }
 
     }
