@@ -81,7 +81,7 @@ namespace TeamTelemetry_F1
                 {
                     if (m_s_TeleCnt < 9999)
                     {
-                        if (IsWithinGrid(m_s_suspension3Velocity, (int)m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_s_TeleCnt))
+                        if (IsWithinGrid(m_s_suspension3Velocity, m_car_data2[m_playerCarIndex].m_currentLapNum, m_s_TeleCnt))
                             m_s_suspension3Velocity[m_car_data2[m_playerCarIndex].m_currentLapNum, m_s_TeleCnt] = m_suspensionVelocity3;
                     }
                     else
@@ -284,8 +284,8 @@ namespace TeamTelemetry_F1
                         if (m_car_data2[i].m_AnzahlPit == 1) m_car_data7[i].m_TypTyreHist2 = m_car_data7[i].m_tyreVisualCompound;
                         if (m_car_data2[i].m_AnzahlPit == 2) m_car_data7[i].m_TypTyreHist3 = m_car_data7[i].m_tyreVisualCompound;
                         if (m_car_data2[i].m_AnzahlPit > 2) m_car_data7[i].m_TypTyreHist4 = m_car_data7[i].m_tyreVisualCompound;
-                        if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
-                            m_car_data2[i].m_timer = m_sessionTime - m_s_time_deltaFirst[(int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
+                        if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
+                            m_car_data2[i].m_timer = m_sessionTime - m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
                         triggerRaceTable = true;
                         triggerQLapTime = true;
                     }
@@ -333,7 +333,7 @@ namespace TeamTelemetry_F1
                     }
 
                     if (m_zaehler[i] < m_zaehler_old[i])
-                        data_fuel_begin[m_DriverId[i], (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
+                        data_fuel_begin[m_DriverId[i], m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
 
                     m_zaehler_old[i] = m_zaehler[i];
 
@@ -401,7 +401,7 @@ namespace TeamTelemetry_F1
                         {
                             if (i == m_playerCarIndex)
                             {
-                                if (m_car_data2[i].m_lapDistance_old > 0 && data_lapTime[i, (int)m_car_data2[i].m_car_data_lap_old] == m_car_data2[i].m_bestLapTime)
+                                if (m_car_data2[i].m_lapDistance_old > 0 && data_lapTime[i, m_car_data2[i].m_car_data_lap_old] == m_car_data2[i].m_bestLapTime)
                                     bestPersonalTimeOnShow = true;
                                 bestPersonalDriver = m_playerCarIndex;
                             }
@@ -603,8 +603,8 @@ namespace TeamTelemetry_F1
                     {
                         m_leader_DriverID = m_DriverId[i];
                         if (m_car_data2[i].m_lapDistance > 0 && m_driverFirstLapDistanceOld > 0
-                            && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance)
-                            && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_driverFirstLapDistanceOld))
+                            && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance)
+                            && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_driverFirstLapDistanceOld))
                         {
                             m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance] = m_sessionTime;
                             if ((int)m_car_data2[i].m_lapDistance - (int)m_driverFirstLapDistanceOld > 1)
@@ -615,16 +615,16 @@ namespace TeamTelemetry_F1
                                 for (int j = from + 1; j < till; j++) { m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, j] = m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_driverFirstLapDistanceOld] + stepwidth * growth; stepwidth++; }
                             }
                         }
-                        if (m_car_data2[i].m_triggerNewLap) { if (IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, 0)) m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, 0] = m_sessionTime; m_car_data2[i].m_triggerNewLap = false; }
+                        if (m_car_data2[i].m_triggerNewLap) { if (IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, 0)) m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, 0] = m_sessionTime; m_car_data2[i].m_triggerNewLap = false; }
                         m_driverFirstLapDistanceOld = m_car_data2[i].m_lapDistance;
-                        if (m_car_data2[m_playerCarIndex].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_car_data2[m_playerCarIndex].m_lapDistance))
+                        if (m_car_data2[m_playerCarIndex].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_car_data2[m_playerCarIndex].m_lapDistance))
                             m_driverFirstDelta = m_sessionTime - m_s_time_deltaFirst[m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_car_data2[m_playerCarIndex].m_lapDistance];
                     }
-                    if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
+                    if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
                     {
                         m_car_data2[i].m_driverFirstDelta = m_sessionTime - m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
                     }
-                    if (m_sessionTypeR && m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
+                    if (m_sessionTypeR && m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
                     {
                         m_car_data2[i].m_timer = m_sessionTime - m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
                         time_deltaFirst[i] = m_car_data2[i].m_driverFirstDelta;
@@ -698,7 +698,7 @@ namespace TeamTelemetry_F1
                     m_driverFront = m_Platz[m_car_data2[m_playerCarIndex].m_carPosition - 1];
                 if (m_car_data2[m_playerCarIndex].m_carPosition > 1 && m_sessionTypeR && m_driverFront >= 0)
                 {
-                    if (IsWithinGrid(m_s_time_deltaFront, (int)m_car_data2[m_driverFront].m_currentLapNum, (int)m_car_data2[m_driverFront].m_lapDistance))
+                    if (IsWithinGrid(m_s_time_deltaFront, m_car_data2[m_driverFront].m_currentLapNum, (int)m_car_data2[m_driverFront].m_lapDistance))
                         m_s_time_deltaFront[m_car_data2[m_driverFront].m_currentLapNum, (int)m_car_data2[m_driverFront].m_lapDistance] = m_sessionTime;
                     if (m_driverFrontLapDistanceOld < 0) m_driverFrontLapDistanceOld = 0;
                 }
@@ -1026,11 +1026,11 @@ namespace TeamTelemetry_F1
                                 data_coasting[i, j] = 0;
                                 data_KPIsteer[i, j] = 0;
                             }
-                            data_lapTime[i, (int)m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_lastLapTime;
-                            data_fuel[m_DriverId[i], (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
-                            data_positon[i, (int)m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_carPosition;
-                            data_ersDeployed[i, (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_ersDeployedThisLap;
-                            data_tyresWear[m_DriverId[i], (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_tyreWearWorst;
+                            data_lapTime[i, m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_lastLapTime;
+                            data_fuel[m_DriverId[i], m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
+                            data_positon[i, m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_carPosition;
+                            data_ersDeployed[i, m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_ersDeployedThisLap;
+                            data_tyresWear[m_DriverId[i], m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_tyreWearWorst;
                             data_lap[i] = 0;
                             m_car_data6[i].top_speedLap = 0;
                             m_car_data2[i].m_sector1TimeShow = Convert.ToDouble(m_car_data2[i].m_sector1Time.ToString("0.###"));
@@ -1221,13 +1221,13 @@ namespace TeamTelemetry_F1
                         { m_car_data6[i].m_tyresInnerTemp1SumLastLap = 0; m_car_data6[i].m_tyresInnerTemp2SumLastLap = 0; m_car_data6[i].m_tyresInnerTemp3SumLastLap = 0; m_car_data6[i].m_tyresInnerTemp4SumLastLap = 0; }
                         m_car_data6[i].counterCurrentLap++;
                         m_car_data6[i].m_tyresInnerTemp1SumLastLap = m_car_data6[i].m_tyresInnerTemp1SumLastLap + m_car_data6[i].m_tyresInnerTemperature1;
-                        m_car_data6[i].m_tyresInnerTemp1CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp1SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp1CurrLap = m_car_data6[i].m_tyresInnerTemp1SumLastLap / m_car_data6[i].counterCurrentLap;
                         m_car_data6[i].m_tyresInnerTemp2SumLastLap = m_car_data6[i].m_tyresInnerTemp2SumLastLap + m_car_data6[i].m_tyresInnerTemperature2;
-                        m_car_data6[i].m_tyresInnerTemp2CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp2SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp2CurrLap = m_car_data6[i].m_tyresInnerTemp2SumLastLap / m_car_data6[i].counterCurrentLap;
                         m_car_data6[i].m_tyresInnerTemp3SumLastLap = m_car_data6[i].m_tyresInnerTemp3SumLastLap + m_car_data6[i].m_tyresInnerTemperature3;
-                        m_car_data6[i].m_tyresInnerTemp3CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp3SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp3CurrLap = m_car_data6[i].m_tyresInnerTemp3SumLastLap / m_car_data6[i].counterCurrentLap;
                         m_car_data6[i].m_tyresInnerTemp4SumLastLap = m_car_data6[i].m_tyresInnerTemp4SumLastLap + m_car_data6[i].m_tyresInnerTemperature4;
-                        m_car_data6[i].m_tyresInnerTemp4CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp4SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp4CurrLap = m_car_data6[i].m_tyresInnerTemp4SumLastLap / m_car_data6[i].counterCurrentLap;
                     }
                 }
 
