@@ -845,9 +845,8 @@ namespace TeamTelemetry_F1
                         if (!getNamesReady && m_driverRen[i] == 0)
                         {
                             // F1 2020 Name is 48 bytes
-                            string driverNameString2 = ReadUdpUtf8Name(receiveBytes, offset + 5, 48, false);
+                            string driverNameString = ReadUdpUtf8Name(receiveBytes, offset + 5, 48, false);
 
-                            string driverNameString = driverNameString2;
                             string debugName = "";
                             string paddedNameString = driverNameString;
                             for (int cnt = 0; cnt < 15 - driverNameString.Length; cnt++)
@@ -1211,10 +1210,10 @@ namespace TeamTelemetry_F1
                         }
                         if (m_car_data6[i].m_speed > m_car_data6[i].top_speedLap && m_car_data6[i].m_speed < 380)
                             m_car_data6[i].top_speedLap = m_car_data6[i].m_speed;
-                        int gr3 = m_car_data6[i].m_gear;
-                        m_car_data6[i].m_gear_w = gr3.ToString();
-                        if (gr3 == 255) m_car_data6[i].m_gear_w = "R";
-                        if (gr3 == 0) m_car_data6[i].m_gear_w = "N";
+                        int gear = m_car_data6[i].m_gear;
+                        m_car_data6[i].m_gear_w = gear.ToString();
+                        if (gear == 255) m_car_data6[i].m_gear_w = "R";
+                        if (gear == 0) m_car_data6[i].m_gear_w = "N";
                         m_car_data6[i].m_speed_old = m_car_data6[i].m_speed;
 
                         if (m_car_data6[i].counterCurrentLap == 0)
