@@ -337,9 +337,9 @@ namespace TeamTelemetry_F1
 
             for (var n = 0; n < _newDistance; n++)
             {
-                var mT = n.ToString() + ";" + trackOpt[n].ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + trackOpt2[n].ToString(System.Globalization.CultureInfo.InvariantCulture);
+                var pointLine = n.ToString() + ";" + trackOpt[n].ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + trackOpt2[n].ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-                sw.WriteLine(mT);
+                sw.WriteLine(pointLine);
             
                 dist1[n] = n;
                 trackX1[n] = trackOpt[n];
@@ -499,8 +499,8 @@ namespace TeamTelemetry_F1
 
                 // The final position is the saved track offset, plus the drag in progress, plus
                 // the drags already finished.
-                zx_start = track_x[(int)m_trackId] + MouseX + MouseXS;
-                zy_start = track_y[(int)m_trackId] + MouseY + MouseYS;
+                zx_start = track_x[m_trackId] + MouseX + MouseXS;
+                zy_start = track_y[m_trackId] + MouseY + MouseYS;
 
                 DrawRaceTrackWindow(m_trackId);
                 DrawRaceTrackTab(m_trackId);
@@ -562,9 +562,9 @@ namespace TeamTelemetry_F1
             {
                 // This variant writes the coordinates multiplied by 100 to the file, while the
                 // arrays keep the unscaled values.
-                var mT = n.ToString() + ";" + (trackOpt[n] * 100).ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + (trackOpt2[n] * 100).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                var pointLine = n.ToString() + ";" + (trackOpt[n] * 100).ToString(System.Globalization.CultureInfo.InvariantCulture) + ";" + (trackOpt2[n] * 100).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-                sw.WriteLine(mT);
+                sw.WriteLine(pointLine);
 
                 dist1[n] = n;
                 trackX1[n] = trackOpt[n];
@@ -632,14 +632,14 @@ namespace TeamTelemetry_F1
             // The point at m_trackLength is taken from oInput at index m1_gesamt1, not from the
             // interpolation.
             output[m_trackLength] = oInput[m1_gesamt1];
-            var arr = new double[n];
-            Array.Copy(output, arr, n);
+            var resampled = new double[n];
+            Array.Copy(output, resampled, n);
 
             // Callers loop to _newDistance, so it must match the length of the returned array.
             _newDistance = n;
             Console.WriteLine("Optimized: {0} measurement points", _newDistance);
 
-            return arr;
+            return resampled;
         }
 
         private void chk_pitStop_Checked(object sender, RoutedEventArgs e)
