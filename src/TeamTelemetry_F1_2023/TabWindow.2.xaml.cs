@@ -21,10 +21,10 @@ namespace TeamTelemetry_F1
             // Runs only in the data view; 420 and 0 swap the widths of the two panels in 100 ms.
             if (!showGrSetupSetup)
             {
-                double caseOne = 420;
-                double caseTwo = 0;
-                DoubleAnimation da = new DoubleAnimation(caseOne, new Duration(TimeSpan.FromMilliseconds(100)));
-                DoubleAnimation db = new DoubleAnimation(caseTwo, new Duration(TimeSpan.FromMilliseconds(100)));
+                double infoWidth = 420;
+                double dataWidth = 0;
+                DoubleAnimation da = new DoubleAnimation(infoWidth, new Duration(TimeSpan.FromMilliseconds(100)));
+                DoubleAnimation db = new DoubleAnimation(dataWidth, new Duration(TimeSpan.FromMilliseconds(100)));
 
                 grSetupInfo.BeginAnimation(FrameworkElement.WidthProperty, da);
                 grSetupData.BeginAnimation(FrameworkElement.WidthProperty, db);
@@ -37,10 +37,10 @@ namespace TeamTelemetry_F1
         {
             if (showGrSetupSetup)
             {
-                double width = 0;
-                double caseTwo = 420;
-                DoubleAnimation da = new DoubleAnimation(width, new Duration(TimeSpan.FromMilliseconds(100)));
-                DoubleAnimation db = new DoubleAnimation(caseTwo, new Duration(TimeSpan.FromMilliseconds(100)));
+                double infoWidth = 0;
+                double dataWidth = 420;
+                DoubleAnimation da = new DoubleAnimation(infoWidth, new Duration(TimeSpan.FromMilliseconds(100)));
+                DoubleAnimation db = new DoubleAnimation(dataWidth, new Duration(TimeSpan.FromMilliseconds(100)));
 
                 grSetupInfo.BeginAnimation(FrameworkElement.WidthProperty, da);
                 grSetupData.BeginAnimation(FrameworkElement.WidthProperty, db);
@@ -97,7 +97,7 @@ namespace TeamTelemetry_F1
                 }
                 if (MainWindow.dataWeekendTrack == "")
                 {
-                    MainWindow.dataWeekendTrack = MainWindow.trackInformation[(int)MainWindow.m_trackId, 6]; // 0: Short, 1: Medium, 2: long, 3: mobil in m, 4: all tyre, 5: soft tyre, 6: "Bahrain Sakhir"                
+                    MainWindow.dataWeekendTrack = MainWindow.trackInformation[MainWindow.m_trackId, 6]; // 0: Short, 1: Medium, 2: long, 3: mobil in m, 4: all tyre, 5: soft tyre, 6: "Bahrain Sakhir"                
                 }
                 // Without a positive session id nothing is queried, but the grid was already
                 // cleared above, so the list just shows empty.
