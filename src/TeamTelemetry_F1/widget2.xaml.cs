@@ -590,8 +590,8 @@ namespace TeamTelemetry_F1
             {
                 // With no data yet, a placeholder panel is drawn on a 300-unit-wide logical space
                 // stretched to the surface size.
-                float scaleX = (float)e.Info.Width / 300f;
-                float scaleY = (float)e.Info.Height / CanvasHeight;
+                float scaleX = e.Info.Width / 300f;
+                float scaleY = e.Info.Height / CanvasHeight;
                 canvas.Save();
                 canvas.Scale(scaleX, scaleY);
                 _paintPlaceholderBg.Color = ColorBackground;
