@@ -322,7 +322,7 @@ namespace TeamTelemetry_F1
             // Blink phase from the system tick count: 400 ms full colour, 400 ms dimmed. The blink
             // only advances when something invalidates the canvas, such as the next telemetry
             // update.
-            float flashStep = (float)(Environment.TickCount64 % 800);
+            float flashStep = Environment.TickCount64 % 800;
             bool isPhase1 = flashStep < 400f;
 
             float eW = 31f;
