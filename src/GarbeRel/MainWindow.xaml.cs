@@ -124,59 +124,59 @@ namespace TeamTelemetry_F1
                 // The session packet holds at most 21 marshal zones (bytes 43 to 147)
                 if (m_numMarshalZones > 21) m_numMarshalZones = 21;
 
-                int z = 0;
+                int zoneOffset = 0;
                 for (int j = 0; j < m_numMarshalZones; j++)
                 {
-                    m_marshalZone[j].m_zoneStart = BitConverter.ToSingle(receiveBytes, 43 + z);
-                    m_marshalZone[j].m_zoneFlag = receiveBytes[47 + z];
+                    m_marshalZone[j].m_zoneStart = BitConverter.ToSingle(receiveBytes, 43 + zoneOffset);
+                    m_marshalZone[j].m_zoneFlag = receiveBytes[47 + zoneOffset];
                     if (m_marshalZone[j].m_zoneFlag > 0) m_zoneFlag = m_marshalZone[j].m_zoneFlag;
                     else m_zoneFlag = 0;
                     m_track_zoneStart[j] = m_marshalZone[j].m_zoneStart;
                     m_track_zoneFlag[j] = m_marshalZone[j].m_zoneFlag;
                     m_zoneStartM[j] = m_trackLength * m_track_zoneStart[j];
-                    z += 5;
+                    zoneOffset += 5;
                 }
                 m_zoneStartM[m_numMarshalZones + 1] = m_trackLength + 1;
                 m_safetyCarStatus = receiveBytes[148];
                 m_networkGame = receiveBytes[149];
                 m_numWeatherForecastSamples = receiveBytes[150];
 
-                int z2 = 0;
+                int sampleOffset = 0;
                 weatherArrayStamp = -1;
                 weatherArraySession2 = 0;
                 weatherArraySession3 = 0;
                 weatherArraySession4 = 0;
                 weatherArraySession5 = 0;
-                for (int i2 = 0; i2 < m_numWeatherForecastSamples && i2 < m_weatherForecastSample.Length && 155 + z2 < receiveBytes.Length; i2++)
+                for (int sampleIndex = 0; sampleIndex < m_numWeatherForecastSamples && sampleIndex < m_weatherForecastSample.Length && 155 + sampleOffset < receiveBytes.Length; sampleIndex++)
                 {
-                    m_weatherForecastSample[i2].m_sessionType = (byte)ConvertSessionType2020ToModern(receiveBytes[151 + z2]);
-                    m_weatherForecastSample[i2].m_timeOffset = receiveBytes[152 + z2];
-                    m_weatherForecastSample[i2].m_weather = receiveBytes[153 + z2];
-                    m_weatherForecastSample[i2].m_trackTemperature = receiveBytes[154 + z2];
-                    m_weatherForecastSample[i2].m_airTemperature = receiveBytes[155 + z2];
+                    m_weatherForecastSample[sampleIndex].m_sessionType = (byte)ConvertSessionType2020ToModern(receiveBytes[151 + sampleOffset]);
+                    m_weatherForecastSample[sampleIndex].m_timeOffset = receiveBytes[152 + sampleOffset];
+                    m_weatherForecastSample[sampleIndex].m_weather = receiveBytes[153 + sampleOffset];
+                    m_weatherForecastSample[sampleIndex].m_trackTemperature = receiveBytes[154 + sampleOffset];
+                    m_weatherForecastSample[sampleIndex].m_airTemperature = receiveBytes[155 + sampleOffset];
 
-                    if (m_weatherForecastSample[0].m_weather < 3 && m_weatherForecastSample[i2].m_weather >= 3 && weatherArrayStamp == -1)
+                    if (m_weatherForecastSample[0].m_weather < 3 && m_weatherForecastSample[sampleIndex].m_weather >= 3 && weatherArrayStamp == -1)
                     {
-                        weatherTimeStamp = m_weatherForecastSample[i2].m_timeOffset;
-                        weatherTypeStamp = m_weatherForecastSample[i2].m_weather;
+                        weatherTimeStamp = m_weatherForecastSample[sampleIndex].m_timeOffset;
+                        weatherTypeStamp = m_weatherForecastSample[sampleIndex].m_weather;
                         weatherArrayStamp = 1;
                     }
-                    else if (m_weatherForecastSample[0].m_weather >= 3 && m_weatherForecastSample[i2].m_weather < 3 && weatherArrayStamp == -1)
+                    else if (m_weatherForecastSample[0].m_weather >= 3 && m_weatherForecastSample[sampleIndex].m_weather < 3 && weatherArrayStamp == -1)
                     {
-                        weatherTimeStamp = m_weatherForecastSample[i2].m_timeOffset;
-                        weatherTypeStamp = m_weatherForecastSample[i2].m_weather;
+                        weatherTimeStamp = m_weatherForecastSample[sampleIndex].m_timeOffset;
+                        weatherTypeStamp = m_weatherForecastSample[sampleIndex].m_weather;
                         weatherArrayStamp = 2;
                     }
 
-                    z2 += 5;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[0].m_sessionType && weatherArraySession2 == 0)
-                        weatherArraySession2 = i2;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[weatherArraySession2].m_sessionType && weatherArraySession3 == 0)
-                        weatherArraySession3 = i2;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[weatherArraySession3].m_sessionType && weatherArraySession4 == 0 && weatherArraySession2 < weatherArraySession3)
-                        weatherArraySession4 = i2;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[weatherArraySession4].m_sessionType && weatherArraySession5 == 0 && weatherArraySession3 < weatherArraySession4)
-                        weatherArraySession5 = i2;
+                    sampleOffset += 5;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[0].m_sessionType && weatherArraySession2 == 0)
+                        weatherArraySession2 = sampleIndex;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[weatherArraySession2].m_sessionType && weatherArraySession3 == 0)
+                        weatherArraySession3 = sampleIndex;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[weatherArraySession3].m_sessionType && weatherArraySession4 == 0 && weatherArraySession2 < weatherArraySession3)
+                        weatherArraySession4 = sampleIndex;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[weatherArraySession4].m_sessionType && weatherArraySession5 == 0 && weatherArraySession3 < weatherArraySession4)
+                        weatherArraySession5 = sampleIndex;
                 }
             }
 
