@@ -77,10 +77,10 @@ namespace TeamTelemetry_F1
                 gridDataLapChoice.Children.Clear();
                 System.Windows.Controls.CheckBox[] myCheckBox = new System.Windows.Controls.CheckBox[MAX_LAP_MEAS];
                 System.Windows.Controls.CheckBox[] myCheckBoxComp = new System.Windows.Controls.CheckBox[MAX_LAP_MEAS];
-                System.Windows.Controls.Label lbl = new System.Windows.Controls.Label();
-                System.Windows.Controls.Label lbl2 = new System.Windows.Controls.Label();
-                System.Windows.Controls.Label lbl3 = new System.Windows.Controls.Label();
-                System.Windows.Controls.Label lbl4 = new System.Windows.Controls.Label();
+                System.Windows.Controls.Label lblLap = new System.Windows.Controls.Label();
+                System.Windows.Controls.Label lblSession = new System.Windows.Controls.Label();
+                System.Windows.Controls.Label lblMissingFile = new System.Windows.Controls.Label();
+                System.Windows.Controls.Label lblComment = new System.Windows.Controls.Label();
                 // Records the last requested view type; typeOfSession is separate and is what the
                 // handlers pass when they rebuild.
                 datasession_old = typeSession;
@@ -216,15 +216,15 @@ namespace TeamTelemetry_F1
                                     {
                                         isFastestLap = false;
                                     }
-                                    string s = myReader.GetString(1);
+                                    string timeStamp = myReader.GetString(1);
                                     // The timestamp must be at least 12 characters in yyyyMMddHHmm
                                     // order; a shorter one throws here and the catch below stops
                                     // the rest of the list.
-                                    string year = s.Substring(0, 4);
-                                    string month = s.Substring(4, 2);
-                                    string day = s.Substring(6, 2);
-                                    string hour = s.Substring(8, 2);
-                                    string minute = s.Substring(10, 2);
+                                    string year = timeStamp.Substring(0, 4);
+                                    string month = timeStamp.Substring(4, 2);
+                                    string day = timeStamp.Substring(6, 2);
+                                    string hour = timeStamp.Substring(8, 2);
+                                    string minute = timeStamp.Substring(10, 2);
                                     string trackName = myReader.GetString(3);
                                     lb_SetupTrackName.Content = year + "-" + month + "-" + day + "  " + trackName;
                                     string toolString = year + "-" + month + "-" + day + "  " + hour + ":" + minute;
@@ -259,43 +259,43 @@ namespace TeamTelemetry_F1
                                     {
                                         infoLapTimeLapCompChecked[y] = false;
                                     }
-                                    lbl2 = new System.Windows.Controls.Label();
-                                    lbl2.FontFamily = new System.Windows.Media.FontFamily("Consolas");
-                                    lbl2.FontSize = 10;
-                                    lbl2.Height = 25;
-                                    lbl2.Width = 300;
-                                    lbl2.HorizontalAlignment = HorizontalAlignment.Left;
-                                    lbl2.VerticalAlignment = VerticalAlignment.Top;
-                                    lbl2.VerticalContentAlignment = VerticalAlignment.Center;
-                                    lbl2.HorizontalContentAlignment = HorizontalAlignment.Left;
-                                    lbl2.Content = MainWindow.mSession4[getVisualStint];
-                                    lbl2.Foreground = Brushes.White;
+                                    lblSession = new System.Windows.Controls.Label();
+                                    lblSession.FontFamily = new System.Windows.Media.FontFamily("Consolas");
+                                    lblSession.FontSize = 10;
+                                    lblSession.Height = 25;
+                                    lblSession.Width = 300;
+                                    lblSession.HorizontalAlignment = HorizontalAlignment.Left;
+                                    lblSession.VerticalAlignment = VerticalAlignment.Top;
+                                    lblSession.VerticalContentAlignment = VerticalAlignment.Center;
+                                    lblSession.HorizontalContentAlignment = HorizontalAlignment.Left;
+                                    lblSession.Content = MainWindow.mSession4[getVisualStint];
+                                    lblSession.Foreground = Brushes.White;
 
                                     // Labels use -1 + 15 * y while the image and checkboxes use 5
                                     // + 15 * y. The 6 px gap lines the 14 px controls up with the
                                     // centre of the 25 px labels.
-                                    lbl2.Margin = new Thickness(10, (-1 + 15 * y), 0, 0);
+                                    lblSession.Margin = new Thickness(10, (-1 + 15 * y), 0, 0);
                                     //
-                                    lbl = new System.Windows.Controls.Label();
-                                    lbl.FontFamily = new System.Windows.Media.FontFamily("Consolas");
-                                    lbl.FontSize = 10;
-                                    lbl.Height = 25;
-                                    lbl.Width = 300;
-                                    lbl.HorizontalAlignment = HorizontalAlignment.Left;
-                                    lbl.VerticalAlignment = VerticalAlignment.Top;
-                                    lbl.VerticalContentAlignment = VerticalAlignment.Center;
-                                    lbl.HorizontalContentAlignment = HorizontalAlignment.Left;
-                                    lbl.Content = "Lap " + getLapNumber.ToString("0").PadLeft(3, ' ') + "  " + MainWindow.timeFormat(getLapTime);
-                                    lbl.ToolTip = toolString;
+                                    lblLap = new System.Windows.Controls.Label();
+                                    lblLap.FontFamily = new System.Windows.Media.FontFamily("Consolas");
+                                    lblLap.FontSize = 10;
+                                    lblLap.Height = 25;
+                                    lblLap.Width = 300;
+                                    lblLap.HorizontalAlignment = HorizontalAlignment.Left;
+                                    lblLap.VerticalAlignment = VerticalAlignment.Top;
+                                    lblLap.VerticalContentAlignment = VerticalAlignment.Center;
+                                    lblLap.HorizontalContentAlignment = HorizontalAlignment.Left;
+                                    lblLap.Content = "Lap " + getLapNumber.ToString("0").PadLeft(3, ' ') + "  " + MainWindow.timeFormat(getLapTime);
+                                    lblLap.ToolTip = toolString;
                                     // Red marks a lap with penalties and LimeGreen the fastest
                                     // clean lap. Every clean lap equal to that minimum time turns
                                     // green, so ties all show.
-                                    lbl.Foreground = isFastestLap ? Brushes.White : Brushes.Red;
+                                    lblLap.Foreground = isFastestLap ? Brushes.White : Brushes.Red;
                                     if (lapTmeWeekend == getLapTime & isFastestLap)
                                     {
-                                        lbl.Foreground = Brushes.LimeGreen;
+                                        lblLap.Foreground = Brushes.LimeGreen;
                                     }
-                                    lbl.Margin = new Thickness(50, (-1 + 15 * y), 0, 0);
+                                    lblLap.Margin = new Thickness(50, (-1 + 15 * y), 0, 0);
                                     //
                                     System.Windows.Controls.Image imgTyre = new System.Windows.Controls.Image();
                                     BitmapImage myBitmapImageTyre = new BitmapImage();
@@ -339,50 +339,50 @@ namespace TeamTelemetry_F1
                                     myCheckBoxComp[y].Checked += ModuleCheckBoxLapCompClick;  // ModuleCheckBoxLapCompClick
                                     myCheckBoxComp[y].Unchecked += ModuleCheckBoxLapCompClick;  // ModuleCheckBoxLapCompClick
                                     //
-                                    lbl4 = new System.Windows.Controls.Label();
-                                    lbl4.FontFamily = new System.Windows.Media.FontFamily("Consolas");
-                                    lbl4.FontSize = 10;
-                                    lbl4.Height = 25;
-                                    lbl4.Width = 300;
-                                    lbl4.HorizontalAlignment = HorizontalAlignment.Left;
-                                    lbl4.VerticalAlignment = VerticalAlignment.Top;
-                                    lbl4.VerticalContentAlignment = VerticalAlignment.Center;
-                                    lbl4.HorizontalContentAlignment = HorizontalAlignment.Left;
-                                    lbl4.Content = getComment;
-                                    lbl4.Foreground = Brushes.White;
-                                    lbl4.Margin = new Thickness(215, (-1 + 15 * y), 0, 0);
+                                    lblComment = new System.Windows.Controls.Label();
+                                    lblComment.FontFamily = new System.Windows.Media.FontFamily("Consolas");
+                                    lblComment.FontSize = 10;
+                                    lblComment.Height = 25;
+                                    lblComment.Width = 300;
+                                    lblComment.HorizontalAlignment = HorizontalAlignment.Left;
+                                    lblComment.VerticalAlignment = VerticalAlignment.Top;
+                                    lblComment.VerticalContentAlignment = VerticalAlignment.Center;
+                                    lblComment.HorizontalContentAlignment = HorizontalAlignment.Left;
+                                    lblComment.Content = getComment;
+                                    lblComment.Foreground = Brushes.White;
+                                    lblComment.Margin = new Thickness(215, (-1 + 15 * y), 0, 0);
                                     // Check if measurement file is existing
                                     string pathFileMeasurementCheck = measStore + ".gz";
-                                    lbl3 = new System.Windows.Controls.Label();
-                                    lbl3.FontFamily = new System.Windows.Media.FontFamily("Consolas");
-                                    lbl3.FontSize = 10;
-                                    lbl3.Height = 25;
-                                    lbl3.Width = 300;
-                                    lbl3.HorizontalAlignment = HorizontalAlignment.Left;
-                                    lbl3.VerticalAlignment = VerticalAlignment.Top;
-                                    lbl3.VerticalContentAlignment = VerticalAlignment.Center;
-                                    lbl3.HorizontalContentAlignment = HorizontalAlignment.Left;                                    
-                                    lbl3.Foreground = Brushes.White;
-                                    lbl3.Margin = new Thickness(210, (-1 + 15 * y), 0, 0);
+                                    lblMissingFile = new System.Windows.Controls.Label();
+                                    lblMissingFile.FontFamily = new System.Windows.Media.FontFamily("Consolas");
+                                    lblMissingFile.FontSize = 10;
+                                    lblMissingFile.Height = 25;
+                                    lblMissingFile.Width = 300;
+                                    lblMissingFile.HorizontalAlignment = HorizontalAlignment.Left;
+                                    lblMissingFile.VerticalAlignment = VerticalAlignment.Top;
+                                    lblMissingFile.VerticalContentAlignment = VerticalAlignment.Center;
+                                    lblMissingFile.HorizontalContentAlignment = HorizontalAlignment.Left;                                    
+                                    lblMissingFile.Foreground = Brushes.White;
+                                    lblMissingFile.Margin = new Thickness(210, (-1 + 15 * y), 0, 0);
                                     if (File.Exists(pathFileMeasurementCheck))
                                     {
-                                        lbl3.Content = "";
+                                        lblMissingFile.Content = "";
                                     }
                                     else
                                     {
-                                        lbl3.Content = "!";
+                                        lblMissingFile.Content = "!";
                                         myCheckBox[y].IsEnabled = false;
                                         myCheckBoxComp[y].IsEnabled = false;
-                                        lbl4.ToolTip = "Measurement file is not existing.";
+                                        lblComment.ToolTip = "Measurement file is not existing.";
                                     }
                                     // add to grid
-                                    gridDataLapChoice.Children.Add(lbl2);
-                                    gridDataLapChoice.Children.Add(lbl);
+                                    gridDataLapChoice.Children.Add(lblSession);
+                                    gridDataLapChoice.Children.Add(lblLap);
                                     gridDataLapChoice.Children.Add(imgTyre);
                                     gridDataLapChoice.Children.Add(myCheckBox[y]);
                                     gridDataLapChoice.Children.Add(myCheckBoxComp[y]);
-                                    gridDataLapChoice.Children.Add(lbl4);
-                                    gridDataLapChoice.Children.Add(lbl3);
+                                    gridDataLapChoice.Children.Add(lblComment);
+                                    gridDataLapChoice.Children.Add(lblMissingFile);
                                     y++;
                                 }
                                 // This is one past the final y reached, so the handler loops also
