@@ -81,7 +81,7 @@ namespace TeamTelemetry_F1
                 {
                     if (m_s_TeleCnt < 9999)
                     {
-                        if (IsWithinGrid(m_s_suspension3Velocity, (int)m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_s_TeleCnt))
+                        if (IsWithinGrid(m_s_suspension3Velocity, m_car_data2[m_playerCarIndex].m_currentLapNum, m_s_TeleCnt))
                             m_s_suspension3Velocity[m_car_data2[m_playerCarIndex].m_currentLapNum, m_s_TeleCnt] = m_suspensionVelocity3;
                     }
                     else
@@ -124,59 +124,59 @@ namespace TeamTelemetry_F1
                 // The session packet holds at most 21 marshal zones (bytes 43 to 147)
                 if (m_numMarshalZones > 21) m_numMarshalZones = 21;
 
-                int z = 0;
+                int zoneOffset = 0;
                 for (int j = 0; j < m_numMarshalZones; j++)
                 {
-                    m_marshalZone[j].m_zoneStart = BitConverter.ToSingle(receiveBytes, 43 + z);
-                    m_marshalZone[j].m_zoneFlag = receiveBytes[47 + z];
+                    m_marshalZone[j].m_zoneStart = BitConverter.ToSingle(receiveBytes, 43 + zoneOffset);
+                    m_marshalZone[j].m_zoneFlag = receiveBytes[47 + zoneOffset];
                     if (m_marshalZone[j].m_zoneFlag > 0) m_zoneFlag = m_marshalZone[j].m_zoneFlag;
                     else m_zoneFlag = 0;
                     m_track_zoneStart[j] = m_marshalZone[j].m_zoneStart;
                     m_track_zoneFlag[j] = m_marshalZone[j].m_zoneFlag;
                     m_zoneStartM[j] = m_trackLength * m_track_zoneStart[j];
-                    z += 5;
+                    zoneOffset += 5;
                 }
                 m_zoneStartM[m_numMarshalZones + 1] = m_trackLength + 1;
                 m_safetyCarStatus = receiveBytes[148];
                 m_networkGame = receiveBytes[149];
                 m_numWeatherForecastSamples = receiveBytes[150];
 
-                int z2 = 0;
+                int sampleOffset = 0;
                 weatherArrayStamp = -1;
                 weatherArraySession2 = 0;
                 weatherArraySession3 = 0;
                 weatherArraySession4 = 0;
                 weatherArraySession5 = 0;
-                for (int i2 = 0; i2 < m_numWeatherForecastSamples && i2 < m_weatherForecastSample.Length && 155 + z2 < receiveBytes.Length; i2++)
+                for (int sampleIndex = 0; sampleIndex < m_numWeatherForecastSamples && sampleIndex < m_weatherForecastSample.Length && 155 + sampleOffset < receiveBytes.Length; sampleIndex++)
                 {
-                    m_weatherForecastSample[i2].m_sessionType = (byte)ConvertSessionType2020ToModern(receiveBytes[151 + z2]);
-                    m_weatherForecastSample[i2].m_timeOffset = receiveBytes[152 + z2];
-                    m_weatherForecastSample[i2].m_weather = receiveBytes[153 + z2];
-                    m_weatherForecastSample[i2].m_trackTemperature = receiveBytes[154 + z2];
-                    m_weatherForecastSample[i2].m_airTemperature = receiveBytes[155 + z2];
+                    m_weatherForecastSample[sampleIndex].m_sessionType = (byte)ConvertSessionType2020ToModern(receiveBytes[151 + sampleOffset]);
+                    m_weatherForecastSample[sampleIndex].m_timeOffset = receiveBytes[152 + sampleOffset];
+                    m_weatherForecastSample[sampleIndex].m_weather = receiveBytes[153 + sampleOffset];
+                    m_weatherForecastSample[sampleIndex].m_trackTemperature = receiveBytes[154 + sampleOffset];
+                    m_weatherForecastSample[sampleIndex].m_airTemperature = receiveBytes[155 + sampleOffset];
 
-                    if (m_weatherForecastSample[0].m_weather < 3 && m_weatherForecastSample[i2].m_weather >= 3 && weatherArrayStamp == -1)
+                    if (m_weatherForecastSample[0].m_weather < 3 && m_weatherForecastSample[sampleIndex].m_weather >= 3 && weatherArrayStamp == -1)
                     {
-                        weatherTimeStamp = m_weatherForecastSample[i2].m_timeOffset;
-                        weatherTypeStamp = m_weatherForecastSample[i2].m_weather;
+                        weatherTimeStamp = m_weatherForecastSample[sampleIndex].m_timeOffset;
+                        weatherTypeStamp = m_weatherForecastSample[sampleIndex].m_weather;
                         weatherArrayStamp = 1;
                     }
-                    else if (m_weatherForecastSample[0].m_weather >= 3 && m_weatherForecastSample[i2].m_weather < 3 && weatherArrayStamp == -1)
+                    else if (m_weatherForecastSample[0].m_weather >= 3 && m_weatherForecastSample[sampleIndex].m_weather < 3 && weatherArrayStamp == -1)
                     {
-                        weatherTimeStamp = m_weatherForecastSample[i2].m_timeOffset;
-                        weatherTypeStamp = m_weatherForecastSample[i2].m_weather;
+                        weatherTimeStamp = m_weatherForecastSample[sampleIndex].m_timeOffset;
+                        weatherTypeStamp = m_weatherForecastSample[sampleIndex].m_weather;
                         weatherArrayStamp = 2;
                     }
 
-                    z2 += 5;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[0].m_sessionType && weatherArraySession2 == 0)
-                        weatherArraySession2 = i2;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[weatherArraySession2].m_sessionType && weatherArraySession3 == 0)
-                        weatherArraySession3 = i2;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[weatherArraySession3].m_sessionType && weatherArraySession4 == 0 && weatherArraySession2 < weatherArraySession3)
-                        weatherArraySession4 = i2;
-                    if (m_weatherForecastSample[i2].m_sessionType != m_weatherForecastSample[weatherArraySession4].m_sessionType && weatherArraySession5 == 0 && weatherArraySession3 < weatherArraySession4)
-                        weatherArraySession5 = i2;
+                    sampleOffset += 5;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[0].m_sessionType && weatherArraySession2 == 0)
+                        weatherArraySession2 = sampleIndex;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[weatherArraySession2].m_sessionType && weatherArraySession3 == 0)
+                        weatherArraySession3 = sampleIndex;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[weatherArraySession3].m_sessionType && weatherArraySession4 == 0 && weatherArraySession2 < weatherArraySession3)
+                        weatherArraySession4 = sampleIndex;
+                    if (m_weatherForecastSample[sampleIndex].m_sessionType != m_weatherForecastSample[weatherArraySession4].m_sessionType && weatherArraySession5 == 0 && weatherArraySession3 < weatherArraySession4)
+                        weatherArraySession5 = sampleIndex;
                 }
             }
 
@@ -284,8 +284,8 @@ namespace TeamTelemetry_F1
                         if (m_car_data2[i].m_AnzahlPit == 1) m_car_data7[i].m_TypTyreHist2 = m_car_data7[i].m_tyreVisualCompound;
                         if (m_car_data2[i].m_AnzahlPit == 2) m_car_data7[i].m_TypTyreHist3 = m_car_data7[i].m_tyreVisualCompound;
                         if (m_car_data2[i].m_AnzahlPit > 2) m_car_data7[i].m_TypTyreHist4 = m_car_data7[i].m_tyreVisualCompound;
-                        if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
-                            m_car_data2[i].m_timer = m_sessionTime - m_s_time_deltaFirst[(int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
+                        if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
+                            m_car_data2[i].m_timer = m_sessionTime - m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
                         triggerRaceTable = true;
                         triggerQLapTime = true;
                     }
@@ -333,7 +333,7 @@ namespace TeamTelemetry_F1
                     }
 
                     if (m_zaehler[i] < m_zaehler_old[i])
-                        data_fuel_begin[m_DriverId[i], (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
+                        data_fuel_begin[m_DriverId[i], m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
 
                     m_zaehler_old[i] = m_zaehler[i];
 
@@ -401,7 +401,7 @@ namespace TeamTelemetry_F1
                         {
                             if (i == m_playerCarIndex)
                             {
-                                if (m_car_data2[i].m_lapDistance_old > 0 && data_lapTime[i, (int)m_car_data2[i].m_car_data_lap_old] == m_car_data2[i].m_bestLapTime)
+                                if (m_car_data2[i].m_lapDistance_old > 0 && data_lapTime[i, m_car_data2[i].m_car_data_lap_old] == m_car_data2[i].m_bestLapTime)
                                     bestPersonalTimeOnShow = true;
                                 bestPersonalDriver = m_playerCarIndex;
                             }
@@ -603,8 +603,8 @@ namespace TeamTelemetry_F1
                     {
                         m_leader_DriverID = m_DriverId[i];
                         if (m_car_data2[i].m_lapDistance > 0 && m_driverFirstLapDistanceOld > 0
-                            && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance)
-                            && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_driverFirstLapDistanceOld))
+                            && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance)
+                            && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_driverFirstLapDistanceOld))
                         {
                             m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance] = m_sessionTime;
                             if ((int)m_car_data2[i].m_lapDistance - (int)m_driverFirstLapDistanceOld > 1)
@@ -615,16 +615,16 @@ namespace TeamTelemetry_F1
                                 for (int j = from + 1; j < till; j++) { m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, j] = m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_driverFirstLapDistanceOld] + stepwidth * growth; stepwidth++; }
                             }
                         }
-                        if (m_car_data2[i].m_triggerNewLap) { if (IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, 0)) m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, 0] = m_sessionTime; m_car_data2[i].m_triggerNewLap = false; }
+                        if (m_car_data2[i].m_triggerNewLap) { if (IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, 0)) m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, 0] = m_sessionTime; m_car_data2[i].m_triggerNewLap = false; }
                         m_driverFirstLapDistanceOld = m_car_data2[i].m_lapDistance;
-                        if (m_car_data2[m_playerCarIndex].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_car_data2[m_playerCarIndex].m_lapDistance))
+                        if (m_car_data2[m_playerCarIndex].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_car_data2[m_playerCarIndex].m_lapDistance))
                             m_driverFirstDelta = m_sessionTime - m_s_time_deltaFirst[m_car_data2[m_playerCarIndex].m_currentLapNum, (int)m_car_data2[m_playerCarIndex].m_lapDistance];
                     }
-                    if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
+                    if (m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
                     {
                         m_car_data2[i].m_driverFirstDelta = m_sessionTime - m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
                     }
-                    if (m_sessionTypeR && m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, (int)m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
+                    if (m_sessionTypeR && m_car_data2[i].m_lapDistance > 0 && IsWithinGrid(m_s_time_deltaFirst, m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance))
                     {
                         m_car_data2[i].m_timer = m_sessionTime - m_s_time_deltaFirst[m_car_data2[i].m_currentLapNum, (int)m_car_data2[i].m_lapDistance];
                         time_deltaFirst[i] = m_car_data2[i].m_driverFirstDelta;
@@ -698,7 +698,7 @@ namespace TeamTelemetry_F1
                     m_driverFront = m_Platz[m_car_data2[m_playerCarIndex].m_carPosition - 1];
                 if (m_car_data2[m_playerCarIndex].m_carPosition > 1 && m_sessionTypeR && m_driverFront >= 0)
                 {
-                    if (IsWithinGrid(m_s_time_deltaFront, (int)m_car_data2[m_driverFront].m_currentLapNum, (int)m_car_data2[m_driverFront].m_lapDistance))
+                    if (IsWithinGrid(m_s_time_deltaFront, m_car_data2[m_driverFront].m_currentLapNum, (int)m_car_data2[m_driverFront].m_lapDistance))
                         m_s_time_deltaFront[m_car_data2[m_driverFront].m_currentLapNum, (int)m_car_data2[m_driverFront].m_lapDistance] = m_sessionTime;
                     if (m_driverFrontLapDistanceOld < 0) m_driverFrontLapDistanceOld = 0;
                 }
@@ -845,9 +845,8 @@ namespace TeamTelemetry_F1
                         if (!getNamesReady && m_driverRen[i] == 0)
                         {
                             // F1 2020 Name is 48 bytes
-                            string driverNameString2 = ReadUdpUtf8Name(receiveBytes, offset + 5, 48, false);
+                            string driverNameString = ReadUdpUtf8Name(receiveBytes, offset + 5, 48, false);
 
-                            string driverNameString = driverNameString2;
                             string debugName = "";
                             string paddedNameString = driverNameString;
                             for (int cnt = 0; cnt < 15 - driverNameString.Length; cnt++)
@@ -1026,11 +1025,11 @@ namespace TeamTelemetry_F1
                                 data_coasting[i, j] = 0;
                                 data_KPIsteer[i, j] = 0;
                             }
-                            data_lapTime[i, (int)m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_lastLapTime;
-                            data_fuel[m_DriverId[i], (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
-                            data_positon[i, (int)m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_carPosition;
-                            data_ersDeployed[i, (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_ersDeployedThisLap;
-                            data_tyresWear[m_DriverId[i], (int)m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_tyreWearWorst;
+                            data_lapTime[i, m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_lastLapTime;
+                            data_fuel[m_DriverId[i], m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_fuelInTank;
+                            data_positon[i, m_car_data2[i].m_car_data_lap_old] = m_car_data2[i].m_carPosition;
+                            data_ersDeployed[i, m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_ersDeployedThisLap;
+                            data_tyresWear[m_DriverId[i], m_car_data2[i].m_car_data_lap_old] = m_car_data7[i].m_tyreWearWorst;
                             data_lap[i] = 0;
                             m_car_data6[i].top_speedLap = 0;
                             m_car_data2[i].m_sector1TimeShow = Convert.ToDouble(m_car_data2[i].m_sector1Time.ToString("0.###"));
@@ -1211,23 +1210,23 @@ namespace TeamTelemetry_F1
                         }
                         if (m_car_data6[i].m_speed > m_car_data6[i].top_speedLap && m_car_data6[i].m_speed < 380)
                             m_car_data6[i].top_speedLap = m_car_data6[i].m_speed;
-                        int gr3 = m_car_data6[i].m_gear;
-                        m_car_data6[i].m_gear_w = gr3.ToString();
-                        if (gr3 == 255) m_car_data6[i].m_gear_w = "R";
-                        if (gr3 == 0) m_car_data6[i].m_gear_w = "N";
+                        int gear = m_car_data6[i].m_gear;
+                        m_car_data6[i].m_gear_w = gear.ToString();
+                        if (gear == 255) m_car_data6[i].m_gear_w = "R";
+                        if (gear == 0) m_car_data6[i].m_gear_w = "N";
                         m_car_data6[i].m_speed_old = m_car_data6[i].m_speed;
 
                         if (m_car_data6[i].counterCurrentLap == 0)
                         { m_car_data6[i].m_tyresInnerTemp1SumLastLap = 0; m_car_data6[i].m_tyresInnerTemp2SumLastLap = 0; m_car_data6[i].m_tyresInnerTemp3SumLastLap = 0; m_car_data6[i].m_tyresInnerTemp4SumLastLap = 0; }
                         m_car_data6[i].counterCurrentLap++;
                         m_car_data6[i].m_tyresInnerTemp1SumLastLap = m_car_data6[i].m_tyresInnerTemp1SumLastLap + m_car_data6[i].m_tyresInnerTemperature1;
-                        m_car_data6[i].m_tyresInnerTemp1CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp1SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp1CurrLap = m_car_data6[i].m_tyresInnerTemp1SumLastLap / m_car_data6[i].counterCurrentLap;
                         m_car_data6[i].m_tyresInnerTemp2SumLastLap = m_car_data6[i].m_tyresInnerTemp2SumLastLap + m_car_data6[i].m_tyresInnerTemperature2;
-                        m_car_data6[i].m_tyresInnerTemp2CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp2SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp2CurrLap = m_car_data6[i].m_tyresInnerTemp2SumLastLap / m_car_data6[i].counterCurrentLap;
                         m_car_data6[i].m_tyresInnerTemp3SumLastLap = m_car_data6[i].m_tyresInnerTemp3SumLastLap + m_car_data6[i].m_tyresInnerTemperature3;
-                        m_car_data6[i].m_tyresInnerTemp3CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp3SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp3CurrLap = m_car_data6[i].m_tyresInnerTemp3SumLastLap / m_car_data6[i].counterCurrentLap;
                         m_car_data6[i].m_tyresInnerTemp4SumLastLap = m_car_data6[i].m_tyresInnerTemp4SumLastLap + m_car_data6[i].m_tyresInnerTemperature4;
-                        m_car_data6[i].m_tyresInnerTemp4CurrLap = (int)(m_car_data6[i].m_tyresInnerTemp4SumLastLap / m_car_data6[i].counterCurrentLap);
+                        m_car_data6[i].m_tyresInnerTemp4CurrLap = m_car_data6[i].m_tyresInnerTemp4SumLastLap / m_car_data6[i].counterCurrentLap;
                     }
                 }
 
