@@ -38,7 +38,7 @@ namespace TeamTelemetry_F1
         /// <summary>
         /// Loads "key;value" lines from the session ID file into dirSessionId. The "0" entry is
         /// always present, even when the file cannot be read. A key already in the dictionary is
-        /// kept and later duplicates are ignored. A line without ';' makes array[1] throw, which
+        /// kept and later duplicates are ignored. A line without ';' makes fields[1] throw, which
         /// ends the loop early and shows the error box.
         /// </summary>
         public static void getDirectorySessionId()
@@ -53,17 +53,17 @@ namespace TeamTelemetry_F1
                 using StreamReader streamReader = new StreamReader(new FileStream(pathOwnSeasonIDTable, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default);
                 while (true)
                 {
-                    string text = streamReader.ReadLine();
-                    if (text == null)
+                    string line = streamReader.ReadLine();
+                    if (line == null)
                     {
                         break;
                     }
 
-                    string[] array = text.Split(';');
-                    Log.Info("[Preferences] OwnSession Ids: " + array[0] + " => " + array[1]);
-                    if (!dirSessionId.ContainsKey(array[0]))
+                    string[] fields = line.Split(';');
+                    Log.Info("[Preferences] OwnSession Ids: " + fields[0] + " => " + fields[1]);
+                    if (!dirSessionId.ContainsKey(fields[0]))
                     {
-                        dirSessionId.Add(array[0], array[1]);
+                        dirSessionId.Add(fields[0], fields[1]);
                     }
                 }
 
@@ -157,51 +157,51 @@ namespace TeamTelemetry_F1
             windowRaceTrack.grRaceTrackSetup.Height = _maxRunde + m_num_cars_calc * 50;
             windowRaceTrack.gr_driverSetup.Children.Clear();
             windowRaceTrack.gr_driverSetup.Height = m_num_cars_calc * 25;
-            CheckBox[] array = new CheckBox[50];
-            Label[] array2 = new Label[50];
+            CheckBox[] driverCheckBoxes = new CheckBox[50];
+            Label[] driverLabels = new Label[50];
             cnt_infoRaceTrackDriverChecked = 0;
-            int num2 = 0;
+            int carIndex = 0;
             for (int i = 1; i <= m_num_cars_calc; i++)
             {
-                num2 = m_Platz[i];
-                array[num2] = new CheckBox();
-                array[num2].IsChecked = infoRaceTrackDriverCheckBox[num2];
-                array[num2].Name = "CheckBox" + num2;
-                array[num2].Width = 40.0;
-                array[num2].Height = 40.0;
-                array[num2].HorizontalAlignment = HorizontalAlignment.Left;
-                array[num2].VerticalAlignment = VerticalAlignment.Top;
+                carIndex = m_Platz[i];
+                driverCheckBoxes[carIndex] = new CheckBox();
+                driverCheckBoxes[carIndex].IsChecked = infoRaceTrackDriverCheckBox[carIndex];
+                driverCheckBoxes[carIndex].Name = "CheckBox" + carIndex;
+                driverCheckBoxes[carIndex].Width = 40.0;
+                driverCheckBoxes[carIndex].Height = 40.0;
+                driverCheckBoxes[carIndex].HorizontalAlignment = HorizontalAlignment.Left;
+                driverCheckBoxes[carIndex].VerticalAlignment = VerticalAlignment.Top;
                 // Row i sits at 20*(i-1) px; the third row is at 40.
-                array[num2].Margin = new Thickness(2.0, 20 * (i - 1), 0.0, 0.0);
-                array[num2].Checked += ModuleRaceTrackCheckBoxClick;
-                array[num2].Unchecked += ModuleRaceTrackCheckBoxClick;
-                windowRaceTrack.gr_driverSetup.Children.Add(array[num2]);
-                double num3 = 0.0;
-                if (infoRaceTrackDriverChecked[num2])
+                driverCheckBoxes[carIndex].Margin = new Thickness(2.0, 20 * (i - 1), 0.0, 0.0);
+                driverCheckBoxes[carIndex].Checked += ModuleRaceTrackCheckBoxClick;
+                driverCheckBoxes[carIndex].Unchecked += ModuleRaceTrackCheckBoxClick;
+                windowRaceTrack.gr_driverSetup.Children.Add(driverCheckBoxes[carIndex]);
+                double labelIndent = 0.0;
+                if (infoRaceTrackDriverChecked[carIndex])
                 {
                     // Selected drivers have their label indented by a further 20 px, so it starts
                     // at 40 instead of 20.
-                    num3 = 20.0;
+                    labelIndent = 20.0;
                     cnt_infoRaceTrackDriverChecked++;
                 }
 
-                array2[num2] = new Label();
-                array2[num2].FontFamily = family;
-                array2[num2].FontSize = 14.0;
-                array2[num2].Height = 30.0;
-                array2[num2].Width = 300.0;
-                array2[num2].HorizontalAlignment = HorizontalAlignment.Left;
-                array2[num2].VerticalAlignment = VerticalAlignment.Top;
-                array2[num2].VerticalContentAlignment = VerticalAlignment.Center;
-                array2[num2].HorizontalContentAlignment = HorizontalAlignment.Left;
-                array2[num2].Content = driverName[m_driverIdAbr[num2]];
-                array2[num2].Name = "Driver" + num2;
-                array2[num2].MouseLeftButtonDown += ModuleMouseLeftButtonDown;
-                array2[num2].Foreground = teamColorsArray[m_teamID[m_driverIdAbr[num2]]];
+                driverLabels[carIndex] = new Label();
+                driverLabels[carIndex].FontFamily = family;
+                driverLabels[carIndex].FontSize = 14.0;
+                driverLabels[carIndex].Height = 30.0;
+                driverLabels[carIndex].Width = 300.0;
+                driverLabels[carIndex].HorizontalAlignment = HorizontalAlignment.Left;
+                driverLabels[carIndex].VerticalAlignment = VerticalAlignment.Top;
+                driverLabels[carIndex].VerticalContentAlignment = VerticalAlignment.Center;
+                driverLabels[carIndex].HorizontalContentAlignment = HorizontalAlignment.Left;
+                driverLabels[carIndex].Content = driverName[m_driverIdAbr[carIndex]];
+                driverLabels[carIndex].Name = "Driver" + carIndex;
+                driverLabels[carIndex].MouseLeftButtonDown += ModuleMouseLeftButtonDown;
+                driverLabels[carIndex].Foreground = teamColorsArray[m_teamID[m_driverIdAbr[carIndex]]];
                 // The label top is 8 px above its checkbox row so the text lines up with the 40 px
                 // box.
-                array2[num2].Margin = new Thickness(20.0 + num3, -8 + 20 * (i - 1), 0.0, 0.0);
-                windowRaceTrack.gr_driverSetup.Children.Add(array2[num2]);
+                driverLabels[carIndex].Margin = new Thickness(20.0 + labelIndent, -8 + 20 * (i - 1), 0.0, 0.0);
+                windowRaceTrack.gr_driverSetup.Children.Add(driverLabels[carIndex]);
             }
         }
 
@@ -244,10 +244,10 @@ namespace TeamTelemetry_F1
         {
             if (sender is CheckBox checkBox)
             {
-                string a = checkBox.Name;
+                string key = checkBox.Name;
                 for (int i = 0; i < m_num_cars_calc; i++)
                 {
-                    if (!(a == "CheckBox" + i))
+                    if (!(key == "CheckBox" + i))
                     {
                         continue;
                     }
@@ -584,15 +584,15 @@ namespace TeamTelemetry_F1
         /// <summary>
         /// White when val is true, otherwise dark orange.
         /// </summary>
-        public static void SwitchSetupLbColor(Label tmp, bool val)
+        public static void SwitchSetupLbColor(Label label, bool val)
         {
             if (val)
             {
-                tmp.Foreground = Brushes.White;
+                label.Foreground = Brushes.White;
             }
             else
             {
-                tmp.Foreground = Brushes.DarkOrange;
+                label.Foreground = Brushes.DarkOrange;
             }
         }
     }
