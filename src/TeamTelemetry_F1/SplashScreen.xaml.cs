@@ -105,8 +105,7 @@ namespace TeamTelemetry_F1
             {
                 using (StreamWriter sw = File.CreateText(MainWindow.debugfile))
                 {
-                    string txt1a = DateTime.Now.ToString() + ": TeamTelemetry started (1st Start) - Version " + MainWindow.teamtelemetry_version;
-                    sw.WriteLine(txt1a);
+                    sw.WriteLine(DateTime.Now.ToString() + ": TeamTelemetry started (1st Start) - Version " + MainWindow.teamtelemetry_version);
                 }
             }
             MainWindow.pDebugInfo = true;
@@ -132,9 +131,9 @@ namespace TeamTelemetry_F1
 
                         File.Copy(Path.Combine(@MainWindow.telemetryDirectory2024, "MultiplayerSessionID.csv"), Path.Combine(@MainWindow.telemetryDirectory, "MultiplayerSessionID.csv"));
 
-                        DirectoryInfo sour = new DirectoryInfo(Path.Combine(@MainWindow.telemetryDirectory2024, "Tracks"));
-                        DirectoryInfo targ = new DirectoryInfo(Path.Combine(@MainWindow.telemetryDirectory, "Tracks"));
-                        CopyFiles(sour, targ);
+                        DirectoryInfo sourceTracks = new DirectoryInfo(Path.Combine(@MainWindow.telemetryDirectory2024, "Tracks"));
+                        DirectoryInfo targetTracks = new DirectoryInfo(Path.Combine(@MainWindow.telemetryDirectory, "Tracks"));
+                        CopyFiles(sourceTracks, targetTracks);
 
                         MainWindow.TT_AppStarted = 0;
                         MainWindow.TT_Crashes = 0;
