@@ -322,14 +322,14 @@ namespace TeamTelemetry_F1
             // Fuel usage
             if ((m_car_data2[tempPlayerIndex].m_currentLapNum > 0) && m_sessionTypeR)
             {
-                int temp_id = m_DriverId[tempPlayerIndex];
+                int driverId = m_DriverId[tempPlayerIndex];
                 double tempFuelConsNow = 0;
                 if (m_car_data7[tempPlayerIndex].fuelConsLastLap > 0)
                 {
                     // Fuel on board at the current lap divided by last lap's use gives the laps it
                     // still covers. The laps already done are then added, so the result is the lap
                     // the fuel lasts to. For example, 20 kg / 2 kg plus 5 completed laps gives 15.
-                    tempFuelConsNow = SafeDivide(data_fuel[temp_id, m_car_data2[tempPlayerIndex].m_currentLapNum - 1], m_car_data7[tempPlayerIndex].fuelConsLastLap, 0) + (m_car_data2[tempPlayerIndex].m_currentLapNum - 1);
+                    tempFuelConsNow = SafeDivide(data_fuel[driverId, m_car_data2[tempPlayerIndex].m_currentLapNum - 1], m_car_data7[tempPlayerIndex].fuelConsLastLap, 0) + (m_car_data2[tempPlayerIndex].m_currentLapNum - 1);
                 }
                 // With no usable last-lap figure the estimate stays 0 and is shown as "-".
                 string tempText = tempFuelConsNow > 0 ? tempFuelConsNow.ToString("#0.0") : "-";
