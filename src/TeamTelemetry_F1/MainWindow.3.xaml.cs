@@ -1021,10 +1021,10 @@ namespace TeamTelemetry_F1
                             tempThresMin = data_tyreTemp3[tempLoopDriverIndex, i];
                         }
 
-                        windowTab.SeriesCollectionTyreTemp[0].Values.Add((double)data_tyreTemp0[tempLoopDriverIndex, i]);
-                        windowTab.SeriesCollectionTyreTemp[1].Values.Add((double)data_tyreTemp1[tempLoopDriverIndex, i]);
-                        windowTab.SeriesCollectionTyreTemp[2].Values.Add((double)data_tyreTemp2[tempLoopDriverIndex, i]);
-                        windowTab.SeriesCollectionTyreTemp[3].Values.Add((double)data_tyreTemp3[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[0].Values.Add(data_tyreTemp0[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[1].Values.Add(data_tyreTemp1[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[2].Values.Add(data_tyreTemp2[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[3].Values.Add(data_tyreTemp3[tempLoopDriverIndex, i]);
                     }
 
                     // Only laps with positive wear go into the wear chart and its axis range.
@@ -1043,27 +1043,27 @@ namespace TeamTelemetry_F1
                         // compared with _marshalZones instead of a number.
                         if ((data_tyres[tempLoopDriverIndex, i] == 18) || (data_tyres[tempLoopDriverIndex, i] == 22)) // SuperSoft
                         {
-                            windowTab.SeriesCollectionTyreWear[0].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[0].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if ((data_tyres[tempLoopDriverIndex, i] == 17) || (data_tyres[tempLoopDriverIndex, i] == _marshalZones))  // soft
                         {
-                            windowTab.SeriesCollectionTyreWear[1].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[1].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if ((data_tyres[tempLoopDriverIndex, i] == 16) || (data_tyres[tempLoopDriverIndex, i] == 20))  // medium
                         {
-                            windowTab.SeriesCollectionTyreWear[2].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[2].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if (data_tyres[tempLoopDriverIndex, i] == 7) // inter
                         {
-                            windowTab.SeriesCollectionTyreWear[4].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[4].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if ((data_tyres[tempLoopDriverIndex, i] == 8) || (data_tyres[tempLoopDriverIndex, i] == 15))  // wet
                         {
-                            windowTab.SeriesCollectionTyreWear[5].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[5].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if (data_tyres[tempLoopDriverIndex, i] == 19) // hard
                         {
-                            windowTab.SeriesCollectionTyreWear[3].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[3].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                     }
                 }
