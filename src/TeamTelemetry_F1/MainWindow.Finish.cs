@@ -114,7 +114,7 @@ namespace TeamTelemetry_F1
         {
             if (array == null || array.Length <= n)
             {
-                array = new double[Math.Max(n + 1, 31)];
+                array = new double[Math.Max(n + 1, FinalSlots)];
             }
         }
 

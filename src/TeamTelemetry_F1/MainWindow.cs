@@ -1021,8 +1021,8 @@ namespace TeamTelemetry_F1
         /// Sized 31 so that driver slots 1..30 can be indexed directly; slot 0 is not used by the
         /// loops here, which start at 1.
         /// </summary>
-        public static int[] finalDriverPos = new int[31], finalDriverGridPos;
-        public static string[] finalDriverName = new string[31], finalDriverNameAbrv = new string[31];
+        public static int[] finalDriverPos = new int[FinalSlots], finalDriverGridPos;
+        public static string[] finalDriverName = new string[FinalSlots], finalDriverNameAbrv = new string[FinalSlots];
         public static int[] finalDriverNationalty, finalDriverId, finalDriverTeamId;
         public static string[] finalDriverTeamName;
         public static int[] finalDriverRaceNumber; // new 2021
@@ -1801,8 +1801,8 @@ namespace TeamTelemetry_F1
         private static int[] fDriverTyres7, fDriverTyresHist7;
         private static int[] fDriverTyres8, fDriverTyresHist8;
         private static int[,] fDriverTyreChangeLaps;
-        public static SolidColorBrush[] driverColor = new SolidColorBrush[31];
-        public static SolidColorBrush[] driverColorText = new SolidColorBrush[31];
+        public static SolidColorBrush[] driverColor = new SolidColorBrush[FinalSlots];
+        public static SolidColorBrush[] driverColorText = new SolidColorBrush[FinalSlots];
         public static int finishSelectDriver;
         public static bool[] infoRaceTrackDriverCheckBox = Enumerable.Repeat(true, _cntRaceDriverSession).ToArray(); // all drivers shown until the race track's selection says otherwise
         public static bool[] infoRaceTrackDriverChecked = new bool[_cntRaceDriverSession];
