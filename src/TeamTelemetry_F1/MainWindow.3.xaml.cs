@@ -664,7 +664,7 @@ namespace TeamTelemetry_F1
 
             // The sector deltas compare against this driver row, which is taken from
             // m_playerCarIndex.
-            tempDriverIndex = m_DriverId[(int)m_playerCarIndex];
+            tempDriverIndex = m_DriverId[m_playerCarIndex];
 
             // Only P1 depends on the session type. P2 to R2 are filled on every call.
             if (m_sessionType >= 1)  // Practice and up
@@ -763,7 +763,7 @@ namespace TeamTelemetry_F1
             }
             windowTab.lb_Q1.ToolTip = m_bestLapQ1Overall;
 
-            tempDriverIndex = m_DriverId[(int)m_playerCarIndex];
+            tempDriverIndex = m_DriverId[m_playerCarIndex];
             if ((m_bestLapQ1Overall != "No Info") && (m_bestLapQ1S1 > 0))
             {
                 string temp_delta_S1 = "\nS1: " + timeFormatS(m_bestLapQ1S1) + " / " + timeFormatS(temp_bestS1R[tempDriverIndex]) + " (" + timeFormatDeltaW1(temp_bestS1R[tempDriverIndex] - m_bestLapQ1S1) + ")";
@@ -1077,8 +1077,8 @@ namespace TeamTelemetry_F1
 
                 // The shaded section spans the current compound's temperature window, from the min
                 // threshold to the max.
-                windowTab.myChartTyreTemp.AxisY[0].Sections[0].Value = mTyreCompoundThresMin[m_car_data7[(int)m_playerCarIndex].m_actualTyreCompound];
-                windowTab.myChartTyreTemp.AxisY[0].Sections[0].SectionWidth = ((double)mTyreCompoundThresMax[m_car_data7[(int)m_playerCarIndex].m_actualTyreCompound] - mTyreCompoundThresMin[m_car_data7[(int)m_playerCarIndex].m_actualTyreCompound]);
+                windowTab.myChartTyreTemp.AxisY[0].Sections[0].Value = mTyreCompoundThresMin[m_car_data7[m_playerCarIndex].m_actualTyreCompound];
+                windowTab.myChartTyreTemp.AxisY[0].Sections[0].SectionWidth = ((double)mTyreCompoundThresMax[m_car_data7[m_playerCarIndex].m_actualTyreCompound] - mTyreCompoundThresMin[m_car_data7[m_playerCarIndex].m_actualTyreCompound]);
                 if (tempThresMin != 150)
                 {
                     // The temperature axis is padded by 10 on each side of the observed range.
