@@ -115,21 +115,21 @@ namespace TeamTelemetry_F1
                     if (v[0] == "TrackDescription")
                         break;
                     string val = v[1].Trim();
-                    double.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out double num);
-                    bool.TryParse(val, out bool flag);
+                    double.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out double number);
+                    bool.TryParse(val, out bool isOn);
                     switch (v[0])
                     {
-                        case "Rotate": track_rotate[trackId] = (int)Math.Round(num); break;
-                        case "Scale": track_scale[trackId] = (int)Math.Round(num * 10); break;
-                        case "X_delta": track_x[trackId] = (int)Math.Round(num); break;
-                        case "Y_delta": track_y[trackId] = (int)Math.Round(num); break;
-                        case "PitDuration": pitStopDur = (int)Math.Round(num); break;
-                        case "TrackInfo": trackinfo = (int)Math.Round(num); break;
-                        case "TrackLength": if (m_trackLength == 0) m_trackLength = (short)Math.Round(num); break;
-                        case "TrackTyre": pTrackShowTyre = flag; break;
-                        case "TrackBestLapTimes": pTrackBestLapTimes = flag; break;
-                        case "TrackCircle": pTrackShowCircle = flag; break;
-                        case "ShowTrackDescription": pTrackShowDesc = flag; break;
+                        case "Rotate": track_rotate[trackId] = (int)Math.Round(number); break;
+                        case "Scale": track_scale[trackId] = (int)Math.Round(number * 10); break;
+                        case "X_delta": track_x[trackId] = (int)Math.Round(number); break;
+                        case "Y_delta": track_y[trackId] = (int)Math.Round(number); break;
+                        case "PitDuration": pitStopDur = (int)Math.Round(number); break;
+                        case "TrackInfo": trackinfo = (int)Math.Round(number); break;
+                        case "TrackLength": if (m_trackLength == 0) m_trackLength = (short)Math.Round(number); break;
+                        case "TrackTyre": pTrackShowTyre = isOn; break;
+                        case "TrackBestLapTimes": pTrackBestLapTimes = isOn; break;
+                        case "TrackCircle": pTrackShowCircle = isOn; break;
+                        case "ShowTrackDescription": pTrackShowDesc = isOn; break;
                     }
                 }
             }
