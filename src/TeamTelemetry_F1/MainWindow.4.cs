@@ -17,16 +17,16 @@ public partial class MainWindow
     {
         // The header suffix is weather entry 7 when forecast accuracy is 0, and entry 8 for any
         // other value.
-        string tempStr = langOptionsTabWindowRaceStrategy[0, pLanguage] + " (";
+        string weatherHeader = langOptionsTabWindowRaceStrategy[0, pLanguage] + " (";
         if (m_forecastAccuracy == 0)
         {
-            tempStr = tempStr + langOptionsGeneralmWeather[7, pLanguage] + ")";
+            weatherHeader = weatherHeader + langOptionsGeneralmWeather[7, pLanguage] + ")";
         }
         else
         {
-            tempStr = tempStr + langOptionsGeneralmWeather[8, pLanguage] + ")";
+            weatherHeader = weatherHeader + langOptionsGeneralmWeather[8, pLanguage] + ")";
         }
-        windowTab.gb_WeatherInfo.Header = tempStr;
+        windowTab.gb_WeatherInfo.Header = weatherHeader;
 
         // Slot 0 has no time label; times start at sample 1. Each offset is followed by units
         // entry 1.
@@ -402,10 +402,10 @@ public partial class MainWindow
         // above 0. The stored time must also lie strictly between 0 and 999; anything outside that
         // range is treated as no valid lap. The time is looked up through m_DriverId, but the
         // driver name uses m_bestLap_DriverID directly.
-        int tempIndex = m_DriverId[m_bestLap_DriverIndex];
-        if (m_car_data2[rivalPlayerIndex].m_currentLapNum > 0 && m_car_data2[tempPlayerIndex].m_currentLapNum > 0 && temp_bestLap[tempIndex] > 0 && temp_bestLap[tempIndex] < 999)
+        int driverId = m_DriverId[m_bestLap_DriverIndex];
+        if (m_car_data2[rivalPlayerIndex].m_currentLapNum > 0 && m_car_data2[tempPlayerIndex].m_currentLapNum > 0 && temp_bestLap[driverId] > 0 && temp_bestLap[driverId] < 999)
         {
-            windowTab.lb_Tab0Info3.Content = langOptionsTabWindowRaceStrategy[6, pLanguage] + ": " + timeFormat(temp_bestLap[tempIndex]) + "  " + driverName[m_bestLap_DriverID];
+            windowTab.lb_Tab0Info3.Content = langOptionsTabWindowRaceStrategy[6, pLanguage] + ": " + timeFormat(temp_bestLap[driverId]) + "  " + driverName[m_bestLap_DriverID];
         }
         else
         {
@@ -417,9 +417,9 @@ public partial class MainWindow
         // the first forecast slot, and adds the text from RainForeCast.
         windowTab.lb_Tab0Info4.Content = langOptionsTabWindowRaceStrategy[7, pLanguage] + ": " + langOptionsGeneralmWeather[m_weather, pLanguage] + " (" + m_weatherForecastSample[0].m_rainPercentage.ToString() + " %) - " + RainForeCast();
 
-        // From here on, tempIndex is the player's driver id. It is used as the index into the
+        // From here on, driverId is the player's driver id. It is used as the index into the
         // per-driver sector arrays and abbreviations.
-        tempIndex = m_DriverId[tempPlayerIndex];
+        driverId = m_DriverId[tempPlayerIndex];
         // The race check comes before the qualifying check, so if both flags are set the pit
         // window row wins. Rows 8 and 9 are cleared in a race so that qualifying or tyre text does
         // not stay on screen.
@@ -439,9 +439,9 @@ public partial class MainWindow
             windowTab.lb_Tab0Info6.Content = langOptionsTabWindowRaceStrategy[9, pLanguage] + ": " + TempVal(m_trackTemperature, pTemp);
             // Each sector row shows the player's best time and its difference from the overall
             // best for that sector. A difference of zero means the player holds the best time.
-            windowTab.lb_Tab0Info7.Content = driverAbr[tempIndex] + " best S1: " + timeFormatS(temp_bestS1R[tempIndex]) + "  " + timeFormatDelta(temp_bestS1R[tempIndex] - temp_verybestS1R);
-            windowTab.lb_Tab0Info8.Content = driverAbr[tempIndex] + " best S2: " + timeFormatS(temp_bestS2R[tempIndex]) + "  " + timeFormatDelta(temp_bestS2R[tempIndex] - temp_verybestS2R);
-            windowTab.lb_Tab0Info9.Content = driverAbr[tempIndex] + " best S3: " + timeFormatS(temp_bestS3R[tempIndex]) + "  " + timeFormatDelta(temp_bestS3R[tempIndex] - temp_verybestS3R);
+            windowTab.lb_Tab0Info7.Content = driverAbr[driverId] + " best S1: " + timeFormatS(temp_bestS1R[driverId]) + "  " + timeFormatDelta(temp_bestS1R[driverId] - temp_verybestS1R);
+            windowTab.lb_Tab0Info8.Content = driverAbr[driverId] + " best S2: " + timeFormatS(temp_bestS2R[driverId]) + "  " + timeFormatDelta(temp_bestS2R[driverId] - temp_verybestS2R);
+            windowTab.lb_Tab0Info9.Content = driverAbr[driverId] + " best S3: " + timeFormatS(temp_bestS3R[driverId]) + "  " + timeFormatDelta(temp_bestS3R[driverId] - temp_verybestS3R);
         }
         else
         {
