@@ -322,14 +322,14 @@ namespace TeamTelemetry_F1
             // Fuel usage
             if ((m_car_data2[tempPlayerIndex].m_currentLapNum > 0) && m_sessionTypeR)
             {
-                int temp_id = m_DriverId[tempPlayerIndex];
+                int driverId = m_DriverId[tempPlayerIndex];
                 double tempFuelConsNow = 0;
                 if (m_car_data7[tempPlayerIndex].fuelConsLastLap > 0)
                 {
                     // Fuel on board at the current lap divided by last lap's use gives the laps it
                     // still covers. The laps already done are then added, so the result is the lap
                     // the fuel lasts to. For example, 20 kg / 2 kg plus 5 completed laps gives 15.
-                    tempFuelConsNow = SafeDivide(data_fuel[temp_id, m_car_data2[tempPlayerIndex].m_currentLapNum - 1], m_car_data7[tempPlayerIndex].fuelConsLastLap, 0) + (m_car_data2[tempPlayerIndex].m_currentLapNum - 1);
+                    tempFuelConsNow = SafeDivide(data_fuel[driverId, m_car_data2[tempPlayerIndex].m_currentLapNum - 1], m_car_data7[tempPlayerIndex].fuelConsLastLap, 0) + (m_car_data2[tempPlayerIndex].m_currentLapNum - 1);
                 }
                 // With no usable last-lap figure the estimate stays 0 and is shown as "-".
                 string tempText = tempFuelConsNow > 0 ? tempFuelConsNow.ToString("#0.0") : "-";
@@ -664,7 +664,7 @@ namespace TeamTelemetry_F1
 
             // The sector deltas compare against this driver row, which is taken from
             // m_playerCarIndex.
-            tempDriverIndex = m_DriverId[(int)m_playerCarIndex];
+            tempDriverIndex = m_DriverId[m_playerCarIndex];
 
             // Only P1 depends on the session type. P2 to R2 are filled on every call.
             if (m_sessionType >= 1)  // Practice and up
@@ -763,7 +763,7 @@ namespace TeamTelemetry_F1
             }
             windowTab.lb_Q1.ToolTip = m_bestLapQ1Overall;
 
-            tempDriverIndex = m_DriverId[(int)m_playerCarIndex];
+            tempDriverIndex = m_DriverId[m_playerCarIndex];
             if ((m_bestLapQ1Overall != "No Info") && (m_bestLapQ1S1 > 0))
             {
                 string temp_delta_S1 = "\nS1: " + timeFormatS(m_bestLapQ1S1) + " / " + timeFormatS(temp_bestS1R[tempDriverIndex]) + " (" + timeFormatDeltaW1(temp_bestS1R[tempDriverIndex] - m_bestLapQ1S1) + ")";
@@ -1021,10 +1021,10 @@ namespace TeamTelemetry_F1
                             tempThresMin = data_tyreTemp3[tempLoopDriverIndex, i];
                         }
 
-                        windowTab.SeriesCollectionTyreTemp[0].Values.Add((double)data_tyreTemp0[tempLoopDriverIndex, i]);
-                        windowTab.SeriesCollectionTyreTemp[1].Values.Add((double)data_tyreTemp1[tempLoopDriverIndex, i]);
-                        windowTab.SeriesCollectionTyreTemp[2].Values.Add((double)data_tyreTemp2[tempLoopDriverIndex, i]);
-                        windowTab.SeriesCollectionTyreTemp[3].Values.Add((double)data_tyreTemp3[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[0].Values.Add(data_tyreTemp0[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[1].Values.Add(data_tyreTemp1[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[2].Values.Add(data_tyreTemp2[tempLoopDriverIndex, i]);
+                        windowTab.SeriesCollectionTyreTemp[3].Values.Add(data_tyreTemp3[tempLoopDriverIndex, i]);
                     }
 
                     // Only laps with positive wear go into the wear chart and its axis range.
@@ -1043,27 +1043,27 @@ namespace TeamTelemetry_F1
                         // compared with _marshalZones instead of a number.
                         if ((data_tyres[tempLoopDriverIndex, i] == 18) || (data_tyres[tempLoopDriverIndex, i] == 22)) // SuperSoft
                         {
-                            windowTab.SeriesCollectionTyreWear[0].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[0].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if ((data_tyres[tempLoopDriverIndex, i] == 17) || (data_tyres[tempLoopDriverIndex, i] == _marshalZones))  // soft
                         {
-                            windowTab.SeriesCollectionTyreWear[1].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[1].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if ((data_tyres[tempLoopDriverIndex, i] == 16) || (data_tyres[tempLoopDriverIndex, i] == 20))  // medium
                         {
-                            windowTab.SeriesCollectionTyreWear[2].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[2].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if (data_tyres[tempLoopDriverIndex, i] == 7) // inter
                         {
-                            windowTab.SeriesCollectionTyreWear[4].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[4].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if ((data_tyres[tempLoopDriverIndex, i] == 8) || (data_tyres[tempLoopDriverIndex, i] == 15))  // wet
                         {
-                            windowTab.SeriesCollectionTyreWear[5].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[5].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                         if (data_tyres[tempLoopDriverIndex, i] == 19) // hard
                         {
-                            windowTab.SeriesCollectionTyreWear[3].Values.Add((double)data_tyresWearDelta[tempLoopDriverIndex, i]);
+                            windowTab.SeriesCollectionTyreWear[3].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
                     }
                 }
@@ -1077,8 +1077,8 @@ namespace TeamTelemetry_F1
 
                 // The shaded section spans the current compound's temperature window, from the min
                 // threshold to the max.
-                windowTab.myChartTyreTemp.AxisY[0].Sections[0].Value = mTyreCompoundThresMin[m_car_data7[(int)m_playerCarIndex].m_actualTyreCompound];
-                windowTab.myChartTyreTemp.AxisY[0].Sections[0].SectionWidth = ((double)mTyreCompoundThresMax[m_car_data7[(int)m_playerCarIndex].m_actualTyreCompound] - mTyreCompoundThresMin[m_car_data7[(int)m_playerCarIndex].m_actualTyreCompound]);
+                windowTab.myChartTyreTemp.AxisY[0].Sections[0].Value = mTyreCompoundThresMin[m_car_data7[m_playerCarIndex].m_actualTyreCompound];
+                windowTab.myChartTyreTemp.AxisY[0].Sections[0].SectionWidth = ((double)mTyreCompoundThresMax[m_car_data7[m_playerCarIndex].m_actualTyreCompound] - mTyreCompoundThresMin[m_car_data7[m_playerCarIndex].m_actualTyreCompound]);
                 if (tempThresMin != 150)
                 {
                     // The temperature axis is padded by 10 on each side of the observed range.
