@@ -1039,13 +1039,12 @@ namespace TeamTelemetry_F1
                             settingMinValue = data_tyresWearDelta[tempLoopDriverIndex, i];
                         }
 
-                        // Each compound series takes the listed tyre values. One soft value is
-                        // compared with _marshalZones instead of a number.
+                        // Each compound series takes the listed tyre values.
                         if ((data_tyres[tempLoopDriverIndex, i] == 18) || (data_tyres[tempLoopDriverIndex, i] == 22)) // SuperSoft
                         {
                             windowTab.SeriesCollectionTyreWear[0].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
-                        if ((data_tyres[tempLoopDriverIndex, i] == 17) || (data_tyres[tempLoopDriverIndex, i] == _marshalZones))  // soft
+                        if ((data_tyres[tempLoopDriverIndex, i] == 17) || (data_tyres[tempLoopDriverIndex, i] == 21))  // soft
                         {
                             windowTab.SeriesCollectionTyreWear[1].Values.Add(data_tyresWearDelta[tempLoopDriverIndex, i]);
                         }
