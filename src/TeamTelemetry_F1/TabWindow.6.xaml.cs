@@ -579,19 +579,19 @@ namespace TeamTelemetry_F1
 
                         // Columns are read by position, so the table's column order has to stay
                         // fixed. When several rows match, the last row read wins.
-                        var i2 = MainWindow.sqlite_datareader.GetInt64(32);
-                        var i3 = MainWindow.sqlite_datareader.GetInt64(33);
-                        var i4 = MainWindow.sqlite_datareader.GetInt16(47);
-                        var i5 = MainWindow.sqlite_datareader.GetInt16(5);
-                        var t1 = MainWindow.sqlite_datareader.GetString(3);
+                        var weekendId = MainWindow.sqlite_datareader.GetInt64(32);
+                        var sessionId = MainWindow.sqlite_datareader.GetInt64(33);
+                        var lapNumber = MainWindow.sqlite_datareader.GetInt16(47);
+                        var sessionType = MainWindow.sqlite_datareader.GetInt16(5);
+                        var weekendTrack = MainWindow.sqlite_datareader.GetString(3);
 
                         infoLapTimeLapString = MainWindow.sqlite_datareader.GetString(10);
 
-                        MainWindow.dataWeekendId = i2;
-                        MainWindow.dataSessionId = i3;
-                        MainWindow.dataWeekendTrack = t1;
+                        MainWindow.dataWeekendId = weekendId;
+                        MainWindow.dataSessionId = sessionId;
+                        MainWindow.dataWeekendTrack = weekendTrack;
 
-                        MainWindow.m_sessionLinkIdentifier = i3;
+                        MainWindow.m_sessionLinkIdentifier = sessionId;
 
                         resetLapComp();
                     }
