@@ -30,8 +30,8 @@ namespace TeamTelemetry_F1
             // steering sample is between -30 and 250, the axis minimum comes from -30 and the
             // maximum from 250. If every sample were between 210 and 250, the minimum would stay
             // at 200.
-            double abtemp2 = 0, anzahl = 0, minWert = 200;
-            double cold=0,hot=0;
+            double sum = 0, anzahl = 0, minWert = 200;
+            double maxWert=0,hot=0;
             // An end of 99999 is replaced by distance, so every sample array must hold at least
             // distance entries. Any other end is used as given and must not exceed the array
             // lengths.
@@ -150,11 +150,11 @@ namespace TeamTelemetry_F1
             }
             else if (telemetryScenariosSelection3 == 4)
             {
-                abtemp2 = 0;
+                sum = 0;
                 // The minimum starts at 9999.9 so that the first ERS sample replaces it. The axis
                 // is fitted exactly to the reference lap's minimum and maximum, without padding,
                 // and the comparison lap is not included in that range.
-                cold = 0;minWert = 9999.9;
+                maxWert = 0;minWert = 9999.9;
                 myTelemetry3.AxisY[0].Title = "ERS deployed";
                 myTelemetry3.Width = 966.0+5.0;
 
@@ -164,7 +164,7 @@ namespace TeamTelemetry_F1
                 for (int i = begin; i < end; i++)
                 {
                     SeriesCollectionTelemetry3[0].Values.Add(mR_ersDeployed[i]);
-                    cold = Math.Max(cold, mR_ersDeployed[i]);
+                    maxWert = Math.Max(maxWert, mR_ersDeployed[i]);
                     minWert = Math.Min(minWert, mR_ersDeployed[i]);
                     if (lapCompChecked)
                         SeriesCollectionTelemetry3[3].Values.Add(mC_ersDeployed[i]);
@@ -173,7 +173,7 @@ namespace TeamTelemetry_F1
                 myTelemetry3.AxisY[0].MinValue = minWert;
                 // If every sample in the range has the same value, the minimum equals the maximum
                 // here.
-                myTelemetry3.AxisY[0].MaxValue = cold;
+                myTelemetry3.AxisY[0].MaxValue = maxWert;
 
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.OrangeRed;
 
@@ -185,8 +185,8 @@ namespace TeamTelemetry_F1
             }
             else if (telemetryScenariosSelection3 == 5)
             {
-                abtemp2 = 0;
-                cold = 0; minWert = 200;
+                sum = 0;
+                maxWert = 0; minWert = 200;
                 hot = 0;
 
                 myTelemetry3.Width = 966 - 2.0;
@@ -200,15 +200,15 @@ namespace TeamTelemetry_F1
                     SeriesCollectionTelemetry3[2].Values.Add(mR_susFL[i]);
                     SeriesCollectionTelemetry3[3].Values.Add(mR_susFR[i]);
 
-                    abtemp2 += mR_susRL[i];
-                    abtemp2 += mR_susRR[i];
-                    abtemp2 += mR_susFL[i];
-                    abtemp2 += mR_susFR[i];
+                    sum += mR_susRL[i];
+                    sum += mR_susRR[i];
+                    sum += mR_susFL[i];
+                    sum += mR_susFR[i];
 
-                    cold = Math.Max(cold, mR_susRL[i]);
-                    cold = Math.Max(cold, mR_susRR[i]);
-                    cold = Math.Max(cold, mR_susFL[i]);
-                    cold = Math.Max(cold, mR_susFR[i]);
+                    maxWert = Math.Max(maxWert, mR_susRL[i]);
+                    maxWert = Math.Max(maxWert, mR_susRR[i]);
+                    maxWert = Math.Max(maxWert, mR_susFL[i]);
+                    maxWert = Math.Max(maxWert, mR_susFR[i]);
 
                     minWert = Math.Min(minWert, mR_susRL[i]);
                     minWert = Math.Min(minWert, mR_susRR[i]);
@@ -218,12 +218,12 @@ namespace TeamTelemetry_F1
                 // This is the average of all four corners. For example, a total of 4000 over 100
                 // samples gives 4000 / 100 / 4 = 10. With double arithmetic, an empty range (end
                 // equal to begin) gives NaN instead of throwing an error.
-                anzahl = abtemp2 / (end - begin) / 4.0;
+                anzahl = sum / (end - begin) / 4.0;
 
                 // The axis is padded by 10 on each side of the measured range, using all four
                 // wheels of the reference lap only.
                 myTelemetry3.AxisY[0].MinValue = minWert - 10;
-                myTelemetry3.AxisY[0].MaxValue = cold + 10;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + 10;
 
                 // Linienfarben einstellen
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.Green;
@@ -237,12 +237,12 @@ namespace TeamTelemetry_F1
             else if (telemetryScenariosSelection3 == 6)
             {
                 myTelemetry3.AxisY[0].Title = "Surface Tyre Temp in °C";
-                abtemp2 = 0;
+                sum = 0;
                 // The maximum starts at 105, so the top of the axis never goes below 115, even on
                 // cold tyres.
-                cold = 105; minWert = 200;
+                maxWert = 105; minWert = 200;
                 hot = 0;
-                double helper2 = 0;
+                double cold = 0;
                 for (int i = begin; i < end; i++)
                 {
                     // Werte hinzufügen
@@ -252,48 +252,48 @@ namespace TeamTelemetry_F1
                     SeriesCollectionTelemetry3[3].Values.Add(mR_tempSurfaceFR[i]);
 
                     // Höchsten Wert finden
-                    cold = Math.Max(cold, mR_tempSurfaceRL[i]);
-                    cold = Math.Max(cold, mR_tempSurfaceRR[i]);
-                    cold = Math.Max(cold, mR_tempSurfaceFL[i]);
-                    cold = Math.Max(cold, mR_tempSurfaceFR[i]);
+                    maxWert = Math.Max(maxWert, mR_tempSurfaceRL[i]);
+                    maxWert = Math.Max(maxWert, mR_tempSurfaceRR[i]);
+                    maxWert = Math.Max(maxWert, mR_tempSurfaceFL[i]);
+                    maxWert = Math.Max(maxWert, mR_tempSurfaceFR[i]);
 
                     // Only positive readings count towards the sum, the minimum and the
                     // below-window count. This keeps zero samples from pulling the axis down to 0.
                     // The divisor still counts every sample, including the skipped ones.
                     if (mR_tempSurfaceRL[i] > 0)
                     {
-                        abtemp2 += mR_tempSurfaceRL[i];
+                        sum += mR_tempSurfaceRL[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempSurfaceRL[i]);
-                        // The helper counter counts corner samples below optTyreTempAreaMin. Hot
+                        // cold counts corner samples below optTyreTempAreaMin. Hot
                         // counts those above optTyreTempAreaMax, and zeros are included there
                         // because they never exceed a positive maximum.
                         if (mR_tempSurfaceRL[i] < optTyreTempAreaMin)
-                            helper2++;
+                            cold++;
                     }
                     if (mR_tempSurfaceRR[i] > 0)
                     {
-                        abtemp2 += mR_tempSurfaceRR[i];
+                        sum += mR_tempSurfaceRR[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempSurfaceRR[i]);
                         if (mR_tempSurfaceRR[i] < optTyreTempAreaMin)
-                            helper2++;
+                            cold++;
                     }
                     if (mR_tempSurfaceFL[i] > 0)
                     {
-                        abtemp2 += mR_tempSurfaceFL[i];
+                        sum += mR_tempSurfaceFL[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempSurfaceFL[i]);
                         if (mR_tempSurfaceFL[i] < optTyreTempAreaMin)
-                            helper2++;
+                            cold++;
                     }
                     if (mR_tempSurfaceFR[i] > 0)
                     {
-                        abtemp2 += mR_tempSurfaceFR[i];
+                        sum += mR_tempSurfaceFR[i];
                         // Niedrixten Wert finden
                         minWert = Math.Min(minWert, mR_tempSurfaceFR[i]);
                         if (mR_tempSurfaceFR[i] < optTyreTempAreaMin)
-                            helper2++;
+                            cold++;
                     }
 
                     if (mR_tempSurfaceRL[i] > optTyreTempAreaMax)
@@ -313,17 +313,17 @@ namespace TeamTelemetry_F1
                         hot++;
                     }
                 }
-                anzahl = abtemp2 / (end - begin) / 4.0;
+                anzahl = sum / (end - begin) / 4.0;
                 // This converts a count into a percentage of all corner samples. For example, 50
                 // hot readings over 100 samples gives 50 / 100 / 4 * 100 = 12.5 %.
                 hot = hot / (end - begin) / 4.0 * 100.0;
-                helper2 = helper2 / (end - begin) / 4.0 * 100.0;
+                cold = cold / (end - begin) / 4.0 * 100.0;
                 // These two labels are blanked while the surface-temperature view is shown.
                 lbDiagr1_100.Content = "";
                 lbDiagr1_80.Content = "";
 
                 myTelemetry3.AxisY[0].MinValue = minWert - 10;
-                myTelemetry3.AxisY[0].MaxValue = cold + 10;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + 10;
 
                 // Linienfarben einstellen
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.Green;
@@ -335,10 +335,10 @@ namespace TeamTelemetry_F1
             }
             else if (telemetryScenariosSelection3 == 7)
             {
-                abtemp2 = 0;
-                cold = 0; minWert = 200;
+                sum = 0;
+                maxWert = 0; minWert = 200;
                 hot = 0;
-                double helper4 = 0;
+                double cold = 0;
                 myTelemetry3.AxisY[0].Title = "Inner Tyre Temp in °C";
                 for (int i = begin; i < end; i++)
                 {
@@ -349,44 +349,44 @@ namespace TeamTelemetry_F1
                     SeriesCollectionTelemetry3[3].Values.Add(mR_tempInnerFR[i]);
 
                     // Höchsten Wert finden
-                    cold = Math.Max(cold, mR_tempInnerRL[i]);
-                    cold = Math.Max(cold, mR_tempInnerRR[i]);
-                    cold = Math.Max(cold, mR_tempInnerFL[i]);
-                    cold = Math.Max(cold, mR_tempInnerFR[i]);
+                    maxWert = Math.Max(maxWert, mR_tempInnerRL[i]);
+                    maxWert = Math.Max(maxWert, mR_tempInnerRR[i]);
+                    maxWert = Math.Max(maxWert, mR_tempInnerFL[i]);
+                    maxWert = Math.Max(maxWert, mR_tempInnerFR[i]);
 
                     // This uses the same positive-only rule as the surface temperatures. The inner
                     // view pads the axis by 15 instead of 10 and uses a finer grid step of 10.
                     if (mR_tempInnerRL[i] > 0)
                     {
-                        abtemp2 += mR_tempInnerRL[i];
+                        sum += mR_tempInnerRL[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempInnerRL[i]);
                         if (mR_tempInnerRL[i] < optTyreTempAreaMin)
-                            helper4++;
+                            cold++;
                     }
                     if (mR_tempInnerRR[i] > 0)
                     {
-                        abtemp2 += mR_tempInnerRR[i];
+                        sum += mR_tempInnerRR[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempInnerRR[i]);
                         if (mR_tempInnerRR[i] < optTyreTempAreaMin)
-                            helper4++;
+                            cold++;
                     }
                     if (mR_tempInnerFL[i] > 0)
                     {
-                        abtemp2 += mR_tempInnerFL[i];
+                        sum += mR_tempInnerFL[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempInnerFL[i]);
                         if (mR_tempInnerFL[i] < optTyreTempAreaMin)
-                            helper4++;
+                            cold++;
                     }
                     if (mR_tempInnerFR[i] > 0)
                     {
-                        abtemp2 += mR_tempInnerFR[i];
+                        sum += mR_tempInnerFR[i];
                         // Niedrigsten Wert finden
                         minWert = Math.Min(minWert, mR_tempInnerFR[i]);
                         if (mR_tempInnerFR[i] < optTyreTempAreaMin)
-                            helper4++;
+                            cold++;
                     }
 
                     if (mR_tempInnerRL[i] > optTyreTempAreaMax)
@@ -406,12 +406,12 @@ namespace TeamTelemetry_F1
                         hot++;
                     }
                 }
-                anzahl = abtemp2 / (end - begin) / 4.0;
+                anzahl = sum / (end - begin) / 4.0;
                 hot = hot / (end - begin) / 4.0 * 100.0;
-                helper4 = helper4 / (end - begin) / 4.0 * 100.0;
+                cold = cold / (end - begin) / 4.0 * 100.0;
 
                 myTelemetry3.AxisY[0].MinValue = minWert - 15;
-                myTelemetry3.AxisY[0].MaxValue = cold + 15;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + 15;
 
                 // Linienfarben einstellen
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.Green;
@@ -424,10 +424,10 @@ namespace TeamTelemetry_F1
             else if (telemetryScenariosSelection3 == 8)
             {
                 myTelemetry3.AxisY[0].Title = "Brake Temp in °C";
-                abtemp2 = 0;
+                sum = 0;
                 // The minimum starts at 2000 so that real brake temperatures replace it. Zero
                 // readings are left out of the minimum but still added to the sum.
-                cold = 0; minWert = 2000;
+                maxWert = 0; minWert = 2000;
                 hot = 0;
                 for (int i = begin; i < end; i++)
                 {
@@ -437,16 +437,16 @@ namespace TeamTelemetry_F1
                     SeriesCollectionTelemetry3[2].Values.Add(mR_brakeFL[i]);
                     SeriesCollectionTelemetry3[3].Values.Add(mR_brakeFR[i]);
 
-                    abtemp2 += mR_brakeRL[i];
-                    abtemp2 += mR_brakeRR[i];
-                    abtemp2 += mR_brakeFL[i];
-                    abtemp2 += mR_brakeFR[i];
+                    sum += mR_brakeRL[i];
+                    sum += mR_brakeRR[i];
+                    sum += mR_brakeFL[i];
+                    sum += mR_brakeFR[i];
 
                     // Höchsten Wert finden
-                    cold = Math.Max(cold, mR_brakeRL[i]);
-                    cold = Math.Max(cold, mR_brakeRR[i]);
-                    cold = Math.Max(cold, mR_brakeFL[i]);
-                    cold = Math.Max(cold, mR_brakeFR[i]);
+                    maxWert = Math.Max(maxWert, mR_brakeRL[i]);
+                    maxWert = Math.Max(maxWert, mR_brakeRR[i]);
+                    maxWert = Math.Max(maxWert, mR_brakeFL[i]);
+                    maxWert = Math.Max(maxWert, mR_brakeFR[i]);
 
                     if (mR_brakeRL[i] > 0)
                     {
@@ -469,10 +469,10 @@ namespace TeamTelemetry_F1
                         minWert = Math.Min(minWert, mR_brakeFR[i]);
                     }
                 }
-                anzahl = abtemp2 / (end - begin) / 4.0;
+                anzahl = sum / (end - begin) / 4.0;
 
                 myTelemetry3.AxisY[0].MinValue = minWert - 10;
-                myTelemetry3.AxisY[0].MaxValue = cold + 10;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + 10;
 
                 // Linienfarben einstellen
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.Green;
@@ -490,10 +490,10 @@ namespace TeamTelemetry_F1
                 myTelemetry3.Width = 966 + 3;
 
                 int anzahl1minus = 0, anzahl2minus=0;
-                abtemp2 = 0;
+                sum = 0;
                 // The maximum starts at 0 and the minimum at 2000. The axis therefore always
                 // includes 0 at the top, unless some slip is positive.
-                cold = 0; minWert = 2000;
+                maxWert = 0; minWert = 2000;
                 hot = 0;
                 
                 for (int i = begin; i < end; i++)
@@ -518,16 +518,16 @@ namespace TeamTelemetry_F1
                     SeriesCollectionTelemetry3[2].Values.Add(mR_wheelSlipFL[i]);
                     SeriesCollectionTelemetry3[3].Values.Add(mR_wheelSlipFR[i]);
 
-                    abtemp2 += mR_wheelSlipRL[i];
-                    abtemp2 += mR_wheelSlipRR[i];
-                    abtemp2 += mR_wheelSlipFL[i];
-                    abtemp2 += mR_wheelSlipFR[i];
+                    sum += mR_wheelSlipRL[i];
+                    sum += mR_wheelSlipRR[i];
+                    sum += mR_wheelSlipFL[i];
+                    sum += mR_wheelSlipFR[i];
 
                     // Höchsten Wert finden
-                    cold = Math.Max(cold, mR_wheelSlipRL[i]);
-                    cold = Math.Max(cold, mR_wheelSlipRR[i]);
-                    cold = Math.Max(cold, mR_wheelSlipFL[i]);
-                    cold = Math.Max(cold, mR_wheelSlipFR[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSlipRL[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSlipRR[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSlipFL[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSlipFR[i]);
 
                     // Niedrigsten Wert finden
                     minWert = Math.Min(minWert, mR_wheelSlipRL[i]);
@@ -535,13 +535,13 @@ namespace TeamTelemetry_F1
                     minWert = Math.Min(minWert, mR_wheelSlipFL[i]);
                     minWert = Math.Min(minWert, mR_wheelSlipFR[i]);
                 }
-                anzahl = abtemp2 / (end - begin) / 4.0;
+                anzahl = sum / (end - begin) / 4.0;
 
                 // The padding is 50 % of each limit's magnitude, so it also widens the axis for
                 // negative values. For example, a minimum of -0.4 gives -0.6, and a maximum of 0.2
                 // gives 0.3. If both limits are 0, the axis has no height.
                 myTelemetry3.AxisY[0].MinValue = minWert - Math.Abs(minWert) * 0.50;
-                myTelemetry3.AxisY[0].MaxValue = cold + Math.Abs(cold) * 0.50;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + Math.Abs(maxWert) * 0.50;
 
                 // Linienfarben einstellen
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.Green;
@@ -557,10 +557,10 @@ namespace TeamTelemetry_F1
 
                 myTelemetry3.Width = 966 - 5;
 
-                abtemp2 = 0;
+                sum = 0;
                 // The minimum starts at 200 and only positive wheel speeds can lower it. If every
                 // wheel is stopped or faster than 200, the axis minimum is 180.
-                cold = 0; minWert = 200;
+                maxWert = 0; minWert = 200;
                 hot = 0;
                 for (int i = begin; i < end; i++)
                 {
@@ -570,16 +570,16 @@ namespace TeamTelemetry_F1
                     SeriesCollectionTelemetry3[2].Values.Add(mR_wheelSpeedFL[i]);
                     SeriesCollectionTelemetry3[3].Values.Add(mR_wheelSpeedFR[i]);
 
-                    abtemp2 += mR_wheelSpeedRL[i];
-                    abtemp2 += mR_wheelSpeedRR[i];
-                    abtemp2 += mR_wheelSpeedFL[i];
-                    abtemp2 += mR_wheelSpeedFR[i];
+                    sum += mR_wheelSpeedRL[i];
+                    sum += mR_wheelSpeedRR[i];
+                    sum += mR_wheelSpeedFL[i];
+                    sum += mR_wheelSpeedFR[i];
 
                     // Höchsten Wert finden
-                    cold = Math.Max(cold, mR_wheelSpeedRL[i]);
-                    cold = Math.Max(cold, mR_wheelSpeedRR[i]);
-                    cold = Math.Max(cold, mR_wheelSpeedFL[i]);
-                    cold = Math.Max(cold, mR_wheelSpeedFR[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSpeedRL[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSpeedRR[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSpeedFL[i]);
+                    maxWert = Math.Max(maxWert, mR_wheelSpeedFR[i]);
 
 
                     if (mR_wheelSpeedRL[i] > 0)
@@ -603,12 +603,12 @@ namespace TeamTelemetry_F1
                         minWert = Math.Min(minWert, mR_wheelSpeedFR[i]);
                     }
                 }
-                anzahl = abtemp2 / (end - begin) / 4.0;
+                anzahl = sum / (end - begin) / 4.0;
 
                 // The padding is 10 % of the value itself rather than its magnitude. This assumes
                 // the values are positive, which the minimum rule above ensures.
                 myTelemetry3.AxisY[0].MinValue = minWert - minWert * 0.10;
-                myTelemetry3.AxisY[0].MaxValue = cold + cold * 0.10;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + maxWert * 0.10;
 
                 // Linienfarben einstellen
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.Green;
@@ -630,12 +630,12 @@ namespace TeamTelemetry_F1
                 {
                     // The steering axis covers both laps when the comparison is on. The minimum
                     // and maximum start from the shared values 200 and 0, as noted at the top.
-                    cold = Math.Max(cold, mR_steerAngle[i]);
+                    maxWert = Math.Max(maxWert, mR_steerAngle[i]);
                     minWert = Math.Min(minWert, mR_steerAngle[i]);
                     SeriesCollectionTelemetry3[0].Values.Add(mR_steerAngle[i]);
                     if (lapCompChecked)
                     {
-                        cold = Math.Max(cold, mC_steerAngle[i]);
+                        maxWert = Math.Max(maxWert, mC_steerAngle[i]);
                         minWert = Math.Min(minWert, mC_steerAngle[i]);
                         SeriesCollectionTelemetry3[3].Values.Add(mC_steerAngle[i]);
                     }
@@ -644,7 +644,7 @@ namespace TeamTelemetry_F1
                 // The padding is 10 % of each limit's magnitude. For example, limits of -0.5 and
                 // 0.5 become -0.55 and 0.55.
                 myTelemetry3.AxisY[0].MinValue = minWert- Math.Abs(minWert)*0.1;
-                myTelemetry3.AxisY[0].MaxValue = cold + Math.Abs(cold) * 0.1;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + Math.Abs(maxWert) * 0.1;
 
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.OrangeRed;
                 myTelemetry3.AxisY[0].Separator = new LiveCharts.Wpf.Separator { Step = 20 };
@@ -662,19 +662,19 @@ namespace TeamTelemetry_F1
                 {
                     // This branch uses the same range handling as steering. It starts from a
                     // minimum of 200 and a maximum of 0, which are shared and not reset.
-                    cold = Math.Max(cold, mR_ersDeployMode[i]);
+                    maxWert = Math.Max(maxWert, mR_ersDeployMode[i]);
                     minWert = Math.Min(minWert, mR_ersDeployMode[i]);
                     SeriesCollectionTelemetry3[0].Values.Add(mR_ersDeployMode[i]);
                     if (lapCompChecked)
                     {
-                        cold = Math.Max(cold, mC_ersDeployMode[i]);
+                        maxWert = Math.Max(maxWert, mC_ersDeployMode[i]);
                         minWert = Math.Min(minWert, mC_ersDeployMode[i]);
                         SeriesCollectionTelemetry3[3].Values.Add(mC_ersDeployMode[i]);
                     }
                 }
 
                 myTelemetry3.AxisY[0].MinValue = minWert - Math.Abs(minWert) * 0.1;
-                myTelemetry3.AxisY[0].MaxValue = cold + Math.Abs(cold) * 0.1;
+                myTelemetry3.AxisY[0].MaxValue = maxWert + Math.Abs(maxWert) * 0.1;
 
                 (myTelemetry3.Series[0] as LineSeries).Stroke = System.Windows.Media.Brushes.OrangeRed;
                 myTelemetry3.AxisY[0].Separator = new LiveCharts.Wpf.Separator { Step = 20 };
