@@ -663,11 +663,11 @@ namespace TeamTelemetry_F1
                     // offset.
                     bool update = false;
                     //Header zeile
-                    var line1 = reader.ReadLine();
+                    var settingsLine = reader.ReadLine();
 
-                    while ((line1 = reader.ReadLine()) != null)
+                    while ((settingsLine = reader.ReadLine()) != null)
                     {
-                        var values = line1.Split(';');
+                        var values = settingsLine.Split(';');
 
                         if (update)
                         {
