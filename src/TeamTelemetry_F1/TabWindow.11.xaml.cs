@@ -317,7 +317,7 @@ namespace TeamTelemetry_F1
             // Only whole numbers are accepted. Any other text leaves the previous limit unchanged.
             if (Int32.TryParse(tbRaceControlEpmMin.Text, out number))
             {
-                MainWindow.pRaceControlEpmMin = System.Convert.ToDouble(number);
+                MainWindow.pRaceControlEpmMin = number;
 
             }
             else
@@ -332,7 +332,7 @@ namespace TeamTelemetry_F1
 
             if (Int32.TryParse(tbRaceControlEpmMax.Text, out number))
             {
-                MainWindow.pRaceControlEpmMax = System.Convert.ToDouble(number);
+                MainWindow.pRaceControlEpmMax = number;
 
             }
             else
@@ -348,7 +348,7 @@ namespace TeamTelemetry_F1
 
             if (Int32.TryParse(tbRaceControlAppMin.Text, out number))
             {
-                MainWindow.pRaceControlAppMin = System.Convert.ToDouble(number);
+                MainWindow.pRaceControlAppMin = number;
 
             }
             else
@@ -368,7 +368,7 @@ namespace TeamTelemetry_F1
 
             if (Int32.TryParse(tbRaceControlAppMax.Text, out number))
             {
-                MainWindow.pRaceControlAppMax = System.Convert.ToDouble(number);
+                MainWindow.pRaceControlAppMax = number;
 
             }
             else
