@@ -524,8 +524,8 @@ namespace TeamTelemetry_F1
 
             // LOAD SEASONID'S
             getSeasonIdTable();
-            var displayNames2 = MainWindow.CareerSessionIdTable.Values.ToList();
-            (sender as ComboBox).ItemsSource = displayNames2;
+            var seasonNames = MainWindow.CareerSessionIdTable.Values.ToList();
+            (sender as ComboBox).ItemsSource = seasonNames;
         }
 
         private void cmb_CareerSessionId_SelectionChanged(object sender, SelectionChangedEventArgs e)
