@@ -530,8 +530,7 @@ namespace TeamTelemetry_F1
                     myTelemetry1.AxisY[0].Title = "Lap Time";
                     // The first five samples of the range are skipped for lap time, so an interval
                     // of five or fewer samples plots nothing.
-                    int test = begin + 5;
-                    for (int i = test; i < end; i++)
+                    for (int i = begin + 5; i < end; i++)
                     {
                         if (lapCompChecked)
                         {
