@@ -914,11 +914,11 @@ namespace TeamTelemetry_F1
 
         private void tb_PrepRaceLength_TextChanged(object sender, TextChangedEventArgs e)
         {
-            int tmp = 0;
+            int parsedLaps = 0;
 
-            if (Int32.TryParse(tb_PrepRaceLength.Text, out tmp))
+            if (Int32.TryParse(tb_PrepRaceLength.Text, out parsedLaps))
             {
-                raceLapLength = Convert.ToInt32(tmp);
+                raceLapLength = parsedLaps;
                 // The lap count is clamped to at most 99. Below 1 it becomes 3, not 1; e.g. 0
                 // becomes 3.
                 if (raceLapLength > 99)
