@@ -21,7 +21,7 @@ namespace TeamTelemetry_F1
             // GetSetupTrackMeasurementPoint and must be positive.
             if (!measurementLoaded || distance < 2 || fscaleSetup <= 0)
             {
-                ((System.Windows.Controls.ContentControl)lb_tyreTempBest).Content = (object)"Energy Heat Map: no measurement loaded";
+                lb_tyreTempBest.Content = "Energy Heat Map: no measurement loaded";
                 return;
             }
 
@@ -55,7 +55,7 @@ namespace TeamTelemetry_F1
 
             if (validSegments == 0)
             {
-                ((System.Windows.Controls.ContentControl)lb_tyreTempBest).Content = (object)"Energy Heat Map: no deploy/harvest rate data";
+                lb_tyreTempBest.Content = "Energy Heat Map: no deploy/harvest rate data";
                 return;
             }
 
@@ -157,7 +157,7 @@ namespace TeamTelemetry_F1
             // Drawn after the segments, so the legend sits above the track lines.
             DrawEnergyHeatMapLegend();
 
-            ((System.Windows.Controls.ContentControl)lb_tyreTempBest).Content = (object)("Energy Heat Map: Deploy max " + maxDeployRate.ToString("0") + " kJ/s | Harvest max " + maxHarvestRate.ToString("0") + " kJ/s");
+            lb_tyreTempBest.Content = "Energy Heat Map: Deploy max " + maxDeployRate.ToString("0") + " kJ/s | Harvest max " + maxHarvestRate.ToString("0") + " kJ/s";
         }
 
         private System.Windows.Point GetSetupTrackMeasurementPoint(int index)
@@ -322,18 +322,18 @@ namespace TeamTelemetry_F1
             myCanvasRaceTrackRival.Children.Clear();
             // Rotation comes from the current session track (m_trackId), not from m_track_number.
             // It is computed here but not applied to the points below.
-            rotateRival = MainWindow.track_rotate[(int)MainWindow.m_trackId] / 360d * 2d * Math.PI;
+            rotateRival = MainWindow.track_rotate[MainWindow.m_trackId] / 360d * 2d * Math.PI;
             myTrackPolyline1 = new Polyline();
             myTrackPolyline2 = new Polyline();
             myTrackPolyline3 = new Polyline();
             myTrackPolylineBox = new Polyline();
-            myTrackPolyline1.Stroke = (Brush)Brushes.Red;
+            myTrackPolyline1.Stroke = Brushes.Red;
             myTrackPolyline1.StrokeThickness = 4.0;
-            myTrackPolyline2.Stroke = (Brush)Brushes.Green;
+            myTrackPolyline2.Stroke = Brushes.Green;
             myTrackPolyline2.StrokeThickness = 4.0;
-            myTrackPolyline3.Stroke = (Brush)new SolidColorBrush(Color.FromRgb(251, 202, 20));
+            myTrackPolyline3.Stroke = new SolidColorBrush(Color.FromRgb(251, 202, 20));
             myTrackPolyline3.StrokeThickness = 4.0;
-            myTrackPolylineBox.Stroke = (Brush)Brushes.DarkGray;
+            myTrackPolylineBox.Stroke = Brushes.DarkGray;
             myTrackPolylineBox.StrokeThickness = 2.0;
             myPointCollection1 = new PointCollection();
             myPointCollection2 = new PointCollection();
@@ -346,8 +346,8 @@ namespace TeamTelemetry_F1
             double trackx;
             double trackz;
             int startIndexTrackX = 0; int endIndexTrackX = 0; int index = 0;
-            fscaleRival = Convert.ToDouble(MainWindow.track_scale[(int)MainWindow.m_trackId] / 100f) * 3.0;
-            int rasterStep = MainWindow.track_raster[(int)MainWindow.m_trackId];
+            fscaleRival = Convert.ToDouble(MainWindow.track_scale[MainWindow.m_trackId] / 100f) * 3.0;
+            int rasterStep = MainWindow.track_raster[MainWindow.m_trackId];
             // Seeds assume all coordinates lie inside ±9999.9. A track beyond that would get a
             // wrong bounding box.
             double minX = 9999.9;
@@ -369,7 +369,7 @@ namespace TeamTelemetry_F1
             }
             rangeX = maxX - minX;
             rangeZ = maxZ - minZ;
-            if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+            if (!MainWindow.track_flip[MainWindow.m_trackId])
             {
                 // Fits the track into a 320×200 area with 20 px margins. The larger of the two
                 // ratios wins so both axes fit, and the other axis is centred. Example: rangeX
@@ -409,34 +409,34 @@ namespace TeamTelemetry_F1
                     marginX = Math.Max(20.0, (320.0 - rangeZ / fscaleRival) / 2.0);
                 }
             }
-            if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+            if (!MainWindow.track_flip[MainWindow.m_trackId])
             {
                 // Origin offsets shift the minimum coordinate to the margin. In the flipped case
                 // maxZ is used because Z is negated on screen.
-                zx_startRival = (int)((double)-minX / fscaleRival) + (int)marginX;
-                zy_startRival = (int)((double)-minZ / fscaleRival) + (int)marginY;
+                zx_startRival = (int)(-minX / fscaleRival) + (int)marginX;
+                zy_startRival = (int)(-minZ / fscaleRival) + (int)marginY;
             }
             else
             {
-                zx_startRival = (int)((double)maxZ / fscaleRival) + (int)marginX;
-                zy_startRival = (int)((double)-minX / fscaleRival) + (int)marginY;
+                zx_startRival = (int)(maxZ / fscaleRival) + (int)marginX;
+                zy_startRival = (int)(-minX / fscaleRival) + (int)marginY;
             }
             trackx = MainWindow.trackX1d[1];
             trackz = MainWindow.trackZ1d[1];
             // This value is overwritten straight away by the branch below.
-            MainWindow.posx_old = (int)(((double)trackz + zx_startRival) * -1.0 / fscaleRival);
-            MainWindow.posy_old = (int)(((double)trackx + zy_startRival) * -1.0 / fscaleRival);
+            MainWindow.posx_old = (int)((trackz + zx_startRival) * -1.0 / fscaleRival);
+            MainWindow.posy_old = (int)((trackx + zy_startRival) * -1.0 / fscaleRival);
             // The start point (sample 1) is kept in posx_old/posy_old and appended at the end to
             // close sector 3 back to the start line.
-            if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+            if (!MainWindow.track_flip[MainWindow.m_trackId])
             {
-                MainWindow.posx_old = zx_startRival - (int)((double)trackx * -1.0 / fscaleRival);
-                MainWindow.posy_old = zy_startRival - (int)((double)trackz * -1.0 / fscaleRival);
+                MainWindow.posx_old = zx_startRival - (int)(trackx * -1.0 / fscaleRival);
+                MainWindow.posy_old = zy_startRival - (int)(trackz * -1.0 / fscaleRival);
             }
             else
             {
-                MainWindow.posx_old = zx_startRival + (int)((double)trackz * -1.0 / fscaleRival);
-                MainWindow.posy_old = zy_startRival - (int)((double)trackx * -1.0 / fscaleRival);
+                MainWindow.posx_old = zx_startRival + (int)(trackz * -1.0 / fscaleRival);
+                MainWindow.posy_old = zy_startRival - (int)(trackx * -1.0 / fscaleRival);
             }
             // Samples are walked in order while they stay in sector 0, then 1, then 2, every
             // rasterStep. The loops assume sector values run 0→1→2 along the array.
@@ -444,15 +444,15 @@ namespace TeamTelemetry_F1
             {
                 trackx = MainWindow.trackX1d[index];
                 trackz = MainWindow.trackZ1d[index];
-                if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+                if (!MainWindow.track_flip[MainWindow.m_trackId])
                 {
-                    startIndexTrackX = zx_startRival - (int)((double)trackx * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackz * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival - (int)(trackx * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackz * -1.0 / fscaleRival);
                 }
                 else
                 {
-                    startIndexTrackX = zx_startRival + (int)((double)trackz * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackx * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival + (int)(trackz * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackx * -1.0 / fscaleRival);
                 }
                 myPoint = new System.Windows.Point(startIndexTrackX, endIndexTrackX);
                 myPointCollection1.Add(myPoint);
@@ -467,15 +467,15 @@ namespace TeamTelemetry_F1
             {
                 trackx = MainWindow.trackX1d[index];
                 trackz = MainWindow.trackZ1d[index];
-                if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+                if (!MainWindow.track_flip[MainWindow.m_trackId])
                 {
-                    startIndexTrackX = zx_startRival - (int)((double)trackx * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackz * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival - (int)(trackx * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackz * -1.0 / fscaleRival);
                 }
                 else
                 {
-                    startIndexTrackX = zx_startRival + (int)((double)trackz * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackx * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival + (int)(trackz * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackx * -1.0 / fscaleRival);
                 }
                 myPoint = new System.Windows.Point(startIndexTrackX, endIndexTrackX);
                 myPointCollection2.Add(myPoint);
@@ -487,15 +487,15 @@ namespace TeamTelemetry_F1
             {
                 trackx = MainWindow.trackX1d[index];
                 trackz = MainWindow.trackZ1d[index];
-                if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+                if (!MainWindow.track_flip[MainWindow.m_trackId])
                 {
-                    startIndexTrackX = zx_startRival - (int)((double)trackx * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackz * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival - (int)(trackx * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackz * -1.0 / fscaleRival);
                 }
                 else
                 {
-                    startIndexTrackX = zx_startRival + (int)((double)trackz * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackx * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival + (int)(trackz * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackx * -1.0 / fscaleRival);
                 }
                 myPoint = new System.Windows.Point(startIndexTrackX, endIndexTrackX);
                 myPointCollection3.Add(myPoint);
@@ -511,15 +511,15 @@ namespace TeamTelemetry_F1
             {
                 trackx = MainWindow.trackBoxXd[index];
                 trackz = MainWindow.trackBoxYd[index];
-                if (!MainWindow.track_flip[(int)MainWindow.m_trackId])
+                if (!MainWindow.track_flip[MainWindow.m_trackId])
                 {
-                    startIndexTrackX = zx_startRival - (int)((double)trackx * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackz * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival - (int)(trackx * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackz * -1.0 / fscaleRival);
                 }
                 else
                 {
-                    startIndexTrackX = zx_startRival + (int)((double)trackz * -1.0 / fscaleRival);
-                    endIndexTrackX = zy_startRival - (int)((double)trackx * -1.0 / fscaleRival);
+                    startIndexTrackX = zx_startRival + (int)(trackz * -1.0 / fscaleRival);
+                    endIndexTrackX = zy_startRival - (int)(trackx * -1.0 / fscaleRival);
                 }
                 myPoint = new System.Windows.Point(startIndexTrackX, endIndexTrackX);
                 myPointCollectionBox.Add(myPoint);
@@ -529,20 +529,20 @@ namespace TeamTelemetry_F1
             myPoint = new System.Windows.Point(MainWindow.posx_old, MainWindow.posy_old);
             myPointCollection3.Add(myPoint);
             myTrackPolyline1.Points = myPointCollection1;
-            myCanvasRaceTrackRival.Children.Add((UIElement)myTrackPolyline1);
+            myCanvasRaceTrackRival.Children.Add(myTrackPolyline1);
             myTrackPolyline2.Points = myPointCollection2;
-            myCanvasRaceTrackRival.Children.Add((UIElement)myTrackPolyline2);
+            myCanvasRaceTrackRival.Children.Add(myTrackPolyline2);
             myTrackPolyline3.Points = myPointCollection3;
-            myCanvasRaceTrackRival.Children.Add((UIElement)myTrackPolyline3);
+            myCanvasRaceTrackRival.Children.Add(myTrackPolyline3);
             myTrackPolylineBox.Points = myPointCollectionBox;
-            myCanvasRaceTrackRival.Children.Add((UIElement)myTrackPolylineBox);
+            myCanvasRaceTrackRival.Children.Add(myTrackPolylineBox);
         }
 
         private void DrawRaceTrackWindowPositionSetup(int m_track_number)
         {
             my2CanvasRaceTrackPosition.Children.Clear();
             hostVisualSetup = new MyVisualHostSetup();
-            my2CanvasRaceTrackPosition.Children.Add((UIElement)hostVisualSetup);
+            my2CanvasRaceTrackPosition.Children.Add(hostVisualSetup);
         }
 
         private void Window_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -615,25 +615,25 @@ namespace TeamTelemetry_F1
                 {
                     // Converts a sample-distance span to pixels by the fraction of distance times
                     // the chart width. For example, 500 of 5000 on a 1000 px chart is 100 px.
-                    zoomWidth = (int)((CursorPosX2 - CursorPosX1) / (double)distance * myTDA.Width);
-                    startX = (double)(int)CursorPosX1;
+                    zoomWidth = (int)((CursorPosX2 - CursorPosX1) / distance * myTDA.Width);
+                    startX = (int)CursorPosX1;
                 }
                 else
                 {
-                    zoomWidth = (int)((CursorPosX1 - CursorPosX2) / (double)distance * myTDA.Width);
-                    startX = (double)(int)CursorPosX2;
+                    zoomWidth = (int)((CursorPosX1 - CursorPosX2) / distance * myTDA.Width);
+                    startX = (int)CursorPosX2;
                 }
                 Rectangle element = new Rectangle()
                 {
-                    Width = (double)zoomWidth,
+                    Width = zoomWidth,
                     Height = 300.0,
-                    Fill = (System.Windows.Media.Brush)Brushes.Red,
+                    Fill = Brushes.Red,
                     Opacity = 0.2,
-                    Stroke = (System.Windows.Media.Brush)Brushes.Red,
+                    Stroke = Brushes.Red,
                     StrokeThickness = 2.0,
-                    Margin = new Thickness(startX / (double)distance * myTDA.Width, 20.0, 0.0, 0.0)
+                    Margin = new Thickness(startX / distance * myTDA.Width, 20.0, 0.0, 0.0)
                 };
-                myTDA.Children.Add((UIElement)element);
+                myTDA.Children.Add(element);
             }
         }
 
@@ -643,8 +643,8 @@ namespace TeamTelemetry_F1
             if (!zoom)
             {
                 LiveCharts.Wpf.CartesianChart cartesianChart = (LiveCharts.Wpf.CartesianChart)sender;
-                this.cursor1 = e.GetPosition((IInputElement)myTelemetry1);
-                System.Windows.Point point = e.GetPosition((IInputElement)cartesianChart);
+                this.cursor1 = e.GetPosition(myTelemetry1);
+                System.Windows.Point point = e.GetPosition(cartesianChart);
                 System.Windows.Point chartValuesX = LiveCharts.Wpf.Extentions.ConvertToChartValues((LiveCharts.Wpf.Charts.Base.Chart)cartesianChart, point, 0, 0);
                 if (chartValuesX.X > 0.0)
                     TabWindow.cursor1X.X = chartValuesX.X;
@@ -679,8 +679,8 @@ namespace TeamTelemetry_F1
         private void myTelemetry1_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
             LiveCharts.Wpf.CartesianChart cartesianChart = (LiveCharts.Wpf.CartesianChart)sender;
-            this.cursor1 = e.GetPosition((IInputElement)(LiveCharts.Wpf.CartesianChart)sender);
-            Point point = e.GetPosition((IInputElement)cartesianChart);
+            this.cursor1 = e.GetPosition((LiveCharts.Wpf.CartesianChart)sender);
+            Point point = e.GetPosition(cartesianChart);
             System.Windows.Point chartValuesX = LiveCharts.Wpf.Extentions.ConvertToChartValues((LiveCharts.Wpf.Charts.Base.Chart)cartesianChart, point, 0, 0);
             // Hover position is absolute: the zoom start plus the chart-relative X.
             if (chartValuesX.X > 0.0)
@@ -699,7 +699,7 @@ namespace TeamTelemetry_F1
             // Right-click resets the range to the whole lap, 1..distance; the redraw happens on
             // button up.
             this.cursorXbegin.X = 1.0;
-            this.cursorXend.X = (double)TabWindow.distance;
+            this.cursorXend.X = TabWindow.distance;
         }
 
         private void myTelemetry1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e) => this.myTDAActive = true;
