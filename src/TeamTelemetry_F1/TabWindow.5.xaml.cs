@@ -9,7 +9,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
     {
         var posx = 70.0;
         var posy = 0.0;
-        ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Clear();
+        this.myTyreGrid.Children.Clear();
         int cnt;
         // Builds one fixed-width column per tyre set, always 20 of them; every element in column i
         // is offset i * 70 px from the left edge of the grid. Example: set 3 (i = 2) starts at 140
@@ -28,11 +28,11 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
                 rect.Fill = System.Windows.Media.Brushes.DarkGray;
                 rect.Opacity = 0.2;
                 rect.Margin = new System.Windows.Thickness(0 + (i * posx), 0, 0.0, 0.0);
-                ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)rect);
+                this.myTyreGrid.Children.Add(rect);
             }
             var label = new System.Windows.Controls.Label();
-            ((System.Windows.Controls.Control)label).FontFamily = MainWindow.TeamTelemetryFont;
-            ((System.Windows.Controls.Control)label).FontSize =  12;
+            label.FontFamily = MainWindow.TeamTelemetryFont;
+            label.FontSize =  12;
             label.Height = 30;
             label.Width = 55;
             label.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -42,11 +42,11 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             label.Content = "Tyre " + (i + 1).ToString();
             label.Foreground = System.Windows.Media.Brushes.Yellow;
             label.Margin = new System.Windows.Thickness(posy + (i * posx), 0, 0.0, 0.0);
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)label);
+            this.myTyreGrid.Children.Add(label);
 
             var labelSession = new System.Windows.Controls.Label();
-            ((System.Windows.Controls.Control)labelSession).FontFamily = MainWindow.TeamTelemetryFont;
-            ((System.Windows.Controls.Control)labelSession).FontSize =  18;
+            labelSession.FontFamily = MainWindow.TeamTelemetryFont;
+            labelSession.FontSize =  18;
             labelSession.Height = 30;
             labelSession.Width = 55;
             labelSession.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -59,7 +59,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             labelSession.Foreground = System.Windows.Media.Brushes.CornflowerBlue;
             labelSession.Margin = new System.Windows.Thickness(posy + (i * posx), 17, 0.0, 0.0);
             labelSession.ToolTip = "Recommended Session";
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)labelSession);
+            this.myTyreGrid.Children.Add(labelSession);
 
             var img = new System.Windows.Controls.Image();
             var uri = new System.Windows.Media.Imaging.BitmapImage();
@@ -68,7 +68,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             // before the column is finished.
             uri.UriSource = MainWindow.mTyreImg[MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_visualTyreCompound];
             uri.EndInit();
-            img.Source = (System.Windows.Media.ImageSource)uri;
+            img.Source = uri;
             img.Width =  55;
             img.Height =  55;
             img.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -77,16 +77,16 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             // A set with m_available == 0 stays listed but is dimmed to 20% opacity.
             if (MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_available == 0)
             {
-                ((System.Windows.UIElement)img).Opacity = 0.2;
+                img.Opacity = 0.2;
             }
             else
-                ((System.Windows.UIElement)img).Opacity =  1.0;
+                img.Opacity =  1.0;
             img.Margin = new System.Windows.Thickness(0 + (i * posx), 40, 0.0, 0.0);
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)img);
+            this.myTyreGrid.Children.Add(img);
 
             var label_Wear = new System.Windows.Controls.Label();
-            ((System.Windows.Controls.Control)label_Wear).FontFamily = MainWindow.TeamTelemetryFont;
-            ((System.Windows.Controls.Control)label_Wear).FontSize =  16;
+            label_Wear.FontFamily = MainWindow.TeamTelemetryFont;
+            label_Wear.FontSize =  16;
             label_Wear.Height = 30;
             label_Wear.Width = 55;
             label_Wear.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -96,11 +96,11 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             label_Wear.Content = (MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_wear.ToString() + " %");
             label_Wear.Foreground = System.Windows.Media.Brushes.LightGray;
             label_Wear.Margin = new System.Windows.Thickness(posy + (i * posx), 100, 0.0, 0.0);
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)label_Wear);
+            this.myTyreGrid.Children.Add(label_Wear);
 
             var label_Life = new System.Windows.Controls.Label();
-            ((System.Windows.Controls.Control)label_Life).FontFamily = MainWindow.TeamTelemetryFont;
-            ((System.Windows.Controls.Control)label_Life).FontSize =  14;
+            label_Life.FontFamily = MainWindow.TeamTelemetryFont;
+            label_Life.FontSize =  14;
             label_Life.Height = 30;
             label_Life.Width = 55;
             label_Life.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -111,11 +111,11 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             label_Life.Foreground = System.Windows.Media.Brushes.LightGray;
             label_Life.Margin = new System.Windows.Thickness(posy + (i * posx), 120, 0.0, 0.0);
             label_Life.ToolTip = "Lifespan / usable Life";
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)label_Life);
+            this.myTyreGrid.Children.Add(label_Life);
 
             var label_TyreAct = new System.Windows.Controls.Label();
-            ((System.Windows.Controls.Control)label_TyreAct).FontFamily = MainWindow.TeamTelemetryFont;
-            ((System.Windows.Controls.Control)label_TyreAct).FontSize =  12;
+            label_TyreAct.FontFamily = MainWindow.TeamTelemetryFont;
+            label_TyreAct.FontSize =  12;
             label_TyreAct.Height = 30;
             label_TyreAct.Width = 55;
             label_TyreAct.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -128,19 +128,19 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             string tooltip_TyreAct = "";
             // A minimum of 0 or less means no temperature window is shown, and the tooltip stays
             // empty.
-            if (MainWindow.mTyreCompoundThresMin[(int)MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_actualTyreCompound] > 0)
+            if (MainWindow.mTyreCompoundThresMin[MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_actualTyreCompound] > 0)
             {
-                tooltip_TyreAct = MainWindow.mTyreCompoundThresMin[(int)MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_actualTyreCompound] + "-" + MainWindow.mTyreCompoundThresMax[(int)MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_actualTyreCompound] + " °C";
+                tooltip_TyreAct = MainWindow.mTyreCompoundThresMin[MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_actualTyreCompound] + "-" + MainWindow.mTyreCompoundThresMax[MainWindow.m_car_data12[tempPlayerIndex].m_tyreSetData[i].m_actualTyreCompound] + " °C";
             }
             label_TyreAct.Content = text_TyreAct;
             label_TyreAct.ToolTip = tooltip_TyreAct;
             label_TyreAct.Foreground = System.Windows.Media.Brushes.Yellow;
             label_TyreAct.Margin = new System.Windows.Thickness(posy + (i * posx), 84, 0.0, 0.0);
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)label_TyreAct);
+            this.myTyreGrid.Children.Add(label_TyreAct);
 
             var label_lapDelta = new System.Windows.Controls.Label();
-            ((System.Windows.Controls.Control)label_lapDelta).FontFamily = MainWindow.TeamTelemetryFont;
-            ((System.Windows.Controls.Control)label_lapDelta).FontSize =  12;
+            label_lapDelta.FontFamily = MainWindow.TeamTelemetryFont;
+            label_lapDelta.FontSize =  12;
             label_lapDelta.Height = 30.0;
             label_lapDelta.Width = 60.0;
             label_lapDelta.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -168,7 +168,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             {
                 label_lapDelta.Content = "";
             }
-            ((System.Windows.Controls.Panel)this.myTyreGrid).Children.Add((System.Windows.UIElement)label_lapDelta);
+            this.myTyreGrid.Children.Add(label_lapDelta);
         }
 
         // The three forecast series are emptied before refilling: 0 is track temperature, 1 is air
@@ -195,8 +195,8 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
             {
                 // Temperatures pass through TempValOnly with the user's unit setting so the chart
                 // matches the unit shown in the axis title below.
-                TabWindow.SeriesCollectionRainPredictionInfo[0].Values.Add((double)MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[i].m_trackTemperature, MainWindow.pTemp));
-                TabWindow.SeriesCollectionRainPredictionInfo[1].Values.Add((double)MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[i].m_airTemperature, MainWindow.pTemp));
+                TabWindow.SeriesCollectionRainPredictionInfo[0].Values.Add(MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[i].m_trackTemperature, MainWindow.pTemp));
+                TabWindow.SeriesCollectionRainPredictionInfo[1].Values.Add(MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[i].m_airTemperature, MainWindow.pTemp));
                 TabWindow.SeriesCollectionRainPredictionInfo[2].Values.Add((double)MainWindow.m_weatherForecastSample[i].m_rainPercentage);
                 this.LabelsX[cnt] = MainWindow.m_weatherForecastSample[i].m_timeOffset.ToString();
                 cnt++;
@@ -228,7 +228,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         this.pTopSpeedSource = !this.pTopSpeedSource;
         if (this.pTopSpeedSource)
         {
-            this.lb_radioMsg.Items.Add((object) (System.DateTime.Now.ToLongTimeString() + ": Top Speed source changed to Codemasters"));
+            this.lb_radioMsg.Items.Add(System.DateTime.Now.ToLongTimeString() + ": Top Speed source changed to Codemasters");
             // The list only jumps to the newest message while the first tab is open, so reading
             // older messages on another tab is not disturbed.
             if (this.tab_info.SelectedIndex == 0)
@@ -239,7 +239,7 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         }
         else
         {
-            this.lb_radioMsg.Items.Add((object) (System.DateTime.Now.ToLongTimeString() + ": Top Speed source changed to TeamTelemetry"));
+            this.lb_radioMsg.Items.Add(System.DateTime.Now.ToLongTimeString() + ": Top Speed source changed to TeamTelemetry");
             if (this.tab_info.SelectedIndex == 0)
             {
                 this.lb_radioMsg.SelectedIndex = this.lb_radioMsg.Items.Count - 1;
@@ -281,25 +281,25 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
         // drvIndex is the car slot and driverIndex, looked up through m_DriverId, is the row used
         // in all per-driver arrays below; the two must not be mixed.
         int driverIndex = MainWindow.m_DriverId[drvIndex];
-        MainWindow.windowStats.lb_bestS1.Content = (object) MainWindow.timeFormatS(MainWindow.temp_bestS1R[driverIndex]);
-        MainWindow.windowStats.lb_bestS2.Content = (object) MainWindow.timeFormatS(MainWindow.temp_bestS2R[driverIndex]);
-        MainWindow.windowStats.lb_bestS3.Content = (object) MainWindow.timeFormatS(MainWindow.temp_bestS3R[driverIndex]);
-        MainWindow.windowStats.lb_bestLap.Content = (object) MainWindow.timeFormat(MainWindow.temp_bestLap[driverIndex]);
-        MainWindow.windowStats.lb_veryBestS1.Content = (object) MainWindow.timeFormatS(MainWindow.temp_verybestS1R);
-        MainWindow.windowStats.lb_veryBestS2.Content = (object) MainWindow.timeFormatS(MainWindow.temp_verybestS2R);
-        MainWindow.windowStats.lb_veryBestS3.Content = (object) MainWindow.timeFormatS(MainWindow.temp_verybestS3R);
-        MainWindow.windowStats.lb_veryBestLap.Content = (object) MainWindow.timeFormat(MainWindow.temp_FastestLapTime);
+        MainWindow.windowStats.lb_bestS1.Content = MainWindow.timeFormatS(MainWindow.temp_bestS1R[driverIndex]);
+        MainWindow.windowStats.lb_bestS2.Content = MainWindow.timeFormatS(MainWindow.temp_bestS2R[driverIndex]);
+        MainWindow.windowStats.lb_bestS3.Content = MainWindow.timeFormatS(MainWindow.temp_bestS3R[driverIndex]);
+        MainWindow.windowStats.lb_bestLap.Content = MainWindow.timeFormat(MainWindow.temp_bestLap[driverIndex]);
+        MainWindow.windowStats.lb_veryBestS1.Content = MainWindow.timeFormatS(MainWindow.temp_verybestS1R);
+        MainWindow.windowStats.lb_veryBestS2.Content = MainWindow.timeFormatS(MainWindow.temp_verybestS2R);
+        MainWindow.windowStats.lb_veryBestS3.Content = MainWindow.timeFormatS(MainWindow.temp_verybestS3R);
+        MainWindow.windowStats.lb_veryBestLap.Content = MainWindow.timeFormat(MainWindow.temp_FastestLapTime);
         // Differences to the session best: 0 means this driver holds that best, and a positive
         // value shows the gap.
-        MainWindow.windowStats.lb_diffS1.Content = (object) MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS1R[driverIndex] - MainWindow.temp_verybestS1R);
-        MainWindow.windowStats.lb_diffS2.Content = (object) MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS2R[driverIndex] - MainWindow.temp_verybestS2R);
-        MainWindow.windowStats.lb_diffS3.Content = (object) MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS3R[driverIndex] - MainWindow.temp_verybestS3R);
-        MainWindow.windowStats.lb_diffBestLap.Content = (object) MainWindow.timeFormatDeltaW1(MainWindow.temp_bestLap[driverIndex] - MainWindow.temp_FastestLapTime);
-        MainWindow.windowStats.lb_DriverBestLap.Content = (object) MainWindow.driverAbr[MainWindow.m_bestLap_DriverID];
-        MainWindow.windowStats.lb_DriverBestS1.Content = (object) MainWindow.driverAbr[MainWindow.m_bestS1_DriverID];
-        MainWindow.windowStats.lb_DriverBestS2.Content = (object) MainWindow.driverAbr[MainWindow.m_bestS2_DriverID];
-        MainWindow.windowStats.lb_DriverBestS3.Content = (object) MainWindow.driverAbr[MainWindow.m_bestS3_DriverID];
-        MainWindow.windowStats.lb1.Content = (object) MainWindow.driverName[MainWindow.m_driverIdAbr[drvIndex]].ToString();
+        MainWindow.windowStats.lb_diffS1.Content = MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS1R[driverIndex] - MainWindow.temp_verybestS1R);
+        MainWindow.windowStats.lb_diffS2.Content = MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS2R[driverIndex] - MainWindow.temp_verybestS2R);
+        MainWindow.windowStats.lb_diffS3.Content = MainWindow.timeFormatDeltaW1(MainWindow.temp_bestS3R[driverIndex] - MainWindow.temp_verybestS3R);
+        MainWindow.windowStats.lb_diffBestLap.Content = MainWindow.timeFormatDeltaW1(MainWindow.temp_bestLap[driverIndex] - MainWindow.temp_FastestLapTime);
+        MainWindow.windowStats.lb_DriverBestLap.Content = MainWindow.driverAbr[MainWindow.m_bestLap_DriverID];
+        MainWindow.windowStats.lb_DriverBestS1.Content = MainWindow.driverAbr[MainWindow.m_bestS1_DriverID];
+        MainWindow.windowStats.lb_DriverBestS2.Content = MainWindow.driverAbr[MainWindow.m_bestS2_DriverID];
+        MainWindow.windowStats.lb_DriverBestS3.Content = MainWindow.driverAbr[MainWindow.m_bestS3_DriverID];
+        MainWindow.windowStats.lb1.Content = MainWindow.driverName[MainWindow.m_driverIdAbr[drvIndex]].ToString();
         // The shared list is rebuilt from scratch on every call.
         if (MainWindow.raceStats.Count > 0)
             MainWindow.raceStats.Clear();
@@ -366,13 +366,13 @@ public partial class TabWindow : System.Windows.Window, System.Windows.Markup.IC
                 topSpeed = text
             });
         }
-        MainWindow.windowStats.lst_raceStats.ItemsSource = (System.Collections.IEnumerable) MainWindow.raceStats;
-        MainWindow.windowStats.lst_raceStats.FontSize = (double) MainWindow.pStatFontSize;
+        MainWindow.windowStats.lst_raceStats.ItemsSource = MainWindow.raceStats;
+        MainWindow.windowStats.lst_raceStats.FontSize = MainWindow.pStatFontSize;
         // With no laps recorded there is nothing to scroll to, and indexing Count - 1 would throw.
         if (MainWindow.raceStats.Count <= 0)
             return;
         // Scrolls to the newest lap.
-        MainWindow.windowStats.lst_raceStats.ScrollIntoView((object) MainWindow.raceStats[MainWindow.raceStats.Count - 1]);
+        MainWindow.windowStats.lst_raceStats.ScrollIntoView(MainWindow.raceStats[MainWindow.raceStats.Count - 1]);
     }
     
     /// <summary>
