@@ -104,8 +104,8 @@ namespace TeamTelemetry_F1
                     {
                         if (n < 9)
                         {
-                            SeriesCollectionRacePrepWeatherInfo1[0].Values.Add((double)MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_trackTemperature, MainWindow.pTemp));
-                            SeriesCollectionRacePrepWeatherInfo1[1].Values.Add((double)MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_airTemperature, MainWindow.pTemp));
+                            SeriesCollectionRacePrepWeatherInfo1[0].Values.Add(MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_trackTemperature, MainWindow.pTemp));
+                            SeriesCollectionRacePrepWeatherInfo1[1].Values.Add(MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_airTemperature, MainWindow.pTemp));
                             SeriesCollectionRacePrepWeatherInfo2[0].Values.Add((double)MainWindow.m_weatherForecastSample[n1].m_rainPercentage);
                             // The X label index follows n, so labels line up with the points just
                             // added, not with the slot index n1.
@@ -234,8 +234,8 @@ namespace TeamTelemetry_F1
                     {
                         if (n2 < 9)
                         {
-                            SeriesCollectionRace2PrepWeatherInfo1[0].Values.Add((double)MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_trackTemperature, MainWindow.pTemp));
-                            SeriesCollectionRace2PrepWeatherInfo1[1].Values.Add((double)MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_airTemperature, MainWindow.pTemp));
+                            SeriesCollectionRace2PrepWeatherInfo1[0].Values.Add(MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_trackTemperature, MainWindow.pTemp));
+                            SeriesCollectionRace2PrepWeatherInfo1[1].Values.Add(MainWindow.TempValOnly(MainWindow.m_weatherForecastSample[n1].m_airTemperature, MainWindow.pTemp));
                             SeriesCollectionRace2PrepWeatherInfo2[0].Values.Add((double)MainWindow.m_weatherForecastSample[n1].m_rainPercentage);
                             // The second chart writes into the same LabelsX array as the main
                             // chart, starting again at index 0.
