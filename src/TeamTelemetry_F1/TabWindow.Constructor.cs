@@ -185,7 +185,7 @@ namespace TeamTelemetry_F1
             // The size in new string[20] must equal the number of initializers, or the code does
             // not compile. Adding a scenario name means raising the size as well. Each name's
             // position in the list is its index.
-            this.telemetryScenarios1 = new List<string>((IEnumerable<string>)new string[20]
+            this.telemetryScenarios1 = new List<string>(new string[20]
             {
           "Suspension",
           "Surface Tyre Temp",
@@ -210,7 +210,7 @@ namespace TeamTelemetry_F1
             });
             // Fifteen entries; the same rule applies: the array size and the initializer count
             // must match.
-            this.telemetryScenarios2 = new List<string>((IEnumerable<string>)new string[15]
+            this.telemetryScenarios2 = new List<string>(new string[15]
             {
           "Race Track",
           "g vs SurfaceTyreTemp FL",
@@ -230,7 +230,7 @@ namespace TeamTelemetry_F1
             });
             // Thirteen entries. Several names repeat entries of the first list at different
             // positions, so one position number does not name the same scenario in both lists.
-            this.telemetryScenarios3 = new List<string>((IEnumerable<string>)new string[13]
+            this.telemetryScenarios3 = new List<string>(new string[13]
             {
           "App / Brake",
           "Engine Speed",
@@ -299,7 +299,7 @@ namespace TeamTelemetry_F1
             this.weatherAirTemp3 = new int[64];
             this.weatherTrackTemp3 = new int[64];
             // Two scenario entries. The selection below starts at 1.
-            this.pitstopScenario = new List<string>((IEnumerable<string>)new string[2]
+            this.pitstopScenario = new List<string>(new string[2]
             {
           "Tyre Wear (track selected)",
           "Tyre Wear vs time Delta (all races)"
@@ -344,45 +344,45 @@ namespace TeamTelemetry_F1
                 myTrackDescSetup.Clear();
             // All statistics labels are blanked. Only the time-remaining label keeps its prefix
             // text.
-            this.lb_m_sessionTimeLeftStatistics.Content = (object)"Time remaining: ";
-            this.lb_bestLapTime.Content = (object)"";
-            this.lb_bestLapTimeDriver.Content = (object)"";
-            this.lb_S1_VeryBest.Content = (object)"";
-            this.lb_S1_VeryBestDriver.Content = (object)"";
-            this.lb_S2_VeryBest.Content = (object)"";
-            this.lb_S2_VeryBestDriver.Content = (object)"";
-            this.lb_S3_VeryBest.Content = (object)"";
-            this.lb_S3_VeryBestDriver.Content = (object)"";
-            this.lb_PersonalTimeDiff.Content = (object)"";
-            this.lb_S1_YourVeryBestDiff.Content = (object)"";
-            this.lb_S2_YourVeryBestDiff.Content = (object)"";
-            this.lb_S3_YourVeryBestDiff.Content = (object)"";
-            this.lb_YourBestLapTime.Content = (object)"";
-            this.lb_S1_YourVeryBest.Content = (object)"";
-            this.lb_S2_YourVeryBest.Content = (object)"";
-            this.lb_S3_YourVeryBest.Content = (object)"";
-            this.lb_PersonalBest.Content = (object)"";
-            this.lb_HYourBestLapTime.Content = (object)"";
-            this.lb_S1_HYourVeryBest.Content = (object)"";
-            this.lb_S2_HYourVeryBest.Content = (object)"";
-            this.lb_S3_HYourVeryBest.Content = (object)"";
-            this.lb_FriendBest.Content = (object)"";
-            this.lb_FriendBestLapTime.Content = (object)"";
-            this.lb_S1_FriendVeryBest.Content = (object)"";
-            this.lb_S2_FriendVeryBest.Content = (object)"";
-            this.lb_S3_FriendVeryBest.Content = (object)"";
+            this.lb_m_sessionTimeLeftStatistics.Content = "Time remaining: ";
+            this.lb_bestLapTime.Content = "";
+            this.lb_bestLapTimeDriver.Content = "";
+            this.lb_S1_VeryBest.Content = "";
+            this.lb_S1_VeryBestDriver.Content = "";
+            this.lb_S2_VeryBest.Content = "";
+            this.lb_S2_VeryBestDriver.Content = "";
+            this.lb_S3_VeryBest.Content = "";
+            this.lb_S3_VeryBestDriver.Content = "";
+            this.lb_PersonalTimeDiff.Content = "";
+            this.lb_S1_YourVeryBestDiff.Content = "";
+            this.lb_S2_YourVeryBestDiff.Content = "";
+            this.lb_S3_YourVeryBestDiff.Content = "";
+            this.lb_YourBestLapTime.Content = "";
+            this.lb_S1_YourVeryBest.Content = "";
+            this.lb_S2_YourVeryBest.Content = "";
+            this.lb_S3_YourVeryBest.Content = "";
+            this.lb_PersonalBest.Content = "";
+            this.lb_HYourBestLapTime.Content = "";
+            this.lb_S1_HYourVeryBest.Content = "";
+            this.lb_S2_HYourVeryBest.Content = "";
+            this.lb_S3_HYourVeryBest.Content = "";
+            this.lb_FriendBest.Content = "";
+            this.lb_FriendBestLapTime.Content = "";
+            this.lb_S1_FriendVeryBest.Content = "";
+            this.lb_S2_FriendVeryBest.Content = "";
+            this.lb_S3_FriendVeryBest.Content = "";
             // The eight temperature labels lb_temp0 to lb_temp7 match the eight entries of
             // colorArray by count.
-            this.lb_temp0.Content = (object)"";
-            this.lb_temp1.Content = (object)"";
-            this.lb_temp2.Content = (object)"";
-            this.lb_temp3.Content = (object)"";
-            this.lb_temp4.Content = (object)"";
-            this.lb_temp5.Content = (object)"";
-            this.lb_temp6.Content = (object)"";
-            this.lb_temp7.Content = (object)"";
-            this.lb_Telemetry1_label1.Content = (object)"";
-            this.lb_Telemetry1_label2.Content = (object)"";
+            this.lb_temp0.Content = "";
+            this.lb_temp1.Content = "";
+            this.lb_temp2.Content = "";
+            this.lb_temp3.Content = "";
+            this.lb_temp4.Content = "";
+            this.lb_temp5.Content = "";
+            this.lb_temp6.Content = "";
+            this.lb_temp7.Content = "";
+            this.lb_Telemetry1_label1.Content = "";
+            this.lb_Telemetry1_label2.Content = "";
             // Every chart below follows the same pattern. A series is configured, given
             // placeholder values, and added to its collection. The position of each Add fixes the
             // index used later: here [0] is Power Total, [1] Power ICE and [2] Power MGU-K.
@@ -390,8 +390,8 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection2 = seriesCollection;
             LineSeries lineSeries1 = new LineSeries();
             lineSeries1.Title = "Power Total";
-            lineSeries1.Stroke = (Brush)Brushes.Yellow;
-            lineSeries1.Fill = (Brush)Brushes.Transparent;
+            lineSeries1.Stroke = Brushes.Yellow;
+            lineSeries1.Fill = Brushes.Transparent;
             lineSeries1.StrokeThickness = 3.0;
             // PointGeometry None with size 0 draws a bare polyline with no markers. LineSmoothness
             // 0 joins samples with straight segments, so peaks are not rounded off.
@@ -408,15 +408,15 @@ namespace TeamTelemetry_F1
             chartValues1.Add(795.0);
             chartValues1.Add(889.0);
             chartValues1.Add(800.0);
-            lineSeries2.Values = (IChartValues)chartValues1;
+            lineSeries2.Values = chartValues1;
             seriesCollection2.Add(lineSeries1);
             SeriesCollection seriesCollection3 = seriesCollection;
             LineSeries lineSeries3 = new LineSeries();
             lineSeries3.Title = "Power ICE";
             // Stroke colours built from RGB bytes have full opacity, since FromRgb sets alpha to
             // 255.
-            lineSeries3.Stroke = (Brush)new SolidColorBrush(Color.FromRgb((byte)240, (byte)124, (byte)43));
-            lineSeries3.Fill = (Brush)Brushes.Transparent;
+            lineSeries3.Stroke = new SolidColorBrush(Color.FromRgb(240, 124, 43));
+            lineSeries3.Fill = Brushes.Transparent;
             lineSeries3.StrokeThickness = 2.0;
             lineSeries3.PointGeometry = DefaultGeometries.None;
             lineSeries3.PointGeometrySize = 0.0;
@@ -428,13 +428,13 @@ namespace TeamTelemetry_F1
             chartValues2.Add(630.0);
             chartValues2.Add(640.0);
             chartValues2.Add(628.0);
-            lineSeries4.Values = (IChartValues)chartValues2;
+            lineSeries4.Values = chartValues2;
             seriesCollection3.Add(lineSeries3);
             SeriesCollection seriesCollection4 = seriesCollection;
             LineSeries lineSeries5 = new LineSeries();
             lineSeries5.Title = "Power MGU-K";
-            lineSeries5.Stroke = (Brush)new SolidColorBrush(Color.FromRgb((byte)47, (byte)212, (byte)232));
-            lineSeries5.Fill = (Brush)Brushes.Transparent;
+            lineSeries5.Stroke = new SolidColorBrush(Color.FromRgb(47, 212, 232));
+            lineSeries5.Fill = Brushes.Transparent;
             lineSeries5.StrokeThickness = 2.0;
             lineSeries5.PointGeometry = DefaultGeometries.None;
             lineSeries5.PointGeometrySize = 0.0;
@@ -446,7 +446,7 @@ namespace TeamTelemetry_F1
             chartValues3.Add(165.0);
             chartValues3.Add(249.0);
             chartValues3.Add(172.0);
-            lineSeries6.Values = (IChartValues)chartValues3;
+            lineSeries6.Values = chartValues3;
             seriesCollection4.Add(lineSeries5);
             this.SeriesCollectionEnginePower = seriesCollection;
             // With animations off, each update is drawn at its final position at once, with no
@@ -466,8 +466,8 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection6 = seriesCollection5;
             LineSeries lineSeries7 = new LineSeries();
             lineSeries7.Title = "Engine Temp";
-            lineSeries7.Stroke = (Brush)Brushes.Yellow;
-            lineSeries7.Fill = (Brush)Brushes.Transparent;
+            lineSeries7.Stroke = Brushes.Yellow;
+            lineSeries7.Fill = Brushes.Transparent;
             lineSeries7.StrokeThickness = 3.0;
             lineSeries7.PointGeometry = DefaultGeometries.None;
             lineSeries7.PointGeometrySize = 0.0;
@@ -479,7 +479,7 @@ namespace TeamTelemetry_F1
             chartValues4.Add(95.0);
             chartValues4.Add(89.0);
             chartValues4.Add(120.0);
-            lineSeries8.Values = (IChartValues)chartValues4;
+            lineSeries8.Values = chartValues4;
             seriesCollection6.Add(lineSeries7);
             // The engine temperature series is not cleared in this constructor. Its placeholder
             // values 80, 90, 95, 89 and 120 stay in the series until other code replaces them.
@@ -489,17 +489,17 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection8 = seriesCollection7;
             LineSeries lineSeries9 = new LineSeries();
             lineSeries9.Title = "Fuel Consumption";
-            lineSeries9.Stroke = (Brush)Brushes.LightGreen;
+            lineSeries9.Stroke = Brushes.LightGreen;
             lineSeries9.StrokeThickness = 3.0;
-            lineSeries9.PointForeground = (Brush)Brushes.Gray;
+            lineSeries9.PointForeground = Brushes.Gray;
             lineSeries9.PointGeometrySize = 10.0;
             LineSeries lineSeries10 = lineSeries9;
             // The opacity of 0.4 is set on the fill brush alone. The area under the fuel line is
             // translucent, while the green stroke stays fully opaque.
             SolidColorBrush solidColorBrush = new SolidColorBrush();
-            solidColorBrush.Color = Color.FromRgb((byte)55, (byte)189, (byte)99);
-            ((Brush)solidColorBrush).Opacity = 0.4;
-            lineSeries10.Fill = (Brush)solidColorBrush;
+            solidColorBrush.Color = Color.FromRgb(55, 189, 99);
+            solidColorBrush.Opacity = 0.4;
+            lineSeries10.Fill = solidColorBrush;
             LineSeries lineSeries11 = lineSeries9;
             ChartValues<double> chartValues5 = new ChartValues<double>();
             chartValues5.Add(1.4);
@@ -507,7 +507,7 @@ namespace TeamTelemetry_F1
             chartValues5.Add(1.4);
             chartValues5.Add(1.5);
             chartValues5.Add(1.8);
-            lineSeries11.Values = (IChartValues)chartValues5;
+            lineSeries11.Values = chartValues5;
             seriesCollection8.Add(lineSeries9);
             this.SeriesCollectionFuel = seriesCollection7;
             // "0.0#" always shows one decimal and adds a second only when it is non-zero: 1.4
@@ -535,9 +535,9 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection10 = seriesCollection9;
             LineSeries lineSeries12 = new LineSeries();
             lineSeries12.Title = "Rear Left";
-            lineSeries12.Stroke = (Brush)Brushes.Green;
-            lineSeries12.Fill = (Brush)Brushes.Transparent;
-            lineSeries12.PointForeground = (Brush)Brushes.Green;
+            lineSeries12.Stroke = Brushes.Green;
+            lineSeries12.Fill = Brushes.Transparent;
+            lineSeries12.PointForeground = Brushes.Green;
             lineSeries12.StrokeThickness = 2.0;
             LineSeries lineSeries13 = lineSeries12;
             ChartValues<double> chartValues6 = new ChartValues<double>();
@@ -546,14 +546,14 @@ namespace TeamTelemetry_F1
             chartValues6.Add(45.0);
             chartValues6.Add(22.0);
             chartValues6.Add(12.0);
-            lineSeries13.Values = (IChartValues)chartValues6;
+            lineSeries13.Values = chartValues6;
             seriesCollection10.Add(lineSeries12);
             SeriesCollection seriesCollection11 = seriesCollection9;
             LineSeries lineSeries14 = new LineSeries();
             lineSeries14.Title = "Rear Right";
-            lineSeries14.Stroke = (Brush)Brushes.LightGreen;
-            lineSeries14.Fill = (Brush)Brushes.Transparent;
-            lineSeries14.PointForeground = (Brush)Brushes.LightGreen;
+            lineSeries14.Stroke = Brushes.LightGreen;
+            lineSeries14.Fill = Brushes.Transparent;
+            lineSeries14.PointForeground = Brushes.LightGreen;
             lineSeries14.StrokeThickness = 2.0;
             LineSeries lineSeries15 = lineSeries14;
             ChartValues<double> chartValues7 = new ChartValues<double>();
@@ -562,14 +562,14 @@ namespace TeamTelemetry_F1
             chartValues7.Add(13.0);
             chartValues7.Add(24.0);
             chartValues7.Add(26.0);
-            lineSeries15.Values = (IChartValues)chartValues7;
+            lineSeries15.Values = chartValues7;
             seriesCollection11.Add(lineSeries14);
             SeriesCollection seriesCollection12 = seriesCollection9;
             LineSeries lineSeries16 = new LineSeries();
             lineSeries16.Title = "Front Left";
-            lineSeries16.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries16.Fill = (Brush)Brushes.Transparent;
-            lineSeries16.PointForeground = (Brush)Brushes.CornflowerBlue;
+            lineSeries16.Stroke = Brushes.CornflowerBlue;
+            lineSeries16.Fill = Brushes.Transparent;
+            lineSeries16.PointForeground = Brushes.CornflowerBlue;
             lineSeries16.StrokeThickness = 2.0;
             LineSeries lineSeries17 = lineSeries16;
             ChartValues<double> chartValues8 = new ChartValues<double>();
@@ -578,14 +578,14 @@ namespace TeamTelemetry_F1
             chartValues8.Add(43.0);
             chartValues8.Add(44.0);
             chartValues8.Add(26.0);
-            lineSeries17.Values = (IChartValues)chartValues8;
+            lineSeries17.Values = chartValues8;
             seriesCollection12.Add(lineSeries16);
             SeriesCollection seriesCollection13 = seriesCollection9;
             LineSeries lineSeries18 = new LineSeries();
             lineSeries18.Title = "Front Right";
-            lineSeries18.Stroke = (Brush)Brushes.LightBlue;
-            lineSeries18.Fill = (Brush)Brushes.Transparent;
-            lineSeries18.PointForeground = (Brush)Brushes.LightBlue;
+            lineSeries18.Stroke = Brushes.LightBlue;
+            lineSeries18.Fill = Brushes.Transparent;
+            lineSeries18.PointForeground = Brushes.LightBlue;
             lineSeries18.StrokeThickness = 2.0;
             LineSeries lineSeries19 = lineSeries18;
             ChartValues<double> chartValues9 = new ChartValues<double>();
@@ -594,7 +594,7 @@ namespace TeamTelemetry_F1
             chartValues9.Add(33.0);
             chartValues9.Add(14.0);
             chartValues9.Add(6.0);
-            lineSeries19.Values = (IChartValues)chartValues9;
+            lineSeries19.Values = chartValues9;
             seriesCollection13.Add(lineSeries18);
             // Series 4 to 7 repeat the wheel titles and point colours of series 0 to 3. They draw
             // in white at thickness 1 instead of in colour at thickness 2, so series n and series
@@ -602,9 +602,9 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection14 = seriesCollection9;
             LineSeries lineSeries20 = new LineSeries();
             lineSeries20.Title = "Rear Left";
-            lineSeries20.Stroke = (Brush)Brushes.White;
-            lineSeries20.Fill = (Brush)Brushes.Transparent;
-            lineSeries20.PointForeground = (Brush)Brushes.Green;
+            lineSeries20.Stroke = Brushes.White;
+            lineSeries20.Fill = Brushes.Transparent;
+            lineSeries20.PointForeground = Brushes.Green;
             lineSeries20.StrokeThickness = 1.0;
             LineSeries lineSeries21 = lineSeries20;
             ChartValues<double> chartValues10 = new ChartValues<double>();
@@ -613,14 +613,14 @@ namespace TeamTelemetry_F1
             chartValues10.Add(45.0);
             chartValues10.Add(22.0);
             chartValues10.Add(12.0);
-            lineSeries21.Values = (IChartValues)chartValues10;
+            lineSeries21.Values = chartValues10;
             seriesCollection14.Add(lineSeries20);
             SeriesCollection seriesCollection15 = seriesCollection9;
             LineSeries lineSeries22 = new LineSeries();
             lineSeries22.Title = "Rear Right";
-            lineSeries22.Stroke = (Brush)Brushes.White;
-            lineSeries22.Fill = (Brush)Brushes.Transparent;
-            lineSeries22.PointForeground = (Brush)Brushes.LightGreen;
+            lineSeries22.Stroke = Brushes.White;
+            lineSeries22.Fill = Brushes.Transparent;
+            lineSeries22.PointForeground = Brushes.LightGreen;
             lineSeries22.StrokeThickness = 1.0;
             LineSeries lineSeries23 = lineSeries22;
             ChartValues<double> chartValues11 = new ChartValues<double>();
@@ -629,14 +629,14 @@ namespace TeamTelemetry_F1
             chartValues11.Add(13.0);
             chartValues11.Add(24.0);
             chartValues11.Add(26.0);
-            lineSeries23.Values = (IChartValues)chartValues11;
+            lineSeries23.Values = chartValues11;
             seriesCollection15.Add(lineSeries22);
             SeriesCollection seriesCollection16 = seriesCollection9;
             LineSeries lineSeries24 = new LineSeries();
             lineSeries24.Title = "Front Left";
-            lineSeries24.Stroke = (Brush)Brushes.White;
-            lineSeries24.Fill = (Brush)Brushes.Transparent;
-            lineSeries24.PointForeground = (Brush)Brushes.CornflowerBlue;
+            lineSeries24.Stroke = Brushes.White;
+            lineSeries24.Fill = Brushes.Transparent;
+            lineSeries24.PointForeground = Brushes.CornflowerBlue;
             lineSeries24.StrokeThickness = 1.0;
             LineSeries lineSeries25 = lineSeries24;
             ChartValues<double> chartValues12 = new ChartValues<double>();
@@ -645,14 +645,14 @@ namespace TeamTelemetry_F1
             chartValues12.Add(43.0);
             chartValues12.Add(44.0);
             chartValues12.Add(26.0);
-            lineSeries25.Values = (IChartValues)chartValues12;
+            lineSeries25.Values = chartValues12;
             seriesCollection16.Add(lineSeries24);
             SeriesCollection seriesCollection17 = seriesCollection9;
             LineSeries lineSeries26 = new LineSeries();
             lineSeries26.Title = "Front Right";
-            lineSeries26.Stroke = (Brush)Brushes.White;
-            lineSeries26.Fill = (Brush)Brushes.Transparent;
-            lineSeries26.PointForeground = (Brush)Brushes.LightBlue;
+            lineSeries26.Stroke = Brushes.White;
+            lineSeries26.Fill = Brushes.Transparent;
+            lineSeries26.PointForeground = Brushes.LightBlue;
             lineSeries26.StrokeThickness = 1.0;
             LineSeries lineSeries27 = lineSeries26;
             ChartValues<double> chartValues13 = new ChartValues<double>();
@@ -661,7 +661,7 @@ namespace TeamTelemetry_F1
             chartValues13.Add(33.0);
             chartValues13.Add(14.0);
             chartValues13.Add(6.0);
-            lineSeries27.Values = (IChartValues)chartValues13;
+            lineSeries27.Values = chartValues13;
             seriesCollection17.Add(lineSeries26);
             this.SeriesCollectionTelemetry1 = seriesCollection9;
             // The lambda reads zoomWindowX_Start on every call instead of capturing its current
@@ -695,8 +695,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries28 = new LineSeries();
             lineSeries28.Title = "App";
             lineSeries28.ScalesYAt = 0;
-            lineSeries28.Stroke = (Brush)Brushes.Yellow;
-            lineSeries28.Fill = (Brush)Brushes.Transparent;
+            lineSeries28.Stroke = Brushes.Yellow;
+            lineSeries28.Fill = Brushes.Transparent;
             lineSeries28.StrokeThickness = 2.0;
             lineSeries28.PointGeometry = DefaultGeometries.None;
             lineSeries28.PointGeometrySize = 0.0;
@@ -710,14 +710,14 @@ namespace TeamTelemetry_F1
             chartValues14.Add(140.0);
             chartValues14.Add(160.0);
             chartValues14.Add(125.0);
-            lineSeries29.Values = (IChartValues)chartValues14;
+            lineSeries29.Values = chartValues14;
             seriesCollection19.Add(lineSeries28);
             SeriesCollection seriesCollection20 = seriesCollection18;
             LineSeries lineSeries30 = new LineSeries();
             lineSeries30.Title = "Brake";
             lineSeries30.ScalesYAt = 0;
-            lineSeries30.Stroke = (Brush)Brushes.Red;
-            lineSeries30.Fill = (Brush)Brushes.Transparent;
+            lineSeries30.Stroke = Brushes.Red;
+            lineSeries30.Fill = Brushes.Transparent;
             lineSeries30.StrokeThickness = 2.0;
             lineSeries30.PointGeometry = DefaultGeometries.None;
             lineSeries30.PointGeometrySize = 0.0;
@@ -731,14 +731,14 @@ namespace TeamTelemetry_F1
             chartValues15.Add(0.1);
             chartValues15.Add(-0.1);
             chartValues15.Add(0.02);
-            lineSeries31.Values = (IChartValues)chartValues15;
+            lineSeries31.Values = chartValues15;
             seriesCollection20.Add(lineSeries30);
             SeriesCollection seriesCollection21 = seriesCollection18;
             LineSeries lineSeries32 = new LineSeries();
             lineSeries32.Title = "AppC";
             lineSeries32.ScalesYAt = 0;
-            lineSeries32.Stroke = (Brush)Brushes.White;
-            lineSeries32.Fill = (Brush)Brushes.Transparent;
+            lineSeries32.Stroke = Brushes.White;
+            lineSeries32.Fill = Brushes.Transparent;
             lineSeries32.StrokeThickness = 1.0;
             lineSeries32.PointGeometry = DefaultGeometries.None;
             lineSeries32.PointGeometrySize = 0.0;
@@ -752,14 +752,14 @@ namespace TeamTelemetry_F1
             chartValues16.Add(140.0);
             chartValues16.Add(160.0);
             chartValues16.Add(125.0);
-            lineSeries33.Values = (IChartValues)chartValues16;
+            lineSeries33.Values = chartValues16;
             seriesCollection21.Add(lineSeries32);
             SeriesCollection seriesCollection22 = seriesCollection18;
             LineSeries lineSeries34 = new LineSeries();
             lineSeries34.Title = "BrakeC";
             lineSeries34.ScalesYAt = 0;
-            lineSeries34.Stroke = (Brush)Brushes.White;
-            lineSeries34.Fill = (Brush)Brushes.Transparent;
+            lineSeries34.Stroke = Brushes.White;
+            lineSeries34.Fill = Brushes.Transparent;
             lineSeries34.StrokeThickness = 1.0;
             lineSeries34.PointGeometry = DefaultGeometries.None;
             lineSeries34.PointGeometrySize = 0.0;
@@ -773,7 +773,7 @@ namespace TeamTelemetry_F1
             chartValues17.Add(0.1);
             chartValues17.Add(-0.1);
             chartValues17.Add(0.02);
-            lineSeries35.Values = (IChartValues)chartValues17;
+            lineSeries35.Values = chartValues17;
             seriesCollection22.Add(lineSeries34);
             // Telemetry3 is not cleared here. Its four series keep seven placeholder values each
             // until other code replaces them.
@@ -786,66 +786,66 @@ namespace TeamTelemetry_F1
             // fix every point at 4, so a point's weight never changes its drawn size.
             ScatterSeries scatterSeries1 = new ScatterSeries();
             scatterSeries1.Title = "1";
-            scatterSeries1.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries1.Values = new ChartValues<ScatterPoint>();
             scatterSeries1.MinPointShapeDiameter = 4.0;
             scatterSeries1.MaxPointShapeDiameter = 4.0;
-            scatterSeries1.Fill = (Brush)Brushes.CornflowerBlue;
+            scatterSeries1.Fill = Brushes.CornflowerBlue;
             seriesCollection24.Add(scatterSeries1);
             SeriesCollection seriesCollection25 = seriesCollection23;
             ScatterSeries scatterSeries2 = new ScatterSeries();
             scatterSeries2.Title = "2";
-            scatterSeries2.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries2.Values = new ChartValues<ScatterPoint>();
             scatterSeries2.MinPointShapeDiameter = 4.0;
             scatterSeries2.MaxPointShapeDiameter = 4.0;
-            scatterSeries2.Fill = (Brush)Brushes.LightBlue;
+            scatterSeries2.Fill = Brushes.LightBlue;
             seriesCollection25.Add(scatterSeries2);
             SeriesCollection seriesCollection26 = seriesCollection23;
             ScatterSeries scatterSeries3 = new ScatterSeries();
             scatterSeries3.Title = "3";
-            scatterSeries3.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries3.Values = new ChartValues<ScatterPoint>();
             scatterSeries3.MinPointShapeDiameter = 4.0;
             scatterSeries3.MaxPointShapeDiameter = 4.0;
-            scatterSeries3.Fill = (Brush)Brushes.Green;
+            scatterSeries3.Fill = Brushes.Green;
             seriesCollection26.Add(scatterSeries3);
             SeriesCollection seriesCollection27 = seriesCollection23;
             ScatterSeries scatterSeries4 = new ScatterSeries();
             scatterSeries4.Title = "4";
-            scatterSeries4.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries4.Values = new ChartValues<ScatterPoint>();
             scatterSeries4.MinPointShapeDiameter = 4.0;
             scatterSeries4.MaxPointShapeDiameter = 4.0;
-            scatterSeries4.Fill = (Brush)Brushes.LightGreen;
+            scatterSeries4.Fill = Brushes.LightGreen;
             seriesCollection27.Add(scatterSeries4);
             SeriesCollection seriesCollection28 = seriesCollection23;
             ScatterSeries scatterSeries5 = new ScatterSeries();
             scatterSeries5.Title = "5";
-            scatterSeries5.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries5.Values = new ChartValues<ScatterPoint>();
             scatterSeries5.MinPointShapeDiameter = 4.0;
             scatterSeries5.MaxPointShapeDiameter = 4.0;
-            scatterSeries5.Fill = (Brush)Brushes.Yellow;
+            scatterSeries5.Fill = Brushes.Yellow;
             seriesCollection28.Add(scatterSeries5);
             SeriesCollection seriesCollection29 = seriesCollection23;
             ScatterSeries scatterSeries6 = new ScatterSeries();
             scatterSeries6.Title = "6";
-            scatterSeries6.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries6.Values = new ChartValues<ScatterPoint>();
             scatterSeries6.MinPointShapeDiameter = 4.0;
             scatterSeries6.MaxPointShapeDiameter = 4.0;
-            scatterSeries6.Fill = (Brush)Brushes.Orange;
+            scatterSeries6.Fill = Brushes.Orange;
             seriesCollection29.Add(scatterSeries6);
             SeriesCollection seriesCollection30 = seriesCollection23;
             ScatterSeries scatterSeries7 = new ScatterSeries();
             scatterSeries7.Title = "7";
-            scatterSeries7.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries7.Values = new ChartValues<ScatterPoint>();
             scatterSeries7.MinPointShapeDiameter = 4.0;
             scatterSeries7.MaxPointShapeDiameter = 4.0;
-            scatterSeries7.Fill = (Brush)Brushes.OrangeRed;
+            scatterSeries7.Fill = Brushes.OrangeRed;
             seriesCollection30.Add(scatterSeries7);
             SeriesCollection seriesCollection31 = seriesCollection23;
             ScatterSeries scatterSeries8 = new ScatterSeries();
             scatterSeries8.Title = "8";
-            scatterSeries8.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries8.Values = new ChartValues<ScatterPoint>();
             scatterSeries8.MinPointShapeDiameter = 4.0;
             scatterSeries8.MaxPointShapeDiameter = 4.0;
-            scatterSeries8.Fill = (Brush)Brushes.Red;
+            scatterSeries8.Fill = Brushes.Red;
             seriesCollection31.Add(scatterSeries8);
             this.SeriesCollectionTelemetryEPMGear = seriesCollection23;
             this.myTelemetryEPMGear.DisableAnimations = true;
@@ -856,9 +856,9 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection33 = seriesCollection32;
             LineSeries lineSeries36 = new LineSeries();
             lineSeries36.Title = "Front Left";
-            lineSeries36.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries36.Fill = (Brush)Brushes.Transparent;
-            lineSeries36.PointForeground = (Brush)Brushes.CornflowerBlue;
+            lineSeries36.Stroke = Brushes.CornflowerBlue;
+            lineSeries36.Fill = Brushes.Transparent;
+            lineSeries36.PointForeground = Brushes.CornflowerBlue;
             lineSeries36.StrokeThickness = 2.0;
             LineSeries lineSeries37 = lineSeries36;
             ChartValues<double> chartValues18 = new ChartValues<double>();
@@ -867,14 +867,14 @@ namespace TeamTelemetry_F1
             chartValues18.Add(43.0);
             chartValues18.Add(44.0);
             chartValues18.Add(26.0);
-            lineSeries37.Values = (IChartValues)chartValues18;
+            lineSeries37.Values = chartValues18;
             seriesCollection33.Add(lineSeries36);
             SeriesCollection seriesCollection34 = seriesCollection32;
             LineSeries lineSeries38 = new LineSeries();
             lineSeries38.Title = "Front Right";
-            lineSeries38.Stroke = (Brush)Brushes.LightBlue;
-            lineSeries38.Fill = (Brush)Brushes.Transparent;
-            lineSeries38.PointForeground = (Brush)Brushes.LightBlue;
+            lineSeries38.Stroke = Brushes.LightBlue;
+            lineSeries38.Fill = Brushes.Transparent;
+            lineSeries38.PointForeground = Brushes.LightBlue;
             lineSeries38.StrokeThickness = 2.0;
             LineSeries lineSeries39 = lineSeries38;
             ChartValues<double> chartValues19 = new ChartValues<double>();
@@ -883,14 +883,14 @@ namespace TeamTelemetry_F1
             chartValues19.Add(33.0);
             chartValues19.Add(14.0);
             chartValues19.Add(6.0);
-            lineSeries39.Values = (IChartValues)chartValues19;
+            lineSeries39.Values = chartValues19;
             seriesCollection34.Add(lineSeries38);
             SeriesCollection seriesCollection35 = seriesCollection32;
             LineSeries lineSeries40 = new LineSeries();
             lineSeries40.Title = "Rear Left";
-            lineSeries40.Stroke = (Brush)Brushes.Green;
-            lineSeries40.Fill = (Brush)Brushes.Transparent;
-            lineSeries40.PointForeground = (Brush)Brushes.Green;
+            lineSeries40.Stroke = Brushes.Green;
+            lineSeries40.Fill = Brushes.Transparent;
+            lineSeries40.PointForeground = Brushes.Green;
             lineSeries40.StrokeThickness = 2.0;
             LineSeries lineSeries41 = lineSeries40;
             ChartValues<double> chartValues20 = new ChartValues<double>();
@@ -899,14 +899,14 @@ namespace TeamTelemetry_F1
             chartValues20.Add(45.0);
             chartValues20.Add(22.0);
             chartValues20.Add(12.0);
-            lineSeries41.Values = (IChartValues)chartValues20;
+            lineSeries41.Values = chartValues20;
             seriesCollection35.Add(lineSeries40);
             SeriesCollection seriesCollection36 = seriesCollection32;
             LineSeries lineSeries42 = new LineSeries();
             lineSeries42.Title = "Rear Right";
-            lineSeries42.Stroke = (Brush)Brushes.LightGreen;
-            lineSeries42.Fill = (Brush)Brushes.Transparent;
-            lineSeries42.PointForeground = (Brush)Brushes.LightGreen;
+            lineSeries42.Stroke = Brushes.LightGreen;
+            lineSeries42.Fill = Brushes.Transparent;
+            lineSeries42.PointForeground = Brushes.LightGreen;
             lineSeries42.StrokeThickness = 2.0;
             LineSeries lineSeries43 = lineSeries42;
             ChartValues<double> chartValues21 = new ChartValues<double>();
@@ -915,11 +915,11 @@ namespace TeamTelemetry_F1
             chartValues21.Add(13.0);
             chartValues21.Add(24.0);
             chartValues21.Add(26.0);
-            lineSeries43.Values = (IChartValues)chartValues21;
+            lineSeries43.Values = chartValues21;
             seriesCollection36.Add(lineSeries42);
             this.SeriesCollectionTyreTemp = seriesCollection32;
             this.myChartTyreTemp.DisableAnimations = true;
-            ((Control)this.myChartTyreTemp.DataTooltip).Background = (Brush)Brushes.Black;
+            ((Control)this.myChartTyreTemp.DataTooltip).Background = Brushes.Black;
             ((UIElement)this.myChartTyreTemp.DataTooltip).Opacity = 0.9;
             if (((ICollection)((LineSeries)this.SeriesCollectionTyreTemp[0]).Values).Count > 0)
                 ((IList)((LineSeries)this.SeriesCollectionTyreTemp[0]).Values).Clear();
@@ -936,9 +936,9 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection38 = seriesCollection37;
             LineSeries lineSeries44 = new LineSeries();
             lineSeries44.Title = "Hard";
-            lineSeries44.Stroke = (Brush)Brushes.White;
-            lineSeries44.Fill = (Brush)Brushes.Transparent;
-            lineSeries44.PointForeground = (Brush)Brushes.White;
+            lineSeries44.Stroke = Brushes.White;
+            lineSeries44.Fill = Brushes.Transparent;
+            lineSeries44.PointForeground = Brushes.White;
             lineSeries44.StrokeThickness = 2.0;
             LineSeries lineSeries45 = lineSeries44;
             ChartValues<double> chartValues22 = new ChartValues<double>();
@@ -947,14 +947,14 @@ namespace TeamTelemetry_F1
             chartValues22.Add(45.0);
             chartValues22.Add(22.0);
             chartValues22.Add(12.0);
-            lineSeries45.Values = (IChartValues)chartValues22;
+            lineSeries45.Values = chartValues22;
             seriesCollection38.Add(lineSeries44);
             SeriesCollection seriesCollection39 = seriesCollection37;
             LineSeries lineSeries46 = new LineSeries();
             lineSeries46.Title = "Medium";
-            lineSeries46.Stroke = (Brush)Brushes.Yellow;
-            lineSeries46.Fill = (Brush)Brushes.Transparent;
-            lineSeries46.PointForeground = (Brush)Brushes.Yellow;
+            lineSeries46.Stroke = Brushes.Yellow;
+            lineSeries46.Fill = Brushes.Transparent;
+            lineSeries46.PointForeground = Brushes.Yellow;
             lineSeries46.StrokeThickness = 3.0;
             LineSeries lineSeries47 = lineSeries46;
             ChartValues<double> chartValues23 = new ChartValues<double>();
@@ -963,14 +963,14 @@ namespace TeamTelemetry_F1
             chartValues23.Add(13.0);
             chartValues23.Add(24.0);
             chartValues23.Add(26.0);
-            lineSeries47.Values = (IChartValues)chartValues23;
+            lineSeries47.Values = chartValues23;
             seriesCollection39.Add(lineSeries46);
             SeriesCollection seriesCollection40 = seriesCollection37;
             LineSeries lineSeries48 = new LineSeries();
             lineSeries48.Title = "Soft";
-            lineSeries48.Stroke = (Brush)Brushes.Red;
-            lineSeries48.PointForeground = (Brush)Brushes.Red;
-            lineSeries48.Fill = (Brush)Brushes.Transparent;
+            lineSeries48.Stroke = Brushes.Red;
+            lineSeries48.PointForeground = Brushes.Red;
+            lineSeries48.Fill = Brushes.Transparent;
             LineSeries lineSeries49 = lineSeries48;
             ChartValues<double> chartValues24 = new ChartValues<double>();
             chartValues24.Add(6.0);
@@ -978,14 +978,14 @@ namespace TeamTelemetry_F1
             chartValues24.Add(43.0);
             chartValues24.Add(44.0);
             chartValues24.Add(26.0);
-            lineSeries49.Values = (IChartValues)chartValues24;
+            lineSeries49.Values = chartValues24;
             seriesCollection40.Add(lineSeries48);
             SeriesCollection seriesCollection41 = seriesCollection37;
             LineSeries lineSeries50 = new LineSeries();
             lineSeries50.Title = "SuperSoft";
-            lineSeries50.Stroke = (Brush)Brushes.Purple;
-            lineSeries50.PointForeground = (Brush)Brushes.Purple;
-            lineSeries50.Fill = (Brush)Brushes.Transparent;
+            lineSeries50.Stroke = Brushes.Purple;
+            lineSeries50.PointForeground = Brushes.Purple;
+            lineSeries50.Fill = Brushes.Transparent;
             LineSeries lineSeries51 = lineSeries50;
             ChartValues<double> chartValues25 = new ChartValues<double>();
             chartValues25.Add(6.0);
@@ -993,14 +993,14 @@ namespace TeamTelemetry_F1
             chartValues25.Add(43.0);
             chartValues25.Add(44.0);
             chartValues25.Add(26.0);
-            lineSeries51.Values = (IChartValues)chartValues25;
+            lineSeries51.Values = chartValues25;
             seriesCollection41.Add(lineSeries50);
             SeriesCollection seriesCollection42 = seriesCollection37;
             LineSeries lineSeries52 = new LineSeries();
             lineSeries52.Title = "Inter";
             lineSeries52.Stroke= new SolidColorBrush(System.Windows.Media.Color.FromArgb(0xFF, 0x82, 0xBC, 0x5D));
             lineSeries52.PointForeground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0xFF, 0x82, 0xBC, 0x5D));
-            lineSeries52.Fill = (Brush)Brushes.Transparent;
+            lineSeries52.Fill = Brushes.Transparent;
             LineSeries lineSeries53 = lineSeries52;
             ChartValues<double> chartValues26 = new ChartValues<double>();
             chartValues26.Add(6.0);
@@ -1008,14 +1008,14 @@ namespace TeamTelemetry_F1
             chartValues26.Add(43.0);
             chartValues26.Add(44.0);
             chartValues26.Add(26.0);
-            lineSeries53.Values = (IChartValues)chartValues26;
+            lineSeries53.Values = chartValues26;
             seriesCollection42.Add(lineSeries52);
             SeriesCollection seriesCollection43 = seriesCollection37;
             LineSeries lineSeries54 = new LineSeries();
             lineSeries54.Title = "Wet";
             lineSeries54.Stroke= new SolidColorBrush(System.Windows.Media.Color.FromArgb(0xFF, 0x11, 0x93, 0xFF));
             lineSeries54.PointForeground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0xFF, 0x11, 0x93, 0xFF));
-            lineSeries54.Fill = (Brush)Brushes.Transparent;
+            lineSeries54.Fill = Brushes.Transparent;
             LineSeries lineSeries55 = lineSeries54;
             ChartValues<double> chartValues27 = new ChartValues<double>();
             chartValues27.Add(6.0);
@@ -1023,11 +1023,11 @@ namespace TeamTelemetry_F1
             chartValues27.Add(43.0);
             chartValues27.Add(44.0);
             chartValues27.Add(26.0);
-            lineSeries55.Values = (IChartValues)chartValues27;
+            lineSeries55.Values = chartValues27;
             seriesCollection43.Add(lineSeries54);
             this.SeriesCollectionTyreWear = seriesCollection37;
             this.myChartTyreWear.DisableAnimations = true;
-            ((Control)this.myChartTyreWear.DataTooltip).Background = (Brush)Brushes.Black;
+            ((Control)this.myChartTyreWear.DataTooltip).Background = Brushes.Black;
             ((UIElement)this.myChartTyreWear.DataTooltip).Opacity = 0.9;
             // All six compound series are cleared, indices 0 to 5, matching the six Adds above. A
             // seventh compound would need its own clear here.
@@ -1049,9 +1049,9 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection45 = seriesCollection44;
             LineSeries lineSeries56 = new LineSeries();
             lineSeries56.Title = "Rival";
-            lineSeries56.Stroke = (Brush)Brushes.Orange;
-            lineSeries56.Fill = (Brush)Brushes.Transparent;
-            lineSeries56.PointForeground = (Brush)Brushes.White;
+            lineSeries56.Stroke = Brushes.Orange;
+            lineSeries56.Fill = Brushes.Transparent;
+            lineSeries56.PointForeground = Brushes.White;
             lineSeries56.StrokeThickness = 2.0;
             LineSeries lineSeries57 = lineSeries56;
             ChartValues<double> chartValues28 = new ChartValues<double>();
@@ -1060,14 +1060,14 @@ namespace TeamTelemetry_F1
             chartValues28.Add(45.0);
             chartValues28.Add(22.0);
             chartValues28.Add(12.0);
-            lineSeries57.Values = (IChartValues)chartValues28;
+            lineSeries57.Values = chartValues28;
             seriesCollection45.Add(lineSeries56);
             SeriesCollection seriesCollection46 = seriesCollection44;
             LineSeries lineSeries58 = new LineSeries();
             lineSeries58.Title = "Personal";
-            lineSeries58.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries58.Fill = (Brush)Brushes.Transparent;
-            lineSeries58.PointForeground = (Brush)Brushes.White;
+            lineSeries58.Stroke = Brushes.CornflowerBlue;
+            lineSeries58.Fill = Brushes.Transparent;
+            lineSeries58.PointForeground = Brushes.White;
             lineSeries58.StrokeThickness = 2.0;
             LineSeries lineSeries59 = lineSeries58;
             ChartValues<double> chartValues29 = new ChartValues<double>();
@@ -1076,7 +1076,7 @@ namespace TeamTelemetry_F1
             chartValues29.Add(13.0);
             chartValues29.Add(24.0);
             chartValues29.Add(26.0);
-            lineSeries59.Values = (IChartValues)chartValues29;
+            lineSeries59.Values = chartValues29;
             seriesCollection46.Add(lineSeries58);
             this.SeriesCollectionRivalLapTimes = seriesCollection44;
             // Lap-time axis labels come from MainWindow.timeFormat, so this chart follows the same
@@ -1085,7 +1085,7 @@ namespace TeamTelemetry_F1
             // Same shift as XFormatterLap: position 0 is labelled "1".
             this.XFormatterLapTimes = (Func<double, string>)(value => (value + 1.0).ToString("0"));
             this.myChartRivalLapTime.DisableAnimations = true;
-            ((Control)this.myChartRivalLapTime.DataTooltip).Background = (Brush)Brushes.Black;
+            ((Control)this.myChartRivalLapTime.DataTooltip).Background = Brushes.Black;
             ((UIElement)this.myChartRivalLapTime.DataTooltip).Opacity = 0.9;
             // There are four separate histogram collections, one per wheel, each with a single
             // ColumnSeries. Their colours match the wheel colours of the tyre temperature chart:
@@ -1095,7 +1095,7 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection48 = seriesCollection47;
             ColumnSeries columnSeries1 = new ColumnSeries();
             columnSeries1.Title = "FL";
-            columnSeries1.Fill = (Brush)Brushes.CornflowerBlue;
+            columnSeries1.Fill = Brushes.CornflowerBlue;
             ColumnSeries columnSeries2 = columnSeries1;
             ChartValues<double> chartValues30 = new ChartValues<double>();
             chartValues30.Add(10.0);
@@ -1107,7 +1107,7 @@ namespace TeamTelemetry_F1
             chartValues30.Add(40.0);
             chartValues30.Add(8.0);
             chartValues30.Add(5.0);
-            columnSeries2.Values = (IChartValues)chartValues30;
+            columnSeries2.Values = chartValues30;
             seriesCollection48.Add(columnSeries1);
             // Each histogram is stored in its own property, so every wheel gets its own chart.
             this.SeriesCollectionHistogramFL = seriesCollection47;
@@ -1115,7 +1115,7 @@ namespace TeamTelemetry_F1
             SeriesCollection seriesCollection50 = seriesCollection49;
             ColumnSeries columnSeries3 = new ColumnSeries();
             columnSeries3.Title = "FR";
-            columnSeries3.Fill = (Brush)Brushes.LightBlue;
+            columnSeries3.Fill = Brushes.LightBlue;
             ColumnSeries columnSeries4 = columnSeries3;
             ChartValues<double> chartValues31 = new ChartValues<double>();
             chartValues31.Add(10.0);
@@ -1127,14 +1127,14 @@ namespace TeamTelemetry_F1
             chartValues31.Add(40.0);
             chartValues31.Add(8.0);
             chartValues31.Add(5.0);
-            columnSeries4.Values = (IChartValues)chartValues31;
+            columnSeries4.Values = chartValues31;
             seriesCollection50.Add(columnSeries3);
             this.SeriesCollectionHistogramFR = seriesCollection49;
             SeriesCollection seriesCollection51 = new SeriesCollection();
             SeriesCollection seriesCollection52 = seriesCollection51;
             ColumnSeries columnSeries5 = new ColumnSeries();
             columnSeries5.Title = "RL";
-            columnSeries5.Fill = (Brush)Brushes.Green;
+            columnSeries5.Fill = Brushes.Green;
             ColumnSeries columnSeries6 = columnSeries5;
             ChartValues<double> chartValues32 = new ChartValues<double>();
             chartValues32.Add(10.0);
@@ -1146,14 +1146,14 @@ namespace TeamTelemetry_F1
             chartValues32.Add(40.0);
             chartValues32.Add(8.0);
             chartValues32.Add(5.0);
-            columnSeries6.Values = (IChartValues)chartValues32;
+            columnSeries6.Values = chartValues32;
             seriesCollection52.Add(columnSeries5);
             this.SeriesCollectionHistogramRL = seriesCollection51;
             SeriesCollection seriesCollection53 = new SeriesCollection();
             SeriesCollection seriesCollection54 = seriesCollection53;
             ColumnSeries columnSeries7 = new ColumnSeries();
             columnSeries7.Title = "RR";
-            columnSeries7.Fill = (Brush)Brushes.LightGreen;
+            columnSeries7.Fill = Brushes.LightGreen;
             ColumnSeries columnSeries8 = columnSeries7;
             ChartValues<double> chartValues33 = new ChartValues<double>();
             chartValues33.Add(10.0);
@@ -1165,7 +1165,7 @@ namespace TeamTelemetry_F1
             chartValues33.Add(40.0);
             chartValues33.Add(8.0);
             chartValues33.Add(5.0);
-            columnSeries8.Values = (IChartValues)chartValues33;
+            columnSeries8.Values = chartValues33;
             seriesCollection54.Add(columnSeries7);
             this.SeriesCollectionHistogramRR = seriesCollection53;
             // Category labels attach to columns by position: the first column reads "0", the
@@ -1192,8 +1192,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries60 = new LineSeries();
             lineSeries60.Title = "Rival";
             lineSeries60.ScalesYAt = 0;
-            lineSeries60.Stroke = (Brush)Brushes.Yellow;
-            lineSeries60.Fill = (Brush)Brushes.Transparent;
+            lineSeries60.Stroke = Brushes.Yellow;
+            lineSeries60.Fill = Brushes.Transparent;
             lineSeries60.StrokeThickness = 1.0;
             lineSeries60.PointGeometry = DefaultGeometries.None;
             lineSeries60.PointGeometrySize = 0.0;
@@ -1207,14 +1207,14 @@ namespace TeamTelemetry_F1
             chartValues34.Add(140.0);
             chartValues34.Add(160.0);
             chartValues34.Add(125.0);
-            lineSeries61.Values = (IChartValues)chartValues34;
+            lineSeries61.Values = chartValues34;
             seriesCollection56.Add(lineSeries60);
             SeriesCollection seriesCollection57 = seriesCollection55;
             LineSeries lineSeries62 = new LineSeries();
             lineSeries62.Title = "Personal";
             lineSeries62.ScalesYAt = 0;
-            lineSeries62.Stroke = (Brush)Brushes.LightBlue;
-            lineSeries62.Fill = (Brush)Brushes.Transparent;
+            lineSeries62.Stroke = Brushes.LightBlue;
+            lineSeries62.Fill = Brushes.Transparent;
             lineSeries62.StrokeThickness = 1.0;
             lineSeries62.PointGeometry = DefaultGeometries.None;
             lineSeries62.PointGeometrySize = 0.0;
@@ -1228,7 +1228,7 @@ namespace TeamTelemetry_F1
             chartValues35.Add(40.0);
             chartValues35.Add(60.0);
             chartValues35.Add(25.0);
-            lineSeries63.Values = (IChartValues)chartValues35;
+            lineSeries63.Values = chartValues35;
             seriesCollection57.Add(lineSeries62);
             // Rival at index 0 and Personal at index 1 are cleared below, so the comparison chart
             // starts empty.
@@ -1246,8 +1246,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries64 = new LineSeries();
             lineSeries64.Title = "ICE Wear";
             lineSeries64.ScalesYAt = 0;
-            lineSeries64.Stroke = (Brush)Brushes.DarkOrange;
-            lineSeries64.Fill = (Brush)Brushes.Transparent;
+            lineSeries64.Stroke = Brushes.DarkOrange;
+            lineSeries64.Fill = Brushes.Transparent;
             lineSeries64.StrokeThickness = 3.0;
             lineSeries64.PointGeometry = DefaultGeometries.None;
             lineSeries64.PointGeometrySize = 0.0;
@@ -1261,19 +1261,19 @@ namespace TeamTelemetry_F1
             chartValues36.Add(140.0);
             chartValues36.Add(160.0);
             chartValues36.Add(125.0);
-            lineSeries65.Values = (IChartValues)chartValues36;
+            lineSeries65.Values = chartValues36;
             seriesCollection59.Add(lineSeries64);
             SeriesCollection seriesCollection60 = seriesCollection58;
             LineSeries lineSeries66 = new LineSeries();
             lineSeries66.Title = "MGU-K Wear";
             lineSeries66.ScalesYAt = 0;
-            lineSeries66.Stroke = (Brush)Brushes.Red;
-            lineSeries66.Fill = (Brush)Brushes.Transparent;
+            lineSeries66.Stroke = Brushes.Red;
+            lineSeries66.Fill = Brushes.Transparent;
             lineSeries66.StrokeThickness = 3.0;
             lineSeries66.PointGeometry = DefaultGeometries.None;
             lineSeries66.PointGeometrySize = 0.0;
             lineSeries66.LineSmoothness = 0.0;
-            ((FrameworkElement)lineSeries66).ToolTip = (object)"{0} Value: {1:N2}";
+            ((FrameworkElement)lineSeries66).ToolTip = "{0} Value: {1:N2}";
             LineSeries lineSeries67 = lineSeries66;
             ChartValues<double> chartValues37 = new ChartValues<double>();
             chartValues37.Add(800.0);
@@ -1283,14 +1283,14 @@ namespace TeamTelemetry_F1
             chartValues37.Add(140.0);
             chartValues37.Add(1600.0);
             chartValues37.Add(125.0);
-            lineSeries67.Values = (IChartValues)chartValues37;
+            lineSeries67.Values = chartValues37;
             seriesCollection60.Add(lineSeries66);
             SeriesCollection seriesCollection61 = seriesCollection58;
             LineSeries lineSeries68 = new LineSeries();
             lineSeries68.Title = "MGU-H Wear";
             lineSeries68.ScalesYAt = 0;
-            lineSeries68.Stroke = (Brush)Brushes.Yellow;
-            lineSeries68.Fill = (Brush)Brushes.Transparent;
+            lineSeries68.Stroke = Brushes.Yellow;
+            lineSeries68.Fill = Brushes.Transparent;
             lineSeries68.StrokeThickness = 3.0;
             lineSeries68.PointGeometry = DefaultGeometries.None;
             lineSeries68.PointGeometrySize = 0.0;
@@ -1304,14 +1304,14 @@ namespace TeamTelemetry_F1
             chartValues38.Add(140.0);
             chartValues38.Add(160.0);
             chartValues38.Add(125.0);
-            lineSeries69.Values = (IChartValues)chartValues38;
+            lineSeries69.Values = chartValues38;
             seriesCollection61.Add(lineSeries68);
             SeriesCollection seriesCollection62 = seriesCollection58;
             LineSeries lineSeries70 = new LineSeries();
             lineSeries70.Title = "ES Wear";
             lineSeries70.ScalesYAt = 0;
-            lineSeries70.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries70.Fill = (Brush)Brushes.Transparent;
+            lineSeries70.Stroke = Brushes.CornflowerBlue;
+            lineSeries70.Fill = Brushes.Transparent;
             lineSeries70.StrokeThickness = 3.0;
             lineSeries70.PointGeometry = DefaultGeometries.None;
             lineSeries70.PointGeometrySize = 0.0;
@@ -1325,14 +1325,14 @@ namespace TeamTelemetry_F1
             chartValues39.Add(140.0);
             chartValues39.Add(1600.0);
             chartValues39.Add(125.0);
-            lineSeries71.Values = (IChartValues)chartValues39;
+            lineSeries71.Values = chartValues39;
             seriesCollection62.Add(lineSeries70);
             SeriesCollection seriesCollection63 = seriesCollection58;
             LineSeries lineSeries72 = new LineSeries();
             lineSeries72.Title = "TC Wear";
             lineSeries72.ScalesYAt = 0;
-            lineSeries72.Stroke = (Brush)Brushes.LightGreen;
-            lineSeries72.Fill = (Brush)Brushes.Transparent;
+            lineSeries72.Stroke = Brushes.LightGreen;
+            lineSeries72.Fill = Brushes.Transparent;
             lineSeries72.StrokeThickness = 3.0;
             lineSeries72.PointGeometry = DefaultGeometries.None;
             lineSeries72.PointGeometrySize = 0.0;
@@ -1346,14 +1346,14 @@ namespace TeamTelemetry_F1
             chartValues40.Add(140.0);
             chartValues40.Add(160.0);
             chartValues40.Add(125.0);
-            lineSeries73.Values = (IChartValues)chartValues40;
+            lineSeries73.Values = chartValues40;
             seriesCollection63.Add(lineSeries72);
             SeriesCollection seriesCollection64 = seriesCollection58;
             LineSeries lineSeries74 = new LineSeries();
             lineSeries74.Title = "ES Wear";
             lineSeries74.ScalesYAt = 0;
-            lineSeries74.Stroke = (Brush)Brushes.Pink;
-            lineSeries74.Fill = (Brush)Brushes.Transparent;
+            lineSeries74.Stroke = Brushes.Pink;
+            lineSeries74.Fill = Brushes.Transparent;
             lineSeries74.StrokeThickness = 3.0;
             lineSeries74.PointGeometry = DefaultGeometries.None;
             lineSeries74.PointGeometrySize = 0.0;
@@ -1367,14 +1367,14 @@ namespace TeamTelemetry_F1
             chartValues41.Add(140.0);
             chartValues41.Add(160.0);
             chartValues41.Add(425.0);
-            lineSeries75.Values = (IChartValues)chartValues41;
+            lineSeries75.Values = chartValues41;
             seriesCollection64.Add(lineSeries74);
             SeriesCollection seriesCollection65 = seriesCollection58;
             LineSeries lineSeries76 = new LineSeries();
             lineSeries76.Title = "GBX Wear";
             lineSeries76.ScalesYAt = 0;
-            lineSeries76.Stroke = (Brush)Brushes.Purple;
-            lineSeries76.Fill = (Brush)Brushes.Transparent;
+            lineSeries76.Stroke = Brushes.Purple;
+            lineSeries76.Fill = Brushes.Transparent;
             lineSeries76.StrokeThickness = 3.0;
             lineSeries76.PointGeometry = DefaultGeometries.None;
             lineSeries76.PointGeometrySize = 0.0;
@@ -1388,12 +1388,12 @@ namespace TeamTelemetry_F1
             chartValues42.Add(140.0);
             chartValues42.Add(160.0);
             chartValues42.Add(425.0);
-            lineSeries77.Values = (IChartValues)chartValues42;
+            lineSeries77.Values = chartValues42;
             seriesCollection65.Add(lineSeries76);
             this.SeriesCollectionCareerHistory = seriesCollection58;
             // Unlike the other charts set up here, career history keeps its animations on.
             this.chart_CareerHistory.DisableAnimations = false;
-            ((Control)this.chart_CareerHistory.DataTooltip).Background = (Brush)Brushes.Black;
+            ((Control)this.chart_CareerHistory.DataTooltip).Background = Brushes.Black;
             ((UIElement)this.chart_CareerHistory.DataTooltip).Opacity = 0.9;
             // Track temperature sits at index 0 and air temperature at index 1. Diamond markers of
             // size 6 with LineSmoothness 1 draw curved lines through visibly marked forecast
@@ -1403,8 +1403,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries78 = new LineSeries();
             lineSeries78.Title = "Track Temperature";
             lineSeries78.ScalesYAt = 0;
-            lineSeries78.Stroke = (Brush)Brushes.Orange;
-            lineSeries78.Fill = (Brush)Brushes.Transparent;
+            lineSeries78.Stroke = Brushes.Orange;
+            lineSeries78.Fill = Brushes.Transparent;
             lineSeries78.StrokeThickness = 3.0;
             lineSeries78.PointGeometry = DefaultGeometries.Diamond;
             // Diamond markers at 6 show each forecast point, and LineSmoothness 1 draws the curve
@@ -1422,14 +1422,14 @@ namespace TeamTelemetry_F1
             chartValues43.Add(39.0);
             chartValues43.Add(35.0);
             chartValues43.Add(34.0);
-            lineSeries79.Values = (IChartValues)chartValues43;
+            lineSeries79.Values = chartValues43;
             seriesCollection67.Add(lineSeries78);
             SeriesCollection seriesCollection68 = seriesCollection66;
             LineSeries lineSeries80 = new LineSeries();
             lineSeries80.Title = "Air Temperature";
             lineSeries80.ScalesYAt = 0;
-            lineSeries80.Stroke = (Brush)Brushes.Yellow;
-            lineSeries80.Fill = (Brush)Brushes.Transparent;
+            lineSeries80.Stroke = Brushes.Yellow;
+            lineSeries80.Fill = Brushes.Transparent;
             lineSeries80.StrokeThickness = 3.0;
             lineSeries80.PointGeometry = DefaultGeometries.Diamond;
             lineSeries80.PointGeometrySize = 6.0;
@@ -1445,7 +1445,7 @@ namespace TeamTelemetry_F1
             chartValues44.Add(29.0);
             chartValues44.Add(28.0);
             chartValues44.Add(27.0);
-            lineSeries81.Values = (IChartValues)chartValues44;
+            lineSeries81.Values = chartValues44;
             seriesCollection68.Add(lineSeries80);
             this.SeriesCollectionRacePrepWeatherInfo1 = seriesCollection66;
             // Rain gets its own collection with a single series at index 0, so it is cleared
@@ -1455,8 +1455,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries82 = new LineSeries();
             lineSeries82.Title = "Rain";
             lineSeries82.ScalesYAt = 0;
-            lineSeries82.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries82.Fill = (Brush)Brushes.Transparent;
+            lineSeries82.Stroke = Brushes.CornflowerBlue;
+            lineSeries82.Fill = Brushes.Transparent;
             lineSeries82.StrokeThickness = 3.0;
             lineSeries82.PointGeometry = DefaultGeometries.Circle;
             lineSeries82.PointGeometrySize = 6.0;
@@ -1472,7 +1472,7 @@ namespace TeamTelemetry_F1
             chartValues45.Add(15.0);
             chartValues45.Add(20.0);
             chartValues45.Add(15.0);
-            lineSeries83.Values = (IChartValues)chartValues45;
+            lineSeries83.Values = chartValues45;
             seriesCollection70.Add(lineSeries82);
             this.SeriesCollectionRacePrepWeatherInfo2 = seriesCollection69;
             // This second set mirrors the first weather collection, with track at 0 and air at 1.
@@ -1482,8 +1482,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries84 = new LineSeries();
             lineSeries84.Title = "Track Temperature";
             lineSeries84.ScalesYAt = 0;
-            lineSeries84.Stroke = (Brush)Brushes.Orange;
-            lineSeries84.Fill = (Brush)Brushes.Transparent;
+            lineSeries84.Stroke = Brushes.Orange;
+            lineSeries84.Fill = Brushes.Transparent;
             lineSeries84.StrokeThickness = 3.0;
             lineSeries84.PointGeometry = DefaultGeometries.Diamond;
             lineSeries84.PointGeometrySize = 6.0;
@@ -1499,14 +1499,14 @@ namespace TeamTelemetry_F1
             chartValues46.Add(39.0);
             chartValues46.Add(35.0);
             chartValues46.Add(34.0);
-            lineSeries85.Values = (IChartValues)chartValues46;
+            lineSeries85.Values = chartValues46;
             seriesCollection72.Add(lineSeries84);
             SeriesCollection seriesCollection73 = seriesCollection71;
             LineSeries lineSeries86 = new LineSeries();
             lineSeries86.Title = "Air Temperature";
             lineSeries86.ScalesYAt = 0;
-            lineSeries86.Stroke = (Brush)Brushes.Yellow;
-            lineSeries86.Fill = (Brush)Brushes.Transparent;
+            lineSeries86.Stroke = Brushes.Yellow;
+            lineSeries86.Fill = Brushes.Transparent;
             lineSeries86.StrokeThickness = 3.0;
             lineSeries86.PointGeometry = DefaultGeometries.Diamond;
             lineSeries86.PointGeometrySize = 6.0;
@@ -1522,7 +1522,7 @@ namespace TeamTelemetry_F1
             chartValues47.Add(29.0);
             chartValues47.Add(28.0);
             chartValues47.Add(27.0);
-            lineSeries87.Values = (IChartValues)chartValues47;
+            lineSeries87.Values = chartValues47;
             seriesCollection73.Add(lineSeries86);
             SeriesCollectionRace2PrepWeatherInfo1 = seriesCollection71;
             // The strategy chart holds, by index: 0 Rain, 1 Soft, 2 Medium, 3 Hard, 4 Inter, 5
@@ -1533,8 +1533,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries88 = new LineSeries();
             lineSeries88.Title = "Rain";
             lineSeries88.ScalesYAt = 0;
-            lineSeries88.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries88.Fill = (Brush)Brushes.Transparent;
+            lineSeries88.Stroke = Brushes.CornflowerBlue;
+            lineSeries88.Fill = Brushes.Transparent;
             lineSeries88.StrokeThickness = 4.0;
             lineSeries88.PointGeometry = DefaultGeometries.Circle;
             lineSeries88.PointGeometrySize = 8.0;
@@ -1552,14 +1552,14 @@ namespace TeamTelemetry_F1
             chartValues48.Add(40.0);
             chartValues48.Add(70.0);
             chartValues48.Add(80.0);
-            lineSeries89.Values = (IChartValues)chartValues48;
+            lineSeries89.Values = chartValues48;
             seriesCollection75.Add(lineSeries88);
             SeriesCollection seriesCollection76 = seriesCollection74;
             LineSeries lineSeries90 = new LineSeries();
             lineSeries90.Title = "Tyre Wear Soft";
             lineSeries90.ScalesYAt = 0;
-            lineSeries90.Stroke = (Brush)Brushes.OrangeRed;
-            lineSeries90.Fill = (Brush)Brushes.Transparent;
+            lineSeries90.Stroke = Brushes.OrangeRed;
+            lineSeries90.Fill = Brushes.Transparent;
             lineSeries90.StrokeThickness = 4.0;
             lineSeries90.PointGeometry = DefaultGeometries.Circle;
             lineSeries90.PointGeometrySize = 8.0;
@@ -1575,14 +1575,14 @@ namespace TeamTelemetry_F1
             chartValues49.Add(25.0);
             chartValues49.Add(22.0);
             chartValues49.Add(18.0);
-            lineSeries91.Values = (IChartValues)chartValues49;
+            lineSeries91.Values = chartValues49;
             seriesCollection76.Add(lineSeries90);
             SeriesCollection seriesCollection77 = seriesCollection74;
             LineSeries lineSeries92 = new LineSeries();
             lineSeries92.Title = "Tyre Wear Medium";
             lineSeries92.ScalesYAt = 0;
-            lineSeries92.Stroke = (Brush)Brushes.Yellow;
-            lineSeries92.Fill = (Brush)Brushes.Transparent;
+            lineSeries92.Stroke = Brushes.Yellow;
+            lineSeries92.Fill = Brushes.Transparent;
             lineSeries92.StrokeThickness = 4.0;
             lineSeries92.PointGeometry = DefaultGeometries.Circle;
             lineSeries92.PointGeometrySize = 8.0;
@@ -1598,14 +1598,14 @@ namespace TeamTelemetry_F1
             chartValues50.Add(25.0);
             chartValues50.Add(22.0);
             chartValues50.Add(18.0);
-            lineSeries93.Values = (IChartValues)chartValues50;
+            lineSeries93.Values = chartValues50;
             seriesCollection77.Add(lineSeries92);
             SeriesCollection seriesCollection78 = seriesCollection74;
             LineSeries lineSeries94 = new LineSeries();
             lineSeries94.Title = "Tyre Wear Hard";
             lineSeries94.ScalesYAt = 0;
-            lineSeries94.Stroke = (Brush)Brushes.White;
-            lineSeries94.Fill = (Brush)Brushes.Transparent;
+            lineSeries94.Stroke = Brushes.White;
+            lineSeries94.Fill = Brushes.Transparent;
             lineSeries94.StrokeThickness = 4.0;
             lineSeries94.PointGeometry = DefaultGeometries.Circle;
             lineSeries94.PointGeometrySize = 8.0;
@@ -1621,14 +1621,14 @@ namespace TeamTelemetry_F1
             chartValues51.Add(25.0);
             chartValues51.Add(22.0);
             chartValues51.Add(18.0);
-            lineSeries95.Values = (IChartValues)chartValues51;
+            lineSeries95.Values = chartValues51;
             seriesCollection78.Add(lineSeries94);
             SeriesCollection seriesCollection79 = seriesCollection74;
             LineSeries lineSeries96 = new LineSeries();
             lineSeries96.Title = "Tyre Wear Inter";
             lineSeries96.ScalesYAt = 0;
-            lineSeries96.Stroke = (Brush)Brushes.Green;
-            lineSeries96.Fill = (Brush)Brushes.Transparent;
+            lineSeries96.Stroke = Brushes.Green;
+            lineSeries96.Fill = Brushes.Transparent;
             lineSeries96.StrokeThickness = 4.0;
             lineSeries96.PointGeometry = DefaultGeometries.Circle;
             lineSeries96.PointGeometrySize = 8.0;
@@ -1644,14 +1644,14 @@ namespace TeamTelemetry_F1
             chartValues52.Add(25.0);
             chartValues52.Add(22.0);
             chartValues52.Add(18.0);
-            lineSeries97.Values = (IChartValues)chartValues52;
+            lineSeries97.Values = chartValues52;
             seriesCollection79.Add(lineSeries96);
             SeriesCollection seriesCollection80 = seriesCollection74;
             LineSeries lineSeries98 = new LineSeries();
             lineSeries98.Title = "Tyre Wear Wet";
             lineSeries98.ScalesYAt = 0;
-            lineSeries98.Stroke = (Brush)Brushes.Blue;
-            lineSeries98.Fill = (Brush)Brushes.Transparent;
+            lineSeries98.Stroke = Brushes.Blue;
+            lineSeries98.Fill = Brushes.Transparent;
             lineSeries98.StrokeThickness = 4.0;
             lineSeries98.PointGeometry = DefaultGeometries.Circle;
             lineSeries98.PointGeometrySize = 8.0;
@@ -1667,7 +1667,7 @@ namespace TeamTelemetry_F1
             chartValues53.Add(25.0);
             chartValues53.Add(22.0);
             chartValues53.Add(18.0);
-            lineSeries99.Values = (IChartValues)chartValues53;
+            lineSeries99.Values = chartValues53;
             seriesCollection80.Add(lineSeries98);
             SeriesCollection seriesCollection81 = seriesCollection74;
             LineSeries lineSeries100 = new LineSeries();
@@ -1675,8 +1675,8 @@ namespace TeamTelemetry_F1
             // ScalesYAt 1 puts lap time on the second Y axis, so it is scaled independently of the
             // rain and wear series on axis 0. The chart must declare that second axis.
             lineSeries100.ScalesYAt = 1;
-            lineSeries100.Stroke = (Brush)Brushes.Purple;
-            lineSeries100.Fill = (Brush)Brushes.Transparent;
+            lineSeries100.Stroke = Brushes.Purple;
+            lineSeries100.Fill = Brushes.Transparent;
             lineSeries100.StrokeThickness = 4.0;
             lineSeries100.PointGeometry = DefaultGeometries.Circle;
             lineSeries100.PointGeometrySize = 8.0;
@@ -1692,7 +1692,7 @@ namespace TeamTelemetry_F1
             chartValues54.Add(25.0);
             chartValues54.Add(22.0);
             chartValues54.Add(18.0);
-            lineSeries101.Values = (IChartValues)chartValues54;
+            lineSeries101.Values = chartValues54;
             seriesCollection81.Add(lineSeries100);
             this.SeriesCollectionPitstopStrategyInfo = seriesCollection74;
             this.PitstopStrategyInfo.DisableAnimations = true;
@@ -1704,8 +1704,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries102 = new LineSeries();
             lineSeries102.Title = "Tyre Wear Soft";
             lineSeries102.ScalesYAt = 0;
-            lineSeries102.Stroke = (Brush)Brushes.OrangeRed;
-            lineSeries102.Fill = (Brush)Brushes.Transparent;
+            lineSeries102.Stroke = Brushes.OrangeRed;
+            lineSeries102.Fill = Brushes.Transparent;
             lineSeries102.StrokeThickness = 2.0;
             lineSeries102.PointGeometry = DefaultGeometries.Circle;
             lineSeries102.PointGeometrySize = 6.0;
@@ -1721,14 +1721,14 @@ namespace TeamTelemetry_F1
             chartValues55.Add(25.0);
             chartValues55.Add(22.0);
             chartValues55.Add(18.0);
-            lineSeries103.Values = (IChartValues)chartValues55;
+            lineSeries103.Values = chartValues55;
             seriesCollection83.Add(lineSeries102);
             SeriesCollection seriesCollection84 = seriesCollection82;
             LineSeries lineSeries104 = new LineSeries();
             lineSeries104.Title = "Tyre Wear Medium";
             lineSeries104.ScalesYAt = 0;
-            lineSeries104.Stroke = (Brush)Brushes.Yellow;
-            lineSeries104.Fill = (Brush)Brushes.Transparent;
+            lineSeries104.Stroke = Brushes.Yellow;
+            lineSeries104.Fill = Brushes.Transparent;
             lineSeries104.StrokeThickness = 2.0;
             lineSeries104.PointGeometry = DefaultGeometries.Circle;
             lineSeries104.PointGeometrySize = 6.0;
@@ -1744,14 +1744,14 @@ namespace TeamTelemetry_F1
             chartValues56.Add(25.0);
             chartValues56.Add(22.0);
             chartValues56.Add(18.0);
-            lineSeries105.Values = (IChartValues)chartValues56;
+            lineSeries105.Values = chartValues56;
             seriesCollection84.Add(lineSeries104);
             SeriesCollection seriesCollection85 = seriesCollection82;
             LineSeries lineSeries106 = new LineSeries();
             lineSeries106.Title = "Tyre Wear Hard";
             lineSeries106.ScalesYAt = 0;
-            lineSeries106.Stroke = (Brush)Brushes.White;
-            lineSeries106.Fill = (Brush)Brushes.Transparent;
+            lineSeries106.Stroke = Brushes.White;
+            lineSeries106.Fill = Brushes.Transparent;
             lineSeries106.StrokeThickness = 2.0;
             lineSeries106.PointGeometry = DefaultGeometries.Circle;
             lineSeries106.PointGeometrySize = 6.0;
@@ -1767,14 +1767,14 @@ namespace TeamTelemetry_F1
             chartValues57.Add(25.0);
             chartValues57.Add(22.0);
             chartValues57.Add(18.0);
-            lineSeries107.Values = (IChartValues)chartValues57;
+            lineSeries107.Values = chartValues57;
             seriesCollection85.Add(lineSeries106);
             SeriesCollection seriesCollection86 = seriesCollection82;
             LineSeries lineSeries108 = new LineSeries();
             lineSeries108.Title = "Tyre Wear Inter";
             lineSeries108.ScalesYAt = 0;
-            lineSeries108.Stroke = (Brush)Brushes.Green;
-            lineSeries108.Fill = (Brush)Brushes.Transparent;
+            lineSeries108.Stroke = Brushes.Green;
+            lineSeries108.Fill = Brushes.Transparent;
             lineSeries108.StrokeThickness = 2.0;
             lineSeries108.PointGeometry = DefaultGeometries.Circle;
             lineSeries108.PointGeometrySize = 6.0;
@@ -1790,14 +1790,14 @@ namespace TeamTelemetry_F1
             chartValues58.Add(25.0);
             chartValues58.Add(22.0);
             chartValues58.Add(18.0);
-            lineSeries109.Values = (IChartValues)chartValues58;
+            lineSeries109.Values = chartValues58;
             seriesCollection86.Add(lineSeries108);
             SeriesCollection seriesCollection87 = seriesCollection82;
             LineSeries lineSeries110 = new LineSeries();
             lineSeries110.Title = "Tyre Wear Wet";
             lineSeries110.ScalesYAt = 0;
-            lineSeries110.Stroke = (Brush)Brushes.Blue;
-            lineSeries110.Fill = (Brush)Brushes.Transparent;
+            lineSeries110.Stroke = Brushes.Blue;
+            lineSeries110.Fill = Brushes.Transparent;
             lineSeries110.StrokeThickness = 2.0;
             lineSeries110.PointGeometry = DefaultGeometries.Circle;
             lineSeries110.PointGeometrySize = 6.0;
@@ -1813,14 +1813,14 @@ namespace TeamTelemetry_F1
             chartValues59.Add(25.0);
             chartValues59.Add(22.0);
             chartValues59.Add(18.0);
-            lineSeries111.Values = (IChartValues)chartValues59;
+            lineSeries111.Values = chartValues59;
             seriesCollection87.Add(lineSeries110);
             SeriesCollection seriesCollection88 = seriesCollection82;
             LineSeries lineSeries112 = new LineSeries();
             lineSeries112.Title = "Tyre Wear SuperSoft";
             lineSeries112.ScalesYAt = 0;
-            lineSeries112.Stroke = (Brush)Brushes.Pink;
-            lineSeries112.Fill = (Brush)Brushes.Transparent;
+            lineSeries112.Stroke = Brushes.Pink;
+            lineSeries112.Fill = Brushes.Transparent;
             lineSeries112.StrokeThickness = 2.0;
             lineSeries112.PointGeometry = DefaultGeometries.Circle;
             lineSeries112.PointGeometrySize = 6.0;
@@ -1836,7 +1836,7 @@ namespace TeamTelemetry_F1
             chartValues60.Add(25.0);
             chartValues60.Add(22.0);
             chartValues60.Add(18.0);
-            lineSeries113.Values = (IChartValues)chartValues60;
+            lineSeries113.Values = chartValues60;
             seriesCollection88.Add(lineSeries112);
             this.SeriesCollectionPitstopStrategyTyreWearInfo = seriesCollection82;
             SeriesCollection seriesCollection89 = new SeriesCollection();
@@ -1846,91 +1846,91 @@ namespace TeamTelemetry_F1
             // colours across the two groups differ only by point size.
             ScatterSeries scatterSeries9 = new ScatterSeries();
             scatterSeries9.Title = "1";
-            scatterSeries9.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries9.Values = new ChartValues<ScatterPoint>();
             scatterSeries9.MinPointShapeDiameter = 4.0;
             scatterSeries9.MaxPointShapeDiameter = 4.0;
-            scatterSeries9.Fill = (Brush)Brushes.Red;
+            scatterSeries9.Fill = Brushes.Red;
             seriesCollection90.Add(scatterSeries9);
             SeriesCollection seriesCollection91 = seriesCollection89;
             ScatterSeries scatterSeries10 = new ScatterSeries();
             scatterSeries10.Title = "2";
-            scatterSeries10.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries10.Values = new ChartValues<ScatterPoint>();
             scatterSeries10.MinPointShapeDiameter = 4.0;
             scatterSeries10.MaxPointShapeDiameter = 4.0;
-            scatterSeries10.Fill = (Brush)Brushes.Yellow;
+            scatterSeries10.Fill = Brushes.Yellow;
             seriesCollection91.Add(scatterSeries10);
             SeriesCollection seriesCollection92 = seriesCollection89;
             ScatterSeries scatterSeries11 = new ScatterSeries();
             scatterSeries11.Title = "3";
-            scatterSeries11.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries11.Values = new ChartValues<ScatterPoint>();
             scatterSeries11.MinPointShapeDiameter = 4.0;
             scatterSeries11.MaxPointShapeDiameter = 4.0;
-            scatterSeries11.Fill = (Brush)Brushes.White;
+            scatterSeries11.Fill = Brushes.White;
             seriesCollection92.Add(scatterSeries11);
             SeriesCollection seriesCollection93 = seriesCollection89;
             ScatterSeries scatterSeries12 = new ScatterSeries();
             scatterSeries12.Title = "4";
-            scatterSeries12.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries12.Values = new ChartValues<ScatterPoint>();
             scatterSeries12.MinPointShapeDiameter = 4.0;
             scatterSeries12.MaxPointShapeDiameter = 4.0;
-            scatterSeries12.Fill = (Brush)Brushes.LightGreen;
+            scatterSeries12.Fill = Brushes.LightGreen;
             seriesCollection93.Add(scatterSeries12);
             SeriesCollection seriesCollection94 = seriesCollection89;
             ScatterSeries scatterSeries13 = new ScatterSeries();
             scatterSeries13.Title = "5";
-            scatterSeries13.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries13.Values = new ChartValues<ScatterPoint>();
             scatterSeries13.MinPointShapeDiameter = 4.0;
             scatterSeries13.MaxPointShapeDiameter = 4.0;
-            scatterSeries13.Fill = (Brush)Brushes.Blue;
+            scatterSeries13.Fill = Brushes.Blue;
             seriesCollection94.Add(scatterSeries13);
             SeriesCollection seriesCollection95 = seriesCollection89;
             ScatterSeries scatterSeries14 = new ScatterSeries();
             scatterSeries14.Title = "6";
-            scatterSeries14.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries14.Values = new ChartValues<ScatterPoint>();
             scatterSeries14.MinPointShapeDiameter = 4.0;
             scatterSeries14.MaxPointShapeDiameter = 4.0;
-            scatterSeries14.Fill = (Brush)Brushes.Pink;
+            scatterSeries14.Fill = Brushes.Pink;
             seriesCollection95.Add(scatterSeries14);
             SeriesCollection seriesCollection96 = seriesCollection89;
             ScatterSeries scatterSeries15 = new ScatterSeries();
             scatterSeries15.Title = "7";
-            scatterSeries15.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries15.Values = new ChartValues<ScatterPoint>();
             // A diameter of 2 for series 7 to 11 is half the size of series 1 to 6.
             scatterSeries15.MinPointShapeDiameter = 2.0;
             scatterSeries15.MaxPointShapeDiameter = 2.0;
-            scatterSeries15.Fill = (Brush)Brushes.Red;
+            scatterSeries15.Fill = Brushes.Red;
             seriesCollection96.Add(scatterSeries15);
             SeriesCollection seriesCollection97 = seriesCollection89;
             ScatterSeries scatterSeries16 = new ScatterSeries();
             scatterSeries16.Title = "8";
-            scatterSeries16.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries16.Values = new ChartValues<ScatterPoint>();
             scatterSeries16.MinPointShapeDiameter = 2.0;
             scatterSeries16.MaxPointShapeDiameter = 2.0;
-            scatterSeries16.Fill = (Brush)Brushes.Yellow;
+            scatterSeries16.Fill = Brushes.Yellow;
             seriesCollection97.Add(scatterSeries16);
             SeriesCollection seriesCollection98 = seriesCollection89;
             ScatterSeries scatterSeries17 = new ScatterSeries();
             scatterSeries17.Title = "9";
-            scatterSeries17.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries17.Values = new ChartValues<ScatterPoint>();
             scatterSeries17.MinPointShapeDiameter = 2.0;
             scatterSeries17.MaxPointShapeDiameter = 2.0;
-            scatterSeries17.Fill = (Brush)Brushes.White;
+            scatterSeries17.Fill = Brushes.White;
             seriesCollection98.Add(scatterSeries17);
             SeriesCollection seriesCollection99 = seriesCollection89;
             ScatterSeries scatterSeries18 = new ScatterSeries();
             scatterSeries18.Title = "10";
-            scatterSeries18.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries18.Values = new ChartValues<ScatterPoint>();
             scatterSeries18.MinPointShapeDiameter = 2.0;
             scatterSeries18.MaxPointShapeDiameter = 2.0;
-            scatterSeries18.Fill = (Brush)Brushes.LightGreen;
+            scatterSeries18.Fill = Brushes.LightGreen;
             seriesCollection99.Add(scatterSeries18);
             SeriesCollection seriesCollection100 = seriesCollection89;
             ScatterSeries scatterSeries19 = new ScatterSeries();
             scatterSeries19.Title = "11";
-            scatterSeries19.Values = (IChartValues)new ChartValues<ScatterPoint>();
+            scatterSeries19.Values = new ChartValues<ScatterPoint>();
             scatterSeries19.MinPointShapeDiameter = 2.0;
             scatterSeries19.MaxPointShapeDiameter = 2.0;
-            scatterSeries19.Fill = (Brush)Brushes.Blue;
+            scatterSeries19.Fill = Brushes.Blue;
             seriesCollection100.Add(scatterSeries19);
             this.SeriesCollectionPitStopScenario = seriesCollection89;
             this.pitstopScenarioPlot.DisableAnimations = true;
@@ -1957,8 +1957,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries145 = new LineSeries();
             lineSeries145.Title = "Rain";
             lineSeries145.ScalesYAt = 0;
-            lineSeries145.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries145.Fill = (Brush)Brushes.Transparent;
+            lineSeries145.Stroke = Brushes.CornflowerBlue;
+            lineSeries145.Fill = Brushes.Transparent;
             lineSeries145.StrokeThickness = 3.0;
             lineSeries145.PointGeometry = DefaultGeometries.Circle;
             lineSeries145.PointGeometrySize = 6.0;
@@ -1974,7 +1974,7 @@ namespace TeamTelemetry_F1
             chartValues61.Add(15.0);
             chartValues61.Add(20.0);
             chartValues61.Add(15.0);
-            lineSeries114.Values = (IChartValues)chartValues61;
+            lineSeries114.Values = chartValues61;
             seriesCollection102.Add(lineSeries145);
             SeriesCollectionRace2PrepWeatherInfo2 = seriesCollection101;
             // Every weather series is cleared here: two temperature series and one rain series for
@@ -1999,8 +1999,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries115 = new LineSeries();
             lineSeries115.Title = "Track Temperature";
             lineSeries115.ScalesYAt = 1;
-            lineSeries115.Stroke = (Brush)Brushes.Orange;
-            lineSeries115.Fill = (Brush)Brushes.Transparent;
+            lineSeries115.Stroke = Brushes.Orange;
+            lineSeries115.Fill = Brushes.Transparent;
             lineSeries115.StrokeThickness = 3.0;
             lineSeries115.PointGeometry = DefaultGeometries.Diamond;
             lineSeries115.PointGeometrySize = 6.0;
@@ -2016,14 +2016,14 @@ namespace TeamTelemetry_F1
             chartValues62.Add(39.0);
             chartValues62.Add(35.0);
             chartValues62.Add(34.0);
-            lineSeries116.Values = (IChartValues)chartValues62;
+            lineSeries116.Values = chartValues62;
             seriesCollection104.Add(lineSeries115);
             SeriesCollection seriesCollection105 = seriesCollection103;
             LineSeries lineSeries117 = new LineSeries();
             lineSeries117.Title = "Air Temperature";
             lineSeries117.ScalesYAt = 1;
-            lineSeries117.Stroke = (Brush)Brushes.Yellow;
-            lineSeries117.Fill = (Brush)Brushes.Transparent;
+            lineSeries117.Stroke = Brushes.Yellow;
+            lineSeries117.Fill = Brushes.Transparent;
             lineSeries117.StrokeThickness = 3.0;
             lineSeries117.PointGeometry = DefaultGeometries.Diamond;
             lineSeries117.PointGeometrySize = 6.0;
@@ -2039,14 +2039,14 @@ namespace TeamTelemetry_F1
             chartValues63.Add(29.0);
             chartValues63.Add(28.0);
             chartValues63.Add(27.0);
-            lineSeries118.Values = (IChartValues)chartValues63;
+            lineSeries118.Values = chartValues63;
             seriesCollection105.Add(lineSeries117);
             SeriesCollection seriesCollection106 = seriesCollection103;
             LineSeries lineSeries119 = new LineSeries();
             lineSeries119.Title = "Rain %";
             lineSeries119.ScalesYAt = 0;
-            lineSeries119.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries119.Fill = (Brush)Brushes.Transparent;
+            lineSeries119.Stroke = Brushes.CornflowerBlue;
+            lineSeries119.Fill = Brushes.Transparent;
             lineSeries119.StrokeThickness = 3.0;
             lineSeries119.PointGeometry = DefaultGeometries.Diamond;
             lineSeries119.PointGeometrySize = 6.0;
@@ -2062,7 +2062,7 @@ namespace TeamTelemetry_F1
             chartValues64.Add(29.0);
             chartValues64.Add(28.0);
             chartValues64.Add(27.0);
-            lineSeries120.Values = (IChartValues)chartValues64;
+            lineSeries120.Values = chartValues64;
             seriesCollection106.Add(lineSeries120);
             SeriesCollectionRainPredictionInfo = seriesCollection103;
             // Indexing AxisY[0] and AxisY[1] requires myRainPreditionInfo1 to declare at least two
@@ -2083,8 +2083,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries121 = new LineSeries();
             lineSeries121.Title = "GPU Usage 1";
             lineSeries121.ScalesYAt = 0;
-            lineSeries121.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries121.Fill = (Brush)Brushes.Transparent;
+            lineSeries121.Stroke = Brushes.CornflowerBlue;
+            lineSeries121.Fill = Brushes.Transparent;
             lineSeries121.StrokeThickness = 2.0;
             lineSeries121.PointGeometry = DefaultGeometries.None;
             lineSeries121.PointGeometrySize = 0.0;
@@ -2098,14 +2098,14 @@ namespace TeamTelemetry_F1
             chartValues65.Add(65.0);
             chartValues65.Add(65.0);
             chartValues65.Add(25.0);
-            lineSeries122.Values = (IChartValues)chartValues65;
+            lineSeries122.Values = chartValues65;
             seriesCollection108.Add(lineSeries121);
             SeriesCollection seriesCollection109 = seriesCollection107;
             LineSeries lineSeries123 = new LineSeries();
             lineSeries123.Title = "GPU Usage 2";
             lineSeries123.ScalesYAt = 0;
-            lineSeries123.Stroke = (Brush)Brushes.Red;
-            lineSeries123.Fill = (Brush)Brushes.Transparent;
+            lineSeries123.Stroke = Brushes.Red;
+            lineSeries123.Fill = Brushes.Transparent;
             lineSeries123.StrokeThickness = 2.0;
             lineSeries123.PointGeometry = DefaultGeometries.None;
             lineSeries123.PointGeometrySize = 0.0;
@@ -2119,7 +2119,7 @@ namespace TeamTelemetry_F1
             chartValues66.Add(14.0);
             chartValues66.Add(16.0);
             chartValues66.Add(15.0);
-            lineSeries124.Values = (IChartValues)chartValues66;
+            lineSeries124.Values = chartValues66;
             seriesCollection109.Add(lineSeries123);
             this.SeriesCollectionGPUUsage = seriesCollection107;
             SeriesCollection seriesCollection110 = new SeriesCollection();
@@ -2127,8 +2127,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries125 = new LineSeries();
             lineSeries125.Title = "GPU Power 1";
             lineSeries125.ScalesYAt = 0;
-            lineSeries125.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries125.Fill = (Brush)Brushes.Transparent;
+            lineSeries125.Stroke = Brushes.CornflowerBlue;
+            lineSeries125.Fill = Brushes.Transparent;
             lineSeries125.StrokeThickness = 2.0;
             lineSeries125.PointGeometry = DefaultGeometries.None;
             lineSeries125.PointGeometrySize = 0.0;
@@ -2142,14 +2142,14 @@ namespace TeamTelemetry_F1
             chartValues67.Add(65.0);
             chartValues67.Add(65.0);
             chartValues67.Add(25.0);
-            lineSeries126.Values = (IChartValues)chartValues67;
+            lineSeries126.Values = chartValues67;
             seriesCollection111.Add(lineSeries125);
             SeriesCollection seriesCollection112 = seriesCollection110;
             LineSeries lineSeries127 = new LineSeries();
             lineSeries127.Title = "GPU Power 2";
             lineSeries127.ScalesYAt = 0;
-            lineSeries127.Stroke = (Brush)Brushes.Red;
-            lineSeries127.Fill = (Brush)Brushes.Transparent;
+            lineSeries127.Stroke = Brushes.Red;
+            lineSeries127.Fill = Brushes.Transparent;
             lineSeries127.StrokeThickness = 2.0;
             lineSeries127.PointGeometry = DefaultGeometries.None;
             lineSeries127.PointGeometrySize = 0.0;
@@ -2163,7 +2163,7 @@ namespace TeamTelemetry_F1
             chartValues68.Add(14.0);
             chartValues68.Add(16.0);
             chartValues68.Add(15.0);
-            lineSeries128.Values = (IChartValues)chartValues68;
+            lineSeries128.Values = chartValues68;
             seriesCollection112.Add(lineSeries127);
             this.SeriesCollectionGPUPower = seriesCollection110;
             SeriesCollection seriesCollection113 = new SeriesCollection();
@@ -2171,8 +2171,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries129 = new LineSeries();
             lineSeries129.Title = "CPU Usage 1";
             lineSeries129.ScalesYAt = 0;
-            lineSeries129.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries129.Fill = (Brush)Brushes.Transparent;
+            lineSeries129.Stroke = Brushes.CornflowerBlue;
+            lineSeries129.Fill = Brushes.Transparent;
             lineSeries129.StrokeThickness = 2.0;
             lineSeries129.PointGeometry = DefaultGeometries.None;
             lineSeries129.PointGeometrySize = 0.0;
@@ -2186,14 +2186,14 @@ namespace TeamTelemetry_F1
             chartValues69.Add(65.0);
             chartValues69.Add(65.0);
             chartValues69.Add(25.0);
-            lineSeries130.Values = (IChartValues)chartValues69;
+            lineSeries130.Values = chartValues69;
             seriesCollection114.Add(lineSeries129);
             SeriesCollection seriesCollection115 = seriesCollection113;
             LineSeries lineSeries131 = new LineSeries();
             lineSeries131.Title = "CPU Usage 2";
             lineSeries131.ScalesYAt = 0;
-            lineSeries131.Stroke = (Brush)Brushes.Red;
-            lineSeries131.Fill = (Brush)Brushes.Transparent;
+            lineSeries131.Stroke = Brushes.Red;
+            lineSeries131.Fill = Brushes.Transparent;
             lineSeries131.StrokeThickness = 2.0;
             lineSeries131.PointGeometry = DefaultGeometries.None;
             lineSeries131.PointGeometrySize = 0.0;
@@ -2207,7 +2207,7 @@ namespace TeamTelemetry_F1
             chartValues70.Add(14.0);
             chartValues70.Add(16.0);
             chartValues70.Add(15.0);
-            lineSeries132.Values = (IChartValues)chartValues70;
+            lineSeries132.Values = chartValues70;
             // lineSeries132 is the same object as lineSeries131, so the CPU Usage 2 series is the
             // one added at index 1.
             seriesCollection115.Add(lineSeries132);
@@ -2217,8 +2217,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries133 = new LineSeries();
             lineSeries133.Title = "FPS 1";
             lineSeries133.ScalesYAt = 0;
-            lineSeries133.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries133.Fill = (Brush)Brushes.Transparent;
+            lineSeries133.Stroke = Brushes.CornflowerBlue;
+            lineSeries133.Fill = Brushes.Transparent;
             lineSeries133.StrokeThickness = 2.0;
             lineSeries133.PointGeometry = DefaultGeometries.None;
             lineSeries133.PointGeometrySize = 0.0;
@@ -2232,14 +2232,14 @@ namespace TeamTelemetry_F1
             chartValues71.Add(65.0);
             chartValues71.Add(65.0);
             chartValues71.Add(25.0);
-            lineSeries134.Values = (IChartValues)chartValues71;
+            lineSeries134.Values = chartValues71;
             seriesCollection117.Add(lineSeries133);
             SeriesCollection seriesCollection118 = seriesCollection116;
             LineSeries lineSeries135 = new LineSeries();
             lineSeries135.Title = "FPS 2";
             lineSeries135.ScalesYAt = 0;
-            lineSeries135.Stroke = (Brush)Brushes.Red;
-            lineSeries135.Fill = (Brush)Brushes.Transparent;
+            lineSeries135.Stroke = Brushes.Red;
+            lineSeries135.Fill = Brushes.Transparent;
             lineSeries135.StrokeThickness = 2.0;
             lineSeries135.PointGeometry = DefaultGeometries.None;
             lineSeries135.PointGeometrySize = 0.0;
@@ -2253,7 +2253,7 @@ namespace TeamTelemetry_F1
             chartValues72.Add(14.0);
             chartValues72.Add(16.0);
             chartValues72.Add(15.0);
-            lineSeries136.Values = (IChartValues)chartValues72;
+            lineSeries136.Values = chartValues72;
             seriesCollection118.Add(lineSeries136);
             this.SeriesCollectionFPS = seriesCollection116;
             // Index order is 0 GPU Temp 1, 1 GPU Temp 2, 2 Hotspot 1, 3 Hotspot 2. This is the
@@ -2263,8 +2263,8 @@ namespace TeamTelemetry_F1
             LineSeries lineSeries137 = new LineSeries();
             lineSeries137.Title = "GPU Temp 1";
             lineSeries137.ScalesYAt = 0;
-            lineSeries137.Stroke = (Brush)Brushes.CornflowerBlue;
-            lineSeries137.Fill = (Brush)Brushes.Transparent;
+            lineSeries137.Stroke = Brushes.CornflowerBlue;
+            lineSeries137.Fill = Brushes.Transparent;
             lineSeries137.StrokeThickness = 2.0;
             lineSeries137.PointGeometry = DefaultGeometries.None;
             lineSeries137.PointGeometrySize = 0.0;
@@ -2278,14 +2278,14 @@ namespace TeamTelemetry_F1
             chartValues73.Add(65.0);
             chartValues73.Add(65.0);
             chartValues73.Add(25.0);
-            lineSeries138.Values = (IChartValues)chartValues73;
+            lineSeries138.Values = chartValues73;
             seriesCollection120.Add(lineSeries137);
             SeriesCollection seriesCollection121 = seriesCollection119;
             LineSeries lineSeries139 = new LineSeries();
             lineSeries139.Title = "GPU Temp 2";
             lineSeries139.ScalesYAt = 0;
-            lineSeries139.Stroke = (Brush)Brushes.Red;
-            lineSeries139.Fill = (Brush)Brushes.Transparent;
+            lineSeries139.Stroke = Brushes.Red;
+            lineSeries139.Fill = Brushes.Transparent;
             lineSeries139.StrokeThickness = 2.0;
             lineSeries139.PointGeometry = DefaultGeometries.None;
             lineSeries139.PointGeometrySize = 0.0;
@@ -2299,14 +2299,14 @@ namespace TeamTelemetry_F1
             chartValues74.Add(14.0);
             chartValues74.Add(16.0);
             chartValues74.Add(15.0);
-            lineSeries140.Values = (IChartValues)chartValues74;
+            lineSeries140.Values = chartValues74;
             seriesCollection121.Add(lineSeries140);
             SeriesCollection seriesCollection122 = seriesCollection119;
             LineSeries lineSeries141 = new LineSeries();
             lineSeries141.Title = "GPU Temp Hotspot 1";
             lineSeries141.ScalesYAt = 0;
-            lineSeries141.Stroke = (Brush)Brushes.LightBlue;
-            lineSeries141.Fill = (Brush)Brushes.Transparent;
+            lineSeries141.Stroke = Brushes.LightBlue;
+            lineSeries141.Fill = Brushes.Transparent;
             lineSeries141.StrokeThickness = 2.0;
             lineSeries141.PointGeometry = DefaultGeometries.None;
             lineSeries141.PointGeometrySize = 0.0;
@@ -2320,14 +2320,14 @@ namespace TeamTelemetry_F1
             chartValues75.Add(65.0);
             chartValues75.Add(65.0);
             chartValues75.Add(25.0);
-            lineSeries142.Values = (IChartValues)chartValues75;
+            lineSeries142.Values = chartValues75;
             seriesCollection122.Add(lineSeries142);
             SeriesCollection seriesCollection123 = seriesCollection119;
             LineSeries lineSeries143 = new LineSeries();
             lineSeries143.Title = "GPU Temp Hotspot 2";
             lineSeries143.ScalesYAt = 0;
-            lineSeries143.Stroke = (Brush)Brushes.Pink;
-            lineSeries143.Fill = (Brush)Brushes.Transparent;
+            lineSeries143.Stroke = Brushes.Pink;
+            lineSeries143.Fill = Brushes.Transparent;
             lineSeries143.StrokeThickness = 2.0;
             lineSeries143.PointGeometry = DefaultGeometries.None;
             lineSeries143.PointGeometrySize = 0.0;
@@ -2341,7 +2341,7 @@ namespace TeamTelemetry_F1
             chartValues76.Add(14.0);
             chartValues76.Add(16.0);
             chartValues76.Add(15.0);
-            lineSeries144.Values = (IChartValues)chartValues76;
+            lineSeries144.Values = chartValues76;
             seriesCollection123.Add(lineSeries144);
             // This collection holds four series, one more than any other performance chart, so
             // four clears follow below.
@@ -2354,7 +2354,7 @@ namespace TeamTelemetry_F1
             // With the window as its own DataContext, bindings in the XAML resolve against this
             // window's properties. TabWindow raises no PropertyChanged, so this comes after the
             // SeriesCollection, label and formatter properties are assigned above.
-            this.DataContext = (object)this;
+            this.DataContext = this;
             // Both series of the usage, power, CPU and FPS charts are cleared, and all four series
             // of the temperature chart, so these charts start empty.
             if (((ICollection)((LineSeries)this.SeriesCollectionGPUUsage[0]).Values).Count > 0)
