@@ -511,7 +511,7 @@ namespace TeamTelemetry_F1
                             temp_FastestLapTime = temp_FastestLapTimeOld;
                             m_bestLap_DriverID = m_bestLap_DriverID_old;
                             m_bestLap_DriverIndex = m_bestLap_DriverIndex_old;
-                            m_car_data2[i].m_bestLapTime = temp_bestLap_old[i];
+                            m_car_data2[i].m_bestLapTime = temp_bestLap_old[cIdx];
                             temp_bestS1R[i] = temp_bestS1R_old[i];
                             temp_bestS2R[i] = temp_bestS2R_old[i];
                             temp_bestS3R[i] = temp_bestS3R_old[i];
@@ -1007,6 +1007,18 @@ namespace TeamTelemetry_F1
                     triggerRivalSelection = true;
                     triggerPacket4PlayerUpdate = true;
                     ResetUDPData();
+                    if (!getNamesReset)
+                    {
+                        temp_verybestS1 = 999.9f;
+                        temp_verybestS2 = 999.9f;
+                        temp_verybestS3 = 999.9f;
+                        temp_verybestS1R = 999.9f;
+                        temp_verybestS2R = 999.9f;
+                        temp_verybestS3R = 999.9f;
+                        temp_verybestS1Q = 999.9f;
+                        temp_verybestS2Q = 999.9f;
+                        temp_verybestS3Q = 999.9f;
+                    }
                     for (int i = 0; i < m_num_cars_calc; i++)
                     {
                         if (!getNamesReset)
@@ -1034,15 +1046,6 @@ namespace TeamTelemetry_F1
                             m_car_data6[i].top_speedLap = 0;
                             m_car_data2[i].m_sector1TimeShow = Convert.ToDouble(m_car_data2[i].m_sector1Time.ToString("0.###"));
                             m_car_data2[i].m_sector2TimeShow = Convert.ToDouble(m_car_data2[i].m_sector2Time.ToString("0.###"));
-                            temp_verybestS1 = 999.9f;
-                            temp_verybestS2 = 999.9f;
-                            temp_verybestS3 = 999.9f;
-                            temp_verybestS1R = 999.9f;
-                            temp_verybestS2R = 999.9f;
-                            temp_verybestS3R = 999.9f;
-                            temp_verybestS1Q = 999.9f;
-                            temp_verybestS2Q = 999.9f;
-                            temp_verybestS3Q = 999.9f;
                             m_car_data7[i].m_TyreHist1 = 0;
                             m_car_data7[i].m_TyreHist2 = 0;
                             m_car_data7[i].m_TyreHist3 = 0;

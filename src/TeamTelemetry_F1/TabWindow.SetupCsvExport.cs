@@ -210,7 +210,7 @@ namespace TeamTelemetry_F1
                             // A numeric second field on the fuel row means the file already has a
                             // comment row, so the next line is read as comments. Otherwise the
                             // file has one row fewer, so the last line read was really the comment
-                            // row: it is moved to s26Read and the fuel row is filled with "0" for
+                            // row: it is moved to s26Read and a new fuel row is filled with "0" for
                             // the older setups.
                             if (double.TryParse(s25Read[1], out _))
                             {
@@ -218,17 +218,19 @@ namespace TeamTelemetry_F1
                             }
                             else
                             {
-                                for (int i = 0; i < s24Read.Count(); i++)
+                                s26Read = s25Read;
+                                s25Read = new string[s26Read.Count()];
+                                for (int i = 0; i < s25Read.Count(); i++)
                                 {
-                                    // s26Read and s25Read end up as the same array, so the "0"
-                                    // writes below also change s26Read, and the loop bound comes
-                                    // from the ballast row, not the fuel row.
-                                    s26Read = s25Read;
                                     s25Read[i] = "0";
 
                                 }
                             }
 
+                            // A row with fewer than iRead + 1 fields cannot be written back below,
+                            // so the file counts as unreadable.
+                            if (new[] { s1Read, s2Read, s3Read, s4Read, s5Read, s6Read, s7Read, s8Read, s9Read, s10Read, s11Read, s12Read, s13Read, s14Read, s15Read, s16Read, s17Read, s18Read, s19Read, s20Read, s21Read, s22Read, s23Read, s24Read, s25Read, s26Read }.Any(row => row.Count() <= iRead))
+                                throw new InvalidDataException(fileName);
                         }
 
                         fsDat.Close();
@@ -236,10 +238,10 @@ namespace TeamTelemetry_F1
                     }
                     catch
                     {
-                        // On a read failure iRead keeps its current value and the write still
-                        // runs, so a file that breaks partway through can be rewritten from only
-                        // what was read before the failure.
+                        // On a read failure nothing is written, so the stored setups stay in the
+                        // file.
                         MessageBox.Show("Can't read file. " + fileName + " Is it corrupt? Please delete it and try again");
+                        return;
                     }
                 }
 
@@ -288,8 +290,7 @@ namespace TeamTelemetry_F1
 
 
                     // Every stored row is rebuilt from field 1 onward, since field 0 is the row
-                    // label. A stored row with fewer than iRead + 1 fields throws here and lands
-                    // in the outer catch before anything is written.
+                    // label; the read above has checked that each row has iRead + 1 fields.
                     for (int i = 0; i < iRead; i++)
                     {
                         s0 = s0 + (i + 1).ToString() + ";";

@@ -692,9 +692,6 @@ namespace TeamTelemetry_F1
                 lbWeekendAvgFuelCons.Foreground = Brushes.Yellow;
                 lbWeekendFuelConsCalc.Foreground = Brushes.Yellow;
             }
-            // This runs on every path, after both the database branch and the else branch.
-            lbWeekendAvgFuelCons.Content = "";
-            lbWeekendFuelConsCalc.Content = "";
         }
     }
 }
